@@ -1,0 +1,7 @@
+/// <summary>
+/// Implementers repaint or reload their content on demand.
+/// </summary>
+internal interface IRefreshable
+{
+    void Refresh();
+}

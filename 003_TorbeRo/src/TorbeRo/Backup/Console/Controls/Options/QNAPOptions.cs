@@ -1,0 +1,104 @@
+namespace TorbeRo.Backup.Console.Controls.Options
+{
+	using System;
+	using System.ComponentModel;
+	using System.Windows.Forms;
+	using Backup.Engine.Cloud.Connection;
+	using Properties;
+
+	/// <summary>
+	/// Options panel for QNAP accounts. Only the connection type, icon and resources differ from
+	/// DunkelOptions.
+	/// </summary>
+	public class QNAPOptions : DunkelOptions
+	{
+		private IContainer components;
+
+		public QNAPOptions()
+		{
+			InitializeComponent();
+		}
+
+		[Browsable(false)]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public override BaseConnection Connection
+		{
+			get
+			{
+				// The connection is created on first read. Assigning null through the setter makes
+				// the next read create a fresh QNAPConnection.
+				if (m_connection == null)
+				{
+					m_connection = new QNAPConnection();
+				}
+				return m_connection;
+			}
+			set { m_connection = value; }
+		}
+
+		#region Clean up
+
+		/// <summary>
+		/// Clean up any resources being used.
+		/// </summary>
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && (components != null))
+			{
+				components.Dispose();
+			}
+
+			base.Dispose(disposing);
+		}
+
+		#endregion
+
+		#region Component Designer generated code
+
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{
+			var resources = new ComponentResourceManager(typeof(QNAPOptions));
+			warningVirtualDisk.SuspendLayout();
+			((ISupportInitialize)(pictureVirtualDisk)).BeginInit();
+			((ISupportInitialize)(pictureBox)).BeginInit();
+			SuspendLayout();
+			// 
+			// lnkImport
+			// 
+			resources.ApplyResources(lnkImport, "lnkImport");
+			// 
+			// prompt
+			// 
+			resources.ApplyResources(prompt, "prompt");
+			// 
+			// lblAccount
+			// 
+			resources.ApplyResources(lblAccount, "lblAccount");
+			// 
+			// pictureBox
+			// 
+			pictureBox.Image = Properties.Resources.qnap32;
+			// 
+			// lblDescription
+			// 
+			resources.ApplyResources(lblDescription, "lblDescription");
+			// 
+			// QNAPOptions
+			// 
+			resources.ApplyResources(this, "$this");
+			AutoScaleMode = AutoScaleMode.Font;
+			Name = "QNAPOptions";
+			warningVirtualDisk.ResumeLayout(false);
+			warningVirtualDisk.PerformLayout();
+			((ISupportInitialize)(pictureVirtualDisk)).EndInit();
+			((ISupportInitialize)(pictureBox)).EndInit();
+			ResumeLayout(false);
+			PerformLayout();
+		}
+		#endregion
+	}
+}
