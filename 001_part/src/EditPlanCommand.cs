@@ -191,7 +191,7 @@ public class EditPlanCommand : BackupPlanCommand
 
         if (CommandBase.AccountIdOption.IsValid() || CommandBase.AccountNameOption.IsValid())
         {
-            CommandBase.SelectedConnection = ConnectionResolver.FindConnectionByIdOrName(CommandBase.AccountIdOption, CommandBase.AccountNameOption);
+            CommandBase.SelectedConnection = ConnectionResolver.FindConnectionByIdOrName(CommandBase.AccountNameOption, CommandBase.AccountIdOption);
         }
 
         try

@@ -109,8 +109,8 @@ public class LicenseCommand : ConsoleOutput
 				ConsoleOutput2.WriteError(AppStrings.Messages.ActivationNotAllowed());
 				return;
 			}
-			LicenseData.Instance.UserEmail = emailOption.Value();
-			LicenseData.Instance.ActivateKey = keyOption.Value();
+			LicenseData.Instance.UserEmail = emailOption.Value;
+			LicenseData.Instance.ActivateKey = keyOption.Value;
 			// Cleared first so a stale expiry from an earlier activation never carries over when
 			// no expire date is given.
 			LicenseData.Instance.LicenseExpireDate = null;
@@ -121,7 +121,7 @@ public class LicenseCommand : ConsoleOutput
 				// with the current culture, so the same text can yield different dates on
 				// different machines. An unparseable date is only logged and activation continues
 				// without an expiry.
-				if (DateTime.TryParseExact(expireDateOption.Value(), AppStrings.Messages.DateFormat(), CultureInfo.InvariantCulture, DateTimeStyles.None, out expireDate) || DateTime.TryParse(expireDateOption.Value(), out expireDate))
+				if (DateTime.TryParseExact(expireDateOption.Value, AppStrings.Messages.DateFormat(), CultureInfo.InvariantCulture, DateTimeStyles.None, out expireDate) || DateTime.TryParse(expireDateOption.Value, out expireDate))
 				{
 					LicenseData.Instance.LicenseExpireDate = expireDate;
 				}
@@ -135,7 +135,7 @@ public class LicenseCommand : ConsoleOutput
 			if (offlineRequestOption.IsSet())
 			{
 				ConsoleOutput.Write(Properties.Resources.strOfflineRequest);
-				string request = Licensing<LicenseKind>.CreateOfflineRequest(emailOption.Value(), keyOption.Value());
+				string request = Licensing<LicenseKind>.CreateOfflineRequest(emailOption.Value, keyOption.Value);
 				Console.WriteLine(Properties.Resources.strPleaseSendTheFollowingTo, EngineSettings.SupportEmail);
 				Console.WriteLine(request);
 				return;
@@ -143,7 +143,7 @@ public class LicenseCommand : ConsoleOutput
 			if (offlineActivationOption.IsSet())
 			{
 				ConsoleOutput.Write(Properties.Resources.strOfflineActivation);
-				if (string.IsNullOrEmpty(offlineActivationOption.Value()))
+				if (string.IsNullOrEmpty(offlineActivationOption.Value))
 				{
 					ConsoleOutput2.WriteError(AppStrings.Messages.OptionValueRequiredFormat(), offlineActivationOption.Name());
 					return;
@@ -153,7 +153,7 @@ public class LicenseCommand : ConsoleOutput
 				{
 					// As with the expire date, a create date that fails both parses is only logged
 					// and activation proceeds with whatever LicenseCreateDate already holds.
-					if (DateTime.TryParseExact(createDateOption.Value(), AppStrings.Messages.DateFormat(), CultureInfo.InvariantCulture, DateTimeStyles.None, out createDate) || DateTime.TryParse(createDateOption.Value(), out createDate))
+					if (DateTime.TryParseExact(createDateOption.Value, AppStrings.Messages.DateFormat(), CultureInfo.InvariantCulture, DateTimeStyles.None, out createDate) || DateTime.TryParse(createDateOption.Value, out createDate))
 					{
 						LicenseData.Instance.LicenseCreateDate = createDate;
 					}
@@ -167,7 +167,7 @@ public class LicenseCommand : ConsoleOutput
 					ConsoleOutput2.WriteError(AppStrings.Messages.OptionRequiredFormat(), createDateOption.Name());
 					return;
 				}
-				bool activated = Licensing<LicenseKind>.ActivateOffline(emailOption.Value(), keyOption.Value(), offlineActivationOption.Value(), LicenseData.Instance.LicenseExpireDate, LicenseData.Instance.LicenseCreateDate);
+				bool activated = Licensing<LicenseKind>.ActivateOffline(emailOption.Value, keyOption.Value, offlineActivationOption.Value, LicenseData.Instance.LicenseExpireDate, LicenseData.Instance.LicenseCreateDate);
 				if (activated)
 				{
 					Console.WriteLine(Properties.Resources.strLicenseSuccessfullyActivated);
@@ -184,7 +184,7 @@ public class LicenseCommand : ConsoleOutput
 				// supplied.
 				LicenseData.Instance.LicenseCreateDate = new DateTime(2015, 10, 7);
 				string activationError;
-				bool flag = Licensing<LicenseKind>.ActivateOnline(emailOption.Value(), keyOption.Value(), out activationError);
+				bool flag = Licensing<LicenseKind>.ActivateOnline(emailOption.Value, keyOption.Value, out activationError);
 				if (flag)
 				{
 					Console.WriteLine(Properties.Resources.strLicenseSuccessfullyActivated);
@@ -219,7 +219,7 @@ public class LicenseCommand : ConsoleOutput
 			// others may request one with no email, in which case a null value is passed on.
 			if (LicenseChecker.GetAccessLevel() == LicenseChecker.AccessLevel.Standard && !LicenseChecker.HasAccount())
 			{
-				if (!emailOption.IsSet() || !Licensing<LicenseKind>.ValidateTrialEmail(emailOption.Value()))
+				if (!emailOption.IsSet() || !Licensing<LicenseKind>.ValidateTrialEmail(emailOption.Value))
 				{
 					ConsoleOutput2.WriteError(AppStrings.Messages.TrialEmailRequired());
 					return;
@@ -229,7 +229,7 @@ public class LicenseCommand : ConsoleOutput
 			// Called before every network operation in these commands.
 			EngineSettings.Instance.Proxer.A();
 			string trialError;
-			bool requested = Licensing<LicenseKind>.RequestTrial(emailOption.Value(), string.Empty, out trialError);
+			bool requested = Licensing<LicenseKind>.RequestTrial(emailOption.Value, string.Empty, out trialError);
 			if (!requested)
 			{
 				ConsoleOutput2.WriteError(trialError);

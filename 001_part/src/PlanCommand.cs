@@ -31,7 +31,7 @@ public class PlanCommand : ConsoleOutput
 		helpOption.Aliases().Add(AppStrings.Messages.HelpAlias3());
 		helpOption.Aliases().Add(AppStrings.Messages.HelpAlias4());
 		parser.AddOption(helpOption);
-		parser.Examples().Add(new KeyValue(AppStrings.Messages.PlanExampleCommand(), AppStrings.Messages.PlanExampleDescription()));
+		parser.Examples.Add(new KeyValue(AppStrings.Messages.PlanExampleCommand(), AppStrings.Messages.PlanExampleDescription()));
 		parser.Parse(args);
 		if (args.Length == 0 || helpOption.IsSet())
 		{
@@ -75,7 +75,7 @@ public class PlanCommand : ConsoleOutput
 			Guid guid = Guid.Empty;
 			try
 			{
-				guid = new Guid(runOption.Value());
+				guid = new Guid(runOption.Value);
 			}
 			catch
 			{
@@ -91,7 +91,7 @@ public class PlanCommand : ConsoleOutput
 						selectedPlan = presentPlan;
 						break;
 					}
-					if (string.Compare(presentPlan.Name, runOption.Value()) == 0)
+					if (string.Compare(presentPlan.Name, runOption.Value) == 0)
 					{
 						selectedPlan = presentPlan;
 						break;
@@ -100,7 +100,7 @@ public class PlanCommand : ConsoleOutput
 			}
 			if (selectedPlan == null)
 			{
-				ConsoleOutput2.WriteError(AppStrings.Messages.PlanNotFoundFormat(), runOption.Value());
+				ConsoleOutput2.WriteError(AppStrings.Messages.PlanNotFoundFormat(), runOption.Value);
 				return;
 			}
 			// Only starts the plan and returns; it does not wait for completion.

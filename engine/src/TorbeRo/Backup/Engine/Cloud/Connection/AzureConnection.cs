@@ -1,0 +1,8 @@
+namespace TorbeRo.Backup.Engine.Cloud.Connection
+{
+    public class AzureConnection : BaseConnection
+    {
+        public string AccountName { get; set; }
+        public string SharedKey { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+namespace TorbeRo.Backup.Engine.Cloud.Connection
+{
+    /// <summary>
+    /// A local or network folder used as storage.
+    /// </summary>
+    public class FileSystemConnection : BaseConnection
+    {
+        public override bool IsSupportSSL
+        {
+            get { return false; }
+        }
+    }
+}

@@ -1,0 +1,111 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Xml.Serialization;
+using TorbeRo.Backup.Engine.Cloud.Connection;
+using TorbeRo.Backup.Engine.Utils;
+using TorbeRo.Backup.Engine.Utils.Options;
+
+namespace TorbeRo.Backup.Engine
+{
+    /// <summary>
+    /// The engine's settings: the storage accounts, the notification and proxy settings. One
+    /// instance per settings folder, kept in the folder's settings file (XML).
+    /// </summary>
+    public class EngineSettings
+    {
+        public const string ProductName = "TorbeRo Backup";
+        public const string SupportEmail = "support@localhost";
+
+        private static string defaultSettingsFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), ProductName);
+        private static EngineSettings instance;
+
+        /// <summary>
+        /// The folder that holds accounts, options, plans and plan status. Setting it drops the
+        /// loaded settings, so the next use reads the new folder.
+        /// </summary>
+        public static string DefaultSettingsFolder
+        {
+            get { return defaultSettingsFolder; }
+            set
+            {
+                defaultSettingsFolder = value;
+                instance = null;
+            }
+        }
+
+        public static string FileName
+        {
+            get { return Path.Combine(DefaultSettingsFolder, "enginesettings.xml"); }
+        }
+
+        public static EngineSettings Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    Load();
+                }
+                return instance;
+            }
+        }
+
+        public static void Load()
+        {
+            if (File.Exists(FileName))
+            {
+                using (FileStream stream = File.OpenRead(FileName))
+                {
+                    instance = (EngineSettings)new XmlSerializer(typeof(EngineSettings)).Deserialize(stream);
+                }
+            }
+            else
+            {
+                instance = new EngineSettings();
+            }
+        }
+
+        public static void Save()
+        {
+            Directory.CreateDirectory(DefaultSettingsFolder);
+            using (FileStream stream = File.Create(FileName))
+            {
+                new XmlSerializer(typeof(EngineSettings)).Serialize(stream, Instance);
+            }
+        }
+
+        public List<BaseConnection> Accounts { get; set; } = new List<BaseConnection>();
+
+        public NotificationSettings NotificationSettings { get; set; } = new NotificationSettings();
+
+        public ProxySettings Proxer { get; set; } = new ProxySettings();
+
+        public BaseConnection GetAccountByID(Guid id)
+        {
+            return Accounts.Find(a => a.ID == id);
+        }
+
+        /// <summary>
+        /// Adds the account, or puts it in the place of the stored account with its ID when
+        /// replace is true.
+        /// </summary>
+        public void UpdateAccounts(BaseConnection account, bool replace)
+        {
+            int index = Accounts.FindIndex(a => a.ID == account.ID);
+            if (index < 0)
+            {
+                Accounts.Add(account);
+            }
+            else if (replace)
+            {
+                Accounts[index] = account;
+            }
+        }
+
+        public void DeleteAccount(BaseConnection account)
+        {
+            Accounts.RemoveAll(a => a.ID == account.ID);
+        }
+    }
+}

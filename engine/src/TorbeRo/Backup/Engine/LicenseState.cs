@@ -1,0 +1,10 @@
+namespace TorbeRo.Backup.Engine
+{
+    public enum LicenseState
+    {
+        None,
+        Trial,
+        TrialExpired,
+        Licensed
+    }
+}

@@ -1,0 +1,12 @@
+namespace TorbeRo.Backup.Engine.Plan
+{
+    /// <summary>
+    /// ALL backs up every file; Include only the files that match the filters; Exclude all but them.
+    /// </summary>
+    public enum FilterTypes
+    {
+        ALL,
+        Include,
+        Exclude
+    }
+}

@@ -1,0 +1,9 @@
+namespace TorbeRo.Backup.Engine
+{
+    public enum ResetState
+    {
+        Success,
+        AlreadyReset,
+        Failed
+    }
+}

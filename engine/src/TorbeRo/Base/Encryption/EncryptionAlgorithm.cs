@@ -1,0 +1,11 @@
+namespace TorbeRo.Base.Encryption
+{
+    public enum EncryptionAlgorithm
+    {
+        None,
+        AES,
+        DES,
+        RC2,
+        TripleDES
+    }
+}

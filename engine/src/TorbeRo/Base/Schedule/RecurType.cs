@@ -1,0 +1,18 @@
+namespace TorbeRo.Base.Schedule
+{
+    /// <summary>
+    /// How a schedule repeats. MonthDayOfWeek and MonthDate are other names of Monthly (a weekday
+    /// of a given week) and DayOfMonth.
+    /// </summary>
+    public enum RecurType
+    {
+        Once,
+        Daily,
+        Weekly,
+        Monthly,
+        DayOfMonth,
+        Continuous,
+        MonthDayOfWeek = Monthly,
+        MonthDate = DayOfMonth
+    }
+}
