@@ -1,5 +1,8 @@
 using System.Drawing;
+using System.Linq;
 using System.Resources;
+using System.Windows.Forms;
+using TorbeRo.Backup.Console.Controls.Schedule.Recurrence;
 using Xunit;
 
 namespace TorbeRo.Tests.Console
@@ -16,6 +19,17 @@ namespace TorbeRo.Tests.Console
             var bitmap = Assert.IsType<Bitmap>(resources.GetObject("error_32"));
             Assert.Equal(32, bitmap.Width);
             Assert.Equal("Next run at 10:00 on 1/2/2030", string.Format(resources.GetString("strNextRunTime"), "10:00", "1/2/2030"));
+        }
+
+        [Fact]
+        public void ADesignerControlLaysOutFromItsResources()
+        {
+            using (var weekly = new Weekly())
+            {
+                var days = weekly.Controls.Cast<Control>().ToList();
+                Assert.Equal(7, days.Select(c => c.Top).Distinct().Count());
+                Assert.All(days, c => Assert.False(string.IsNullOrEmpty(c.Text)));
+            }
         }
     }
 }
