@@ -79,13 +79,13 @@ namespace TorbeRo.Stubs
             {
                 new XmlSerializer(typeof(T)).Serialize(stream, value);
             }
-            if (File.Exists(path))
-            {
-                File.Replace(temp, path, null);
-            }
-            else
+            try
             {
                 File.Move(temp, path);
+            }
+            catch (IOException) when (File.Exists(path))
+            {
+                File.Replace(temp, path, null);
             }
         }
 
