@@ -186,10 +186,12 @@ namespace TorbeRo.Tests.Cli
         }
 
         [Fact]
-        public void TrialWithoutAVendorAccountAsksForAnEmail()
+        public void TrialIsRequestedAndRefusedButWithoutAnAccountNeedsAnEmail()
         {
-            Assert.Contains("A valid e-mail address is needed", Run("activate", "-trial", "yes"));
+            Assert.Contains("Requesting a trial... Error: The licence server refused the request.", Run("activate", "-trial", "yes"));
             Assert.Equal(1, exitCode);
+            EngineSettings.Instance.Accounts.Clear();
+            Assert.Contains("A valid e-mail address is needed", Run("activate", "-trial", "yes"));
         }
 
         [Fact]

@@ -42,11 +42,11 @@ namespace TorbeRo.Backup.Engine
         }
 
         /// <summary>
-        /// Whether the user has an account with the vendor (given with a licence).
+        /// Whether the user has a storage account in the settings, which names the user without an e-mail.
         /// </summary>
         public static bool HasAccount()
         {
-            return Licensing<LicenseKind>.IsLicensed();
+            return EngineSettings.Instance.Accounts.Count > 0;
         }
     }
 }
