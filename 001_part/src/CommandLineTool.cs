@@ -34,6 +34,10 @@ public static class CommandLineTool
                 EditAccountCommand.Execute(rest);
             else if (DeleteAccountCommand.CreateDeleteAccountOption().Matches(args[0]))
                 DeleteAccountCommand.RunDeleteAccount(rest);
+            else if (DiagnosticCommand.CreateDiagnosticOption().Matches(args[0]))
+                DiagnosticCommand.SendDiagnostics(rest);
+            else if (LaunchCommand.CreateLaunchOption().Matches(args[0]))
+                LaunchCommand.LaunchInstaller(rest);
             else
                 HelpCommand.ShowHelp(GetLicenseMessage(), args);
         }

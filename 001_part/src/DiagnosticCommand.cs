@@ -54,7 +54,7 @@ public static class DiagnosticCommand
 			int issueId;
 			// Name and email fall back to the notification settings when not given; the problem
 			// text defaults to empty.
-			reportIssue.SubmitNotRegistered4(EngineSettings.ProductID, Assembly.GetExecutingAssembly().GetName().Version.ToString(), nameOption.IsSet() ? nameOption.Value() : EngineSettings.Instance.NotificationSettings.UserName, emailOption.IsSet() ? emailOption.Value() : EngineSettings.Instance.NotificationSettings.Email, problemOption.IsSet() ? problemOption.Value() : string.Empty, false, archive, Licensing<LicenseKind>.GetLicenseInfo(), LicenseData.Instance.ActivateKey, out issueId);
+			reportIssue.SubmitNotRegistered4(EngineSettings.ProductID, Assembly.GetExecutingAssembly().GetName().Version.ToString(), nameOption.IsSet() ? nameOption.Value : EngineSettings.Instance.NotificationSettings.UserName, emailOption.IsSet() ? emailOption.Value : EngineSettings.Instance.NotificationSettings.Email, problemOption.IsSet() ? problemOption.Value : string.Empty, false, archive, Licensing<LicenseKind>.GetLicenseInfo(), LicenseData.Instance.ActivateKey, out issueId);
 			Console.WriteLine(Properties.Resources.strDiagnostic_log_is_successfully_sent);
 		}
 		catch (Exception ex)

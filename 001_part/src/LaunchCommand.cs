@@ -47,9 +47,9 @@ public static class LaunchCommand
 			FileInfo fileInfo = new FileInfo(installerPath);
 			Console.WriteLine(AppStrings.Messages.LaunchingInstaller());
 			Process process = new Process();
-			// The file name is used with the working directory set to its folder, so the process
-			// resolves it relative to that folder.
-			process.StartInfo.FileName = fileInfo.Name;
+			// The full path is given, with the working directory set to its folder (Mono does not
+			// resolve a bare name against the working directory).
+			process.StartInfo.FileName = fileInfo.FullName;
 			process.StartInfo.WorkingDirectory = fileInfo.DirectoryName;
 			string applicationFolder = PathUtil.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 			// The folder of this executable is passed to the installer through the format string.

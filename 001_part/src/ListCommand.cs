@@ -70,7 +70,7 @@ public static class ListCommand
 		List<BackupNode> list = new List<BackupNode>();
 		if (directoryOption.IsSet())
 		{
-			foreach (string path in directoryOption.Values())
+			foreach (string path in directoryOption.Values)
 			{
 				DirectoryNode directory = session.FindDirectory(path);
 				if (directory != null)
@@ -87,7 +87,7 @@ public static class ListCommand
 		}
 		if (bucketOption.IsSet())
 		{
-			foreach (string name in bucketOption.Values())
+			foreach (string name in bucketOption.Values)
 			{
 				Bucket bucket = session.FindBucket(name);
 				if (bucket != null)

@@ -169,6 +169,7 @@ public static class AppStrings
         public static string IncludeFormat() { return "Include: {0}"; }
         public static string IncludeSystemAndHiddenFormat() { return "Include system and hidden files: {0}"; }
         public static string InstallerArgumentsFormat() { return "/DIR=\"{0}\""; }
+        public static string InstallerNotFoundFormat() { return "The installer was not found: {0}"; }
         public static string OptionRequiredFormat() { return "The option -{0} is required"; }
         public static string OptionValueRequiredFormat() { return "The option -{0} needs a value"; }
         public static string ParseErrorsFormat() { return "{0} error(s); the plan is not changed"; }

@@ -12,7 +12,7 @@ namespace TorbeRo.Tests.Cli
     /// <summary>
     /// Drives the tool as its Main does, in a settings folder of its own.
     /// </summary>
-    public class CommandLineToolTests : IDisposable
+    public partial class CommandLineToolTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "cli-" + Guid.NewGuid());
         private readonly string source;

@@ -27,6 +27,13 @@ namespace TorbeRo.Base
             return new TordaFenLogger(name);
         }
 
+        /// <summary>
+        /// Lines are written to the file as they come, so no events wait in memory to be saved.
+        /// </summary>
+        public static void SaveInMemoryEvents(LoggingLevel level)
+        {
+        }
+
         public bool IsDebugEnabled { get { return LoggingLevel == LoggingLevel.Debug; } }
         public bool IsInfoEnabled { get { return LoggingLevel >= LoggingLevel.High; } }
         public bool IsWarnEnabled { get { return LoggingLevel != LoggingLevel.None; } }

@@ -16,6 +16,8 @@ namespace TorbeRo.Backup.Engine
     {
         public const string ProductName = "TorbeRo Backup";
         public const string SupportEmail = "support@localhost";
+        public const string ProductID = "TorbeRoBackup";
+        public const string ZipLogFilename = "Logs.zip";
 
         private static string defaultSettingsFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), ProductName);
         private static EngineSettings instance;

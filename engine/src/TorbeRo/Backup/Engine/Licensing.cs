@@ -35,6 +35,14 @@ namespace TorbeRo.Backup.Engine
             return GetTrialExpireDate() < DateTime.Now ? LicenseState.TrialExpired : LicenseState.Trial;
         }
 
+        /// <summary>
+        /// The licence state, as sent with a support request.
+        /// </summary>
+        public static string GetLicenseInfo()
+        {
+            return GetState().ToString();
+        }
+
         public static DateTime GetTrialExpireDate()
         {
             return LicenseData.Instance.TrialExpiresOn ?? DateTime.MinValue;

@@ -1,0 +1,13 @@
+namespace TorbeRo.Backup.Engine.WebService
+{
+    /// <summary>
+    /// Hands out the clients of the vendor's web services.
+    /// </summary>
+    public static class WebServiceFactory
+    {
+        public static ReportIssue GetReportIssue()
+        {
+            return new ReportIssue();
+        }
+    }
+}
