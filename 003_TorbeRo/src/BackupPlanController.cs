@@ -135,9 +135,9 @@ public class BackupPlanController : PlanController
         editDialogs.Add(typeof(BackupExchangePlan), typeof(EditBackupExchangePlanWizard));
         editDialogs.Add(typeof(BackupPostgreSQLPlan), typeof(EditPostgreSqlPlanWizard));
         editDialogs.Add(typeof(BackupSystemImagePlan), typeof(EditBackupSystemImagePlanWizard));
-        editDialogs.Add(typeof(TorbeRo.Backup.Engine.Plan.Plan), typeof(EditBackupPlanWizard));
+        editDialogs.Add(typeof(TorbeRo.Backup.Engine.Plan.Plan), typeof(TorbeRo.Backup.Console.Wizard.CreateBackupPlan.EditBackupPlanWizard));
         editDialogs.Add(typeof(BackupDatabasePlan), typeof(DatabasePlanDialog));
-        editDialogs.Add(typeof(GarneVioPlan), typeof(EditBackupPlanWizard2));
+        editDialogs.Add(typeof(GarneVioPlan), typeof(EditBackupWizard2));
         editDialogs.Add(typeof(Cloud2GarneVioPlan), typeof(EditGarneVioPlanWizard));
         editDialogs.Add(typeof(BackupVirtualMachinesESXiPlan), typeof(EditVMwareBackupPlanWizard));
         editDialogs.Add(typeof(BackupVirtualMachinesHyperVPlan), typeof(EditHyperVBackupWizard));
@@ -149,10 +149,10 @@ public class BackupPlanController : PlanController
         // Each wizard type must have a public constructor that takes the plan as its only
         // argument.
         var editDlg = (PlanWizardBase)Activator.CreateInstance(planEditDialogType, new object[] { this.ActivePlan });
-        var result = editDlg.Edit(form);
+        var result = editDlg.ShowWizard(form);
 
         // if Save button was clicked, not Cancel button
-        if (result == DialogResult.OK && editDlg.UpdatePlan() == true)
+        if (result == DialogResult.OK && editDlg.IsFinishChecked() == true)
         {
             // A saved edit restarts the plan, so the new settings take effect straight away.
             this.StartPlan(form);

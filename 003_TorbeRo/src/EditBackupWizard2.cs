@@ -17,12 +17,12 @@ internal class EditBackupWizard2 : BackupPlanWizard
 		public EditBackupWizard2(GarneVioPlan plan) : base(plan) {
 			WizardControl.Text = Properties.Resources.strEditBackupPlanWizard;
 
-			Welcome.Title = Properties.Resources.strEditBackupWelcomeTitle;
-      Welcome.Description = Properties.Resources.strEditBackupWelcomeDescription;
+			WelcomePage.Title = Properties.Resources.strEditBackupWelcomeTitle;
+      WelcomePage.Description = Properties.Resources.strEditBackupWelcomeDescription;
       // Accounts are looked up by the IDs stored in the plan, one for the source and one for the
       // destination.
       StorageStep.Connection = EngineSettings.Instance.GetAccountByID(plan.SourceConnectionID);
       SelectDestination.Connection = EngineSettings.Instance.GetAccountByID(plan.ConnectionID);
-			Finish.Title = Properties.Resources.strEditBackupFinishTitle;
+			FinishPage.Title = Properties.Resources.strEditBackupFinishTitle;
 		}
 }

@@ -9,10 +9,10 @@ internal class EditVMwareBackupPlanWizard:VMwareBackupWizard
         // Reuses the backup wizard pages and only replaces the titles and descriptions for
         // editing.
         m_wizardForm.Text = Resources.strEditVMwareBackupPlan;
-        m_selectHost.Title = Resources.strEditVMwareWizardTitle;
-        m_selectHost.Description = Resources.strEditVMwareWizardDescription;
-        // The schedule page gets the stored account whose ID matches the plan's connection.
-        m_schedule.Connection = EngineSettings.Instance.GetAccountByID(p.ConnectionID);
+        m_welcomeStep.Title = Resources.strEditVMwareWizardTitle;
+        m_welcomeStep.Description = Resources.strEditVMwareWizardDescription;
+        // The storage page gets the stored account whose ID matches the plan's connection.
+        m_profileStep.Connection = EngineSettings.Instance.GetAccountByID(p.ConnectionID);
         m_finishPage.Title = Resources.strEditBackupFinishTitle;
     }
 }

@@ -43,9 +43,9 @@ public class PlanWizardBase
 		return null;
 	}
 
-	protected void SetConnection(BaseConnection value)
+	protected virtual void SetConnection(BaseConnection value)
 	{
-		if (value != null)
+		if (value != null && StoragePage != null)
 			StoragePage.Connection = value;
 	}
 
@@ -83,13 +83,21 @@ public class PlanWizardBase
 	void StoragePage_Init(CancelEventArgs cancelArgs)
 	{
 		if (GetConnection() != null)
-			UpdatePurgeVisibility(GetConnection());
+			OnConnectionChanged(GetConnection());
 	}
 
 	private void StoragePage_Changed(object sender, EventArgs e)
 	{
 		if (GetConnection() != null)
-			UpdatePurgeVisibility(GetConnection());
+			OnConnectionChanged(GetConnection());
+	}
+
+	/// <summary>
+	/// Called with the chosen storage account whenever it changes and when the storage page is left.
+	/// </summary>
+	protected virtual void OnConnectionChanged(BaseConnection connection)
+	{
+		UpdatePurgeVisibility(connection);
 	}
 
 	protected virtual void UpdatePurgeVisibility(BaseConnection connection)
@@ -101,7 +109,7 @@ public class PlanWizardBase
 	/// <summary>
 	/// Plan associated with wizard
 	/// </summary>
-	public BasePlan GetPlan()
+	protected virtual BasePlan GetPlan()
 	{
 		return CreatePlan();
 	}
@@ -162,4 +170,65 @@ public class PlanWizardBase
 
 		this.SaveNotificationSettings();
 	}
+
+	// The names the wizards use for the members above.
+	protected WizardForm wizardForm { get { return Wizard; } }
+	protected WizardForm WizardControl { get { return Wizard; } }
+	protected WizardForm m_wizard { get { return Wizard; } }
+	protected WizardForm m_wizardForm { get { return Wizard; } }
+	protected WizardForm _wizard { get { return Wizard; } }
+	protected WizardForm WizardForm { get { return Wizard; } }
+	protected WizardForm backupWizardControl1 { get { return Wizard; } }
+	protected WizardForm wizardBase { get { return Wizard; } }
+	protected WizardForm restoreWizardControl { get { return Wizard; } }
+	protected Welcome welcomeStep { get { return WelcomePage; } }
+	protected Welcome m_welcomeStep { get { return WelcomePage; } }
+	protected Welcome _pageWelcome { get { return WelcomePage; } }
+	protected Welcome WelcomeStep { get { return WelcomePage; } }
+	protected Welcome welcomePage { get { return WelcomePage; } }
+	protected Welcome introPage { get { return WelcomePage; } }
+	protected Finish finishStep { get { return FinishPage; } }
+	protected Finish m_finishStep { get { return FinishPage; } }
+	protected Finish m_finishPage { get { return FinishPage; } }
+	protected Finish _pageFinish { get { return FinishPage; } }
+	protected Finish FinishStep { get { return FinishPage; } }
+	protected Finish backupProcessPage { get { return FinishPage; } }
+	protected SelectStorage selectBackupStorageStep { get { return StoragePage; } }
+	protected SelectStorage SelectDestination { get { return StoragePage; } }
+	protected SelectStorage m_profileStep { get { return StoragePage; } }
+	protected SelectStorage _planWithConnectionPage { get { return StoragePage; } }
+	protected SelectStorage selectDestinationStep { get { return StoragePage; } }
+	protected SelectStorage backupAccountStep { get { return StoragePage; } }
+	protected SelectStorage connectionSelectionStep { get { return StoragePage; } }
+	protected Purge purgeStep { get { return PurgePage; } set { PurgePage = value; } }
+	protected Purge m_purgeStep { get { return PurgePage; } set { PurgePage = value; } }
+	protected Purge _pagePurgeOptions { get { return PurgePage; } set { PurgePage = value; } }
+	protected Purge PurgeStep { get { return PurgePage; } set { PurgePage = value; } }
+	protected Purge purgePage { get { return PurgePage; } set { PurgePage = value; } }
+	protected TorbeRo.Backup.Console.Wizard.CreateBackupPlan.Notification notificationStep { get { return NotificationPage; } set { NotificationPage = value; } }
+	protected TorbeRo.Backup.Console.Wizard.CreateBackupPlan.Notification m_notificationStep { get { return NotificationPage; } set { NotificationPage = value; } }
+	protected TorbeRo.Backup.Console.Wizard.CreateBackupPlan.Notification _pageNotification { get { return NotificationPage; } set { NotificationPage = value; } }
+	protected TorbeRo.Backup.Console.Wizard.CreateBackupPlan.Notification NotificationStep { get { return NotificationPage; } set { NotificationPage = value; } }
+	protected TorbeRo.Backup.Console.Wizard.CreateBackupPlan.Notification notificationPage { get { return NotificationPage; } set { NotificationPage = value; } }
+	protected BackupBrowser browserBuilder { get { return ExtraStep; } set { ExtraStep = value; } }
+	protected void InitializeStorageStep() { AddStorageSteps(); }
+	protected void AddProfileStep() { AddStorageSteps(); }
+	protected void AddConnectionStep() { AddStorageSteps(); }
+	protected void AddDestinationStep() { AddStorageSteps(); }
+	protected void BackupAccountPage() { AddStorageSteps(); }
+	protected void AddConnectionSelectionStep() { AddStorageSteps(); }
+	protected BaseConnection Connection { get { return GetConnection(); } }
+	protected BaseConnection CurrentProfile { get { return GetConnection(); } }
+	protected BaseConnection SelectedConnection { get { return GetConnection(); } }
+	protected BaseConnection GetSelectedConnection() { return GetConnection(); }
+	protected DateTime GetCurrentTime() { return GetDefaultStartTime(); }
+	protected DateTime GetDefaultScheduleTime() { return GetDefaultStartTime(); }
+	protected BasePlan GetWizardPlan() { return GetPlan(); }
+	protected void finishStep_WizardPaging(CancelEventArgs e) { OnWizardFinishing(e); }
+	protected void m_finishStep_BeforeMoveNext(CancelEventArgs e) { OnWizardFinishing(e); }
+	protected void PageFinish_NextPage(CancelEventArgs e) { OnWizardFinishing(e); }
+	protected void OnFinishStepCommitting(CancelEventArgs e) { OnWizardFinishing(e); }
+	protected void OnFinishStepCancel(CancelEventArgs e) { OnWizardFinishing(e); }
+	protected void OnFinishStepLeave(CancelEventArgs e) { OnWizardFinishing(e); }
+	protected void finishStep_StepValidating(CancelEventArgs e) { OnWizardFinishing(e); }
 }

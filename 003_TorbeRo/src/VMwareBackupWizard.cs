@@ -55,7 +55,7 @@ internal class VMwareBackupWizard : PlanWizardBase
 
     #region Override Methods
 
-    protected override BasePlan GetBasePlan()
+    protected override BasePlan GetPlan()
     {
         return VmPlan;
     }

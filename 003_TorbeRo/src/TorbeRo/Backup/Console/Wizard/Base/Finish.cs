@@ -15,10 +15,10 @@ namespace TorbeRo.Backup.Console.Wizard.Base
         {
             lblDescription.Dock = DockStyle.Fill;
             lblDescription.Padding = new Padding(12);
-            checkBox.Dock = DockStyle.Bottom;
-            checkBox.Padding = new Padding(12, 0, 0, 0);
-            Controls.Add(lblDescription);
+            checkBox.SetBounds(12, Height - 36, Width - 24, 24);
+            checkBox.Anchor = AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Bottom;
             Controls.Add(checkBox);
+            Controls.Add(lblDescription);
         }
 
         public string CheckBoxText

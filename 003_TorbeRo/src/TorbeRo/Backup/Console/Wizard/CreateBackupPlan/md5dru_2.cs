@@ -410,7 +410,7 @@ namespace TorbeRo.Backup.Console.Wizard.CreateBackupPlan
             wizardBase.AddStep(backupProcessPage);
         }
 
-        protected override BasePlan GetBasePlan()
+        protected override BasePlan GetPlan()
         {
             return currentPlan;
         }
