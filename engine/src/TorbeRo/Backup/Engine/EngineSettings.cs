@@ -109,5 +109,31 @@ namespace TorbeRo.Backup.Engine
         {
             Accounts.RemoveAll(a => a.ID == account.ID);
         }
+
+        /// <summary>
+        /// Display names are unique; they are compared ignoring case.
+        /// </summary>
+        public BaseConnection GetAccountByDisplayName(string displayName)
+        {
+            return Accounts.Find(a => string.Equals(a.DisplayName, displayName, StringComparison.OrdinalIgnoreCase));
+        }
+
+        public BaseConnection GetFileSystemConnection()
+        {
+            return Accounts.Find(a => a is FileSystemConnection);
+        }
+
+        /// <summary>
+        /// Raised by the console after it has added an account and saved the settings.
+        /// </summary>
+        public static event EventHandler AccountAdded;
+
+        public static void RaiseAccountAdded(BaseConnection account)
+        {
+            if (AccountAdded != null)
+            {
+                AccountAdded(account, EventArgs.Empty);
+            }
+        }
     }
 }

@@ -4,5 +4,10 @@ namespace TorbeRo.Backup.Engine.Cloud.Connection
     {
         public string AccountName { get; set; }
         public string SharedKey { get; set; }
+
+        public override bool IsValid()
+        {
+            return !string.IsNullOrEmpty(AccountName) && !string.IsNullOrEmpty(SharedKey) && !string.IsNullOrEmpty(Bucket);
+        }
     }
 }

@@ -5,9 +5,16 @@ namespace TorbeRo.Backup.Engine.Cloud.Connection
     /// </summary>
     public class FileSystemConnection : BaseConnection
     {
+        public string Path { get; set; }
+
         public override bool IsSupportSSL
         {
             get { return false; }
+        }
+
+        public override bool IsValid()
+        {
+            return !string.IsNullOrEmpty(Path);
         }
     }
 }

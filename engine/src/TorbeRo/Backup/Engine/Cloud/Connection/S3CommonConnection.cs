@@ -8,5 +8,10 @@ namespace TorbeRo.Backup.Engine.Cloud.Connection
         public string Key { get; set; }
         public string SecretKey { get; set; }
         public string ServicePoint { get; set; }
+
+        public override bool IsValid()
+        {
+            return !string.IsNullOrEmpty(Key) && !string.IsNullOrEmpty(SecretKey) && !string.IsNullOrEmpty(ServicePoint) && !string.IsNullOrEmpty(Bucket);
+        }
     }
 }

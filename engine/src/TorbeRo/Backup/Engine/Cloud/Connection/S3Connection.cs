@@ -2,5 +2,12 @@ namespace TorbeRo.Backup.Engine.Cloud.Connection
 {
     public class S3Connection : S3CommonConnection
     {
+        /// <summary>
+        /// Amazon's service point is known, so only the keys and the bucket are needed.
+        /// </summary>
+        public override bool IsValid()
+        {
+            return !string.IsNullOrEmpty(Key) && !string.IsNullOrEmpty(SecretKey) && !string.IsNullOrEmpty(Bucket);
+        }
     }
 }

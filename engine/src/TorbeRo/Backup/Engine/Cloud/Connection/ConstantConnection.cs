@@ -1,0 +1,6 @@
+namespace TorbeRo.Backup.Engine.Cloud.Connection
+{
+    public class ConstantConnection : S3CommonConnection
+    {
+    }
+}

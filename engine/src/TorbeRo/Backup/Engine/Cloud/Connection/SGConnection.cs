@@ -1,0 +1,10 @@
+namespace TorbeRo.Backup.Engine.Cloud.Connection
+{
+    /// <summary>
+    /// The product's own storage gateway: an S3-compatible account with its folder on the gateway.
+    /// </summary>
+    public class SGConnection : S3CommonConnection
+    {
+        public string SGFolderPath { get; set; }
+    }
+}
