@@ -1,0 +1,32 @@
+using System;
+using TorbeRo.Backup.Engine;
+
+/// <summary>
+/// A file of a browsed account: its local path and what the storage holds of it (the latest
+/// stored version's time, stored size and whether it is compressed and encrypted; the flags are
+/// null when the storage holds no version).
+/// </summary>
+public class FileEntry : BackupNode
+{
+    private readonly DateTime date;
+
+    public FileEntry(IValidator owner, string path, string name, DateTime date, long compressedSize, bool? isCompressed, bool? isEncrypted)
+        : base(owner, path, name, true)
+    {
+        this.date = date;
+        CompressedSize = compressedSize;
+        IsCompressed = isCompressed;
+        IsEncrypted = isEncrypted;
+    }
+
+    public long CompressedSize { get; private set; }
+
+    public bool? IsCompressed { get; private set; }
+
+    public bool? IsEncrypted { get; private set; }
+
+    public DateTime GetDate()
+    {
+        return date;
+    }
+}
