@@ -52,7 +52,7 @@ abstract class BackupTaskBase : PlanRunner
 		Session.InvokeProcessCompleted(entry);
 	}
 
-	protected new BackupOptions GetStatus()
+	protected BackupOptions CreateBackupOptions()
 	{
 		var result = new BackupOptions
 		{
@@ -134,7 +134,7 @@ abstract class BackupTaskBase : PlanRunner
 		base.Dispose();
 	}
 
-	protected new virtual ErrorTracker ReleaseLock()
+	protected virtual ErrorTracker CreateErrorTracker()
 	{
 		return new ErrorTracker();
 	}
@@ -147,7 +147,7 @@ abstract class BackupTaskBase : PlanRunner
 	{
 		if (fileTracker == null)
 		{
-			fileTracker = ReleaseLock();
+			fileTracker = CreateErrorTracker();
 
 			try
 			{
@@ -230,13 +230,13 @@ abstract class BackupTaskBase : PlanRunner
 		// Builds fileTracker on first use, so it is not null on the next line.
 		this.EnsureResults();
 
-		if (fileTracker.ErrorCount() > 0)
+		if (fileTracker.ErrorCount > 0)
 		{
 			if (log == true)
 			{
-				Log2.WriteUserError(LogMessages.Messages.FailedOperationsCount(), fileTracker.ErrorCount());
+				Log2.WriteUserError(LogMessages.Messages.FailedOperationsCount(), fileTracker.ErrorCount);
 
-				foreach (var typeCount in fileTracker.ErrorCountsByType())
+				foreach (var typeCount in fileTracker.ErrorCountsByType)
 				{
 					Log2.WriteUserError(LogMessages.Messages.FailedOperationsTypeCount(), typeCount.Key.ToString(), typeCount.Value);
 				}
@@ -247,7 +247,7 @@ abstract class BackupTaskBase : PlanRunner
 
 			return ExecutionStatus.Error;
 		}
-		else if (fileTracker.FileMissing())
+		else if (fileTracker.FileMissing)
 		{
 			if (log == true)
 			{
@@ -258,7 +258,7 @@ abstract class BackupTaskBase : PlanRunner
 
 			return ExecutionStatus.ErrorWarning;
 		}
-		else if (fileTracker.AccessDenied())
+		else if (fileTracker.AccessDenied)
 		{
 			if (log == true)
 			{

@@ -88,7 +88,7 @@ internal class CloudRestoreEngine : PlanBackupEngine
 		base.Execute();
 	}
 
-	protected override ExecutorBase IsPaused()
+	protected override ExecutorBase CreateFileExecutor()
 	{
 		return new RestoreWorker(EngineSettings.Instance.GetAccountByID(_plan.SourceConnectionID), _plan,
 								   Scanner, Canceller, ((PlanRunner)this).GetMutex(), ((PlanRunner)this).GetStatus());
@@ -96,7 +96,7 @@ internal class CloudRestoreEngine : PlanBackupEngine
 
 	protected override ExecutionStatus ComputeExecutionStatus(bool showAlert, out BaseError error)
 	{
-		// The tracker made by ReleaseLock is always a CloudErrorCounter, so this cast holds.
+		// The tracker made by CreateErrorTracker is always a CloudErrorCounter, so this cast holds.
 		var decryptionerrors = (CloudErrorCounter)EnsureResults();
 		//There are EncryptedFiles
 		if (decryptionerrors.ErrorCountsByType > 0)
@@ -121,7 +121,7 @@ internal class CloudRestoreEngine : PlanBackupEngine
 		return base.ComputeExecutionStatus(showAlert, out error);
 	}
 
-	protected override ErrorTracker ReleaseLock()
+	protected override ErrorTracker CreateErrorTracker()
 	{
 		return new CloudErrorCounter();
 	}
@@ -147,7 +147,7 @@ internal class CloudRestoreEngine : PlanBackupEngine
 			private set { _glacierFailedFiles = value; }
 		}
 
-		public override void HandleError(BackupEntry file, BackupService.EngineInterruptedReason reason)
+		public override void HandleError(BackupEntry file, TorbeRo.Backup.Engine.EngineInterruptedReason reason)
 		{
 			//search restore errors for special errors which requires additional handling
 			if (file.D() == EngineEventKind.Error && file.d() != null)

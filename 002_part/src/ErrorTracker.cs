@@ -40,7 +40,7 @@ internal class ErrorTracker
     }
 
     // Methods
-    public virtual void HandleError(BackupEntry file, BackupService.EngineInterruptedReason reason)
+    public virtual void HandleError(BackupEntry file, TorbeRo.Backup.Engine.EngineInterruptedReason reason)
     {
         switch (file.D())
         {
@@ -110,7 +110,7 @@ internal class ErrorTracker
                 {
                     // Files left in progress or pending count as failures only when the run was
                     // not interrupted; after an interrupt they are expected.
-                    if (reason == BackupService.EngineInterruptedReason.None)
+                    if (reason == TorbeRo.Backup.Engine.EngineInterruptedReason.None)
                     {
                         Log2.b((object)string.Format(LogMessages.Messages.bi(), file.a()));
                         ErrorCount++;
@@ -119,7 +119,7 @@ internal class ErrorTracker
                 }
             case EngineEventKind.Pending:
                 {
-                    if (reason == BackupService.EngineInterruptedReason.None)
+                    if (reason == TorbeRo.Backup.Engine.EngineInterruptedReason.None)
                     {
                         Log2.b((object)string.Format(LogMessages.Messages.bJ(), file.a()));
                         ErrorCount++;

@@ -5,17 +5,17 @@ internal class InstantBackupTask : PlanBackupEngine {
     public InstantBackupTask(TorbeRo.Backup.Engine.Plan.Plan plan) : base(plan) {
         this.plan = plan;
     }
-    protected override void GetMutex() {
+    protected override void BeforeContinuousBackup() {
         Log2.Info(LogMessages.Messages.InstantBackupStarting());
         planner = new BackupPlanner(plan);
         planner.Initialize();
     }
-    protected override ExecutorBase IsPaused() {
+    protected override ExecutorBase CreateFileExecutor() {
         executor = new BackupExecutor((TorbeRo.Backup.Engine.Plan.IBackupFileSettings)plan, Scanner, (TorbeRo.Base.StreamImpl.ICancelable)Canceller, ((PlanRunner)this).GetMutex(), ((PlanRunner)this).GetStatus());
         return executor;
     }
-    protected override void StartPlan() {
-        // Without a planner from GetMutex, no rounds run.
+    protected override void AfterContinuousBackup() {
+        // Without a planner from BeforeContinuousBackup, no rounds run.
         if (planner == null) {
             return;
         }

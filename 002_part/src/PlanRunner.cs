@@ -335,7 +335,7 @@ internal abstract class PlanRunner : IDisposable
 	{
 		if (!LicenseGate<LicenseEdition>.B() && BackupCapabilities.aC())
 		{
-			return LicenseData.Instance.TrialExpiresOn;
+			return LicenseData.Instance.TrialExpiresOn.ToString();
 		}
 		return null;
 	}

@@ -47,7 +47,7 @@ internal abstract class RestoreEngineBase : PlanRunner
 		}
 	}
 
-	internal override void Interrupt(BackupService.EngineInterruptedReason reason)
+	internal override void Interrupt(TorbeRo.Backup.Engine.EngineInterruptedReason reason)
 	{
 		lock (SyncRoot)
 		{
@@ -112,7 +112,7 @@ internal abstract class RestoreEngineBase : PlanRunner
 	/// Creates the session lazily on first call and reuses it afterwards, so the decryption
 	/// password is pushed to the session and global config only once.
 	/// </summary>
-	protected new RestoreSession GetStatus()
+	protected RestoreSession GetSession()
 	{
 		if (session == null)
 		{

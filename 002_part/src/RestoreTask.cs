@@ -87,7 +87,7 @@ internal class RestoreTask : RestoreEngineBase
             try
             {
                 // This call's return value is discarded.
-                base.GetStatus();
+                base.GetSession();
 
                 // When GetFinalized is true, only the items that failed on an earlier run are
                 // restored; they are read back from the error report for this plan and download

@@ -1,32 +1,23 @@
-using System;
-using TorbeRo.Backup.Engine;
-
 /// <summary>
-/// A file of a browsed account: its local path and what the storage holds of it (the latest
-/// stored version's time, stored size and whether it is compressed and encrypted; the flags are
-/// null when the storage holds no version).
+/// A file or folder a continuous backup found changed or deleted: its path, the plan item it is
+/// under, and its path in the history.
 /// </summary>
-public class FileEntry : BackupNode
+public class FileEntry
 {
-    private readonly DateTime date;
+    private readonly string path;
+    private readonly string root;
+    private readonly string key;
 
-    public FileEntry(IValidator owner, string path, string name, DateTime date, long compressedSize, bool? isCompressed, bool? isEncrypted)
-        : base(owner, path, name, true)
+    public FileEntry(string path, string root, string key)
     {
-        this.date = date;
-        CompressedSize = compressedSize;
-        IsCompressed = isCompressed;
-        IsEncrypted = isEncrypted;
+        this.path = path;
+        this.root = root;
+        this.key = key;
     }
 
-    public long CompressedSize { get; private set; }
+    public string GetPath() { return path; }
 
-    public bool? IsCompressed { get; private set; }
+    public string GetRoot() { return root; }
 
-    public bool? IsEncrypted { get; private set; }
-
-    public DateTime GetDate()
-    {
-        return date;
-    }
+    public string GetKey() { return key; }
 }

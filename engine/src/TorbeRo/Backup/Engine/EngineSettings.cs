@@ -135,5 +135,71 @@ namespace TorbeRo.Backup.Engine
                 AccountAdded(account, EventArgs.Empty);
             }
         }
+
+        // The plan runner's members.
+
+        public const string ProductAlias = "TorbeRo";
+
+        public static string UISettings
+        {
+            get { return Path.Combine(DefaultSettingsFolder, "uisettings.xml"); }
+        }
+
+        public static string TaskSchedulerLogFileName
+        {
+            get { return Path.Combine(DefaultSettingsFolder, "Logs", "scheduler.log"); }
+        }
+
+        public static string GetEngineVersion()
+        {
+            return typeof(EngineSettings).Assembly.GetName().Version.ToString();
+        }
+
+        /// <summary>
+        /// The settings are read when first used; nothing waits for a user interface.
+        /// </summary>
+        public static void UIInitWaitNoMoreRequired()
+        {
+        }
+
+        public int LogInMemoryEventListSize { get; set; } = 1000;
+        public TorbeRo.Base.LoggingLevel LoggingLevel { get; set; } = TorbeRo.Base.LoggingLevel.High;
+        public System.Diagnostics.ProcessPriorityClass Priority { get; set; } = System.Diagnostics.ProcessPriorityClass.Normal;
+        public bool PreventSleepMode { get; set; }
+        public long MemoryManagerMaxMemoryUsage { get; set; } = 256L * 1024 * 1024;
+        public long MemoryManagerMaxDiskUsage { get; set; } = 1024L * 1024 * 1024;
+        public string MemoryManagerTemporaryFolder { get; set; } = Path.GetTempPath();
+        public List<NetworkCredentialsSettings> NetworkShares { get; set; } = new List<NetworkCredentialsSettings>();
+        public string MBSUser { get; set; }
+        public string LogRequestCountersOnExit { get; set; }
+        public int UploadQueueMaximumItemsIn { get; set; } = 1000;
+        public int UploadQueueItemsOnContinue { get; set; } = 500;
+
+        [XmlIgnore]
+        public TimeSpan InstantBackupInterval { get; set; } = TimeSpan.FromMinutes(15);
+
+        [XmlIgnore]
+        public TimeSpan InstantBackupNotificationInterval { get; set; } = TimeSpan.FromHours(24);
+
+        public List<NetworkCredentialsSettings> GetSortedNetworkShares()
+        {
+            List<NetworkCredentialsSettings> shares = new List<NetworkCredentialsSettings>(NetworkShares);
+            shares.Sort((a, b) => string.CompareOrdinal(a.Path, b.Path));
+            return shares;
+        }
+
+        /// <summary>
+        /// The certificate check of the storage connections; the stand-in storage has none.
+        /// </summary>
+        public void SslCertificateSubscribe()
+        {
+        }
+
+        /// <summary>
+        /// The bandwidth limit of the run's transfers; the storage layer sends at full speed.
+        /// </summary>
+        public void EnableBandwidthWatcher()
+        {
+        }
     }
 }

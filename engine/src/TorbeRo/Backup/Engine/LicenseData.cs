@@ -19,6 +19,9 @@ namespace TorbeRo.Backup.Engine
         public DateTime? LicenseExpireDate { get; set; }
         public DateTime? LicenseCreateDate { get; set; }
         public string TrialKey { get; set; }
+
+        [XmlIgnore]
+        public string LicenseKey { get { return ActivateKey; } }
         public DateTime? TrialExpiresOn { get; set; }
 
         public static string FileName

@@ -12,6 +12,8 @@ namespace TorbeRo.Base.Schedule
         Monthly,
         DayOfMonth,
         Continuous,
+        Continuously = Continuous,
+        _Immediate,
         MonthDayOfWeek = Monthly,
         MonthDate = DayOfMonth
     }

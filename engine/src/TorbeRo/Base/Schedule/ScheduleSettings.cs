@@ -20,6 +20,11 @@ namespace TorbeRo.Base.Schedule
         public WeekNumber WeekNumber { get; set; }
         public int DayOfMonth { get; set; }
 
+        /// <summary>
+        /// How long a run may go on before the schedule stops it (zero: no limit).
+        /// </summary>
+        public System.TimeSpan StopAfter { get; set; }
+
         public override string ToString()
         {
             string time = string.Format("{0:00}:{1:00}", Hour, Minutes);

@@ -15,6 +15,8 @@ namespace TorbeRo.Backup.Engine.Plan
     /// </summary>
     [XmlInclude(typeof(BaseBackupPlan))]
     [XmlInclude(typeof(Plan))]
+    [XmlInclude(typeof(BaseGarneVioPlan))]
+    [XmlInclude(typeof(RestorePlan))]
     public class BasePlan
     {
         /// <summary>
@@ -34,8 +36,8 @@ namespace TorbeRo.Backup.Engine.Plan
         public Guid ConnectionID { get; set; }
         public ScheduleSettings Schedule { get; set; } = new ScheduleSettings();
         public BackupActions Actions { get; set; } = new BackupActions();
-        public NotificationSettings Notification { get; set; }
-        public WindowsEventLogNotificationSettings WindowsEventLogNotification { get; set; }
+        public NotificationSettings Notification { get; set; } = new NotificationSettings();
+        public WindowsEventLogNotificationSettings WindowsEventLogNotification { get; set; } = new WindowsEventLogNotificationSettings();
         public bool UseEncryption { get; set; }
 
         /// <summary>
@@ -93,6 +95,27 @@ namespace TorbeRo.Backup.Engine.Plan
             info.UseShellExecute = false;
             info.WorkingDirectory = Path.GetDirectoryName(runner);
             Process.Start(info);
+        }
+
+        // The plan runner's members.
+
+        public bool SyncBeforeRun { get; set; }
+
+        /// <summary>
+        /// Whether the plan runs with no licence in force (a restore of one's own data).
+        /// </summary>
+        [XmlIgnore]
+        public virtual bool IsPlanCanBeRunnedWithoutLicense
+        {
+            get { return false; }
+        }
+
+        /// <summary>
+        /// The name of the lock that allows one run of the plan at a time.
+        /// </summary>
+        public string GetPlanIsRunningMutexPath()
+        {
+            return "Plan_" + ID;
         }
     }
 }

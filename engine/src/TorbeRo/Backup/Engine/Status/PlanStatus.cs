@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Xml.Serialization;
+using TorbeRo.Backup.Engine.Status.Error;
 
 namespace TorbeRo.Backup.Engine.Status
 {

@@ -18,6 +18,31 @@ namespace TorbeRo.Backup.Engine.Status
 
         public void Save()
         {
+            lock (this)
+            {
+                SaveFile();
+            }
+        }
+
+        /// <summary>
+        /// A run of the plan runner writes this status from now on: it is running since now.
+        /// </summary>
+        public void SetEngineMode()
+        {
+            CopyStatus copy = this as CopyStatus;
+            if (copy != null)
+            {
+                copy.IsRunning = true;
+            }
+            PlanStatus plan = this as PlanStatus;
+            if (plan != null)
+            {
+                plan.LastRunTime = DateTime.Now;
+            }
+        }
+
+        private void SaveFile()
+        {
             string file = GetFileName(PlanID);
             Directory.CreateDirectory(Path.GetDirectoryName(file));
             using (FileStream stream = File.Create(file))

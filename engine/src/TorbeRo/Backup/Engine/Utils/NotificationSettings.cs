@@ -12,5 +12,7 @@ namespace TorbeRo.Backup.Engine.Utils
         public bool SendNotification { get; set; }
         public bool OnlyOnFailure { get; set; }
         public bool GenerateReport { get; set; }
+        public bool UseSMTPServer { get; set; }
+        public string Subject { get; set; }
     }
 }

@@ -9,5 +9,10 @@ namespace TorbeRo.Backup.Engine.WebService
         {
             return new ReportIssue();
         }
+
+        public static Notification2 GetNotification()
+        {
+            return new Notification2();
+        }
     }
 }

@@ -101,5 +101,61 @@ namespace TorbeRo.Backup.Engine.Cloud.Connection
         {
             return new CloudServer(this);
         }
+
+        // The plan runner's members.
+
+        public bool CostShowEstimation { get; set; }
+        public double CostPriceGB { get; set; }
+        public double CostThreshold { get; set; }
+        public bool CostThresholdEnabled { get; set; }
+
+        [XmlIgnore]
+        public virtual bool IsSupportSimpleDifferential { get { return false; } }
+
+        [XmlIgnore]
+        public virtual bool IsSupportAdvancedDifferential { get { return false; } }
+
+        /// <summary>
+        /// Whether a stored object can be given as a link (StorageAccess.GetUrl).
+        /// </summary>
+        [XmlIgnore]
+        public virtual bool IsSupportSignedUrl { get { return true; } }
+
+        /// <summary>
+        /// The storage options of the transfers that follow; the storage layer packs each version as
+        /// its own settings say, so the account keeps only the choice of advanced (block) mode.
+        /// </summary>
+        public void SetBackupOptions(bool advanced, TorbeRo.Backup.Engine.Plan.IBackupFileSettings settings)
+        {
+            AdvancedMode = advanced;
+        }
+
+        [XmlIgnore]
+        public bool AdvancedMode { get; private set; }
+
+        public void SetRestoreOptions(bool limitRetrieval, int peakRetrievalRate)
+        {
+            TorbeRo.Backup.Engine.BackupOptionsStore.SetRestoreOptions(limitRetrieval, peakRetrievalRate);
+        }
+
+        /// <summary>
+        /// The storage layer writes every object in one piece; there is no chunk size to set.
+        /// </summary>
+        public void SetChunkSize()
+        {
+        }
+
+        /// <summary>
+        /// Points the storage stand-ins at the settings folder before the run reaches the storage.
+        /// </summary>
+        public void SetCloudOptions()
+        {
+            TorbeRo.Stubs.StandInSettings.UseSettingsFolder(TorbeRo.Backup.Engine.EngineSettings.DefaultSettingsFolder);
+        }
+
+        public static class ErrorMessages
+        {
+            public const string strErrorNoMatchingBackupVersionsFound = "No matching backup versions were found.";
+        }
     }
 }

@@ -9,5 +9,13 @@ namespace TorbeRo.Backup.Engine.Cloud.Connection
         {
             return !string.IsNullOrEmpty(Key) && !string.IsNullOrEmpty(SecretKey) && !string.IsNullOrEmpty(Bucket);
         }
+
+        /// <summary>
+        /// The state of an import job of this account (the plan runner's).
+        /// </summary>
+        public TorbeRo.S3Client.ImportExport.Data.GetStatusResult GetImportJobStatus(string jobId)
+        {
+            return TorbeRo.S3Client.ImportExport.ImportExportService.GetStatus(jobId);
+        }
     }
 }

@@ -1,0 +1,228 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using TorbeRo.Backup.Engine.Status;
+using TorbeRo.Base.Exceptions;
+
+namespace TorbeRo.Backup.Engine
+{
+    /// <summary>
+    /// The upload queue of a run: runs the operations handed to it in order, counts them in the
+    /// status, and holds while paused. An error that the storage itself gives (a missing bucket)
+    /// stops the queue.
+    /// </summary>
+    public class BackupFileQueue : IDisposable
+    {
+        private readonly Guid planId;
+        protected readonly UsageSnapshot Usage;
+        private readonly PlanStatus status;
+        private readonly List<BackupEntry> entries = new List<BackupEntry>();
+        private readonly Queue<BackupEntry> pending = new Queue<BackupEntry>();
+        private readonly object runLock = new object();
+        private CancelSource canceller;
+        private EventHandler relockHandlers;
+        private Ho stateHandlers;
+        private EventHandler<HE> changedHandlers;
+        private Exception fatal;
+        private bool paused;
+        private bool cancelled;
+        private int requests;
+        private long transferred;
+        private DateTime lastRunTime = DateTime.MinValue;
+
+        public BackupFileQueue(Guid planId, UsageSnapshot usage, PlanStatus status)
+        {
+            this.planId = planId;
+            Usage = usage;
+            this.status = status;
+        }
+
+        public void A(CancelSource cancelSource) { canceller = cancelSource; }
+
+        /// <summary>
+        /// Asked when the queue needs the plan lock taken again.
+        /// </summary>
+        public void A(EventHandler handler) { relockHandlers += handler; }
+
+        public void A(Ho handler) { stateHandlers += handler; }
+
+        public void A(EventHandler<HE> handler) { changedHandlers += handler; }
+
+        /// <summary>
+        /// Whether a retrieval from the archive is awaited, and when to look again; nothing is awaited here.
+        /// </summary>
+        public bool A(out DateTime nextCheck)
+        {
+            nextCheck = DateTime.MaxValue;
+            return false;
+        }
+
+        public List<BackupEntry> B() { return entries; }
+
+        public List<BackupEntry> GetEntries() { return B(); }
+
+        public IEnumerable<BackupEntry> GetCopyRequests() { return entries.Where(e => e.Kind == EngineEventKind.Completed).ToList(); }
+
+        public IEnumerable<BackupEntry> GetExistedFiles() { return entries.ToList(); }
+
+        public Exception a() { return fatal; }
+
+        public Exception GetException() { return a(); }
+
+        /// <summary>
+        /// Adds an operation; it runs at once unless the queue is paused.
+        /// </summary>
+        public void bm(BackupEntry entry)
+        {
+            lock (entries)
+            {
+                entries.Add(entry);
+                pending.Enqueue(entry);
+            }
+            Changed();
+            Process();
+        }
+
+        public void InvokeProcessCompleted(BackupEntry entry) { bm(entry); }
+
+        /// <summary>
+        /// Starts the copiers on what is queued.
+        /// </summary>
+        public void bN() { Process(); }
+
+        public void StartCopiers() { bN(); }
+
+        public void Complete() { bN(); }
+
+        public void ActualizeFilesLastVersion() { bN(); }
+
+        /// <summary>
+        /// Waits until every queued operation has run, or the queue is stopped.
+        /// </summary>
+        public void K()
+        {
+            while (paused && !IsCancelled)
+            {
+                Thread.Sleep(200);
+            }
+            Process();
+            lastRunTime = DateTime.Now;
+        }
+
+        public void Wait() { K(); }
+
+        public void Commit() { K(); }
+
+        public void UploadPurgedData() { K(); }
+
+        /// <summary>
+        /// Operations waiting in the queue.
+        /// </summary>
+        public int F() { lock (entries) { return pending.Count; } }
+
+        /// <summary>
+        /// Requests made of the storage.
+        /// </summary>
+        public int f() { return requests; }
+
+        /// <summary>
+        /// Bytes moved.
+        /// </summary>
+        public long G() { return transferred; }
+
+        public void I() { paused = true; }
+
+        public void i()
+        {
+            paused = false;
+            Process();
+        }
+
+        public void CancelTransfers() { cancelled = true; }
+
+        public DateTime GetLastRunTime() { return lastRunTime; }
+
+        public void BeginRound() { cancelled = false; }
+
+        public void CompleteScan() { Process(); }
+
+        public void EndRound() { K(); }
+
+        private bool IsCancelled
+        {
+            get { return cancelled || (canceller != null && canceller.IsCanceled); }
+        }
+
+        private void Process()
+        {
+            lock (runLock)
+            {
+                while (!paused && !IsCancelled && fatal == null)
+                {
+                    BackupEntry entry;
+                    lock (entries)
+                    {
+                        if (pending.Count == 0)
+                        {
+                            return;
+                        }
+                        entry = pending.Dequeue();
+                    }
+                    entry.Run();
+                    requests++;
+                    transferred += entry.TransferredSize;
+                    if (entry.Error is ContainerDoesNotExistException || entry.Error is InvalidBucketNameException)
+                    {
+                        fatal = entry.Error;
+                        if (stateHandlers != null)
+                        {
+                            stateHandlers(this, new HO(true));
+                        }
+                    }
+                    if (status != null && planId != Guid.Empty)
+                    {
+                        lock (status)
+                        {
+                            if (entry.Kind == EngineEventKind.Completed)
+                            {
+                                status.UploadedFileCount++;
+                                status.UploadedFileSize += entry.TransferredSize;
+                            }
+                            else
+                            {
+                                status.FailedFileCount++;
+                            }
+                            status.LastFile = entry.a();
+                        }
+                    }
+                    ErrorReporterHook(entry);
+                    Changed();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Records the operation in the plan's history of copies and errors.
+        /// </summary>
+        protected virtual void ErrorReporterHook(BackupEntry entry)
+        {
+            if (planId != Guid.Empty)
+            {
+                TorbeRo.Backup.BackupService.ErrorReporter.A(new TorbeRo.Backup.BackupService.ErrorEvent(entry, entry.Error == null ? null : entry.Error.Message));
+            }
+        }
+
+        private void Changed()
+        {
+            if (changedHandlers != null)
+            {
+                changedHandlers(this, new HE());
+            }
+        }
+
+        public virtual void Dispose()
+        {
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using TorbeRo.Backup.Engine.Plan;
+using TorbeRo.Base.Encryption;
+
+namespace TorbeRo.Backup.Engine
+{
+    /// <summary>
+    /// The storage options of one transfer, taken from a plan or set for a report upload.
+    /// </summary>
+    public class BackupOptions : IBackupFileSettings
+    {
+        public int EncryptionKeySize { get; set; }
+        public EncryptionAlgorithm EncryptionAlgorithm { get; set; }
+        public string EncryptionPassword { get; set; }
+        public bool UseCompression { get; set; }
+        public bool UseEncryption { get; set; }
+        public bool UseRRS { get; set; }
+        public bool UseServerSideEncryption { get; set; }
+        public string SSEKMSKeyID { get; set; }
+        public bool ForceFullApplyDiffSizeCondition { get; set; }
+        public int ForceFullDiffSizeCondition { get; set; }
+        public bool IsSimple { get; set; }
+    }
+}

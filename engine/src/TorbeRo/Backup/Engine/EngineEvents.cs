@@ -1,0 +1,25 @@
+using System;
+
+namespace TorbeRo.Backup.Engine
+{
+    /// <summary>
+    /// Events of the engine's configuration: raised when the settings change while a run goes on.
+    /// </summary>
+    public class EngineEvents
+    {
+        private static readonly EngineEvents instance = new EngineEvents();
+        private EventHandler<ConfigChangedArgs> changed;
+
+        public static EngineEvents A() { return instance; }
+
+        public void A(EventHandler<ConfigChangedArgs> handler) { changed += handler; }
+
+        public void RaiseChanged()
+        {
+            if (changed != null)
+            {
+                changed(this, new ConfigChangedArgs());
+            }
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace TorbeRo.Backup.Engine
+{
+    public class ErrorArgs : EventArgs
+    {
+        private readonly Exception error;
+
+        public ErrorArgs(Exception error) { this.error = error; }
+
+        public Exception a() { return error; }
+    }
+}

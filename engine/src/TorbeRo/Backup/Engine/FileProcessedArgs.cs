@@ -1,0 +1,13 @@
+using System;
+
+namespace TorbeRo.Backup.Engine
+{
+    public class FileProcessedArgs : EventArgs
+    {
+        private readonly string path;
+
+        public FileProcessedArgs(string path) { this.path = path; }
+
+        public string B() { return path; }
+    }
+}

@@ -1,0 +1,59 @@
+using TorbeRo.Backup.Engine.Cloud.Connection;
+using TorbeRo.Backup.Engine.PlanHistory;
+
+namespace TorbeRo.Backup.Engine
+{
+    /// <summary>
+    /// Reads an account's storage into its history when made, and answers what the history holds.
+    /// The switches say what a browser of the storage shows and skips.
+    /// </summary>
+    public class FileScanner : ConnectionSession
+    {
+        public FileScanner(BaseConnection connection, bool backup, bool fullScan) : base(connection)
+        {
+            Refresh();
+        }
+
+        public bool NeedScanFiles { get; set; }
+        public bool ShowDirectoriesToBrowser { get; set; }
+        public bool ExcludeMySQLLogFiles { get; set; }
+        public bool ExcludeMSSQLLogFiles { get; set; }
+        public bool DontUseStandBy { get; set; }
+        public bool CheckConnectionBeforeScan { get; set; }
+        public bool ExcludeOracleLogFiles { get; set; }
+
+        public void B(bool value) { NeedScanFiles = value; }
+        public void c(bool value) { ShowDirectoriesToBrowser = value; }
+        public void C(bool value) { ExcludeMySQLLogFiles = value; }
+        public void D(bool value) { ExcludeMSSQLLogFiles = value; }
+        public void d(bool value) { DontUseStandBy = value; }
+        public void b(bool value) { CheckConnectionBeforeScan = value; }
+        public void E(bool value) { ExcludeOracleLogFiles = value; }
+
+        /// <summary>
+        /// The account whose storage this is.
+        /// </summary>
+        public BaseConnection Catalog
+        {
+            get { return connection; }
+        }
+
+        public UsageSnapshot PlanHistory
+        {
+            get { return B(); }
+        }
+
+        /// <summary>
+        /// Bytes the account stores.
+        /// </summary>
+        public long G()
+        {
+            return B().a();
+        }
+
+        public HistoryObject GetPlanHistory(string historyPath)
+        {
+            return B().FindFile(historyPath);
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace TorbeRo.Backup.Engine
+{
+    /// <summary>
+    /// Whether a value is one of the candidates.
+    /// </summary>
+    public static class Lw
+    {
+        public static bool A(object value, object[] candidates)
+        {
+            return Array.IndexOf(candidates, value) >= 0;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace TorbeRo.Backup.Engine.Plan
+{
+    public enum DeletePlan
+    {
+        Keep,
+        DeletedAfterRun
+    }
+}

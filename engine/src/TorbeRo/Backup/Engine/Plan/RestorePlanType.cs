@@ -1,0 +1,11 @@
+namespace TorbeRo.Backup.Engine.Plan
+{
+    public enum RestorePlanType
+    {
+        Files,
+        SystemStateOnly,
+        OSDriverOnly,
+        VMOnly,
+        PostgreSQLOnly
+    }
+}

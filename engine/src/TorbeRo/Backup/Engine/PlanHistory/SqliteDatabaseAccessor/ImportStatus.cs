@@ -1,0 +1,13 @@
+namespace TorbeRo.Backup.Engine.PlanHistory.SqliteDatabaseAccessor
+{
+    /// <summary>
+    /// The state of an import job of a plan that sends its data on a device.
+    /// </summary>
+    public enum ImportStatus
+    {
+        ImportedDataToDevice,
+        WaitForImportMorePackets,
+        WaitForCompletion,
+        AbortImport
+    }
+}

@@ -1,0 +1,74 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+
+namespace TorbeRo.Backup.Engine.PlanHistory
+{
+    /// <summary>
+    /// The retention of a file backup plan: a file found deleted at its source (under the plan's
+    /// items) is marked deleted; when the plan deletes such files, its versions go once the plan's
+    /// delay (days) has passed, and until then it is kept as a delayed item.
+    /// </summary>
+    public class fu : DeleteTaskBase
+    {
+        private readonly TorbeRo.Backup.Engine.Plan.Plan plan;
+        private readonly FileScanner scanner;
+        private readonly Mutex planLock;
+
+        public fu(TorbeRo.Backup.Engine.Plan.Plan plan, FileScanner scanner, Mutex planLock)
+        {
+            this.plan = plan;
+            this.scanner = scanner;
+            this.planLock = planLock;
+        }
+
+        public override IEnumerable<FileToDelete> bi()
+        {
+            string[] roots = plan.Items.Select(i => HistoryPathHelper.GetHistoryPathFromLocal(Path.GetFullPath(i.Path), null, null)).ToArray();
+            foreach (File file in scanner.B().GetFiles())
+            {
+                if (Canceller != null && Canceller.IsCanceled)
+                {
+                    yield break;
+                }
+                if (!roots.Any(r => file.Path == r || file.Path.StartsWith(r + "/", StringComparison.Ordinal)))
+                {
+                    continue;
+                }
+                string local = HistoryPathHelper.GetLocalPathFromHistory(file.Path);
+                if (System.IO.File.Exists(local))
+                {
+                    continue;
+                }
+                scanner.B().MarkDeleted(file, true);
+                if (!plan.DeleteCloudVersionIfDeletedLocally)
+                {
+                    continue;
+                }
+                DelayedPurgeItem item = new DelayedPurgeItem(file.Path, file.DeletedUtc.Value);
+                int days = item.A(plan.ActualRetentionDelay);
+                if (days > 0)
+                {
+                    Delayed.Add(item);
+                    DaysLeft = Math.Min(DaysLeft, days);
+                    continue;
+                }
+                foreach (FileToDelete version in A(file, false))
+                {
+                    yield return version;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The versions of the file to delete: all of them, or all but the last when keepLast.
+        /// </summary>
+        public IEnumerable<FileToDelete> A(File file, bool keepLast)
+        {
+            int count = keepLast ? file.Versions.Count - 1 : file.Versions.Count;
+            return file.Versions.Take(Math.Max(count, 0)).Select(v => new FileToDelete(v)).ToList();
+        }
+    }
+}

@@ -1,0 +1,223 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using TorbeRo.Backup.BackupService;
+using TorbeRo.Backup.Engine.Cloud;
+using TorbeRo.Backup.Engine.PlanHistory;
+using TorbeRo.Backup.Engine.Utils.Report;
+
+namespace TorbeRo.Backup.Engine.Status
+{
+    /// <summary>
+    /// A restore: the versions chosen (by filter, by version, or with a folder of their own) are
+    /// fetched from their account, unpacked and written under Destination (keeping their history
+    /// path) or back at their first place. Each file gives a download record; a failed one carries
+    /// its error.
+    /// </summary>
+    public class RestoreSession : IDisposable
+    {
+        private readonly Guid planId;
+        private readonly List<KeyValuePair<FileVersion, string>> items = new List<KeyValuePair<FileVersion, string>>();
+        private readonly List<BackupEntry> errors = new List<BackupEntry>();
+        private PlanStatus status;
+        private string password;
+        private bool cancelled;
+        private bool missing;
+        private int writeFailures;
+
+        public RestoreSession(Guid planId)
+        {
+            this.planId = planId;
+        }
+
+        public string Destination { get; set; }
+        public bool RenameExistingFiles { get; set; }
+
+        /// <summary>
+        /// Overwrite an existing file only with a newer version.
+        /// </summary>
+        public bool OverrideExisting { get; set; }
+        public bool RestoreToCurrentPath { get; set; }
+        public DateTime PointInTime { get; set; }
+        public bool SkipExisting { get; set; }
+
+        public void A(PlanStatus planStatus) { status = planStatus; }
+
+        public void a(string decryptionPassword) { password = decryptionPassword; }
+
+        public void i() { cancelled = true; }
+
+        /// <summary>
+        /// The files whose download failed.
+        /// </summary>
+        public BackupEntry[] E() { return errors.ToArray(); }
+
+        /// <summary>
+        /// Files that could not be written at the destination.
+        /// </summary>
+        public int d() { return writeFailures; }
+
+        /// <summary>
+        /// Whether something asked for was not in the storage.
+        /// </summary>
+        public bool H() { return missing; }
+
+        public void DescriptionOnLastItem(bool notFound) { missing |= notFound; }
+
+        public void SetItems(List<BackupFileBase> versions)
+        {
+            versions.OfType<FileVersion>().ToList().ForEach(v => Add(v, null, null));
+        }
+
+        public void SetItems(List<IDestinationObject> versions)
+        {
+            versions.OfType<FileVersion>().ToList().ForEach(v => Add(v, null, null));
+        }
+
+        /// <summary>
+        /// The version goes to the folder under destination (null: the restore's own target).
+        /// </summary>
+        public void Add(BackupFileBase version, string destination, string relativeFolder)
+        {
+            FileVersion file = (FileVersion)version;
+            string target = destination == null ? null : Path.Combine(Path.Combine(destination, relativeFolder ?? string.Empty), Path.GetFileName(file.HistoryPath));
+            items.Add(new KeyValuePair<FileVersion, string>(file, target));
+        }
+
+        /// <summary>
+        /// Every file under the filter's paths, at the version of the point in time (the latest when none is set).
+        /// </summary>
+        public void Add(FileFilter filter)
+        {
+            foreach (string local in filter.BrowseTo)
+            {
+                string root = HistoryPathHelper.GetHistoryPathFromLocal(local, null, null);
+                bool found = false;
+                foreach (TorbeRo.Backup.Engine.PlanHistory.File file in filter.Scanner.B().GetFiles())
+                {
+                    if (file.Path != root && !file.Path.StartsWith(root + "/", StringComparison.Ordinal))
+                    {
+                        continue;
+                    }
+                    FileVersion version = file.Versions.LastOrDefault(v => PointInTime <= DateTime.MinValue || v.UploadDateUTC <= PointInTime.ToUniversalTime());
+                    if (version != null)
+                    {
+                        items.Add(new KeyValuePair<FileVersion, string>(version, null));
+                        found = true;
+                    }
+                }
+                missing |= !found;
+            }
+        }
+
+        /// <summary>
+        /// Performs the restore.
+        /// </summary>
+        public void Prepare()
+        {
+            foreach (FileVersion version in items.Select(i => i.Key))
+            {
+                Count(s => { s.FileCount++; s.ScannedFileCount++; s.DataSize += version.OriginalSize ?? version.CompressedSize; });
+            }
+            foreach (KeyValuePair<FileVersion, string> item in items)
+            {
+                if (cancelled)
+                {
+                    return;
+                }
+                Restore(item.Key, item.Value ?? GetTarget(item.Key));
+            }
+        }
+
+        private string GetTarget(FileVersion version)
+        {
+            string local = HistoryPathHelper.GetLocalPathFromHistory(version.HistoryPath);
+            if (RestoreToCurrentPath || string.IsNullOrEmpty(Destination))
+            {
+                return local;
+            }
+            return Path.Combine(Destination, version.HistoryPath.Replace('/', Path.DirectorySeparatorChar));
+        }
+
+        private void Restore(FileVersion version, string target)
+        {
+            BackupEntry entry = new BackupEntry();
+            entry.HistoryPath = version.HistoryPath;
+            entry.SourcePath = target;
+            if (System.IO.File.Exists(target) && (SkipExisting || (OverrideExisting && System.IO.File.GetLastWriteTimeUtc(target) >= version.ModifyDateUTC)))
+            {
+                return;
+            }
+            string fetched = Path.GetTempFileName();
+            string unpacked = Path.GetTempFileName();
+            try
+            {
+                StorageAccess storage = new StorageAccess(EngineSettings.Instance.GetAccountByID(version.AccountID));
+                storage.Get(version.Key, fetched);
+                StoredObjectFormat.Unpack(fetched, unpacked, version.IsCompressed, version.IsEncrypted, password);
+                entry.TransferredSize = new FileInfo(fetched).Length;
+            }
+            catch (Exception e)
+            {
+                entry.Error = e;
+                entry.Kind = EngineEventKind.Error;
+                errors.Add(entry);
+                Record(version, e.Message);
+                Delete(fetched, unpacked);
+                return;
+            }
+            try
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                if (System.IO.File.Exists(target) && RenameExistingFiles)
+                {
+                    System.IO.File.Move(target, target + "." + DateTime.Now.ToString("yyyyMMddHHmmss") + ".old");
+                }
+                System.IO.File.Copy(unpacked, target, true);
+                System.IO.File.SetLastWriteTimeUtc(target, version.ModifyDateUTC);
+                Count(s => { s.UploadedFileCount++; s.UploadedFileSize += entry.TransferredSize; s.LastFile = target; });
+                Record(version, null);
+            }
+            catch (Exception e)
+            {
+                writeFailures++;
+                Count(s => s.FailedFileCount++);
+                Record(version, e.Message);
+            }
+            finally
+            {
+                Delete(fetched, unpacked);
+            }
+        }
+
+        private void Record(FileVersion version, string error)
+        {
+            ErrorReporter.A(new ErrorEvent(EngineSettings.Instance.GetAccountByID(version.AccountID), error, OperationTypes.Download, version.HistoryPath,
+                version.CompressedSize, planId, version.ModifyDateUTC, 0));
+        }
+
+        private void Count(Action<PlanStatus> change)
+        {
+            if (status != null)
+            {
+                lock (status)
+                {
+                    change(status);
+                }
+            }
+        }
+
+        private static void Delete(params string[] files)
+        {
+            foreach (string file in files)
+            {
+                System.IO.File.Delete(file);
+            }
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using System;
+using System.Globalization;
+
+namespace TorbeRo.Backup.Engine.Status
+{
+    public static class SizeFormatter
+    {
+        private static readonly string[] Units = { "bytes", "KB", "MB", "GB", "TB" };
+
+        /// <summary>
+        /// "1.5 MB"-style text of a byte count.
+        /// </summary>
+        public static string A(long size)
+        {
+            double value = size;
+            int unit = 0;
+            while (value >= 1024 && unit < Units.Length - 1)
+            {
+                value /= 1024;
+                unit++;
+            }
+            return unit == 0 ? size + " bytes" : value.ToString("0.##", CultureInfo.CurrentCulture) + " " + Units[unit];
+        }
+
+        public static string Format(long size) { return A(size); }
+
+        public static string a(TimeSpan span) { return span.ToString(@"d\.hh\:mm\:ss"); }
+
+        public static string b(DateTime time) { return time.ToString(CultureInfo.CurrentCulture); }
+
+        public static string A(TorbeRo.Backup.Engine.PlanHistory.SqliteDatabaseAccessor.ImportStatus status) { return status.ToString(); }
+
+        public static string A(TorbeRo.S3Client.ImportExport.Data.JobLocationStatus status) { return status.ToString(); }
+
+        public static string A(TorbeRo.S3Client.ImportExport.Data.JobProgressStatus status) { return status.ToString(); }
+    }
+}

@@ -1,0 +1,10 @@
+namespace TorbeRo.Backup.Engine.WebService
+{
+    public enum ActionCommandResult
+    {
+        NotExecuted,
+        Failed,
+        Fail = Failed,
+        Success
+    }
+}

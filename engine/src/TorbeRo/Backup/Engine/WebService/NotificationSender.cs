@@ -1,0 +1,103 @@
+using System;
+using System.Net.Mail;
+using System.Text;
+
+namespace TorbeRo.Backup.Engine.WebService
+{
+    /// <summary>
+    /// The mail of a run through the user's own mail server (the notification settings' Server,
+    /// "host[:port]", to their Email). The setters fill it; the statistics call sends it.
+    /// </summary>
+    public class NotificationSender
+    {
+        private readonly StringBuilder body = new StringBuilder();
+        private string subject;
+        private string planName;
+        private bool success;
+        private bool hasHtmlReport;
+        private int delayPurgeFiles;
+        private int daysLeftToPurge;
+
+        private void Line(string caption, string value)
+        {
+            if (!string.IsNullOrEmpty(value))
+            {
+                body.AppendLine(caption + ": " + value);
+            }
+        }
+
+        public void B(string errors) { Line("Errors", errors); }
+        public void b(string name) { planName = name; Line("Plan", name); }
+        public void C(string computer) { Line("Computer", computer); }
+        public void c(string bucket) { Line("Bucket", bucket); }
+        public void D(string duration) { Line("Duration", duration); }
+        public void d(string version) { Line("Version", version); }
+        public void E(string alias) { Line("Product", alias); }
+        public void e(string command) { Line("Pre-action", command); }
+        public void F(string result) { Line("Pre-action result", result); }
+        public void f(string error) { Line("Pre-action error", error); }
+        public void G(string command) { Line("Post-action", command); }
+        public void g(string result) { Line("Post-action result", result); }
+        public void H(string error) { Line("Post-action error", error); }
+        public void h(string threshold) { Line("Cost threshold", threshold); }
+        public void I(string warning) { Line("Cost warning", warning); }
+        public void i(string productId) { Line("Product ID", productId); }
+        public void J(string runOn) { Line("Run on", runOn); }
+        public void A(bool succeeded) { success = succeeded; }
+        public void j(string mailSubject) { subject = mailSubject; }
+        public void a(bool withHtmlReport) { hasHtmlReport = withHtmlReport; }
+        public void A(int files) { delayPurgeFiles = files; }
+        public void SetDelayPurgeFiles(int files) { A(files); }
+        public void a(int days) { daysLeftToPurge = days; }
+        public void SetDaysLeftToPurge(int days) { a(days); }
+
+        /// <summary>
+        /// Adds the statistics of the run and sends the mail.
+        /// </summary>
+        public void A(int copied, int failed, int scanned, int toBackup, long copiedSize, long toBackupSize, long scannedSize, int daysToPurge, int daysToDelete,
+            long diffSize, bool awsImport, bool importToDisk, string importStatus, string jobId, string jobCreated, string locationStatus, string progressStatus, string reportUrl)
+        {
+            body.AppendLine(string.Format("Files copied: {0} ({1} bytes), failed: {2}, scanned: {3} ({4} bytes), to back up: {5} ({6} bytes)",
+                copied, copiedSize, failed, scanned, scannedSize, toBackup, toBackupSize));
+            if (diffSize > 0)
+            {
+                body.AppendLine("Differential data: " + diffSize + " bytes");
+            }
+            if (delayPurgeFiles > 0)
+            {
+                body.AppendLine(string.Format("Files kept before deletion: {0}, deleted in {1} days", delayPurgeFiles, daysLeftToPurge));
+            }
+            if (awsImport)
+            {
+                body.AppendLine(string.Format("Import job {0} ({1}), created {2}: {3}, {4}, {5}", jobId, importToDisk ? "to disk" : "online", jobCreated, importStatus, locationStatus, progressStatus));
+            }
+            Line("Detailed report", hasHtmlReport ? reportUrl : null);
+            Send();
+        }
+
+        public void FillBackupStatistics(int copied, int failed, int scanned, int toBackup, long copiedSize, long toBackupSize, long scannedSize, int daysToPurge, int daysToDelete,
+            long diffSize, bool awsImport, bool importToDisk, string importStatus, string jobId, string jobCreated, string locationStatus, string progressStatus, string reportUrl)
+        {
+            A(copied, failed, scanned, toBackup, copiedSize, toBackupSize, scannedSize, daysToPurge, daysToDelete, diffSize, awsImport, importToDisk, importStatus, jobId, jobCreated, locationStatus, progressStatus, reportUrl);
+        }
+
+        public void AddArguments(int copied, int failed, int scanned, int toBackup, long copiedSize, long toBackupSize, long scannedSize, int daysToPurge, int daysToDelete,
+            long diffSize, bool awsImport, bool importToDisk, string importStatus, string jobId, string jobCreated, string locationStatus, string progressStatus, string reportUrl)
+        {
+            A(copied, failed, scanned, toBackup, copiedSize, toBackupSize, scannedSize, daysToPurge, daysToDelete, diffSize, awsImport, importToDisk, importStatus, jobId, jobCreated, locationStatus, progressStatus, reportUrl);
+        }
+
+        private void Send()
+        {
+            TorbeRo.Backup.Engine.Utils.NotificationSettings settings = EngineSettings.Instance.NotificationSettings;
+            string[] server = (settings.Server ?? string.Empty).Split(':');
+            using (SmtpClient client = new SmtpClient(server[0], server.Length > 1 ? int.Parse(server[1]) : 25))
+            using (MailMessage message = new MailMessage(settings.Email, settings.Email))
+            {
+                message.Subject = string.IsNullOrEmpty(subject) ? string.Format("{0}: {1}", planName, success ? "Success" : "Failed") : subject;
+                message.Body = body.ToString();
+                client.Send(message);
+            }
+        }
+    }
+}

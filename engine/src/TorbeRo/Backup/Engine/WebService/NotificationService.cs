@@ -1,0 +1,10 @@
+namespace TorbeRo.Backup.Engine.WebService
+{
+    public static class NotificationService
+    {
+        public static void BackupFilesNotification(BackupNotificationFiles notification)
+        {
+            Notification2.Send(notification);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace TorbeRo.Backup.Engine.WebService
+{
+    public enum PlanTypes
+    {
+        FileBackup,
+        ImageBackup
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using TorbeRo.Backup.Engine.Status;
+
+namespace TorbeRo.Backup.Engine
+{
+    /// <summary>
+    /// The upload queue of a file backup plan.
+    /// </summary>
+    public class fs : BackupFileQueue
+    {
+        public fs(Guid planId, UsageSnapshot usage, PlanStatus status) : base(planId, usage, status)
+        {
+        }
+    }
+}
