@@ -326,6 +326,6 @@ public class DisplayFormatter
 
     public static string FormatSize(long size)
     {
-        return SizeFormatter.A(size);
+        return TorbeRo.Backup.Engine.Status.SizeFormatter.A(size);
     }
 }

@@ -18,6 +18,27 @@ namespace TorbeRo.Backup.Engine
         public const string SupportEmail = "support@localhost";
         public const string ProductID = "TorbeRoBackup";
         public const string ZipLogFilename = "Logs.zip";
+        public static string OnlineHelpUrl = "http://localhost/help";
+
+        private static readonly System.Threading.ManualResetEvent uiInitialized = new System.Threading.ManualResetEvent(false);
+
+        public static bool IsUIInitialized()
+        {
+            return uiInitialized.WaitOne(0);
+        }
+
+        /// <summary>
+        /// The console's window is up: engine events may touch it from now on.
+        /// </summary>
+        public static void UIInitWaitNoMoreRequired()
+        {
+            uiInitialized.Set();
+        }
+
+        public static void WaitForUIInitialization()
+        {
+            uiInitialized.WaitOne();
+        }
 
         private static string defaultSettingsFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), ProductName);
         private static EngineSettings instance;
@@ -153,13 +174,6 @@ namespace TorbeRo.Backup.Engine
         public static string GetEngineVersion()
         {
             return typeof(EngineSettings).Assembly.GetName().Version.ToString();
-        }
-
-        /// <summary>
-        /// The settings are read when first used; nothing waits for a user interface.
-        /// </summary>
-        public static void UIInitWaitNoMoreRequired()
-        {
         }
 
         public int LogInMemoryEventListSize { get; set; } = 1000;

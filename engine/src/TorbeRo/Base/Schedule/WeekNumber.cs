@@ -10,6 +10,8 @@ namespace TorbeRo.Base.Schedule
         Third,
         Fourth,
         Fifth,
-        Last
+        Last,
+        Penultimate,
+        ForthLast = Penultimate
     }
 }

@@ -55,10 +55,10 @@ namespace TorbeRo.Backup.Console.Controls
                         ));
 
             }
-            else
+            else if (GetStyle(ControlStyles.UserPaint))
             {
                 // Once the tree holds anything else, custom painting is switched off for good and
-                // a native repaint is asked for; it is never switched back on here.
+                // a native repaint is asked for once (under Mono that repaint comes back here).
                 SetStyle(ControlStyles.UserPaint, false);
                 Refresh();
             }

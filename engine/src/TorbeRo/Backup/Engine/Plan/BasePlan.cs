@@ -17,6 +17,9 @@ namespace TorbeRo.Backup.Engine.Plan
     [XmlInclude(typeof(Plan))]
     [XmlInclude(typeof(BaseGarneVioPlan))]
     [XmlInclude(typeof(RestorePlan))]
+    [XmlInclude(typeof(BackupDatabasePlan)), XmlInclude(typeof(BackupPostgreSQLPlan)), XmlInclude(typeof(BackupSystemImagePlan))]
+    [XmlInclude(typeof(GarneVioPlan)), XmlInclude(typeof(Cloud2GarneVioPlan)), XmlInclude(typeof(Exchange.BackupExchangePlan))]
+    [XmlInclude(typeof(VM.BackupVirtualMachinesESXiPlan)), XmlInclude(typeof(VM.BackupVirtualMachinesHyperVPlan))]
     public class BasePlan
     {
         /// <summary>
@@ -39,6 +42,84 @@ namespace TorbeRo.Backup.Engine.Plan
         public NotificationSettings Notification { get; set; } = new NotificationSettings();
         public WindowsEventLogNotificationSettings WindowsEventLogNotification { get; set; } = new WindowsEventLogNotificationSettings();
         public bool UseEncryption { get; set; }
+
+        public event EventHandler<PlanChangedEventArgs> PlanChanged;
+        public event EventHandler<StatusChangedEventArgs> StatusChanged;
+
+        public void RaisePlanChanged()
+        {
+            PlanChanged?.Invoke(this, new PlanChangedEventArgs(this));
+        }
+
+        public void RaiseStatusChanged()
+        {
+            StatusChanged?.Invoke(this, new StatusChangedEventArgs());
+        }
+
+        /// <summary>
+        /// Asks the plan's runner to stop, through the plan's flag.
+        /// </summary>
+        public void Stop()
+        {
+            PlanFlagStore.A(new PlanFlag(ID) { ForceInterrupt = true });
+        }
+
+        /// <summary>
+        /// The next time the schedule runs the plan; DateTime.MinValue when it has none.
+        /// </summary>
+        public DateTime GetNextRunTime()
+        {
+            ScheduleSettings s = Schedule;
+            DateTime now = DateTime.Now;
+            if (s == null || !s.Enabled)
+            {
+                return DateTime.MinValue;
+            }
+            if (s.RecurType == RecurType.Once)
+            {
+                return s.OnceDate > now ? s.OnceDate : DateTime.MinValue;
+            }
+            for (int day = 0; day < 400; day++)
+            {
+                DateTime d = now.Date.AddDays(day);
+                DateTime t = d.Add(new TimeSpan(s.Hour, s.Minutes, s.Seconds));
+                if (t > now && RunsOn(s, d))
+                {
+                    return t;
+                }
+            }
+            return DateTime.MinValue;
+        }
+
+        private static bool RunsOn(ScheduleSettings s, DateTime d)
+        {
+            switch (s.RecurType)
+            {
+                case RecurType.Daily:
+                    return true;
+                case RecurType.Weekly:
+                    return s.WeekDays.Contains(d.DayOfWeek);
+                case RecurType.DayOfMonth:
+                    return d.Day == Math.Min(s.DayOfMonth, DateTime.DaysInMonth(d.Year, d.Month));
+                case RecurType.Monthly:
+                    if (d.DayOfWeek != s.DayOfWeek)
+                    {
+                        return false;
+                    }
+                    int week = (d.Day - 1) / 7;
+                    int left = (DateTime.DaysInMonth(d.Year, d.Month) - d.Day) / 7;
+                    switch (s.WeekNumber)
+                    {
+                        case WeekNumber.Last:
+                            return left == 0;
+                        case WeekNumber.Penultimate:
+                            return left == 1;
+                        default:
+                            return week == (int)s.WeekNumber;
+                    }
+            }
+            return false;
+        }
 
         /// <summary>
         /// The status the plan runner last saved for this plan; null when the plan never ran.

@@ -3,6 +3,12 @@ namespace TorbeRo.Backup.Engine.Plan
     public enum DeletePlan
     {
         Keep,
-        DeletedAfterRun
+        DeletedAfterRun,
+        Never = Keep,
+        DeleteAfterRun = DeletedAfterRun,
+        Immediately = DeletedAfterRun,
+        WhenRestoreSucceeds,
+        WhenRestoreFails,
+        WhenRestoreCompletes
     }
 }

@@ -242,7 +242,7 @@ namespace TorbeRo.Backup.Console.Controls.Pages
             {
                 foreach (PlanController plan in m_cmbPlansDataSources)
                 {
-                    plan.Plan().PlanChanged -= this.OnPlanChanged;
+                    plan.Plan.PlanChanged -= this.OnPlanChanged;
                 }
             }
 
@@ -445,7 +445,7 @@ namespace TorbeRo.Backup.Console.Controls.Pages
             OperationTypeItem selectedOperationType = (OperationTypeItem)cmbOperationTypes.SelectedItem;
             TimePeriodItem selectedTimePeriod = (TimePeriodItem)cmbPeriod.SelectedItem;
             // Index 0 is "All plans", sent as Guid.Empty.
-            Guid planId = (cmbPlans.SelectedIndex != 0) ? ((PlanController)cmbPlans.SelectedItem).Plan().ID : Guid.Empty;
+            Guid planId = (cmbPlans.SelectedIndex != 0) ? ((PlanController)cmbPlans.SelectedItem).Plan.ID : Guid.Empty;
 
             try
             {
@@ -1282,7 +1282,7 @@ namespace TorbeRo.Backup.Console.Controls.Pages
             this.cmbPlans.DrawMode = System.Windows.Forms.DrawMode.OwnerDrawFixed;
             this.cmbPlans.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cmbPlans.FormattingEnabled = true;
-            this.cmbPlans.ItemImages(this.imageList);
+            this.cmbPlans.ItemImages = this.imageList;
             resources.ApplyResources(this.cmbPlans, "cmbPlans");
             this.cmbPlans.Name = "cmbPlans";
             this.cmbPlans.SelectedIndexChanged += new System.EventHandler(this.cmbPlans_SelectedIndexChanged);

@@ -11,6 +11,14 @@ namespace TorbeRo.Backup.Engine.Utils.Report
         Download,
         MSSQLBackup,
         BackupBeforeActionCommand,
-        BackupAfterActionCommand
+        BackupAfterActionCommand,
+        Backup = Copy,
+        Purge = Delete,
+        Restore = Download,
+        PreAction = BackupBeforeActionCommand,
+        PostAction = BackupAfterActionCommand,
+        Collect = 7,
+        Disk_Image,
+        Move
     }
 }

@@ -1,0 +1,35 @@
+using System.Windows.Forms;
+using TorbeRo.Backup.Engine.Cloud.Connection;
+using TorbeRo.Backup.Engine.Plan;
+using TorbeRo.Backup.Engine.Plan.Exchange;
+using TorbeRo.Backup.Engine.Plan.VM;
+
+// Placeholders, so that the main window compiles before these first-commit classes do: each one goes when its
+// own file (PlanWizardBase.cs, the edit wizards, CloudProviderRegistry.cs, GoogleInteractiveAuthenticationForm.cs)
+// leaves the exclusion list. They open nothing and name no storage.
+public class PlanWizardBase
+{
+    public DialogResult ShowWizard(IWin32Window parent) { return DialogResult.Cancel; }
+    public bool IsFinishChecked() { return false; }
+}
+public class EditBackupExchangePlanWizard : PlanWizardBase { public EditBackupExchangePlanWizard(BackupExchangePlan p) { } }
+public class EditPostgreSqlPlanWizard : PlanWizardBase { public EditPostgreSqlPlanWizard(BackupPostgreSQLPlan p) { } }
+public class EditBackupSystemImagePlanWizard : PlanWizardBase { public EditBackupSystemImagePlanWizard(BackupSystemImagePlan p) { } }
+public class DatabasePlanDialog : PlanWizardBase { public DatabasePlanDialog(BackupDatabasePlan p) { } }
+public class EditBackupWizard2 : PlanWizardBase { public EditBackupWizard2(GarneVioPlan p) { } }
+public class EditGarneVioPlanWizard : PlanWizardBase { public EditGarneVioPlanWizard(Cloud2GarneVioPlan p) { } }
+public class EditVMwareBackupPlanWizard : PlanWizardBase { public EditVMwareBackupPlanWizard(BackupVirtualMachinesESXiPlan p) { } }
+public class EditHyperVBackupWizard : PlanWizardBase { public EditHyperVBackupWizard(BackupVirtualMachinesHyperVPlan p) { } }
+public static class CloudProviderRegistry { public static string GetStorageLabel(BaseConnection c) { return string.Empty; } }
+namespace TorbeRo.Backup.Console.Wizard.CreateBackupPlan
+{
+    public class EditBackupPlanWizard : PlanWizardBase { public EditBackupPlanWizard(TorbeRo.Backup.Engine.Plan.Plan p) { } }
+}
+namespace TorbeRo.Shared.Dialogs
+{
+    public class GoogleInteractiveAuthenticationForm : Form
+    {
+        public Control ConsoleForm { get; set; }
+        public string[] GetAuthToken(string clientId, string secretKey, string scope) { return null; }
+    }
+}

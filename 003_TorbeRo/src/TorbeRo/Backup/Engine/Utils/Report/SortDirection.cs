@@ -1,0 +1,8 @@
+namespace TorbeRo.Backup.Engine.Utils.Report
+{
+    public enum SortDirection
+    {
+        Ascending,
+        Descending,
+    }
+}

@@ -1,0 +1,9 @@
+namespace TorbeRo.Backup.Engine.Plan
+{
+    /// <summary>
+    /// A PostgreSQL backup plan.
+    /// </summary>
+    public class BackupPostgreSQLPlan : BaseBackupPlan
+    {
+    }
+}

@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using TorbeRo.Backup.Engine.Plan;
+
+namespace TorbeRo.Backup.Engine
+{
+    /// <summary>
+    /// The plans of the settings folder as the console works with them; PlansChanged tells of every plan
+    /// saved, added or deleted through it.
+    /// </summary>
+    public static class PlanManager
+    {
+        public static event EventHandler<PlanChangedEventArgs> PlansChanged;
+
+        public static IEnumerable<BasePlan> GetPlans()
+        {
+            return PlanStore.GetPlans();
+        }
+
+        public static void SavePlan(BasePlan plan)
+        {
+            PlanStore.Save(plan);
+            plan.RaisePlanChanged();
+            PlansChanged?.Invoke(null, new PlanChangedEventArgs(plan));
+        }
+
+        public static void UpdatePlan(BasePlan plan)
+        {
+            SavePlan(plan);
+        }
+
+        public static void DeletePlan(BasePlan plan)
+        {
+            PlanStore.Delete(plan);
+            PlansChanged?.Invoke(null, new PlanChangedEventArgs(plan));
+        }
+
+        /// <summary>
+        /// What the clone dialog offers: the names already taken.
+        /// </summary>
+        public static object GetPlanDataToClone(BasePlan plan)
+        {
+            List<string> names = new List<string>();
+            foreach (BasePlan p in GetPlans())
+            {
+                names.Add(p.Name);
+            }
+            return names;
+        }
+
+        public static void CreateClonePlan(BasePlan plan)
+        {
+            SavePlan(plan);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace TorbeRo.Backup.Engine.Status
+{
+    public class StatusChangedEventArgs : EventArgs
+    {
+    }
+}

@@ -1,0 +1,134 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Mono.Data.Sqlite;
+using TorbeRo.Backup.Console;
+using TorbeRo.Backup.Console.Controls;
+using TorbeRo.Backup.Console.Controls.Pages;
+using TorbeRo.Backup.Console.Controls.TabControl;
+using TorbeRo.Backup.Engine;
+using TorbeRo.Backup.Engine.Plan;
+using TorbeRo.Backup.Engine.Utils.Report;
+using Xunit;
+
+namespace TorbeRo.Tests.Console
+{
+    [Collection("settings folder")]
+    public class MainWindowTests
+    {
+        private static readonly Guid PlanA = Guid.NewGuid(), PlanB = Guid.NewGuid();
+
+        private static void UseTempSettings()
+        {
+            EngineSettings.DefaultSettingsFolder = Path.Combine(Path.GetTempPath(), "mainwin-" + Guid.NewGuid().ToString("N"));
+        }
+
+        private static void AddEvent(long run, Guid plan, OperationTypes type, string message, string file, long size, DateTime time)
+        {
+            Directory.CreateDirectory(EngineSettings.DefaultSettingsFolder);
+            using (var c = new SqliteConnection("Data Source=" + Path.Combine(EngineSettings.DefaultSettingsFolder, "history.db")))
+            {
+                c.Open();
+                new SqliteCommand("CREATE TABLE IF NOT EXISTS events (id INTEGER PRIMARY KEY, run INTEGER, plan TEXT NOT NULL, account TEXT, "
+                    + "operation INTEGER NOT NULL, message TEXT, file TEXT, size INTEGER, time INTEGER NOT NULL)", c).ExecuteNonQuery();
+                var insert = new SqliteCommand("INSERT INTO events (run, plan, operation, message, file, size, time) VALUES (@r, @p, @o, @m, @f, @s, @t)", c);
+                insert.Parameters.AddWithValue("@r", run);
+                insert.Parameters.AddWithValue("@p", plan.ToString());
+                insert.Parameters.AddWithValue("@o", (int)type);
+                insert.Parameters.AddWithValue("@m", message);
+                insert.Parameters.AddWithValue("@f", file);
+                insert.Parameters.AddWithValue("@s", size);
+                insert.Parameters.AddWithValue("@t", time.Ticks);
+                insert.ExecuteNonQuery();
+            }
+        }
+
+        private static void Pump()
+        {
+            for (int i = 0; i < 20; i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
+        [Fact]
+        public void TheWindowShowsEachTabACardPerPlanAndItsRunStopAndHistory()
+        {
+            UseTempSettings();
+            PlanManager.SavePlan(new Plan { ID = PlanA, Name = "Documents" });
+            PlanManager.SavePlan(new RestorePlan { ID = PlanB, Name = "Restore documents" });
+            using (var form = new ConsoleForm())
+            {
+                form.Show();
+                Pump();
+                var main = form.MainControl;
+                foreach (MainControlTab tab in new[] { MainControlTab.BackupPlans, MainControlTab.RestorePlans, MainControlTab.Storage, MainControlTab.Welcome })
+                {
+                    main.SelectTab(tab);
+                    Pump();
+                    Assert.Equal(tab, main.SelectedTab);
+                }
+                Assert.Single(Cards(main.backupPlansPage));
+                Assert.Single(Cards(main.restorePlansPage));
+
+                PlanController controller = ErrorReporter.Backup().Plans.Single();
+                controller.StartPlan(form);
+                Assert.True(File.Exists(TorbeRo.Backup.Engine.Status.PlanStatus.GetFileName(PlanA)));
+                controller.StopPlan();
+                Assert.Contains("True", File.ReadAllLines(Path.Combine(EngineSettings.DefaultSettingsFolder, "Flags", PlanA + ".flag"))[4]);
+
+                var clone = controller.Plan.CreatePlanCopy();
+                clone.Name = "Documents 2";
+                PlanManager.CreateClonePlan(clone);
+                Pump();
+                Assert.Equal(2, Cards(main.backupPlansPage).Count());
+                PlanManager.DeletePlan(clone);
+                Pump();
+                Assert.Single(Cards(main.backupPlansPage));
+            }
+        }
+
+        private static System.Collections.Generic.IEnumerable<PlanControl> Cards(Control page)
+        {
+            return page.Controls.OfType<Control>().SelectMany(c => c.Controls.OfType<PlanControl>());
+        }
+
+        [Fact]
+        public void HistoryFiltersByPlanTypeFailureAndPeriodSortsAndExports()
+        {
+            UseTempSettings();
+            DateTime now = DateTime.Now;
+            AddEvent(1, PlanA, OperationTypes.Backup, null, "old.txt", 30, now.AddDays(-3));
+            AddEvent(2, PlanA, OperationTypes.Backup, "Access denied", "locked.txt", 5, now.AddMinutes(-5));
+            AddEvent(2, PlanA, OperationTypes.Purge, null, "gone.txt", 20, now.AddMinutes(-4));
+            AddEvent(7, PlanB, OperationTypes.Restore, null, "back.txt", 1, now.AddMinutes(-3));
+            var byTime = new ReportOrdering();
+            byTime.SetSortKey(SortKey.DateTime);
+
+            Assert.Equal(new[] { "back.txt", "gone.txt", "locked.txt", "old.txt" },
+                ReportQuery.CreateReport(OperationTypes.All, false, DateTime.MinValue, byTime).Select(i => i.GetFileName()));
+            Assert.Equal(new[] { "back.txt", "gone.txt", "locked.txt" },
+                ReportQuery.CreateReport(OperationTypes.All, false, now.AddDays(-1), byTime).Select(i => i.GetFileName()));
+            Assert.Equal(new[] { "locked.txt", "old.txt" },
+                ReportQuery.CreateReport(PlanA, OperationTypes.Backup, false, false, false, DateTime.MinValue, byTime).Select(i => i.GetFileName()));
+            Assert.Equal(new[] { "gone.txt", "locked.txt" },
+                ReportQuery.CreateReport(PlanA, OperationTypes.All, false, true, false, DateTime.MinValue, byTime).Select(i => i.GetFileName()));
+            Assert.Equal("Access denied", ReportQuery.CreateReport(OperationTypes.All, true, DateTime.MinValue, byTime).Single().GetMessage());
+
+            var bySize = new ReportOrdering();
+            bySize.SetSortKey(SortKey.Default);
+            bySize.Reverse();
+            var report = ReportQuery.CreateReport(PlanA, OperationTypes.All, false, false, false, DateTime.MinValue, bySize);
+            Assert.Equal(new long[] { 5, 20, 30 }, report.Select(i => i.GetSize()));
+
+            string csv = Path.Combine(EngineSettings.DefaultSettingsFolder, "history.csv");
+            ReportCsvExporter.Export(report, csv);
+            string[] lines = File.ReadAllLines(csv);
+            Assert.Equal(4, lines.Length);
+            Assert.StartsWith("\"Backup\",\"locked.txt\",5,", lines[1]);
+            Assert.EndsWith(",\"Access denied\"", lines[1]);
+        }
+    }
+}
