@@ -127,7 +127,7 @@ namespace TorbeRo.Tests.Console
             ReportCsvExporter.Export(report, csv);
             string[] lines = File.ReadAllLines(csv);
             Assert.Equal(4, lines.Length);
-            Assert.StartsWith("\"Backup\",\"locked.txt\",5,", lines[1]);
+            Assert.StartsWith("\"" + DisplayFormatter.GetOperationTypeName(OperationTypes.Backup) + "\",\"locked.txt\",5,", lines[1]);
             Assert.EndsWith(",\"Access denied\"", lines[1]);
         }
     }

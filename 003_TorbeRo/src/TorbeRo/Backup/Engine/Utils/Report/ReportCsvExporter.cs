@@ -13,7 +13,7 @@ namespace TorbeRo.Backup.Engine.Utils.Report
             StringBuilder csv = new StringBuilder("Operation,File,Size,Finish,Duration,Modification,Message\r\n");
             foreach (ReportItem item in report)
             {
-                csv.Append(string.Join(",", Quote(item.GetOperationType().ToString()), Quote(item.GetFileName()),
+                csv.Append(string.Join(",", Quote(DisplayFormatter.GetOperationTypeName(item.GetOperationType())), Quote(item.GetFileName()),
                     item.GetSize(), Quote(item.GetFinishTime().ToString("s")), item.GetTotalSeconds(),
                     Quote(item.GetModificationDate().ToString("s")), Quote(item.GetMessage()))).Append("\r\n");
             }
