@@ -34,6 +34,8 @@ public static class CommandLineTool
                 EditAccountCommand.Execute(rest);
             else if (DeleteAccountCommand.CreateDeleteAccountOption().Matches(args[0]))
                 DeleteAccountCommand.RunDeleteAccount(rest);
+            else if (ListCommand.CreateListOption().Matches(args[0]))
+                ListCommand.ListBackupItems(rest);
             else if (DiagnosticCommand.CreateDiagnosticOption().Matches(args[0]))
                 DiagnosticCommand.SendDiagnostics(rest);
             else if (LaunchCommand.CreateLaunchOption().Matches(args[0]))

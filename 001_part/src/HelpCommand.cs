@@ -22,7 +22,7 @@ public static class HelpCommand
 			parser.AddOption(resetOption);
 			parser.AddOption(licenseStatusOption);
 		}
-		CommandOption backupOption = BackupCommand.CreateBackupOption();
+		CommandOption backupOption = BackupCommand2.BuildBackupOption();
 		parser.AddOption(backupOption);
 		CommandOption statusOption = StatusCommand.CreateStatusOption();
 		parser.AddOption(statusOption);
@@ -45,7 +45,7 @@ public static class HelpCommand
 		list.RemoveAt(0);
 		if (backupOption.Matches(args[0]))
 		{
-			BackupCommand.Run(false, list.ToArray());
+			BackupCommand2.Execute(list.ToArray());
 			return;
 		}
 		if (LicenseChecker.IsLicensingEnabled() && activateOption.Matches(args[0]))

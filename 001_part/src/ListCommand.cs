@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using TorbeRo.Backup.Engine;
 using TorbeRo.Backup.Engine.Cloud.Connection;
-using TorbeRo.Backup.Engine.FileManager;
 using TorbeRo.Backup.Engine.Plan;
-using TorbeRo.Backup.Engine.Utility;
 using TorbeRo.Backup.Engine.WebService;
 
 public static class ListCommand

@@ -19,6 +19,57 @@ namespace TorbeRo.Tests.Cli
             return Path.Combine(folder, "StandIns", "WebService", service);
         }
 
+        private string MakeDocs()
+        {
+            Directory.CreateDirectory(source);
+            File.WriteAllText(Path.Combine(source, "a.txt"), "alpha");
+            File.WriteAllText(Path.Combine(source, "b.txt"), "beta beta");
+            return source.TrimStart('/');
+        }
+
+        [Fact]
+        public void BackupUploadsTheDirectoryAndListShowsWhatTheStorageHolds()
+        {
+            string bucket = MakeDocs();
+            string output = Run("backup", "-account", "Local", "-directory", source);
+            Assert.Equal(0, exitCode);
+            Assert.Contains("Directory added: " + source, output);
+            Assert.Contains("Backed up: a.txt", output);
+            Assert.Contains("Backed up: b.txt", output);
+            Assert.Single(Directory.GetFiles(Path.Combine(folder, "store", bucket, "b.txt")));
+
+            File.WriteAllText(Path.Combine(source, "c.txt"), "new");
+            output = Run("list", "-account", "Local", "-bucket", bucket, "-directory", source);
+            string[] lines = output.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+            // The storage folder: its two files with their stored size; the local directory: c.txt not backed up.
+            Assert.Contains(lines, l => l.Contains(" 9  b.txt  "));
+            Assert.Contains(lines, l => l.EndsWith("c.txt  unknown"));
+            Assert.Contains("Bucket /" + bucket + ":", output);
+            Assert.Contains("+ docs", Run("list", "-account", "Local", "-bucket", Path.GetDirectoryName(bucket)));
+        }
+
+        [Fact]
+        public void BackupOfABucketUploadsItsFilesAgainAndAMissingBucketIsAnError()
+        {
+            string bucket = MakeDocs();
+            Run("backup", "-account", "Local", "-directory", source);
+            File.WriteAllText(Path.Combine(source, "a.txt"), "changed");
+            File.SetLastWriteTimeUtc(Path.Combine(source, "a.txt"), DateTime.UtcNow.AddMinutes(1));
+            string output = Run("backup", "-account", "Local", "-target", Path.GetDirectoryName(bucket), "-b", "nothing");
+            Assert.Contains("Backed up: a.txt", output);
+            Assert.Contains("Bucket not found: nothing", output);
+            Assert.Equal(1, exitCode);
+            Assert.Equal(2, Directory.GetFiles(Path.Combine(folder, "store", bucket, "a.txt")).Length);
+        }
+
+        [Fact]
+        public void ListOfACloudAccountWithoutItsBucketReportsTheConnectionError()
+        {
+            StandInSettings.UseSettingsFolder(folder);
+            Assert.Contains("Connection error:", Run("list", "-account", "Cloud", "-bucket", "x"));
+            Assert.Equal(1, exitCode);
+        }
+
         [Fact]
         public void DiagnosticSendsTheZippedLogsWithTheNotificationAddress()
         {
