@@ -36,6 +36,8 @@ public static class CommandLineTool
                 DeleteAccountCommand.RunDeleteAccount(rest);
             else if (ListCommand.CreateListOption().Matches(args[0]))
                 ListCommand.ListBackupItems(rest);
+            else if (DatabaseCommand.CreateDatabaseOption().Matches(args[0]))
+                DatabaseCommand.RunDatabaseCommand(rest);
             else if (DiagnosticCommand.CreateDiagnosticOption().Matches(args[0]))
                 DiagnosticCommand.SendDiagnostics(rest);
             else if (LaunchCommand.CreateLaunchOption().Matches(args[0]))

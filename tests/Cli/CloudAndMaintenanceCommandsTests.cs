@@ -71,6 +71,14 @@ namespace TorbeRo.Tests.Cli
         }
 
         [Fact]
+        public void DatabaseShrinkReportsEachStep()
+        {
+            string output = Run("database", "-shrink");
+            Assert.Equal(0, exitCode);
+            Assert.Contains("history database is shrunk", output);
+        }
+
+        [Fact]
         public void DiagnosticSendsTheZippedLogsWithTheNotificationAddress()
         {
             string requests = WebServiceFolder("ReportIssue");
