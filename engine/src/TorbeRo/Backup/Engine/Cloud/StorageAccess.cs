@@ -83,6 +83,14 @@ namespace TorbeRo.Backup.Engine.Cloud
         }
 
         /// <summary>
+        /// The stored size of the object.
+        /// </summary>
+        public long GetSize(string key)
+        {
+            return IsFolder ? new FileInfo(LocalPath(key)).Length : CloudStore.GetObjectInfo(connection.Bucket, Prefix + key).Size;
+        }
+
+        /// <summary>
         /// The keys of every object in the storage (an empty list when the folder does not exist yet).
         /// </summary>
         public List<string> List()

@@ -1,0 +1,22 @@
+using System;
+
+namespace TorbeRo.Backup.Engine
+{
+    /// <summary>
+    /// Progress of a backup job: the file just backed up.
+    /// </summary>
+    public class ProgressEventArgs : EventArgs
+    {
+        private readonly FileEntry entry;
+
+        public ProgressEventArgs(FileEntry entry)
+        {
+            this.entry = entry;
+        }
+
+        public FileEntry GetEntry()
+        {
+            return entry;
+        }
+    }
+}
