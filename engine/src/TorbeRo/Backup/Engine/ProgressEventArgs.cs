@@ -18,5 +18,18 @@ namespace TorbeRo.Backup.Engine
         {
             return entry;
         }
+
+        // The snapshot service's progress: a text that tells what it does.
+
+        private readonly string message;
+
+        public ProgressEventArgs(string message)
+        {
+            this.message = message;
+        }
+
+        public string GetMessage() { return message; }
+
+        public string GetDescription() { return message; }
     }
 }

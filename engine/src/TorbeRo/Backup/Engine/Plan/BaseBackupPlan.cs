@@ -22,5 +22,18 @@ namespace TorbeRo.Backup.Engine.Plan
         /// </summary>
         [System.Xml.Serialization.XmlIgnore]
         public bool RuntimeForceFullBackup { get; set; }
+
+        // The retention of SQL Server, Exchange and PostgreSQL plans (IExchangeSettings).
+        public int RetentionNumberOfVersions { get; set; }
+
+        [System.Xml.Serialization.XmlIgnore]
+        public System.TimeSpan RetentionTime { get; set; }
+
+        [System.Xml.Serialization.XmlElement("RetentionTime")]
+        public long RetentionTimeTicks
+        {
+            get { return RetentionTime.Ticks; }
+            set { RetentionTime = new System.TimeSpan(value); }
+        }
     }
 }

@@ -20,6 +20,7 @@ namespace TorbeRo.Backup.Engine.Plan
     [XmlInclude(typeof(BackupDatabasePlan)), XmlInclude(typeof(BackupPostgreSQLPlan)), XmlInclude(typeof(BackupSystemImagePlan))]
     [XmlInclude(typeof(GarneVioPlan)), XmlInclude(typeof(Cloud2GarneVioPlan)), XmlInclude(typeof(Exchange.BackupExchangePlan))]
     [XmlInclude(typeof(VM.BackupVirtualMachinesESXiPlan)), XmlInclude(typeof(VM.BackupVirtualMachinesHyperVPlan))]
+    [XmlInclude(typeof(RestoreDatabasePlan)), XmlInclude(typeof(RestoreDatabaseFilesPlan))]
     public class BasePlan
     {
         /// <summary>

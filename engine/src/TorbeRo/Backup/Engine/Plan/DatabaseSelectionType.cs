@@ -1,0 +1,10 @@
+namespace TorbeRo.Backup.Engine.Plan
+{
+    public enum DatabaseSelectionType
+    {
+        AllDatabases,
+        UserDatabases,
+        SystemDatabases,
+        Specific
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+
+namespace TorbeRo.Backup.Engine.Plan
+{
+    /// <summary>
+    /// Restores databases into a SQL Server instance (DestinationInstanceName; else each database's own instance).
+    /// </summary>
+    public class RestoreDatabasePlan : BaseRestorePlan, IRestoreDatabasePlan
+    {
+        public List<RestoreDatabase> Databases { get; set; } = new List<RestoreDatabase>();
+        public DateTime PointInTime { get; set; }
+        public string DestinationInstanceName { get; set; }
+        public bool WindowsAuthentication { get; set; }
+        public string UserName { get; set; }
+        public string Password { get; set; }
+        public bool Overwrite { get; set; }
+        public string DataPath { get; set; }
+        public string LogPath { get; set; }
+        public string FileMask { get; set; }
+        public bool CloseConnection { get; set; }
+    }
+}
