@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using TorbeRo.Backup.Engine;
 using TorbeRo.Backup.Engine.Plan;
+using TorbeRo.Backup.Engine.Plan.VM;
+using TorbeRo.Backup.VM;
 
 /// <summary>
 /// The plan runner's plans: reading a plan by ID, its names, its removal, and whether the licence
@@ -53,4 +55,26 @@ public static class LicenseLimits
         PlanStore.Delete(plan);
     }
 
+    /// <summary>
+    /// The machines the VM backup plans back up: the selected ones, or those of their server (all, or the powered-on
+    /// ones); a server that cannot be reached counts none.
+    /// </summary>
+    public static int GetVmCount()
+    {
+        return PlanStore.GetPlans().OfType<BackupVirtualMachinesPlan>().Sum(plan => plan.VMBackupType == VMBackupTypes.Selected ? plan.VirtualMachines.Count : CountMachines(plan));
+    }
+
+    private static int CountMachines(BackupVirtualMachinesPlan plan)
+    {
+        try
+        {
+            BackupVirtualMachinesESXiPlan esxi = plan as BackupVirtualMachinesESXiPlan;
+            VmInventory inventory = new VmInventory(esxi != null ? esxi.ConnectionHost : Environment.MachineName, plan.Login, plan.Password);
+            return inventory.GetVirtualMachines(null).Count(vm => plan.VMBackupType == VMBackupTypes.AllVms || vm.GetPowerState() == VMPowerStates.poweredOn);
+        }
+        catch (Exception)
+        {
+            return 0;
+        }
+    }
 }

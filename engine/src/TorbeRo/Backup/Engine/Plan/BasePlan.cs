@@ -21,6 +21,7 @@ namespace TorbeRo.Backup.Engine.Plan
     [XmlInclude(typeof(GarneVioPlan)), XmlInclude(typeof(Cloud2GarneVioPlan)), XmlInclude(typeof(Exchange.BackupExchangePlan))]
     [XmlInclude(typeof(VM.BackupVirtualMachinesESXiPlan)), XmlInclude(typeof(VM.BackupVirtualMachinesHyperVPlan))]
     [XmlInclude(typeof(RestoreDatabasePlan)), XmlInclude(typeof(RestoreDatabaseFilesPlan))]
+    [XmlInclude(typeof(VM.RestoreVirtualMachinesESXiPlan))]
     public class BasePlan
     {
         /// <summary>

@@ -28,5 +28,10 @@ namespace TorbeRo.Backup.Engine.WebService
             fields.Add("notification", text.ToString());
             VendorWebService.Submit(ServiceName, fields);
         }
+
+        public void BackupVMWareNotification(BackupNotificationVMWare notification)
+        {
+            Send(notification);
+        }
     }
 }

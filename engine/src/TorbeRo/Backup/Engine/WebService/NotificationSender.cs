@@ -99,5 +99,18 @@ namespace TorbeRo.Backup.Engine.WebService
                 client.Send(message);
             }
         }
+
+        /// <summary>
+        /// Adds the machines of a VM backup run and sends the mail.
+        /// </summary>
+        public void SetNotificationData(string host, string version, int scanned, int copied, int failed, VMWareVMBackupInfo[] machines)
+        {
+            body.AppendLine(string.Format("Host: {0} ({1}); machines copied: {2}, failed: {3}, scanned: {4}", host, version, copied, failed, scanned));
+            foreach (VMWareVMBackupInfo machine in machines)
+            {
+                body.AppendLine(string.Format("{0}: {1}, {2} bytes. {3}", machine.MachineName, machine.Result, machine.Size, machine.Message));
+            }
+            Send();
+        }
     }
 }

@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+
+namespace TorbeRo.Backup.Engine.Plan.VM
+{
+    /// <summary>
+    /// A restore of backed-up machines to a VMware ESXi/vCenter server: the server and its login, the host (empty: the
+    /// server itself) and datastore to restore to, the machines at the point in time, whether to replace a machine of
+    /// the same name and to power the machines on.
+    /// </summary>
+    public class RestoreVirtualMachinesESXiPlan : BaseRestorePlan
+    {
+        public string ConnectionHost { get; set; }
+        public string User { get; set; }
+        public string Password { get; set; }
+        public string VMwareHost { get; set; }
+        public string Datastore { get; set; }
+        public DateTime PointInTime { get; set; }
+        public List<RestoredVirtualMachine> VirtualMachines { get; set; } = new List<RestoredVirtualMachine>();
+        public bool Overwrite { get; set; }
+        public bool PowerOn { get; set; }
+
+        public bool RequirePowerOn()
+        {
+            return PowerOn;
+        }
+    }
+}
