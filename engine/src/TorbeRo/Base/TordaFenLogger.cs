@@ -15,6 +15,11 @@ namespace TorbeRo.Base
 
         public static LoggingLevel LoggingLevel { get; set; } = LoggingLevel.High;
 
+        /// <summary>
+        /// How many events may wait in memory; lines are written as they come, so none wait.
+        /// </summary>
+        public static int InMemoryEventListSize { get; set; }
+
         private readonly string name;
 
         private TordaFenLogger(string name)

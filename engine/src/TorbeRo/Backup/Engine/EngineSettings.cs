@@ -215,5 +215,30 @@ namespace TorbeRo.Backup.Engine
         public void EnableBandwidthWatcher()
         {
         }
+
+        // What the console reads at its start: the backup service's name, the log file.
+        public const string ServiceName = "TorbeRoBackupService";
+
+        public string LoggingPath { get; set; }
+
+        public string ConsoleLogFilePath
+        {
+            get { return Path.Combine(LoggingPath ?? Path.Combine(DefaultSettingsFolder, "Logs"), "Console.log"); }
+        }
+
+        public void SetDefaultLoggingPath()
+        {
+            LoggingPath = Path.Combine(DefaultSettingsFolder, "Logs");
+        }
+
+        /// <summary>
+        /// Makes the settings folder (after settings were copied into it) and drops the loaded
+        /// settings, so the next use reads them from there.
+        /// </summary>
+        public static void UpdateDefaultSettingsFolder()
+        {
+            Directory.CreateDirectory(DefaultSettingsFolder);
+            instance = null;
+        }
     }
 }

@@ -23,6 +23,10 @@ namespace TorbeRo.Backup.Engine
         [XmlIgnore]
         public string LicenseKey { get { return ActivateKey; } }
         public DateTime? TrialExpiresOn { get; set; }
+        /// <summary>
+        /// Whether one settings folder serves all users of the computer.
+        /// </summary>
+        public bool CommonUserMode { get; set; }
 
         public static string FileName
         {
@@ -47,13 +51,21 @@ namespace TorbeRo.Backup.Engine
         public static void Load()
         {
             loadedFrom = FileName;
-            instance = new LicenseData();
-            if (File.Exists(loadedFrom))
+            instance = Load(loadedFrom);
+        }
+
+        /// <summary>
+        /// The licence data kept in the given file (empty when there is no file).
+        /// </summary>
+        public static LicenseData Load(string path)
+        {
+            if (!File.Exists(path))
             {
-                using (FileStream stream = File.OpenRead(loadedFrom))
-                {
-                    instance = (LicenseData)new XmlSerializer(typeof(LicenseData)).Deserialize(stream);
-                }
+                return new LicenseData();
+            }
+            using (FileStream stream = File.OpenRead(path))
+            {
+                return (LicenseData)new XmlSerializer(typeof(LicenseData)).Deserialize(stream);
             }
         }
 

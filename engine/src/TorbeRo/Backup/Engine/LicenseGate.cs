@@ -1,16 +1,27 @@
 namespace TorbeRo.Backup.Engine
 {
     /// <summary>
-    /// The licence of product T as the plan runner asks about it.
+    /// The gate in front of product T: whether its licence is in force, and its licence state
+    /// (both as Licensing&lt;T&gt; finds them).
     /// </summary>
     public static class LicenseGate<T>
     {
+        public static bool HasLicense()
+        {
+            return Licensing<T>.IsLicensed();
+        }
+
+        public static LicenseState GetState()
+        {
+            return Licensing<T>.GetState();
+        }
+
         /// <summary>
-        /// Whether a licence is in force (confirmed by the licence server).
+        /// The plan runner's name for HasLicense.
         /// </summary>
         public static bool B()
         {
-            return Licensing<LicenseKind>.IsLicensed();
+            return HasLicense();
         }
 
         /// <summary>

@@ -1,11 +1,15 @@
 namespace TorbeRo.Backup.Engine
 {
     /// <summary>
-    /// Requests made of one host: attempts and successes.
+    /// The requests made to one host: how many were tried and how many succeeded.
     /// </summary>
     public class RequestCounter
     {
-        public int aZx;
-        public int aZY;
+        public int Attempts;
+        public int Success;
+
+        // The plan runner's names.
+        public int aZx { get { return Attempts; } }
+        public int aZY { get { return Success; } }
     }
 }
