@@ -27,4 +27,40 @@ public static class ErrorLogger
     {
         Log.WarnFormat(format, arg);
     }
+
+    // What the console's start writes.
+    public static void WriteLine(string format, params object[] args)
+    {
+        Log.InfoFormat(format, args);
+    }
+
+    public static void Write(string message)
+    {
+        Log.Info(message);
+    }
+
+    public static void Error(string message)
+    {
+        Log.Error(message);
+    }
+
+    public static void Error(Exception ex)
+    {
+        Log.Error(ex.Message, ex);
+    }
+
+    public static void WriteError(string message, Exception ex)
+    {
+        Error(message, ex);
+    }
+
+    public static void Warning(string format, params object[] args)
+    {
+        Log.WarnFormat(format, args);
+    }
+
+    public static void Critical(string message, Exception ex)
+    {
+        Log.Fatal(message, ex);
+    }
 }

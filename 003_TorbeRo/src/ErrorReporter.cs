@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 using TorbeRo.Backup.Console.Controls;
@@ -135,5 +136,49 @@ public static class ErrorReporter
     public static void UnhandledExceptionTrap(IWin32Window owner, Exception ex)
     {
         ShowException(owner, ex);
+    }
+
+    // The console's maintenance switches (Program.cs).
+
+    /// <summary>
+    /// Makes the product's event source in the Application log, unless it exists.
+    /// </summary>
+    public static void CreateEventSource()
+    {
+        if (!EventLog.SourceExists(EngineSettings.ProductName))
+        {
+            EventLog.CreateEventSource(EngineSettings.ProductName, "Application");
+        }
+    }
+
+    /// <summary>
+    /// Asks the licence server to release this computer's licence and tells the outcome.
+    /// </summary>
+    public static void ReleaseLicense(IWin32Window owner, string releasedMessage)
+    {
+        bool released = Licensing<LicensedProduct>.Reset() == ResetState.Success;
+        MessageBox.Show(owner, released ? releasedMessage : "The licence server did not release the licence.", GetTitle(), MessageBoxButtons.OK, released ? MessageBoxIcon.Information : MessageBoxIcon.Error);
+    }
+
+    /// <summary>
+    /// Lets the user set the account the backup service runs as; true when it was set.
+    /// </summary>
+    public static bool UpdateAccountName(IWin32Window owner, bool restartEnabled, bool restart)
+    {
+        using (ServiceAccountForm form = new ServiceAccountForm(WindowsServiceManager.GetService().Account, restartEnabled, restart))
+        {
+            return form.ShowDialog(owner) == DialogResult.OK;
+        }
+    }
+
+    /// <summary>
+    /// Hands the plans' schedules to the task scheduler again: each plan is saved, which its schedule goes with.
+    /// </summary>
+    public static void RescheduleBackupPlans(object sender, EventArgs e)
+    {
+        foreach (BasePlan plan in PlanManager.GetPlans())
+        {
+            PlanManager.SavePlan(plan);
+        }
     }
 }

@@ -613,7 +613,7 @@ internal static class ConsoleLauncher
 
     private static void ShowConsoleMode()
     {
-        PlanManager.NotifyEvent(new StatusCallback(StringTable.Started(), CallBackEventTypes.DoNothing, true));
+        PlanManager.NotifyEvent(new MonitoringEventsInformation(StringTable.Started(), CallBackEventTypes.DoNothing, true));
         // Plans are rescheduled and policies verified only when rescheduling is allowed and the
         // console is not remotely managed.
         if (FeatureFlags.CanReschedulePlans() && !AppOptionsStore.IsRemoteManaged())

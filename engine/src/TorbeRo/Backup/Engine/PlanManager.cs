@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using TorbeRo.Backup.Engine.Plan;
+using TorbeRo.Backup.Engine.Status.Monitoring;
 
 namespace TorbeRo.Backup.Engine
 {
@@ -51,6 +52,24 @@ namespace TorbeRo.Backup.Engine
         public static void CreateClonePlan(BasePlan plan)
         {
             SavePlan(plan);
+        }
+
+        // The console's start.
+
+        /// <summary>
+        /// Tells the monitoring of an event of the console (e.g. that it started); it goes to the log.
+        /// </summary>
+        public static void NotifyEvent(MonitoringEventsInformation info)
+        {
+            TorbeRo.Base.TordaFenLogger.GetLogger("Monitoring").InfoFormat("{0} ({1}, active: {2})", info.Name, info.EventType, info.Active);
+        }
+
+        /// <summary>
+        /// Checks the plans against the policies of a remote management; a console that is not
+        /// remotely managed has none.
+        /// </summary>
+        public static void VerifyPolicies()
+        {
         }
     }
 }

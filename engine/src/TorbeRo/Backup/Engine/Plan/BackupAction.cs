@@ -23,9 +23,11 @@ namespace TorbeRo.Backup.Engine.Plan
 
         private Process process;
 
+        [XmlIgnore]
         public string CommandLine
         {
             get { return FullCommandLine; }
+            set { FullCommandLine = value; }
         }
 
         [XmlIgnore]
