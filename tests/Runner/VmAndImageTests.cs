@@ -1,0 +1,163 @@
+using System;
+using System.IO;
+using System.Linq;
+using TorbeRo.Backup.Engine;
+using TorbeRo.Backup.Engine.BackupBrowser.VM;
+using TorbeRo.Backup.Engine.Cloud.Connection;
+using TorbeRo.Backup.Engine.Plan;
+using TorbeRo.Backup.Engine.Plan.VM;
+using TorbeRo.Backup.Engine.Properties;
+using TorbeRo.Backup.Engine.Status;
+using TorbeRo.Backup.Engine.Status.Error;
+using TorbeRo.Backup.Engine.WindowsServer;
+using TorbeRo.Backup.VM;
+using TorbeRo.Stubs;
+using Xunit;
+
+namespace TorbeRo.Tests.Runner
+{
+    /// <summary>
+    /// R7, R8, R9, R11: VM and system image backups and the VMware restore, on stand-in hosts and volumes. A backup
+    /// plan needs a licence, so its engine is driven from behind the gate: the steps of Run2 after CheckLicense.
+    /// </summary>
+    public class VmAndImageTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "vm-" + Guid.NewGuid());
+        private readonly BaseConnection account;
+
+        public VmAndImageTests()
+        {
+            EngineSettings.DefaultSettingsFolder = folder;
+            StandInSettings.UseSettingsFolder(folder);
+            account = new FileSystemConnection { DisplayName = "Local", Bucket = Path.Combine(folder, "store") };
+            EngineSettings.Instance.Accounts.Add(account);
+            EngineSettings.Save();
+            VmHost.CreateServer("esx1", VmHost.ESXi, "6.7", "root", "pw");
+            VmHost.AddHost("esx1", "esx1", 2);
+            File.WriteAllText(Path.Combine(VmHost.AddMachine("esx1", "esx1", "web", VMPowerStates.poweredOn), "web.vmdk"), "web disk");
+            File.WriteAllText(Path.Combine(VmHost.AddMachine("esx1", "esx1", "db", VMPowerStates.poweredOff), "db.vmdk"), "db disk");
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(folder, true);
+        }
+
+        private class Esxi : BackupVirtualMachinesESXi
+        {
+            public Esxi(BackupVirtualMachinesESXiPlan plan) : base(plan) { }
+            public ExecutionStatus RunBehindGate(out BaseError error) { Initialize(); Execute(); return ComputeExecutionStatus(false, out error); }
+        }
+
+        private class HyperV : BackupVirtualMachinesHyperV
+        {
+            public HyperV(BackupVirtualMachinesHyperVPlan plan) : base(plan) { }
+            public ExecutionStatus RunBehindGate(out BaseError error) { Initialize(); Execute(); return ComputeExecutionStatus(false, out error); }
+        }
+
+        private class Image : BackupSystemImage
+        {
+            public Image(BackupSystemImagePlan plan) : base(plan) { }
+            public ExecutionStatus RunBehindGate(out BaseError error) { Initialize(); Execute(); return ComputeExecutionStatus(false, out error); }
+        }
+
+        private T Saved<T>(T plan) where T : BasePlan
+        {
+            plan.Name = typeof(T).Name;
+            plan.ConnectionID = account.ID;
+            PlanStore.Save(plan);
+            return plan;
+        }
+
+        private string[] StoredMachines(string server)
+        {
+            VMEspBackup backup = VMEspBackupManager.Create(account, new FileScanner(account, false, true).PlanHistory).Backups.Single(b => b.HistoryPath == "$VM$/" + server);
+            return backup.Machines.Select(m => m.RelativePath).OrderBy(m => m).ToArray();
+        }
+
+        [Fact]
+        public void EsxiBackupStoresTheSelectedMachinesAndReportsAMissingOne()
+        {
+            var plan = Saved(new BackupVirtualMachinesESXiPlan { ConnectionHost = "esx1", Login = "root", Password = "pw", VMBackupType = VMBackupTypes.Selected });
+            plan.VirtualMachines.AddRange(new[] { "web", "db", "gone" });
+            BaseError error;
+            using (var engine = new Esxi(plan))
+            {
+                Assert.Equal(ExecutionStatus.Error, engine.RunBehindGate(out error));
+            }
+            Assert.Equal(Resources.strErrorOneOrMoreVMwareNotFound, error.Message);
+            Assert.Equal(new[] { "db", "web" }, StoredMachines("esx1"));
+        }
+
+        [Fact]
+        public void HyperVBackupStoresThePoweredOnMachines()
+        {
+            VmHost.CreateServer(Environment.MachineName, VmHost.HyperV, "10.0", null, null);
+            VmHost.AddHost(Environment.MachineName, Environment.MachineName, 1);
+            File.WriteAllText(Path.Combine(VmHost.AddMachine(Environment.MachineName, Environment.MachineName, "dc", VMPowerStates.poweredOn), "dc.vhdx"), "dc");
+            VmHost.AddMachine(Environment.MachineName, Environment.MachineName, "lab", VMPowerStates.poweredOff);
+            var plan = Saved(new BackupVirtualMachinesHyperVPlan { VMBackupType = VMBackupTypes.AllPowerdOn });
+            BaseError error;
+            using (var engine = new HyperV(plan))
+            {
+                Assert.Equal(ExecutionStatus.Success, engine.RunBehindGate(out error));
+            }
+            Assert.Equal(new[] { "dc" }, StoredMachines(Environment.MachineName));
+        }
+
+        [Fact]
+        public void SystemImageIsStoredAndFoundForASystemStateRestore()
+        {
+            WindowsServerBackupHost.InstallFeature();
+            string c = WindowsServerBackupHost.AddVolume("C:", "System", true, true);
+            Directory.CreateDirectory(Path.Combine(c, "Windows"));
+            File.WriteAllText(Path.Combine(c, "Windows", "kernel.sys"), "kernel");
+            File.WriteAllText(Path.Combine(WindowsServerBackupHost.AddVolume("D:", "Data", false, false), "data.txt"), "data");
+            var plan = Saved(new BackupSystemImagePlan());
+            plan.BackupSubjects.AddRange(new[] { "C:", "D:" });
+            BaseError error;
+            using (var engine = new Image(plan))
+            {
+                Assert.Equal(ExecutionStatus.Success, engine.RunBehindGate(out error));
+            }
+            SystemImageManager images = SystemImageManager.Create(account, new FileScanner(account, false, true).PlanHistory);
+            Assert.Equal(3, images.GetSystemImageBackupFileList(SystemImageBackupKinds.LocalSystemImage, DateTime.MinValue).Files.Count);
+            SystemImageFileList system = images.GetSystemImageBackupFileList(SystemImageBackupKinds.OSDriverOnly, DateTime.UtcNow.AddMinutes(1));
+            Assert.EndsWith("/Windows/kernel.sys", system.Files.Single().HistoryPath);
+            Assert.Null(images.GetSystemImageBackupFileList(SystemImageBackupKinds.LocalSystemImage, DateTime.UtcNow.AddDays(-1)));
+        }
+
+        [Fact]
+        public void VmwareRestorePutsABackedUpMachineOnAHost()
+        {
+            var backupPlan = Saved(new BackupVirtualMachinesESXiPlan { ConnectionHost = "esx1", Login = "root", Password = "pw", VMBackupType = VMBackupTypes.AllVms });
+            BaseError error;
+            using (var engine = new Esxi(backupPlan))
+            {
+                engine.RunBehindGate(out error);
+            }
+            var plan = Saved(new RestoreVirtualMachinesESXiPlan { ConnectionHost = "esx1", User = "root", Password = "pw", PowerOn = true });
+            plan.VirtualMachines.Add(new RestoredVirtualMachine { HostName = "esx1", VMName = "db", NewVMName = "db2" });
+            using (var engine = new RestoreVirtualMachinesESXi(plan))
+            {
+                Assert.True(engine.Run2());
+            }
+            VmInfo restored = new VmInventory("esx1", "root", "pw").GetVirtualMachines(null).Single(vm => vm.GetName() == "db2");
+            Assert.Equal(VMPowerStates.poweredOn, restored.GetPowerState());
+            Assert.Equal("db disk", File.ReadAllText(restored.GetDiskFiles().Single()));
+        }
+
+        [Fact]
+        public void VmBackupOverTheLicensedMachineCountStops()
+        {
+            var plan = Saved(new BackupVirtualMachinesESXiPlan { ConnectionHost = "esx1", Login = "root", Password = "pw", VMBackupType = VMBackupTypes.AllVms });
+            using (var engine = new BackupVirtualMachinesESXi(plan))
+            {
+                Assert.False(engine.Run2());
+                Assert.Equal(ExecutionStatus.FatalError, engine.GetStatus().Mode);
+                Assert.Equal(string.Format(Resources.VMware_LicenseLimit_Error, 0, 2), engine.GetStatus().Error.Message);
+            }
+            Assert.Empty(new FileScanner(account, false, true).PlanHistory.GetFiles());
+        }
+    }
+}
