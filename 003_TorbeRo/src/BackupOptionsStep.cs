@@ -5,6 +5,7 @@ using System.Windows.Forms;
 
 using TorbeRo.Backup.Engine;
 using TorbeRo.Backup.Engine.Utils;
+using TorbeRo.Backup.Engine.Plan;
 using TorbeRo.Backup.Engine.Cloud.Connection;
 using TorbeRo.Backup.Console.Controls.WizardControls;
 using TorbeRo.Backup.Console.Wizard.Base;

@@ -39,6 +39,7 @@ public static class ErrorLogger
         Log.Info(message);
     }
 
+    // The plan wizards' names.
     public static void Error(string message)
     {
         Log.Error(message);
@@ -62,5 +63,15 @@ public static class ErrorLogger
     public static void Critical(string message, Exception ex)
     {
         Log.Fatal(message, ex);
+    }
+
+    public static void Write(string format, params object[] args)
+    {
+        Log.InfoFormat(format, args);
+    }
+
+    public static void Add2(string module, Exception ex)
+    {
+        Error(module, ex);
     }
 }

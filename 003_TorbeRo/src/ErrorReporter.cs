@@ -6,6 +6,8 @@ using TorbeRo.Backup.Console.Controls;
 using TorbeRo.Backup.Console.Controls.TabControl;
 using TorbeRo.Backup.Engine;
 using TorbeRo.Backup.Engine.Plan;
+using TorbeRo.Backup.Engine.Cloud.Connection;
+using TorbeRo.Backup.Engine.PlanHistory.SqliteDatabaseAccessor;
 
 /// <summary>
 /// The console's way to its main window: the hosted MainControl, the tab switch, the plan lists and
@@ -180,5 +182,35 @@ public static class ErrorReporter
         {
             PlanManager.SavePlan(plan);
         }
+    }
+
+    // The file plan wizard's import job calls.
+    public static ImportStatus GetImportStatus(Plan plan)
+    {
+        ImportStatus recorded = BaseDatabaseUtil.B(plan.ImportSettings.JobID);
+        if (recorded == ImportStatus.Cancelled || recorded == ImportStatus.AbortImport)
+            return ImportStatus.Cancelled;
+        S3Connection connection = plan.GetActualConnection() as S3Connection;
+        if (connection != null && connection.GetImportJobStatus(plan.ImportSettings.JobID).ProgressCode == TorbeRo.S3Client.ImportExport.Data.JobProgressStatus.Completed)
+            return ImportStatus.Done;
+        return ImportStatus.Monitoring;
+    }
+
+    public static DateTime GetImportDate(Plan plan)
+    {
+        return ((S3Connection)plan.GetActualConnection()).GetImportJobStatus(plan.ImportSettings.JobID).CreationDate;
+    }
+
+    public static void SetImportStatus(Plan plan, ImportStatus status)
+    {
+        BaseDatabaseUtil.A(plan.ImportSettings.JobID, status);
+    }
+
+    /// <summary>
+    /// Reads the settings again after another program changed them.
+    /// </summary>
+    public static void ReloadService()
+    {
+        EngineSettings.Load();
     }
 }

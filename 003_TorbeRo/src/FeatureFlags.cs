@@ -1,3 +1,5 @@
+using System;
+
 /// <summary>
 /// What this build of the product offers.
 /// </summary>
@@ -32,5 +34,29 @@ public static class FeatureFlags
     public static bool CanReschedulePlans()
     {
         return IsWindows();
+    }
+
+    // The plan wizards' flags.
+    public static bool AsBackupSource { get { return false; } }
+    public static bool IsPro { get { return true; } }
+    public static bool AllowBackupAdvanceLevel { get { return true; } }
+    public static bool AllowDifferentialAndOtherBackupModes { get { return true; } }
+    public static bool IsStorageSelectionEnabled() { return true; }
+    public static bool NoWebServices() { return false; }
+    public static bool IsFreeEdition() { return false; }
+    public static bool HasNavigation() { return false; }
+    public static bool IsConsoleMode() { return false; }
+    public static bool IsLocalBackupMode() { return true; }
+    public static bool IsRestoreWizard() { return false; }
+    public static bool IsWindowsAzureMode() { return false; }
+    public static bool IsS3Edition() { return false; }
+    public static bool UseAdvancedDifferential() { return AllowDifferentialAndOtherBackupModes; }
+
+    /// <summary>
+    /// The console does not start after this date (the product's expiry date).
+    /// </summary>
+    public static DateTime GetExpirationDate()
+    {
+        return TorbeRo.Backup.Product.Resources.ExpirationDate;
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 
 namespace TorbeRo.Backup.Product
@@ -39,5 +40,8 @@ namespace TorbeRo.Backup.Product
 
         // No product-specific image: the console shows its own.
         public static Bitmap CheckForUpdateImage => null;
+
+        // The console does not start after this date.
+        public static DateTime ExpirationDate => new DateTime(2031, 12, 31);
     }
 }

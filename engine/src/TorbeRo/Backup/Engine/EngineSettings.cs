@@ -100,7 +100,7 @@ namespace TorbeRo.Backup.Engine
 
         public List<BaseConnection> Accounts { get; set; } = new List<BaseConnection>();
 
-        public NotificationSettings NotificationSettings { get; set; } = new NotificationSettings();
+        public GlobalNotificationSettings NotificationSettings { get; set; } = new GlobalNotificationSettings();
 
         public ProxySettings Proxer { get; set; } = new ProxySettings();
 

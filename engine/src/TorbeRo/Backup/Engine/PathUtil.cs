@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 
 namespace TorbeRo.Backup.Engine
@@ -20,6 +21,22 @@ namespace TorbeRo.Backup.Engine
         public static string GetDirectoryName(string path)
         {
             return Path.GetDirectoryName(path);
+        }
+
+        public static bool IsUncPath(string path)
+        {
+            return !string.IsNullOrEmpty(path) && (path.StartsWith("\\\\") || path.StartsWith("//"));
+        }
+
+        /// <summary>
+        /// The share (\\server\share) a path lies on; null for a path on a local disk.
+        /// </summary>
+        public static string GetNetworkPath(string path)
+        {
+            if (!IsUncPath(path))
+                return null;
+            string[] parts = path.Substring(2).Split(new[] { '\\', '/' }, StringSplitOptions.RemoveEmptyEntries);
+            return parts.Length < 2 ? null : path.Substring(0, 2) + parts[0] + path.Substring(0, 1) + parts[1];
         }
     }
 }

@@ -15,6 +15,7 @@ namespace TorbeRo.Base.Schedule
         Continuously = Continuous,
         _Immediate,
         MonthDayOfWeek = Monthly,
-        MonthDate = DayOfMonth
+        MonthDate = DayOfMonth,
+        Realtime = Continuous
     }
 }

@@ -5,7 +5,7 @@ namespace TorbeRo.Backup.Engine.Plan
     /// <summary>
     /// A plan that backs something up into storage.
     /// </summary>
-    public class BaseBackupPlan : BasePlan
+    public class BaseBackupPlan : BasePlan, IBackupPlan
     {
         public bool UseCompression { get; set; }
         public EncryptionAlgorithm EncryptionAlgorithm { get; set; }
@@ -35,5 +35,16 @@ namespace TorbeRo.Backup.Engine.Plan
             get { return RetentionTime.Ticks; }
             set { RetentionTime = new System.TimeSpan(value); }
         }
+
+        // The plan wizards' members.
+        public TorbeRo.Base.Schedule.ScheduleSettings ForceFullSchedule { get; set; } = new TorbeRo.Base.Schedule.ScheduleSettings();
+        public bool ForceFullApplyDiffSizeCondition { get; set; }
+        public int ForceFullDiffSizeCondition { get; set; }
+        public bool RetentionUseDefaultSettings { get; set; } = true;
+        public bool RetentionDeleteLastVersion { get; set; }
+        [System.Xml.Serialization.XmlIgnore]
+        public System.TimeSpan RetentionDelay { get; set; }
+        [System.Xml.Serialization.XmlElement("RetentionDelay")]
+        public long RetentionDelayTicks { get { return RetentionDelay.Ticks; } set { RetentionDelay = new System.TimeSpan(value); } }
     }
 }

@@ -44,6 +44,7 @@ namespace TorbeRo.Backup.Engine.Plan
         public NotificationSettings Notification { get; set; } = new NotificationSettings();
         public WindowsEventLogNotificationSettings WindowsEventLogNotification { get; set; } = new WindowsEventLogNotificationSettings();
         public bool UseEncryption { get; set; }
+        public bool ForceMissedSchedule { get; set; }
 
         public event EventHandler<PlanChangedEventArgs> PlanChanged;
         public event EventHandler<StatusChangedEventArgs> StatusChanged;

@@ -7,6 +7,7 @@ namespace TorbeRo.Backup.Engine.Plan
     {
         ALL,
         Include,
-        Exclude
+        Exclude,
+        NoFilter = ALL
     }
 }

@@ -7,5 +7,6 @@ namespace TorbeRo.Backup.Engine.Plan
     {
         public string JobID { get; set; }
         public string DevicePath { get; set; }
+        public string DeviceID { get; set; }
     }
 }

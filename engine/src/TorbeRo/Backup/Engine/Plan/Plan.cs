@@ -6,7 +6,7 @@ namespace TorbeRo.Backup.Engine.Plan
     /// <summary>
     /// A file backup plan: files and folders, filtered, into the account ConnectionID names.
     /// </summary>
-    public class Plan : BaseBackupPlan, IEncryptionSettings, IBackupFileSettings
+    public class Plan : BaseBackupPlan, IEncryptionSettings, IBackupFileSettings, CloudRetentionSettings
     {
         public PlanItems Items { get; set; } = new PlanItems();
         public FilesFilter BackupFilter { get; set; } = new FilesFilter();
@@ -48,6 +48,29 @@ namespace TorbeRo.Backup.Engine.Plan
         {
             return ImportSettings == null ? string.Empty : string.Format("Import job {0}: {1}", ImportSettings.JobID,
                 TorbeRo.Backup.Engine.PlanHistory.SqliteDatabaseAccessor.BaseDatabaseUtil.B(ImportSettings.JobID));
+        }
+
+        // The plan wizards' members.
+        public System.Collections.Generic.List<string> ExcludeFodlerList { get; set; } = new System.Collections.Generic.List<string>();
+        public bool BackupEmptyFolders { get; set; }
+        /// <summary>
+        /// Only files modified in the last so many days are backed up; 0 for no limit.
+        /// </summary>
+        public int BackupOnlyModifiedDaysAgo { get; set; }
+        /// <summary>
+        /// Larger files (bytes) are skipped; 0 for no limit.
+        /// </summary>
+        public long MaxFileSize { get; set; }
+        public FilesFilter CompressionFilter { get; set; } = new FilesFilter();
+        public string CustomPath { get; set; }
+        public bool AlwaysUseVSS { get; set; }
+
+        /// <summary>
+        /// Cancels the plan's import job at the import service.
+        /// </summary>
+        public void CancelImportJob()
+        {
+            ((TorbeRo.Backup.Engine.Cloud.Connection.S3Connection)GetActualConnection()).DeleteJob(ImportSettings.JobID);
         }
     }
 }

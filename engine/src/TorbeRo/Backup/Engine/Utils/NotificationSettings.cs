@@ -14,5 +14,18 @@ namespace TorbeRo.Backup.Engine.Utils
         public bool GenerateReport { get; set; }
         public bool UseSMTPServer { get; set; }
         public string Subject { get; set; }
+
+        // The mail server of the engine's settings.
+        public int Port { get; set; } = 25;
+        public string EmailFrom { get; set; }
+        public bool UseSSL { get; set; }
+        public bool SMTPRequiresAuthentication { get; set; }
+        public string SMTPUser { get; set; }
+        public string SMTPPassword { get; set; }
+
+        public object Clone()
+        {
+            return MemberwiseClone();
+        }
     }
 }

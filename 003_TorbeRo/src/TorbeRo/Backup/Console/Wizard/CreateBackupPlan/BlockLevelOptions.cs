@@ -1,6 +1,6 @@
 namespace TorbeRo.Backup.Console.Wizard.CreateBackupPlan
 {
-    [System.Reflection.Obfuscation(PropagateToMembers = true)]
+    [System.Reflection.Obfuscation(ApplyToMembers = true)]
     public partial class BlockLevelOptions : SourceSelectionStep
     {
         private bool m_isSupportDifferential;

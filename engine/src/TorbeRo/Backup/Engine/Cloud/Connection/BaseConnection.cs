@@ -157,5 +157,13 @@ namespace TorbeRo.Backup.Engine.Cloud.Connection
         {
             public const string strErrorNoMatchingBackupVersionsFound = "No matching backup versions were found.";
         }
+
+        // What else the storage offers to a plan (the plan wizards show only what it offers).
+        [XmlIgnore] public virtual bool IsSupportDelete { get { return true; } }
+        [XmlIgnore] public virtual bool IsSupportRRS { get { return false; } }
+        [XmlIgnore] public virtual bool IsSupportSSE { get { return false; } }
+        [XmlIgnore] public virtual bool IsSupportCompression { get { return true; } }
+        [XmlIgnore] public virtual bool IsSupportEncryption { get { return true; } }
+        [XmlIgnore] public virtual bool IsSupportFilenameEncyption { get { return true; } }
     }
 }

@@ -17,5 +17,27 @@ namespace TorbeRo.Backup.Engine.Cloud.Connection
         {
             return TorbeRo.S3Client.ImportExport.ImportExportService.GetStatus(jobId);
         }
+
+        public override bool IsSupportRRS { get { return true; } }
+        public override bool IsSupportSSE { get { return true; } }
+
+        /// <summary>
+        /// Creates an import job for a device shipped to the bucket; gives the job ID and its manifest.
+        /// </summary>
+        public string CreateJob(string deviceId, string storageType, string accessKey, string secretKey, bool rrs, out string manifest)
+        {
+            return TorbeRo.S3Client.ImportExport.ImportExportService.CreateJob(Bucket, deviceId, rrs ? "REDUCED_REDUNDANCY" : storageType, out manifest);
+        }
+
+        public void DeleteJob(string jobId)
+        {
+            TorbeRo.S3Client.ImportExport.ImportExportService.CancelJob(jobId);
+        }
+
+        public string GetImportStatusDescription(string jobId)
+        {
+            TorbeRo.S3Client.ImportExport.Data.GetStatusResult status = GetImportJobStatus(jobId);
+            return status.LocationMessage + " " + status.ProgressMessage;
+        }
     }
 }

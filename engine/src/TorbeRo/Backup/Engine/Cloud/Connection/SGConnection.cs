@@ -6,5 +6,9 @@ namespace TorbeRo.Backup.Engine.Cloud.Connection
     public class SGConnection : S3CommonConnection
     {
         public string SGFolderPath { get; set; }
+
+        // The drive the account is mapped to.
+        public bool MappedDriveEnabled { get; set; }
+        public string MappedDriveLetter { get; set; }
     }
 }

@@ -143,5 +143,13 @@ namespace TorbeRo.Backup.Engine.PlanHistory.SqliteDatabaseAccessor
         {
             Execute("DELETE FROM import_jobs WHERE job = @p0", jobId);
         }
+
+        /// <summary>
+        /// Records a new import job (its data not on the device yet).
+        /// </summary>
+        public static void SaveImportSettings(TorbeRo.Backup.Engine.Plan.ImportSettings settings)
+        {
+            A(settings.JobID, ImportStatus.ImportedDataToDevice);
+        }
     }
 }

@@ -8,6 +8,11 @@ namespace TorbeRo.Backup.Engine.PlanHistory.SqliteDatabaseAccessor
         ImportedDataToDevice,
         WaitForImportMorePackets,
         WaitForCompletion,
-        AbortImport
+        AbortImport,
+        // The states the plan wizard shows.
+        Monitoring,
+        Cancelled,
+        Done,
+        MaxAllowedJobsReached
     }
 }

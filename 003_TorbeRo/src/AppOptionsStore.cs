@@ -1,0 +1,49 @@
+using System;
+using System.IO;
+using System.Xml.Serialization;
+using TorbeRo.Backup.Engine;
+
+/// <summary>
+/// The console's options, kept in the settings folder (appoptions.xml).
+/// </summary>
+public static class AppOptionsStore
+{
+    private static AppOptions options;
+    private static string loadedFrom;
+
+    public static string GetOptionsFilePath()
+    {
+        return Path.Combine(EngineSettings.DefaultSettingsFolder, "appoptions.xml");
+    }
+
+    public static AppOptions GetOptions()
+    {
+        if (options == null || loadedFrom != GetOptionsFilePath())
+        {
+            loadedFrom = GetOptionsFilePath();
+            options = new AppOptions();
+            if (File.Exists(loadedFrom))
+            {
+                using (FileStream stream = File.OpenRead(loadedFrom))
+                    options = (AppOptions)new XmlSerializer(typeof(AppOptions)).Deserialize(stream);
+            }
+        }
+        return options;
+    }
+
+    public static AppOptions GetSettings() { return GetOptions(); }
+
+    public static void SaveOptions()
+    {
+        AppOptions current = GetOptions();
+        Directory.CreateDirectory(EngineSettings.DefaultSettingsFolder);
+        using (FileStream stream = File.Create(GetOptionsFilePath()))
+            new XmlSerializer(typeof(AppOptions)).Serialize(stream, current);
+    }
+}
+
+public class AppOptions
+{
+    public bool ShowConfirmationMessage { get; set; } = true;
+    public Guid DefaultStorageAccount { get; set; }
+}

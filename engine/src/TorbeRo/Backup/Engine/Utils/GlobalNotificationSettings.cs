@@ -1,0 +1,9 @@
+namespace TorbeRo.Backup.Engine.Utils
+{
+    /// <summary>
+    /// The engine-wide e-mail settings (EngineSettings.NotificationSettings): the address and the mail server.
+    /// </summary>
+    public class GlobalNotificationSettings : NotificationSettings
+    {
+    }
+}
