@@ -42,6 +42,6 @@ namespace TorbeRo.Backup.Product
         public static Bitmap CheckForUpdateImage => null;
 
         // The console does not start after this date.
-        public static DateTime ExpirationDate => new DateTime(2031, 12, 31);
+        public static DateTime ExpirationDate => new DateTime(2027, 6, 30);
     }
 }
