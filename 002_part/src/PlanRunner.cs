@@ -211,7 +211,7 @@ internal abstract class PlanRunner : IDisposable
 		return true;
 	}
 
-	private void PrepareEnvironment()
+	internal void PrepareEnvironment()
 	{
 		try
 		{
@@ -287,7 +287,7 @@ internal abstract class PlanRunner : IDisposable
 		}
 	}
 
-	private void RunPreAction()
+	internal void RunPreAction()
 	{
 		// Commands do not run for immediate (run-now) schedules, or once an interrupt is already
 		// pending.
@@ -1095,7 +1095,7 @@ internal abstract class PlanRunner : IDisposable
 		}
 	}
 
-	private void SaveFinalStatus()
+	internal void SaveFinalStatus()
 	{
 		BaseError error;
 		ExecutionStatus newStatus = ComputeExecutionStatus(true, out error);
