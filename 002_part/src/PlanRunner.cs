@@ -43,7 +43,7 @@ internal abstract class PlanRunner : IDisposable
 
 	private PlanStatus status;
 
-	private Timer statusTimer;
+	internal Timer statusTimer;
 
 	protected abstract void Execute();
 

@@ -37,6 +37,7 @@ namespace TorbeRo.Tests.Runner
 				ReportResources();
 				OnFinished();
 				GetStatus().SaveAlways();
+				statusTimer.Dispose();
 				Dispose();
 				return GetStatus().Mode;
 			}

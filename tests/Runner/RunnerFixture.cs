@@ -25,6 +25,8 @@ namespace TorbeRo.Tests.Runner
 			EngineSettings.Instance.Accounts.Add(Store);
 			EngineSettings.Instance.Accounts.Add(Cloud);
 			EngineSettings.Save();
+			TorbeRo.Stubs.StandInSettings.UseSettingsFolder(Folder);
+			TorbeRo.Stubs.CloudStore.CreateBucket(Cloud.Bucket);
 		}
 
 		public void Dispose()
