@@ -163,6 +163,7 @@ namespace TorbeRo.Backup.Engine.Status
                 entry.Error = e;
                 entry.Kind = EngineEventKind.Error;
                 errors.Add(entry);
+                Count(s => s.FailedFileCount++);
                 Record(version, e.Message);
                 Delete(fetched, unpacked);
                 return;
