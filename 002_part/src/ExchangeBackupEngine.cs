@@ -22,8 +22,8 @@ using System.ComponentModel;
 
 /// <summary>
 /// Backs up the plan's Exchange databases from one snapshot, then uploads per-database metadata,
-/// records history and purges outdated copies. Database counters are filled in OnFinished, not
-/// during Execute.
+/// records history and purges outdated copies. Database counters are filled at the end of the
+/// uploads, before the retention pass.
 /// </summary>
 class ExchangeBackupEngine : BackupTaskBase {
 	private readonly BackupExchangePlan exchangePlan;
@@ -88,7 +88,7 @@ class ExchangeBackupEngine : BackupTaskBase {
 
 	protected override void Execute() {
 		PrepareSync( true );
-		var options = GetStatus();
+		var options = CreateBackupOptions();
 		options.BackupEmptyFolders = false;
 		options.BackupFilter.FilterType = FilterTypes.ALL;
 		options.IsSimple = false;
@@ -279,6 +279,14 @@ class ExchangeBackupEngine : BackupTaskBase {
 				}
 			}
 		}
+		// Counted here, so the final status and the post action see failed databases.
+		foreach (ExchangeBackupData data in backupData) {
+			if (!data.Success) {
+				databasesFailed = checked( databasesFailed + 1 );
+			} else {
+				databasesCopied = checked( databasesCopied + 1 );
+			}
+		}
 		if (InterruptReason == EngineInterruptedReason.None) {
 			GetStatus().Save( ExecutionStatus.PURGING );
 			GetStatus().Progress = 85;
@@ -387,16 +395,10 @@ class ExchangeBackupEngine : BackupTaskBase {
 			// A missing status error becomes an empty message, not null.
 			var errorMessage = GetStatus().Error == null ? string.Empty : GetStatus().Error.Message;
 			var databaseInfos = new List<ExchangeDatabaseBackupInfo>();
-			// The databases are counted only when a session was created. Without one, the
-			// notification reports zero copied and zero failed.
+			// The databases are listed only when a session was created.
 			if (Session != null) {
 				foreach (ExchangeBackupData data in backupData) {
 					databaseInfos.Add( data.GetNotificationExchangeBackupInfo() );
-					if (!data.Success) {
-						databasesFailed = checked( databasesFailed + 1 );
-					} else {
-						databasesCopied = checked( databasesCopied + 1 );
-					}
 				}
 			}
 			var notification = new BackupNotificationExchangeServer();

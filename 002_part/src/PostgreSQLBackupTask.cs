@@ -40,7 +40,7 @@ internal class PostgreSQLBackupTask : BackupTaskBase
 			_data.Encrypted = GetStatus().UseEncryption;
 			_data.CreateDateUTC = DateTime.UtcNow;
 
-			var fp = base.GetStatus();
+			var fp = CreateBackupOptions();
 
 			// Copy database files
 			if (InterruptReason == EngineInterruptedReason.None)
@@ -591,6 +591,19 @@ internal class PostgreSQLBackupTask : BackupTaskBase
 	void _basePlan_UploadFileComplete(object sender, ItemEventArgs<UploadResult> e)
 	{
 		this.SendDescriptionNotification(e.GetItem().GetSource());
+		if (e.GetItem().Version != null)
+		{
+			AddFileVersion(e.GetItem().Version);
+		}
+	}
+
+	/// <summary>
+	/// Shows what the run is doing in the plan status.
+	/// </summary>
+	private void SendDescriptionNotification(string description)
+	{
+		((PlanRunner)this).GetStatus().Description = description;
+		((PlanRunner)this).GetStatus().Save(ExecutionStatus.Running);
 	}
 
 	/// <summary>

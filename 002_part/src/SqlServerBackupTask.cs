@@ -164,7 +164,7 @@ internal class SqlServerBackupTask : BackupTaskBase
         _cancelToken.ProgressChanged += progressChanged;
 
         Session = new ProgressReporter(_databasePlan.ID, Usage, ((PlanRunner)this).GetStatus());
-        var copyOptions = base.GetStatus();
+        var copyOptions = CreateBackupOptions();
 
         copyOptions.UseCompression = !instance.SupportsCompression && _databasePlan.UseCompression;
         copyOptions.IsSimple = true;
@@ -488,7 +488,7 @@ internal class SqlServerBackupTask : BackupTaskBase
     /// <summary>
     /// Each run gets its own ErrorCounter, and ComputeExecutionStatus casts the result back to it.
     /// </summary>
-    protected override ErrorTracker ReleaseLock()
+    protected override ErrorTracker CreateErrorTracker()
     {
         return new ErrorCounter();
     }
@@ -601,7 +601,7 @@ internal class SqlServerBackupTask : BackupTaskBase
             notification.InstanceName = _databasePlan.InstanceName;
             notification.SqlVersion = _instanceVersion;
 
-            if (ShouldNotify)
+            if (ShouldNotify())
             {
                 // When the SMTP server is used, the email table replaces the web notice, so only
                 // one of the two is sent.
@@ -745,18 +745,15 @@ internal class SqlServerBackupTask : BackupTaskBase
         }
     }
 
-    protected override bool ShouldNotify
+    protected override bool ShouldNotify()
     {
-        get
+        // A transaction-log run sends notices only when it failed. Successful log backups
+        // produce no notice.
+        if (CurrentBackupType == BackupType.TransactionLog && ((CopyStatus)((PlanRunner)this).GetStatus()).Mode != ExecutionStatus.Failed)
         {
-            // A transaction-log run sends notices only when it failed. Successful log backups
-            // produce no notice.
-            if (CurrentBackupType == BackupType.TransactionLog && ((CopyStatus)((PlanRunner)this).GetStatus()).Mode != ExecutionStatus.Failed)
-            {
-                return false;
-            }
-            return base.ShouldNotify;
+            return false;
         }
+        return base.ShouldNotify();
     }
 
     private class ErrorCounter : ErrorTracker

@@ -133,4 +133,88 @@ public class BackupExecutor : ExecutorBase
     public int GetTransferErrorsCount() { return E(); }
 
     public int GetFailedOperationsCount() { return e(); }
+
+    // The uploads of single files (the SQL Server, PostgreSQL and Exchange runs).
+
+    private EventHandler<ItemEventArgs<TorbeRo.Backup.Engine.Utils.UploadResult>> uploadHandlers;
+    private int failedUploads;
+
+    public event EventHandler<ItemEventArgs<BackupEntry>> ItemAdded
+    {
+        add { A(value); }
+        remove { }
+    }
+
+    /// <summary>
+    /// Told of each file UploadFile(source, local, target, force) stored, or found stored unchanged.
+    /// </summary>
+    public void AddUploadCompleteHandler(EventHandler<ItemEventArgs<TorbeRo.Backup.Engine.Utils.UploadResult>> handler) { uploadHandlers += handler; }
+
+    /// <summary>
+    /// Uploads the file under the history path unless it is stored unchanged (force: whatever its history).
+    /// </summary>
+    public void UploadFile(string local, string historyPath, bool force)
+    {
+        AddFile(local, local, historyPath, force);
+    }
+
+    /// <summary>
+    /// As UploadFile(local, target, force), telling the upload-complete handlers of the stored version (the one found
+    /// unchanged too); source is the name they are told.
+    /// </summary>
+    public void UploadFile(string source, string local, string target, bool force)
+    {
+        FileInfo info = new FileInfo(local);
+        TorbeRo.Backup.Engine.PlanHistory.File history = Scanner.B().FindFile(target);
+        FileVersion last = history == null ? null : history.LastVersion;
+        if (!force && last != null && last.ModifyDateUTC == info.LastWriteTimeUtc && last.OriginalSize == info.Length)
+        {
+            Uploaded(string.IsNullOrEmpty(source) ? local : source, last);
+            return;
+        }
+        Queue(new UploadOperation(this, string.IsNullOrEmpty(source) ? local : source, target, info.LastWriteTimeUtc) { SourcePath = local, Length = info.Length });
+    }
+
+    /// <summary>
+    /// Uploads a database file (read from its snapshot path) as the version of the backup's time.
+    /// </summary>
+    public void UploadDataFile(string snapshotPath, string historyPath, DateTime createdUtc, bool force)
+    {
+        Queue(new UploadOperation(this, snapshotPath, historyPath, createdUtc) { SourcePath = snapshotPath, Length = new FileInfo(snapshotPath).Length });
+    }
+
+    public int GetFailedUploadFilesCount() { return failedUploads; }
+
+    public int GetFailedUploadCatalogsCount() { return E(); }
+
+    private void Uploaded(string source, FileVersion version)
+    {
+        if (version == null)
+        {
+            failedUploads++;
+        }
+        if (uploadHandlers != null)
+        {
+            uploadHandlers(this, new ItemEventArgs<TorbeRo.Backup.Engine.Utils.UploadResult>(new TorbeRo.Backup.Engine.Utils.UploadResult(source, version)));
+        }
+    }
+
+    private class UploadOperation : ExchangeOperation
+    {
+        private readonly BackupExecutor executor;
+        private readonly string source;
+
+        public UploadOperation(BackupExecutor executor, string source, string historyPath, DateTime modifiedUtc)
+            : base(executor.Scanner.B(), executor.Settings, historyPath, modifiedUtc)
+        {
+            this.executor = executor;
+            this.source = source;
+        }
+
+        public override void Run()
+        {
+            base.Run();
+            executor.Uploaded(source, Kind == EngineEventKind.Completed ? executor.Scanner.B().FindFile(HistoryPath).GetVersionByDate(GetModifiedDateUtc()) : null);
+        }
+    }
 }

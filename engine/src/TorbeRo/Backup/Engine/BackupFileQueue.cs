@@ -80,6 +80,10 @@ namespace TorbeRo.Backup.Engine
                 entries.Add(entry);
                 pending.Enqueue(entry);
             }
+            if (fileAddedHandlers != null)
+            {
+                fileAddedHandlers(this, new TorbeRo.Backup.Engine.Utils.AddFileEventArgs(entry));
+            }
             Changed();
             Process();
         }
@@ -108,6 +112,7 @@ namespace TorbeRo.Backup.Engine
             }
             Process();
             lastRunTime = DateTime.Now;
+            Waited();
         }
 
         public void Wait() { K(); }
@@ -224,5 +229,29 @@ namespace TorbeRo.Backup.Engine
         public virtual void Dispose()
         {
         }
+
+        // The SQL Server, PostgreSQL and Exchange runs' members.
+
+        private EventHandler<TorbeRo.Backup.Engine.Utils.AddFileEventArgs> fileAddedHandlers;
+
+        /// <summary>
+        /// Told of each operation added to the queue.
+        /// </summary>
+        public void AddFileAddedHandler(EventHandler<TorbeRo.Backup.Engine.Utils.AddFileEventArgs> handler) { fileAddedHandlers += handler; }
+
+        /// <summary>
+        /// The queue's counts go to the plan status whatever is asked; it keeps no other statistics.
+        /// </summary>
+        public void SaveStatistics(bool save) { }
+
+        /// <summary>
+        /// Opens the queue for another pass (the Exchange metadata uploads).
+        /// </summary>
+        public void Restart() { BeginRound(); }
+
+        /// <summary>
+        /// Called when a wait for the queued operations (K) has ended.
+        /// </summary>
+        protected virtual void Waited() { }
     }
 }

@@ -19,5 +19,14 @@ namespace TorbeRo.Backup.Engine
         public bool ForceFullApplyDiffSizeCondition { get; set; }
         public int ForceFullDiffSizeCondition { get; set; }
         public bool IsSimple { get; set; }
+
+        // The options of the SQL Server, PostgreSQL and Exchange runs.
+        public bool BackupEmptyFolders { get; set; }
+        public TorbeRo.Backup.Engine.Plan.FilesFilter BackupFilter { get; set; } = new TorbeRo.Backup.Engine.Plan.FilesFilter();
+        public bool UseVSSFullMode { get; set; }
+        public bool AlwaysUseVSS { get; set; }
+        public bool UseVSSForDifferentialUpload { get; set; }
+        public bool UseDifferentialUpload { get; set; }
+        public bool RuntimeForceFullBackup { get; set; }
     }
 }

@@ -240,5 +240,24 @@ namespace TorbeRo.Backup.Engine
             Directory.CreateDirectory(DefaultSettingsFolder);
             instance = null;
         }
+
+        // The SQL Server plans' local folder: database backups are written there before their upload.
+
+        public string MSSQLLocalFolder { get; set; } = Path.Combine(DefaultSettingsFolder, "MSSQL");
+
+        public string GetMSSQLLocalFolder(string instance)
+        {
+            string folder = Path.Combine(MSSQLLocalFolder, string.Join("_", instance.Split(Path.GetInvalidFileNameChars())));
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        /// <summary>
+        /// Connects the network share the folder is on (one of NetworkShares, by the start of its path); a local folder needs none.
+        /// </summary>
+        public void FindShareAndConnect(string folder)
+        {
+            NetworkShareMapper.A(NetworkShares.FindAll(s => !string.IsNullOrEmpty(s.Path) && folder.StartsWith(s.Path, StringComparison.OrdinalIgnoreCase)));
+        }
     }
 }

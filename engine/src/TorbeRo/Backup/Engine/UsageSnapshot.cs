@@ -178,5 +178,44 @@ namespace TorbeRo.Backup.Engine
                 }
             }
         }
+
+        // SQL Server backup files and the descriptions of database backups (PostgreSQL, Exchange).
+
+        /// <summary>
+        /// Records a SQL Server backup file of the account; gives its ID.
+        /// </summary>
+        public int Add(string instance, string database, TorbeRo.Backup.Engine.Plan.BackupType type, DateTime time, long length, bool compressed, bool encrypted,
+            string historyPath, TorbeRo.Backup.MSSQL.MSSQLBackupFileStatus status)
+        {
+            return (int)BaseDatabaseUtil.Execute("INSERT INTO mssql_backups (account, instance, database, type, time, length, compressed, encrypted, status, history_path) " +
+                "VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9)", Account, instance, database, (int)type, time.Ticks, length, compressed ? 1 : 0, encrypted ? 1 : 0, (int)status, historyPath);
+        }
+
+        /// <summary>
+        /// Sets the status of a SQL Server backup file; the other values are kept where null (or 0).
+        /// </summary>
+        public void UpdateStatus(int id, TorbeRo.Backup.MSSQL.MSSQLBackupFileStatus status, string historyPath, string cloudFile, string cloudFileId, long length)
+        {
+            BaseDatabaseUtil.Execute("UPDATE mssql_backups SET status = @p1, history_path = COALESCE(@p2, history_path), cloud_file = COALESCE(@p3, cloud_file), " +
+                "cloud_file_id = COALESCE(@p4, cloud_file_id), length = CASE WHEN @p5 > 0 THEN @p5 ELSE length END WHERE id = @p0", id, (int)status, historyPath, cloudFile, cloudFileId, length);
+        }
+
+        /// <summary>
+        /// Records the description (index) of a database backup the account now holds.
+        /// </summary>
+        public void AddBackupData(object data)
+        {
+            System.IO.StringWriter text = new System.IO.StringWriter();
+            new System.Xml.Serialization.XmlSerializer(data.GetType()).Serialize(text, data);
+            BaseDatabaseUtil.Execute("INSERT INTO backup_data (account, kind, data, recorded) VALUES (@p0, @p1, @p2, @p3)", Account, data.GetType().Name, text.ToString(), DateTime.UtcNow.Ticks);
+        }
+
+        /// <summary>
+        /// Marks an Exchange backup's description as one whose metadata is (or is not) stored.
+        /// </summary>
+        public void UpdateBackupData(TorbeRo.Backup.Engine.BackupEngine.Exchange.ExchangeBackupData data, bool metadataIsBackedUp)
+        {
+            data.MetadataIsBackedUp = metadataIsBackedUp;
+        }
     }
 }

@@ -33,5 +33,12 @@ namespace TorbeRo.Backup.Engine.Status
         public static string A(TorbeRo.S3Client.ImportExport.Data.JobLocationStatus status) { return status.ToString(); }
 
         public static string A(TorbeRo.S3Client.ImportExport.Data.JobProgressStatus status) { return status.ToString(); }
+
+        /// <summary>
+        /// The time of a database backup: the time to the whole second (its backup file is named by it).
+        /// </summary>
+        public static DateTime ToBackupTime(DateTime time) { return new DateTime(time.Ticks - time.Ticks % TimeSpan.TicksPerSecond, time.Kind); }
+
+        public static DateTime NormalizeDate(DateTime time) { return ToBackupTime(time); }
     }
 }

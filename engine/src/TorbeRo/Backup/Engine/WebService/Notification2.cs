@@ -33,5 +33,10 @@ namespace TorbeRo.Backup.Engine.WebService
         {
             Send(notification);
         }
+
+        public void BackupSQLNotification(BackupNotificationSQLServer notification)
+        {
+            Send(notification);
+        }
     }
 }

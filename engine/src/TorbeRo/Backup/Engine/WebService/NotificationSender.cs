@@ -112,5 +112,28 @@ namespace TorbeRo.Backup.Engine.WebService
             }
             Send();
         }
+
+        // The SQL Server and Exchange reports: a line per database (or backup file), then the mail goes out.
+
+        public void FillSQLTable(string instance, string version, int scanned, int copied, int failed, System.Collections.Generic.List<TorbeRo.Backup.MSSQL.DatabaseBackupInfo> files)
+        {
+            body.AppendLine(string.Format("SQL Server {0} ({1}): databases scanned {2}, copied {3}, failed {4}", instance, version, scanned, copied, failed));
+            foreach (TorbeRo.Backup.MSSQL.DatabaseBackupInfo file in files)
+            {
+                SQLDatabaseBackupInfo info = file.ReportFile;
+                body.AppendLine(string.Format("{0}: {1} ({2} bytes) {3}", info.DatabaseName, info.FileName, info.Size, info.Success ? "OK" : info.Message));
+            }
+            Send();
+        }
+
+        public void SendExchangeReport(string host, string version, int scanned, int copied, int failed, System.Collections.Generic.IEnumerable<ExchangeDatabaseBackupInfo> databases)
+        {
+            body.AppendLine(string.Format("Exchange {0} on {1}: databases scanned {2}, copied {3}, failed {4}", version, host, scanned, copied, failed));
+            foreach (ExchangeDatabaseBackupInfo info in databases)
+            {
+                body.AppendLine(string.Format("{0} {1}: {2} files {3}", info.StorageGroupName, info.DatabaseName, info.FilesCopied, info.Success ? "OK" : "failed"));
+            }
+            Send();
+        }
     }
 }

@@ -6,5 +6,10 @@ namespace TorbeRo.Backup.Engine.WebService
         {
             Notification2.Send(notification);
         }
+
+        public static void BackupExchangeNotification(BackupNotificationExchangeServer notification)
+        {
+            Notification2.Send(notification);
+        }
     }
 }

@@ -20,7 +20,10 @@ namespace TorbeRo.Backup.Engine.PlanHistory.SqliteDatabaseAccessor
             "CREATE TABLE IF NOT EXISTS runs (id INTEGER PRIMARY KEY, plan TEXT NOT NULL, started INTEGER NOT NULL, mode TEXT, error TEXT, cpu INTEGER, memory INTEGER);" +
             "CREATE TABLE IF NOT EXISTS events (id INTEGER PRIMARY KEY, run INTEGER, plan TEXT NOT NULL, account TEXT, operation INTEGER NOT NULL, message TEXT, " +
             "file TEXT, size INTEGER, time INTEGER NOT NULL, recorded INTEGER NOT NULL);" +
-            "CREATE TABLE IF NOT EXISTS import_jobs (job TEXT PRIMARY KEY, status INTEGER NOT NULL);";
+            "CREATE TABLE IF NOT EXISTS import_jobs (job TEXT PRIMARY KEY, status INTEGER NOT NULL);" +
+            "CREATE TABLE IF NOT EXISTS mssql_backups (id INTEGER PRIMARY KEY, account TEXT NOT NULL, instance TEXT NOT NULL, database TEXT NOT NULL, type INTEGER NOT NULL, " +
+            "time INTEGER NOT NULL, length INTEGER, compressed INTEGER, encrypted INTEGER, status INTEGER NOT NULL, history_path TEXT, cloud_file TEXT, cloud_file_id TEXT);" +
+            "CREATE TABLE IF NOT EXISTS backup_data (id INTEGER PRIMARY KEY, account TEXT NOT NULL, kind TEXT NOT NULL, data TEXT NOT NULL, recorded INTEGER NOT NULL);";
 
         public static string FileName
         {
