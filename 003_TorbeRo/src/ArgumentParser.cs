@@ -18,14 +18,25 @@ public class ArgumentParser
         options.Add(option);
     }
 
+    private CommandOption Find(string arg)
+    {
+        return options.Find(o => o.Matches(arg));
+    }
+
     public void Parse(string[] args)
     {
         for (int i = 0; args != null && i < args.Length; i++)
         {
-            CommandOption option = options.Find(o => o.Matches(args[i]));
+            CommandOption option = Find(args[i]);
             if (option != null)
             {
-                i += option.Take(args, i);
+                // Each parameter takes the next argument, unless that is a switch itself.
+                int first = i + 1;
+                while (i + 1 < args.Length && i + 1 - first < option.GetParameters().Count && Find(args[i + 1]) == null)
+                {
+                    i++;
+                }
+                option.Enable(new List<string>(args).GetRange(first, i + 1 - first));
             }
         }
     }

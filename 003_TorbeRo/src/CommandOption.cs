@@ -36,18 +36,12 @@ public class CommandOption
     }
 
     /// <summary>
-    /// Marks the switch as given and takes its values from args after index; gives how many it took.
+    /// Marks the switch as given, with the values that followed it.
     /// </summary>
-    public int Take(string[] args, int index)
+    public void Enable(IEnumerable<string> given)
     {
         enabled = true;
-        int taken = 0;
-        while (taken < parameters.Count && index + 1 + taken < args.Length)
-        {
-            values.Add(args[index + 1 + taken]);
-            taken++;
-        }
-        return taken;
+        values.AddRange(given);
     }
 
     public bool IsEnabled()

@@ -260,7 +260,7 @@ internal static class ConsoleLauncher
                     {
                         var myOwner = new OwnerWindow();
                         myOwner.SetHandle(new IntPtr(mainWindowOption.GetIntValue()));
-                        MessageBox.Show(myOwner, e.Message, ErrorReporter.GetTitle(), MessageBoxButtons.OK);
+                        MessageBox.Show(Control.FromHandle(myOwner.Handle), e.Message, ErrorReporter.GetTitle(), MessageBoxButtons.OK);
                     }
                     return ExitCodeFailed;
                 }
@@ -293,7 +293,7 @@ internal static class ConsoleLauncher
                     {
                         var errorOwner = new OwnerWindow();
                         errorOwner.SetHandle(new IntPtr(mainWindowOption.GetIntValue()));
-                        MessageBox.Show(errorOwner, e.Message, ErrorReporter.GetTitle(), MessageBoxButtons.OK);
+                        MessageBox.Show(Control.FromHandle(errorOwner.Handle), e.Message, ErrorReporter.GetTitle(), MessageBoxButtons.OK);
                     }
                     return ExitCodeFailed;
                 }
@@ -316,7 +316,7 @@ internal static class ConsoleLauncher
                     {
                         var myOwner = new OwnerWindow();
                         myOwner.SetHandle(new IntPtr(mainWindowOption.GetIntValue()));
-                        MessageBox.Show(myOwner, e.Message, ErrorReporter.GetTitle(), MessageBoxButtons.OK);
+                        MessageBox.Show(Control.FromHandle(myOwner.Handle), e.Message, ErrorReporter.GetTitle(), MessageBoxButtons.OK);
                     }
                     return ExitCodeFailed;
                 }
@@ -337,7 +337,7 @@ internal static class ConsoleLauncher
                     {
                         var myOwner = new OwnerWindow();
                         myOwner.SetHandle(new IntPtr(mainWindowOption.GetIntValue()));
-                        MessageBox.Show(myOwner, e.Message, ErrorReporter.GetTitle(), MessageBoxButtons.OK);
+                        MessageBox.Show(Control.FromHandle(myOwner.Handle), e.Message, ErrorReporter.GetTitle(), MessageBoxButtons.OK);
                     }
                     return ExitCodeFailed;
                 }
@@ -358,7 +358,7 @@ internal static class ConsoleLauncher
                     {
                         var myOwner = new OwnerWindow();
                         myOwner.SetHandle(new IntPtr(mainWindowOption.GetIntValue()));
-                        MessageBox.Show(myOwner, e.Message, ErrorReporter.GetTitle(), MessageBoxButtons.OK);
+                        MessageBox.Show(Control.FromHandle(myOwner.Handle), e.Message, ErrorReporter.GetTitle(), MessageBoxButtons.OK);
                     }
                     return ExitCodeFailed;
                 }
@@ -390,7 +390,7 @@ internal static class ConsoleLauncher
 
                     if (mainWindowOption.IsEnabled() && mainWindowOption.HasValue())
                     {
-                        MessageBox.Show(myOwner, e.Message, ErrorReporter.GetTitle(), MessageBoxButtons.OK);
+                        MessageBox.Show(Control.FromHandle(myOwner.Handle), e.Message, ErrorReporter.GetTitle(), MessageBoxButtons.OK);
                     }
                     return ExitCodeFailed;
                 }
@@ -475,8 +475,9 @@ internal static class ConsoleLauncher
                     form = new UnregisteredForm();
                 }
 
-                // The UI thread exception handler is attached before each Application.Run, so
-                // failures inside the form are reported by the details dialog.
+                // The UI thread exception handler is attached before each Application.Run (once:
+                // a later Run detaches it first), so failures inside the form are reported by the
+                // details dialog.
                 Application.ThreadException += OnApplicationThreadException;
 
                 Application.Run(form);
@@ -511,6 +512,7 @@ internal static class ConsoleLauncher
                 {
                     // Only to exit completely when the Message Box form will be closed
                     ConsoleIsNotAllowedMessageBox consoleIsNotAllowedMessageBox = new ConsoleIsNotAllowedMessageBox();
+                    Application.ThreadException -= OnApplicationThreadException;
                     Application.ThreadException += OnApplicationThreadException;
                     Application.Run(consoleIsNotAllowedMessageBox);
                 }
@@ -531,6 +533,7 @@ internal static class ConsoleLauncher
             {
                 createBackupPlan.InputParameters = args;
             }
+            Application.ThreadException -= OnApplicationThreadException;
             Application.ThreadException += OnApplicationThreadException;
 
             Application.Run(createBackupPlan);
@@ -624,6 +627,7 @@ internal static class ConsoleLauncher
 
         TorbeRo.Backup.Console.ConsoleForm consoleForm = new TorbeRo.Backup.Console.ConsoleForm();
 
+        Application.ThreadException -= OnApplicationThreadException;
         Application.ThreadException += OnApplicationThreadException;
 
         Application.Run(consoleForm);
