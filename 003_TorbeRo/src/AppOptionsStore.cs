@@ -40,10 +40,36 @@ public static class AppOptionsStore
         using (FileStream stream = File.Create(GetOptionsFilePath()))
             new XmlSerializer(typeof(AppOptions)).Serialize(stream, current);
     }
+
+    // The console's start and its connection to the backup service.
+    public static void EnsureLoaded()
+    {
+        GetOptions();
+    }
+
+    public static bool IsRemoteManaged()
+    {
+        return GetOptions().RemoteManaged;
+    }
+
+    public static ConnectionOptions GetConnectionOptions()
+    {
+        return GetOptions().Connection;
+    }
+
+    public static void SaveConnectionOptions()
+    {
+        SaveOptions();
+    }
 }
 
 public class AppOptions
 {
     public bool ShowConfirmationMessage { get; set; } = true;
     public Guid DefaultStorageAccount { get; set; }
+
+    // The console's start: the master password asked for first, remote management, the backup service.
+    public string MasterPassword { get; set; }
+    public bool RemoteManaged { get; set; }
+    public ConnectionOptions Connection { get; set; } = new ConnectionOptions();
 }
