@@ -26,7 +26,7 @@ public class BackupItemNode : VirtualListItem, IItemComparer
                 break;
         }
         // The type name is computed once at construction, since GetSubItems runs on every redraw.
-        backupTypeName = SizeFormatter.FormatBackupType(backupItem.BackupType);
+        backupTypeName = TorbeRo.Backup.Engine.Status.SizeFormatter.FormatBackupType(backupItem.BackupType);
     }
 
     public BackupItem GetFolderNode()

@@ -69,7 +69,7 @@ class ColumnSorter : IComparer {
           iResult = itemY.IsEncrypted == null ? 0 : -1;
         else {
           // If Y is null and X is not, X ends up after Y whatever its value.
-          iResult = itemX.IsEncrypted.Value ? 1 : -1;
+          iResult = itemX.IsEncrypted.Value || itemY.IsEncrypted == null ? 1 : -1;
           if (itemY.IsEncrypted != null &&
               itemX.IsEncrypted == itemY.IsEncrypted)
             iResult = 0;

@@ -88,7 +88,7 @@ public class ExchangeDatabaseNode : BackupNodeBase {
         foreach (var backup in GetItems()) {
             // The localized format takes two arguments: the parent folder, then the database
             // folder.
-            plan.Items.Add(string.Format(Localization.StringTable.DatabaseItemPathFormat(), currentFolderName, backup.FolderName));
+            plan.Items.Add(PlanItemFactory.Create(string.Format(Localization.StringTable.DatabaseItemPathFormat(), currentFolderName, backup.FolderName)));
         }
 
         plan.RestorePlanType = GetRestorePlanType();

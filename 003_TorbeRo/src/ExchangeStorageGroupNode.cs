@@ -94,7 +94,7 @@ public class ExchangeStorageGroupNode : BackupNodeBase
         {
             // Produces paths such as "folder/database/group", with forward slashes whatever the
             // platform.
-            plan.Items.Add(string.Format(@"{0}/{1}/{2}", currentFolderName, backupName, backup.DisplayName));
+            plan.Items.Add(PlanItemFactory.Create(string.Format(@"{0}/{1}/{2}", currentFolderName, backupName, backup.DisplayName)));
         }
 
         plan.RestorePlanType = GetRestorePlanType();

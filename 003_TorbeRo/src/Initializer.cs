@@ -1,3 +1,5 @@
+using TorbeRo.Backup.Engine;
+
 /// <summary>
 /// Start-up work of the console.
 /// </summary>
@@ -9,5 +11,13 @@ public static class Initializer
     public static void ConfigureRemoting()
     {
         HostEnvironment.GetInstance();
+    }
+
+    /// <summary>
+    /// Readies the engine for the thread that calls it.
+    /// </summary>
+    public static void EnsureInitialized()
+    {
+        System.GC.KeepAlive(EngineSettings.Instance);
     }
 }

@@ -20,7 +20,13 @@ public class EditBackupWizard2 : PlanWizardBase { public EditBackupWizard2(Garne
 public class EditGarneVioPlanWizard : PlanWizardBase { public EditGarneVioPlanWizard(Cloud2GarneVioPlan p) { } }
 public class EditVMwareBackupPlanWizard : PlanWizardBase { public EditVMwareBackupPlanWizard(BackupVirtualMachinesESXiPlan p) { } }
 public class EditHyperVBackupWizard : PlanWizardBase { public EditHyperVBackupWizard(BackupVirtualMachinesHyperVPlan p) { } }
-public static class CloudProviderRegistry { public static string GetStorageLabel(BaseConnection c) { return string.Empty; } }
+public static class CloudProviderRegistry
+{
+    public static string GetStorageLabel(BaseConnection c) { return string.Empty; }
+    public static int GetSmallIconIndex(BaseConnection c) { return 0; }
+    public static System.Drawing.Image[] GetSmallIcons() { return new System.Drawing.Image[0]; }
+    public static System.Drawing.Image[] GetLargeIcons() { return new System.Drawing.Image[0]; }
+}
 namespace TorbeRo.Backup.Console.Wizard.CreateBackupPlan
 {
     public class EditBackupPlanWizard : PlanWizardBase { public EditBackupPlanWizard(TorbeRo.Backup.Engine.Plan.Plan p) { } }

@@ -49,7 +49,8 @@ public static class ShellImageCache
   {
     var imageIndex = 0;
 
-    if (fileName.Contains("."))
+    // The shell's file-type icons (shell32) exist only on Windows; elsewhere every file has the generic image.
+    if (fileName.Contains(".") && Environment.OSVersion.Platform != PlatformID.Unix)
     {
       // Takes the text from the last dot, dot included, so "a.TXT" and "b.txt" share the key
       // ".txt".

@@ -179,7 +179,7 @@ class HyperVHostNode : VMwareHostNode
             // name comes from each machine, not from the node.
             string destination = HistoryPathResolver.GetBackupDestination(true, vm.GetHost().GetName(), HistorySearchMode.HyperV, vm.GetName(), null);
             string path = TorbeRo.Backup.Engine.PlanHistory.HistoryPathHelper.GetLocalPathFromHistory(destination);
-            plan.Items.Add(path);
+            plan.Items.Add(PlanItemFactory.Create(path));
         }
         return plan;
     }
@@ -214,9 +214,8 @@ class VMwareHostsNode : BackupNodeBase
 
     public override void OnBeforeExpand(object sender, System.Windows.Forms.TreeViewEventArgs e)
     {
-        // While IsVMwareHost is true, expanding only shows the cached elements and never calls
-        // Drill.
-        if (HostProvider.IsVMwareHost()) {
+        // Once the hosts are loaded, expanding only shows the cached elements.
+        if (mElement != null) {
             varGridView.Elements = mElement;
             return;
         }

@@ -145,7 +145,7 @@ class HyperVVirtualMachineNode : VMwareVirtualMachineNode
         plan.RestoreType = RestoreType.PointInTime;
         string destination = HistoryPathResolver.GetBackupDestination(true, VirtualMachine.GetHost().GetName(), HistorySearchMode.HyperV, VirtualMachine.GetName(), null);
         string path = TorbeRo.Backup.Engine.PlanHistory.HistoryPathHelper.GetLocalPathFromHistory(destination);
-        plan.Items.Add(path);
+        plan.Items.Add(PlanItemFactory.Create(path));
         return plan;
     }
 

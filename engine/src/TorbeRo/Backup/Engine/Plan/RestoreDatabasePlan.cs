@@ -19,5 +19,9 @@ namespace TorbeRo.Backup.Engine.Plan
         public string LogPath { get; set; }
         public string FileMask { get; set; }
         public bool CloseConnection { get; set; }
+        public RestorePlanType RestorePlanType { get; set; }
+        public RestoreType RestoreType { get; set; }
+
+        public List<RestoreDatabase> GetDatabases() { return Databases; }
     }
 }

@@ -6,6 +6,11 @@ namespace TorbeRo.Backup.Engine.Plan
         SystemStateOnly,
         OSDriverOnly,
         VMOnly,
-        PostgreSQLOnly
+        PostgreSQLOnly,
+        Database,
+        MsSql = Database,
+        VmwarePlan,
+        HyperVPlan,
+        SystemImage
     }
 }

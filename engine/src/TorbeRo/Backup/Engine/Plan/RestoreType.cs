@@ -3,6 +3,8 @@ namespace TorbeRo.Backup.Engine.Plan
     public enum RestoreType
     {
         Whole,
-        PerFilesInFolder
+        PerFilesInFolder,
+        RestoreTo,
+        PointInTime
     }
 }

@@ -11,6 +11,8 @@ namespace TorbeRo.Backup.Engine.PlanHistory
         public const string ConfigurationFolderName = "$Configuration$";
         public const string ReportFolderName = "$Reports$";
         public const string SystemImageFolderName = "$SystemImage$";
+        public const string DatabaseFolderName = "$MSSQL$";
+        public const string ExchangeFolderName = "$Exchange$";
 
         public static string GetHistoryPathFromLocal(string localPath, string prefix, string computer)
         {

@@ -40,5 +40,13 @@ namespace TorbeRo.Backup.Engine.Status
         public static DateTime ToBackupTime(DateTime time) { return new DateTime(time.Ticks - time.Ticks % TimeSpan.TicksPerSecond, time.Kind); }
 
         public static DateTime NormalizeDate(DateTime time) { return ToBackupTime(time); }
+
+        /// <summary>
+        /// The name of a database backup's kind in the storage browser.
+        /// </summary>
+        public static string FormatBackupType(TorbeRo.Backup.Engine.Utils.BackupType type)
+        {
+            return type == Utils.BackupType.Full ? "Full" : type == Utils.BackupType.Differential ? "Differential" : "Transaction log";
+        }
     }
 }

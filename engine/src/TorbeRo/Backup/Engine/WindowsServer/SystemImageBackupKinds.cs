@@ -6,6 +6,7 @@ namespace TorbeRo.Backup.Engine.WindowsServer
     public enum SystemImageBackupKinds
     {
         LocalSystemImage,
-        OSDriverOnly
+        OSDriverOnly,
+        BareMetalRecovery = LocalSystemImage
     }
 }

@@ -24,5 +24,8 @@ namespace TorbeRo.Backup.Engine.Plan.VM
         {
             return PowerOn;
         }
+
+        public RestorePlanType RestorePlanType { get; set; }
+        public RestoreType RestoreType { get; set; }
     }
 }

@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using System.Windows.Forms;
+using TorbeRo.Backup.Console.Controls.Pages;
+using TorbeRo.Backup.Engine.Cloud.Connection;
+using TorbeRo.Backup.Engine.BackupBrowser.VM;
+using TorbeRo.Backup.Engine.PlanHistory;
+
+/// <summary>
+/// A storage account in the storage tree: its top folders of files, and a node for each kind of
+/// backup (SQL Server, Exchange, system image, virtual machines) it holds.
+/// </summary>
+public class AccountNode : FolderNode
+{
+    public AccountNode(VersionControl owner, BaseConnection account) : base(owner, new BackupBrowser(account, null, false), string.Empty, account.DisplayName)
+    {
+        ImageIndex = SelectedImageIndex = 22;
+    }
+
+    public override TreeNode[] LoadChildNodes(bool refresh)
+    {
+        List<TreeNode> nodes = new List<TreeNode>(base.LoadChildNodes(refresh));
+        ICollection<string> top = browser.GetChildren(string.Empty).Keys;
+        if (top.Contains(HistoryPathHelper.DatabaseFolderName))
+        {
+            SqlServerNode node = new SqlServerNode();
+            node.SetServer(MainForm);
+            node.SqlServer = browser;
+            nodes.Add(node);
+        }
+        if (top.Contains(HistoryPathHelper.ExchangeFolderName))
+        {
+            ExchangeServerNode node = new ExchangeServerNode();
+            node.SetServer(MainForm);
+            node.ExchangeServer = browser;
+            nodes.Add(node);
+        }
+        if (top.Contains(HistoryPathHelper.SystemImageFolderName))
+        {
+            SystemImageNode node = new SystemImageNode();
+            node.SetServer(MainForm);
+            node.Bind(browser);
+            nodes.Add(node);
+        }
+        // Hyper-V machines are stored as the VMware ones, so the one node shows both.
+        if (top.Contains(VMHistoryPathHelper.GetRootFolderName()))
+        {
+            VMwareHostsNode node = new VMwareHostsNode();
+            node.SetMediator(MainForm);
+            node.Initialize(browser);
+            nodes.Add(node);
+        }
+        return nodes.ToArray();
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Shared constants of the console.
+/// </summary>
+public static class Constants
+{
+    public const char SpaceChar = ' ';
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Which VM backups a history path is looked up in.
+/// </summary>
+public enum HistorySearchMode
+{
+    VMware,
+    HyperV
+}
