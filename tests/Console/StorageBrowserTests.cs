@@ -81,6 +81,7 @@ namespace TorbeRo.Tests.Console
                 Assert.Equal(HistoryPathHelper.GetLocalPathFromHistory("docs"), plan.Items.Single().Path);
                 Assert.Equal(account.ID, plan.ConnectionID);
                 Assert.Contains(PlanManager.GetPlans(), p => p.ID == plan.ID && p is RestorePlan);
+                Pump(() => !docs.IsLoading && !root.IsLoading);
             }
         }
     

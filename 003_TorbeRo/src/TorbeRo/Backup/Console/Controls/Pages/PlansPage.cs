@@ -27,7 +27,8 @@ namespace TorbeRo.Backup.Console.Controls.Pages
             m_list = m_plans();
             if (m_list != null)
             {
-                m_list.PlanChanged += (s, a) => BeginInvoke((MethodInvoker)FillCards);
+                // A closed window's page stays subscribed to its list; it no longer repaints.
+                m_list.PlanChanged += (s, a) => { if (IsHandleCreated) BeginInvoke((MethodInvoker)FillCards); };
                 FillCards();
             }
         }
