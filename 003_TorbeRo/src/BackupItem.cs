@@ -1,5 +1,5 @@
 using System;
-using TorbeRo.Backup.Engine.Utils;
+using TorbeRo.Backup.Engine.Plan;
 
 /// <summary>
 /// One stored database backup file; its kind comes from the file's extension (".dif" differential,

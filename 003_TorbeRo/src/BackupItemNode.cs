@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using TorbeRo.Backup.Engine.Plan;
 using TorbeRo.Backup.Engine.Utils;
 
 /// <summary>

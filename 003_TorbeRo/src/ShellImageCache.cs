@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using TorbeRo.Backup.Console.Controls;
 using TorbeRo.Backup.Console.Properties;
 using TorbeRo.Backup.Engine.Cloud.Connection;
+using TorbeRo.Backup.Engine.Plan;
 using TorbeRo.Backup.Engine.Utils;
 
 /// <summary>

@@ -107,7 +107,7 @@ namespace TorbeRo.Tests.Console
             var database = SqlDatabaseCatalog.Load(account, null).Instances.Single().Databases.Single();
             Assert.Equal("Sales", database.GetName());
             var backups = database.GetDatabases().Single().GetBackups().OrderBy(x => x.Date).ToList();
-            Assert.Equal(new[] { TorbeRo.Backup.Engine.Utils.BackupType.Full, TorbeRo.Backup.Engine.Utils.BackupType.Differential }, backups.Select(x => x.BackupType).ToArray());
+            Assert.Equal(new[] { TorbeRo.Backup.Engine.Plan.BackupType.Full, TorbeRo.Backup.Engine.Plan.BackupType.Differential }, backups.Select(x => x.BackupType).ToArray());
         }
     }
 }

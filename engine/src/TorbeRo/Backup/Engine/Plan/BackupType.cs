@@ -10,6 +10,8 @@ namespace TorbeRo.Backup.Engine.Plan
         Diff = 1,
         Differential = Diff,
         Tlog = 2,
-        TransactionLog = Tlog
+        TransactionLog = Tlog,
+        FULL = Full,
+        DIFFERENTIAL = Diff
     }
 }

@@ -44,9 +44,9 @@ namespace TorbeRo.Backup.Engine.Status
         /// <summary>
         /// The name of a database backup's kind in the storage browser.
         /// </summary>
-        public static string FormatBackupType(TorbeRo.Backup.Engine.Utils.BackupType type)
+        public static string FormatBackupType(TorbeRo.Backup.Engine.Plan.BackupType type)
         {
-            return type == Utils.BackupType.Full ? "Full" : type == Utils.BackupType.Differential ? "Differential" : "Transaction log";
+            return type == Plan.BackupType.Full ? "Full" : type == Plan.BackupType.Differential ? "Differential" : "Transaction log";
         }
     }
 }
