@@ -67,32 +67,32 @@ public class BackupOptionsStep : WizardStep
 
 	public EncryptionAlgorithm GetEncryptionAlgorithm()
 	{
-		return encryptionControl.EncryptionAlgorithm;
+		return encryptionControl.GetAlgorithm();
 	}
 
 	public void SetEncryptionAlgorithm(EncryptionAlgorithm value)
 	{
-		encryptionControl.EncryptionAlgorithm = value;
+		encryptionControl.SetAlgorithm(value);
 	}
 
 	public int GetEncryptionKeySize()
 	{
-		return encryptionControl.KeySize;
+		return encryptionControl.GetKeySize();
 	}
 
 	public void SetEncryptionKeySize(int value)
 	{
-		encryptionControl.KeySize = value;
+		encryptionControl.SetKeySize(value);
 	}
 
 	public string GetEncryptionPassword()
 	{
-		return encryptionControl.Password;
+		return encryptionControl.GetPassword();
 	}
 
 	public void SetEncryptionPassword(string value)
 	{
-		encryptionControl.Password = value;
+		encryptionControl.SetPassword(value);
 	}
 	
 	public override string SummaryText
@@ -118,12 +118,12 @@ public class BackupOptionsStep : WizardStep
 			if (showEnryptionStep)
 			{
 				sb.Append(Localization.StringTable.Indent());
-				sb.AppendFormat(Resources.strEncryption, DisplayFormatter.GetEnabledText(encryptionControl.UseEncryption));
+				sb.AppendFormat(Resources.strEncryption, DisplayFormatter.GetEnabledText(encryptionControl.IsEncryptionEnabled()));
 				sb.AppendLine();
 
-				if (encryptionControl.UseEncryption)
+				if (encryptionControl.IsEncryptionEnabled())
 				{
-					sb.AppendFormat(Localization.StringTable.IndentIndentSummaryFormat(), Resources.strEncryptionAlgorithm, encryptionControl.EncryptionAlgorithmName);
+					sb.AppendFormat(Localization.StringTable.IndentIndentSummaryFormat(), Resources.strEncryptionAlgorithm, encryptionControl.GetKeySizeText());
 					sb.AppendLine();
 				}
 			}
@@ -153,7 +153,7 @@ public class BackupOptionsStep : WizardStep
 			{
 				return false;
 			}
-			return encryptionControl.IsValid && base.IsValid;
+			return encryptionControl.ArePasswordsValid() && base.IsValid;
 		}
 	}
 	
@@ -161,12 +161,12 @@ public class BackupOptionsStep : WizardStep
 	public bool IsRrsEnabled()
 	{
 		// The stored choice counts only if the current connection supports RRS.
-		return rrsControl.UseRRS && connection.IsSupportRRS;
+		return rrsControl.IsChecked() && connection.IsSupportRRS;
 	}
 	
 	public void SetRrsEnabled(bool value)
 	{
-		rrsControl.UseRRS = value;
+		rrsControl.SetChecked(value);
 	}
 	
 	//SSE
@@ -197,22 +197,22 @@ public class BackupOptionsStep : WizardStep
 	//Encryptioin
 	public bool IsFilenameEncryptionEnabled()
 	{
-		return encryptionControl.UseFilenameEncryption();
+		return encryptionControl.IsSecondaryChecked();
 	}
 
 	public void SetFilenameEncryption(bool value)
 	{
-		encryptionControl.SetFilenameEncryption(value);
+		encryptionControl.SetSecondaryChecked(value);
 	}
 
 	public bool IsEncryptionEnabled()
 	{
-		return encryptionControl.UseEncryption;
+		return encryptionControl.IsEncryptionEnabled();
 	}
 
 	public void SetEncryptionEnabled(bool value)
 	{
-		encryptionControl.UseEncryption = value;
+		encryptionControl.SetEncryptionEnabled(value);
 	}
 	
 	public BackupOptionsStep ()
@@ -223,7 +223,7 @@ public class BackupOptionsStep : WizardStep
 		encryptionControl.Padding = new Padding(0, 10, 0, 0);
 		encryptionControl.AutoSize = true;
 		encryptionControl.TabIndex = 1;
-		encryptionControl.Changed += OnItemChanged;
+		encryptionControl.AddChanged(OnItemChanged);
 		Controls.Add (encryptionControl);
 		// Keeps the docking order so the encryption control lays out relative to the compression
 		// checkbox.
@@ -259,7 +259,7 @@ public class BackupOptionsStep : WizardStep
 		this.showEnryptionStep = showEncryption && this.connection.IsSupportEncryption;
 		encryptionControl.Visible = this.showEnryptionStep;
 		// Filename encryption also requires a valid license.
-		encryptionControl.SetFilenameEncryptionVisible(filenameEncryption && FeatureFlags.IsLicenseValid() && connection.IsSupportFilenameEncyption);
+		encryptionControl.SetSecondaryAvailable(filenameEncryption && FeatureFlags.IsLicenseValid() && connection.IsSupportFilenameEncyption);
 		ShowStep = HasOptions();
 	}
 
@@ -316,7 +316,7 @@ public class BackupOptionsStep : WizardStep
 		// 
 		resources.ApplyResources(this.rrsControl, "rrsControl");
 		this.rrsControl.Name = "rrsControl";
-		this.rrsControl.UseRRS = false;
+		this.rrsControl.SetChecked(false);
 		// 
 		// cbCompress
 		// 

@@ -4,4 +4,9 @@
 public static class Constants
 {
     public const char SpaceChar = ' ';
+
+    /// <summary>
+    /// The display member of lists whose items show their own text (ToString).
+    /// </summary>
+    public const string PropertyName = "";
 }

@@ -51,6 +51,8 @@ public static class FeatureFlags
     public static bool IsWindowsAzureMode() { return false; }
     public static bool IsS3Edition() { return false; }
     public static bool UseAdvancedDifferential() { return AllowDifferentialAndOtherBackupModes; }
+    public static bool IsInstantTrial() { return false; }
+    public static bool IsLicenseValid() { return TorbeRo.Backup.Engine.LicenseGate<TorbeRo.Backup.Engine.LicensedProduct>.HasLicense(); }
 
     /// <summary>
     /// The console does not start after this date (the product's expiry date).

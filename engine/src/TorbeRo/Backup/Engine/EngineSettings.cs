@@ -185,6 +185,9 @@ namespace TorbeRo.Backup.Engine
         public string MemoryManagerTemporaryFolder { get; set; } = Path.GetTempPath();
         public List<NetworkCredentialsSettings> NetworkShares { get; set; } = new List<NetworkCredentialsSettings>();
         public string MBSUser { get; set; }
+        public string MBSPassword { get; set; }
+        public bool DefaultRetentionDeleteLastVersion { get; set; }
+        public TimeSpan DefaultRetentionTime { get; set; } = TimeSpan.MaxValue;
         public string LogRequestCountersOnExit { get; set; }
         public int UploadQueueMaximumItemsIn { get; set; } = 1000;
         public int UploadQueueItemsOnContinue { get; set; } = 500;

@@ -20,7 +20,7 @@ namespace TorbeRo.Backup.Console.Controls.WizardControls
             public string GetDisplayText()
             {
                 int keySize = _keySize;
-                if (_encryptionAlgorithm == EncryptionAlgorithm.Des3)
+                if (_encryptionAlgorithm == EncryptionAlgorithm.TripleDES)
                 {
                     if (_keySize == 128)
                     {
@@ -77,13 +77,13 @@ namespace TorbeRo.Backup.Console.Controls.WizardControls
             _usedAlgorithms.Add(new KeySizeOption(EncryptionAlgorithm.AES, 128));
             _usedAlgorithms.Add(new KeySizeOption(EncryptionAlgorithm.AES, 192));
             _usedAlgorithms.Add(new KeySizeOption(EncryptionAlgorithm.AES, 256));
-            _usedAlgorithms.Add(new KeySizeOption(EncryptionAlgorithm.Des, 64));
+            _usedAlgorithms.Add(new KeySizeOption(EncryptionAlgorithm.DES, 64));
             for (int i = 40; i <= 128; i += 8)
             {
-                _usedAlgorithms.Add(new KeySizeOption(EncryptionAlgorithm.Rc2, i));
+                _usedAlgorithms.Add(new KeySizeOption(EncryptionAlgorithm.RC2, i));
             }
-            _usedAlgorithms.Add(new KeySizeOption(EncryptionAlgorithm.Des3, 128));
-            _usedAlgorithms.Add(new KeySizeOption(EncryptionAlgorithm.Des3, 192));
+            _usedAlgorithms.Add(new KeySizeOption(EncryptionAlgorithm.TripleDES, 128));
+            _usedAlgorithms.Add(new KeySizeOption(EncryptionAlgorithm.TripleDES, 192));
 
             keySizeComboBox.DataSource = _usedAlgorithms;
             keySizeComboBox.DisplayMember = Constants.PropertyName;
@@ -130,7 +130,7 @@ namespace TorbeRo.Backup.Console.Controls.WizardControls
         public void SetAlgorithm(EncryptionAlgorithm encryptionAlgorithm)
         {
             _encryptionAlgorithm = encryptionAlgorithm;
-            if (_encryptionAlgorithm != EncryptionAlgorithm.Unknown && _keySize > 0)
+            if (_encryptionAlgorithm != EncryptionAlgorithm.None && _keySize > 0)
             {
                 ReloadControls();
             }
@@ -149,7 +149,7 @@ namespace TorbeRo.Backup.Console.Controls.WizardControls
         public void SetKeySize(int keySize)
         {
             _keySize = keySize;
-            if (_encryptionAlgorithm != EncryptionAlgorithm.Unknown && _keySize > 0)
+            if (_encryptionAlgorithm != EncryptionAlgorithm.None && _keySize > 0)
             {
                 ReloadControls();
             }

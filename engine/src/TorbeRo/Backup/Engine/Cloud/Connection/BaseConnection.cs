@@ -102,6 +102,14 @@ namespace TorbeRo.Backup.Engine.Cloud.Connection
             return new CloudServer(this);
         }
 
+        public CloudServer GetServer() { return CreateCloudInstance(); }
+        public CloudBucket GetBucket(string bucket) { return new CloudBucket(bucket); }
+
+        /// <summary>
+        /// Where the account's backups go, as shown before a plan's own folder: "bucket/".
+        /// </summary>
+        public virtual string GetBaseFolderPath() { return Bucket + "/"; }
+
         // The plan runner's members.
 
         public bool CostShowEstimation { get; set; }
