@@ -59,11 +59,10 @@ namespace TorbeRo.Backup.Engine
         public void AddSendingHandler(EventHandler<StatusEventArgs> handler) { AddOperationFinishedHandler(handler); }
 
         /// <summary>
-        /// Takes a snapshot of the volumes (or paths) with the writers' components (the last set is let go first).
+        /// Takes a snapshot of the volumes (or paths) with the writers' components.
         /// </summary>
         public void CreateSnapshot(HashSet<string> volumes, List<IVssComponent> components, CopyMode mode, CancelSource canceller)
         {
-            c();
             LastError = null;
             Tell(started, string.Format("Creating a snapshot of {0}", string.Join(", ", volumes)));
             snapshotSet = VssHost.CreateSnapshotSet(volumes);
@@ -84,7 +83,7 @@ namespace TorbeRo.Backup.Engine
         /// </summary>
         public void Requests()
         {
-            c();
+            snapshotSet = null;
         }
 
         public void AddUploadRequest(HashSet<string> paths, List<IVssComponent> components, CopyMode mode, CancelSource canceller)

@@ -47,7 +47,7 @@ namespace TorbeRo.Backup.Engine.PlanHistory
             {
                 chain.Add(diff);
             }
-            chain.AddRange(files.Where(f => f.Type == BackupType.Tlog && f.Time > chain[chain.Count - 1].Time));
+            chain.AddRange(files.Skip(files.IndexOf(chain[chain.Count - 1]) + 1).Where(f => f.Type == BackupType.Tlog));
             return chain;
         }
     }

@@ -32,7 +32,8 @@ namespace TorbeRo.Backup.Engine.PlanHistory
                 file.HistoryPath = (string)row[7];
                 file.CloudFile = (string)row[8];
                 file.CloudFileId = (string)row[9];
-                if (file.Status == MSSQLBackupFileStatus.Uploaded && usage.FindFile(file.HistoryPath) == null)
+                TorbeRo.Backup.Engine.PlanHistory.File stored = usage.FindFile(file.HistoryPath);
+                if (file.Status == MSSQLBackupFileStatus.Uploaded && (stored == null || stored.LastVersion == null))
                 {
                     continue;
                 }
