@@ -31,7 +31,12 @@ namespace TorbeRo.Tests.Runner
 
 		public void Dispose()
 		{
-			Directory.Delete(Folder, true);
+			// A run's last log or status write may still be closing: try again briefly.
+			for (int i = 0; ; i++)
+			{
+				try { Directory.Delete(Folder, true); return; }
+				catch (IOException) when (i < 20) { System.Threading.Thread.Sleep(100); }
+			}
 		}
 
 		protected string Write(string relative, string text)
