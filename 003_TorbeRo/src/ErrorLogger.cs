@@ -6,11 +6,11 @@ using TorbeRo.Base;
 /// </summary>
 public static class ErrorLogger
 {
-    private static readonly TordaFenLogger Log = TordaFenLogger.GetLogger("Console");
+    private static readonly TordaFenLogger Logger = TordaFenLogger.GetLogger("Console");
 
     public static void Error(string message, Exception ex)
     {
-        Log.Error(message, ex);
+        Logger.Error(message, ex);
     }
 
     public static void error(string message, Exception ex)
@@ -23,9 +23,19 @@ public static class ErrorLogger
         Error(message, ex);
     }
 
+    public static void Log(string message, Exception ex)
+    {
+        Error(message, ex);
+    }
+
+    public static void Write(string message, Exception ex)
+    {
+        Error(message, ex);
+    }
+
     public static void b(string format, string arg)
     {
-        Log.WarnFormat(format, arg);
+        Logger.WarnFormat(format, arg);
     }
 
     // What the console's start writes.

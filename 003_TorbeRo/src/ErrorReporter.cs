@@ -213,4 +213,15 @@ public static class ErrorReporter
     {
         EngineSettings.Load();
     }
+
+    /// <summary>
+    /// Opens the account dialog on the provider of that kind; the account is saved when the user confirms.
+    /// </summary>
+    public static DialogResult CreateAccountFor(TorbeRo.Backup.Engine.Cloud.Connection.CloudType cloudType)
+    {
+        using (var dialog = new TorbeRo.Backup.Console.Dialogs.AccountDialog(cloudType))
+        {
+            return dialog.ShowDialog(MainWindow());
+        }
+    }
 }

@@ -61,4 +61,14 @@ public static class FeatureFlags
     {
         return TorbeRo.Backup.Product.Resources.ExpirationDate;
     }
+
+    private static readonly System.DateTime WebzillaEndDate = new System.DateTime(2015, 1, 1);
+
+    /// <summary>
+    /// Whether the Webzilla offer still runs; after its end date its OpenStack accounts are plain OpenStack accounts.
+    /// </summary>
+    public static bool IsValidDate()
+    {
+        return System.DateTime.Now < WebzillaEndDate;
+    }
 }

@@ -40,7 +40,9 @@ public interface IWizardPage
     /// </summary>
     void SaveCompleted(object sender, RunWorkerCompletedEventArgs e);
 
-    event EventHandler StateChanged;
+    void AddStateChanged(EventHandler handler);
+
+    void RemoveStateChanged(EventHandler handler);
 
     void HandleStateChanged(object sender, EventArgs e);
 

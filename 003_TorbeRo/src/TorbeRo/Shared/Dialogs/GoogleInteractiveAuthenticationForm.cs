@@ -135,7 +135,7 @@ namespace TorbeRo.Shared.Dialogs
 
         private void InitializeComponent()
         {
-            this.ctlBrowser = new System.Windows.Forms.WebBrowser();
+            this.ctlBrowser = new WebBrowser();
             this.SuspendLayout();			
             this.ctlBrowser.Dock = System.Windows.Forms.DockStyle.Fill;
             this.ctlBrowser.Location = new System.Drawing.Point(0, 0);

@@ -13,5 +13,24 @@ namespace TorbeRo.Backup.Engine
         public static string c(string path) { return GetFileName(path); }
 
         public static string GetTempFileName() { return Path.GetTempFileName(); }
+            /// <summary>
+        /// A path that leads elsewhere than it reads (relative, or with "." or "..").
+        /// </summary>
+        public static bool IsRedirectedPath(string path)
+        {
+            if (string.IsNullOrEmpty(path))
+            {
+                return false;
+            }
+            return !string.Equals(path.TrimEnd(Path.DirectorySeparatorChar), GetOriginalPath(path), System.StringComparison.Ordinal);
+        }
+
+        /// <summary>
+        /// The full path a path resolves to.
+        /// </summary>
+        public static string GetOriginalPath(string path)
+        {
+            return Path.GetFullPath(path).TrimEnd(Path.DirectorySeparatorChar);
+        }
     }
 }

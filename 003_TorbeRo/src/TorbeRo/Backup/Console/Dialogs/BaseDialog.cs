@@ -9,7 +9,7 @@ namespace TorbeRo.Backup.Console.Dialogs
         {
             InitializeComponent();
 
-            if (!BackgroundLauncher.IsDesignMode())
+            if (!BackgroundLauncher.IsDesignMode)
             {
                 Icon = ErrorReporter.GetIcon();
             }

@@ -8,7 +8,7 @@ namespace TorbeRo.Backup.Console.Dialogs
     /// </summary>
     public class Options : Form
     {
-        public enum OptionsPage { GeneralOptions, Proxy }
+        public enum OptionsPage { GeneralOptions, Proxy, Paths, proxy = Proxy }
 
         private readonly TabControl tabs = new TabControl { Dock = DockStyle.Fill, Name = "tabs" };
 
@@ -17,7 +17,8 @@ namespace TorbeRo.Backup.Console.Dialogs
             Text = "Options";
             Size = new System.Drawing.Size(500, 400);
             foreach (OptionsPage page in Enum.GetValues(typeof(OptionsPage)))
-                tabs.TabPages.Add(page.ToString(), page.ToString());
+                if (!tabs.TabPages.ContainsKey(page.ToString()))
+                    tabs.TabPages.Add(page.ToString(), page.ToString());
             var close = new Button { Text = "Close", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
             Controls.Add(tabs);
             Controls.Add(close);
@@ -33,6 +34,16 @@ namespace TorbeRo.Backup.Console.Dialogs
         }
 
         public void A(OptionsPage page)
+        {
+            View(page);
+        }
+
+        public void ShowTab(OptionsPage page)
+        {
+            View(page);
+        }
+
+        public void SelectTab(OptionsPage page)
         {
             View(page);
         }

@@ -1,0 +1,9 @@
+namespace TorbeRo.Base.Helpers
+{
+    /// <summary>
+    /// Files import this namespace; nothing of it is used yet.
+    /// </summary>
+    internal static class NamespaceMarker
+    {
+    }
+}
