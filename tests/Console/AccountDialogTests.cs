@@ -1,0 +1,154 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using TorbeRo.Backup.Console.Controls.Options;
+using TorbeRo.Backup.Console.Dialogs;
+using TorbeRo.Backup.Console.Dialogs.Import;
+using TorbeRo.Backup.Engine;
+using TorbeRo.Backup.Engine.Cloud.Connection;
+using TorbeRo.Shared.Dialogs;
+using TorbeRo.Stubs;
+using Xunit;
+
+namespace TorbeRo.Tests.Console
+{
+    public class AccountDialogTests
+    {
+        private static string NewSettingsFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "acc-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            EngineSettings.DefaultSettingsFolder = folder;
+            StandInSettings.UseSettingsFolder(folder);
+            return folder;
+        }
+
+        private static void Type(Control root, string name, string text)
+        {
+            root.Controls.Find(name, true).First().Text = text;
+        }
+
+        private static AccountDialog NewS3CompatibleAccount(string name, string key)
+        {
+            var dialog = new AccountDialog(CloudType.S3Compatible_Cloud);
+            Type(dialog, "txtDisplayName", name);
+            Type(dialog, "txtAccessKey", key);
+            Type(dialog, "txtSecretKey", "secret");
+            Type(dialog, "txtServicePoint", "http://localhost:9000");
+            Type(dialog, "cboBucket", "backups");
+            return dialog;
+        }
+
+        [Fact]
+        public void AnAccountMadeOnItsPageIsSavedAndReopenedWithItsValuesAndChanged()
+        {
+            string folder = NewSettingsFolder();
+            using (var dialog = NewS3CompatibleAccount("Lab", "AKIA1"))
+            {
+                Assert.IsType<S3CompatibleOptions>(dialog.Page);
+                Assert.True(dialog.SaveAccount());
+            }
+
+            EngineSettings.DefaultSettingsFolder = folder;
+            var saved = (S3CompatibleConnection)EngineSettings.Instance.Accounts.Single();
+            Assert.Equal(new[] { "Lab", "AKIA1", "http://localhost:9000", "backups" }, new[] { saved.DisplayName, saved.Key, saved.ServicePoint, saved.Bucket });
+
+            using (var dialog = new AccountDialog(saved))
+            {
+                Assert.Equal("Lab", dialog.Controls.Find("txtDisplayName", true).First().Text);
+                Type(dialog, "txtAccessKey", "AKIA2");
+                Assert.True(dialog.SaveAccount());
+            }
+            EngineSettings.DefaultSettingsFolder = folder;
+            var changed = (S3CompatibleConnection)EngineSettings.Instance.Accounts.Single();
+            Assert.Equal(saved.ID, changed.ID);
+            Assert.Equal("AKIA2", changed.Key);
+        }
+
+        [Fact]
+        public void ADuplicateDisplayNameOrAMissingFieldIsRefusedWithItsMessage()
+        {
+            NewSettingsFolder();
+            using (var dialog = NewS3CompatibleAccount("Lab", "AKIA1"))
+            {
+                Assert.True(dialog.SaveAccount());
+            }
+            using (var dialog = NewS3CompatibleAccount("lab", "AKIA3"))
+            {
+                Assert.False(dialog.Page.IsValid);
+                string duplicate = dialog.Page.ErrorMessage;
+                Assert.False(string.IsNullOrEmpty(duplicate));
+                Type(dialog, "txtDisplayName", "Other");
+                Type(dialog, "txtServicePoint", "");
+                Assert.False(dialog.Page.IsValid);
+                Assert.False(string.IsNullOrEmpty(dialog.Page.ErrorMessage));
+                Assert.NotEqual(duplicate, dialog.Page.ErrorMessage);
+                Type(dialog, "txtServicePoint", "http://localhost:9000");
+                Assert.True(dialog.Page.IsValid);
+            }
+        }
+
+        [Fact]
+        public void AGoogleDriveAccountSignsInThroughTheSignInWindowToItsToken()
+        {
+            NewSettingsFolder();
+            using (var owner = new Form())
+            using (var dialog = new AccountDialog(CloudType.Google_Drive))
+            {
+                owner.Show();
+                dialog.Show();
+                // What the main window registers: the sign-in window over the console form.
+                AuthRegistry.Register((sender, e) =>
+                {
+                    var form = new GoogleInteractiveAuthenticationForm { ConsoleForm = owner };
+                    e.AuthenticationToken = form.GetAuthToken(e.AuthorizationUrl, e.DriveName, e.Scopes);
+                });
+                var timer = new Timer { Interval = 100 };
+                timer.Tick += (sender, e) =>
+                {
+                    var window = Application.OpenForms.OfType<GoogleInteractiveAuthenticationForm>().FirstOrDefault(f => f.Visible);
+                    if (window == null) return;
+                    timer.Stop();
+                    Type(window, "txtEmail", "user@localhost");
+                    ((Button)window.Controls.Find("btnAllow", true).First()).PerformClick();
+                };
+                timer.Start();
+                Type(dialog, "txtDisplayName", "Drive");
+                ((Button)dialog.Controls.Find("btnLogin", true).First()).PerformClick();
+
+                var connection = (GoogleDriveConnection)dialog.Account;
+                Assert.Equal("user@localhost", connection.UserEMail);
+                Assert.False(string.IsNullOrEmpty(connection.RefreshToken));
+                Assert.True(dialog.SaveAccount());
+                Assert.Equal(connection.RefreshToken, ((GoogleDriveConnection)EngineSettings.Instance.GetAccountByDisplayName("Drive")).RefreshToken);
+            }
+        }
+
+        [Fact]
+        public void GoogleSettingsAreImportedFromTheFreeEditionsFile()
+        {
+            string folder = NewSettingsFolder();
+            string previous = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
+            try
+            {
+                string file = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + AppStrings.G_PATH_ONLINE_FREE.Replace('\\', Path.DirectorySeparatorChar);
+                Directory.CreateDirectory(Path.GetDirectoryName(file));
+                File.WriteAllText(file, "<Settings><Cloud name=\"Google Accounts Settings\"><SecretKey>s3cret</SecretKey><UseSSL>true</UseSSL>"
+                    + "<AuthType>ServiceAccountThroughP12Key</AuthType><ProjectID>p1</ProjectID><AccessKey>svc@localhost</AccessKey></Cloud></Settings>");
+                using (var dialog = new ImportGoogleSettings())
+                {
+                    dialog.Init();
+                    var connection = (GoogleConnection)dialog.Import();
+                    Assert.Equal(new[] { "s3cret", "p1", "svc@localhost", null }, new[] { connection.SecretKey, connection.ProjectID, connection.ServiceAccountEMail, connection.AccessKey });
+                    Assert.True(connection.UseSSL);
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", previous);
+            }
+        }
+    }
+}
