@@ -13,7 +13,7 @@ namespace TorbeRo.Backup.Engine
         public static string c(string path) { return GetFileName(path); }
 
         public static string GetTempFileName() { return Path.GetTempFileName(); }
-            /// <summary>
+        /// <summary>
         /// A path that leads elsewhere than it reads (relative, or with "." or "..").
         /// </summary>
         public static bool IsRedirectedPath(string path)
