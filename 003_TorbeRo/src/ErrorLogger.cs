@@ -41,23 +41,23 @@ public static class ErrorLogger
     // What the console's start writes.
     public static void WriteLine(string format, params object[] args)
     {
-        Log.InfoFormat(format, args);
+        Logger.InfoFormat(format, args);
     }
 
     public static void Write(string message)
     {
-        Log.Info(message);
+        Logger.Info(message);
     }
 
     // The plan wizards' names.
     public static void Error(string message)
     {
-        Log.Error(message);
+        Logger.Error(message);
     }
 
     public static void Error(Exception ex)
     {
-        Log.Error(ex.Message, ex);
+        Logger.Error(ex.Message, ex);
     }
 
     public static void WriteError(string message, Exception ex)
@@ -67,17 +67,17 @@ public static class ErrorLogger
 
     public static void Warning(string format, params object[] args)
     {
-        Log.WarnFormat(format, args);
+        Logger.WarnFormat(format, args);
     }
 
     public static void Critical(string message, Exception ex)
     {
-        Log.Fatal(message, ex);
+        Logger.Fatal(message, ex);
     }
 
     public static void Write(string format, params object[] args)
     {
-        Log.InfoFormat(format, args);
+        Logger.InfoFormat(format, args);
     }
 
     public static void Add2(string module, Exception ex)

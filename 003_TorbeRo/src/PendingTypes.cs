@@ -5,7 +5,7 @@ using TorbeRo.Backup.Engine.Plan.Exchange;
 using TorbeRo.Backup.Engine.Plan.VM;
 
 // Placeholders, so that the main window compiles before these first-commit classes do: each one goes when its
-// own file (PlanWizardBase.cs, the edit wizards, CloudProviderRegistry.cs, GoogleInteractiveAuthenticationForm.cs)
+// own file (PlanWizardBase.cs, the edit wizards)
 // leaves the exclusion list. They open nothing and name no storage.
 public class PlanWizardBase
 {
@@ -20,22 +20,7 @@ public class EditBackupWizard2 : PlanWizardBase { public EditBackupWizard2(Garne
 public class EditGarneVioPlanWizard : PlanWizardBase { public EditGarneVioPlanWizard(Cloud2GarneVioPlan p) { } }
 public class EditVMwareBackupPlanWizard : PlanWizardBase { public EditVMwareBackupPlanWizard(BackupVirtualMachinesESXiPlan p) { } }
 public class EditHyperVBackupWizard : PlanWizardBase { public EditHyperVBackupWizard(BackupVirtualMachinesHyperVPlan p) { } }
-public static class CloudProviderRegistry
-{
-    public static string GetStorageLabel(BaseConnection c) { return string.Empty; }
-    public static int GetSmallIconIndex(BaseConnection c) { return 0; }
-    public static System.Drawing.Image[] GetSmallIcons() { return new System.Drawing.Image[0]; }
-    public static System.Drawing.Image[] GetLargeIcons() { return new System.Drawing.Image[0]; }
-}
 namespace TorbeRo.Backup.Console.Wizard.CreateBackupPlan
 {
     public class EditBackupPlanWizard : PlanWizardBase { public EditBackupPlanWizard(TorbeRo.Backup.Engine.Plan.Plan p) { } }
-}
-namespace TorbeRo.Shared.Dialogs
-{
-    public class GoogleInteractiveAuthenticationForm : Form
-    {
-        public Control ConsoleForm { get; set; }
-        public string[] GetAuthToken(string clientId, string secretKey, string scope) { return null; }
-    }
 }
