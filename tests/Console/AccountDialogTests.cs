@@ -13,6 +13,7 @@ using Xunit;
 
 namespace TorbeRo.Tests.Console
 {
+    [Collection("settings folder")]
     public class AccountDialogTests
     {
         private static string NewSettingsFolder()
