@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.IO;
 using System.Xml.Serialization;
@@ -61,6 +62,10 @@ public static class AppOptionsStore
     {
         SaveOptions();
     }
+
+    // The VMware host page's saved logins.
+    public static AppOptions Options { get { return GetOptions(); } }
+    public static void Save() { SaveOptions(); }
 }
 
 public class AppOptions
@@ -72,4 +77,19 @@ public class AppOptions
     public string MasterPassword { get; set; }
     public bool RemoteManaged { get; set; }
     public ConnectionOptions Connection { get; set; } = new ConnectionOptions();
+
+    // The VMware host page: the last server and the logins whose passwords are remembered.
+    public string LastSelectedVMwareHostName { get; set; }
+    public List<LoginPassword> Logins { get; set; } = new List<LoginPassword>();
+
+    public void RememberLoginPassword(string login, string password)
+    {
+        RemoveLoginPassword(login);
+        Logins.Add(new LoginPassword { Login = login, Password = password });
+    }
+
+    public void RemoveLoginPassword(string login)
+    {
+        Logins.RemoveAll(l => l.Login == login);
+    }
 }

@@ -94,7 +94,7 @@ public class ConnectionCredentials
             if (value != m_useWindowsAuthentication)
             {
                 IAuthentication oldAuthentication = Authentication;
-                Authentication = value ? (IAuthentication)new WindowsAuthentication(Server, HostEnvironment.A().B()) : (IAuthentication)new SqlAuthentication(Server);
+                Authentication = value ? (IAuthentication)new WindowsAuthentication(Server, HostEnvironment.GetInstance().GetRemoteServer()) : (IAuthentication)new SqlAuthentication(Server);
 
                 // These values are copied from the old object so that the user's input survives
                 // the switch.

@@ -13,6 +13,11 @@ public static class ErrorLogger
         Logger.Error(message, ex);
     }
 
+    public static void Warn(string message, Exception ex)
+    {
+        Log.WarnFormat("{0}: {1}", message, ex);
+    }
+
     public static void error(string message, Exception ex)
     {
         Error(message, ex);

@@ -127,7 +127,12 @@ public static class ErrorReporter
 
     public static void ShowException(IWin32Window owner, Exception ex)
     {
-        MessageBox.Show(owner, ex.Message, GetTitle(), MessageBoxButtons.OK, MessageBoxIcon.Error);
+        ShowMessageBox(owner, ex.Message);
+    }
+
+    public static void ShowMessageBox(IWin32Window owner, string message)
+    {
+        MessageBox.Show(owner, message, GetTitle(), MessageBoxButtons.OK, MessageBoxIcon.Error);
     }
 
     public static void UnhandledExceptionTrap(Exception ex)

@@ -42,6 +42,7 @@ public static class FeatureFlags
     public static bool AllowBackupAdvanceLevel { get { return true; } }
     public static bool AllowDifferentialAndOtherBackupModes { get { return true; } }
     public static bool IsStorageSelectionEnabled() { return true; }
+    public static bool DisposeConnectionsOnClose() { return true; }
     public static bool NoWebServices() { return false; }
     public static bool IsFreeEdition() { return false; }
     public static bool HasNavigation() { return false; }

@@ -48,5 +48,12 @@ namespace TorbeRo.Backup.Console.Dialogs
         {
             return ShowDialog(owner);
         }
+
+        // The VMware host page's names: the bar's style, progress, the modal run and whether it was cancelled.
+        public bool ForceCancel { get; set; }
+        public bool Cancelled { get { return DialogResult == DialogResult.Cancel; } }
+        public void SetProgressStyle(ProgressBarStyle style) { m_bar.Style = style; }
+        public void SetProgress(int percent, string text) { ChangeProgress(percent, text); }
+        public DialogResult ShowModalEx(IWin32Window owner) { return ShowModal(owner); }
     }
 }

@@ -5,6 +5,7 @@ namespace TorbeRo.Backup.Engine.Plan
         AllDatabases,
         UserDatabases,
         SystemDatabases,
-        Specific
+        Specific,
+        SelectedDatabases = Specific
     }
 }

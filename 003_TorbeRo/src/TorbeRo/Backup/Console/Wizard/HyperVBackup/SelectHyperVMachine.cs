@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using TorbeRo.Backup.Console.Wizard.VMWareBackup;
 using System.Windows.Forms;
-using TorbeRo.Backup.Engine.FileStructure.VM;
 using System.Globalization;
+using TorbeRo.Backup.Engine.Plan;
 using TorbeRo.Backup.Engine.Utils;
 using System.ComponentModel;
 

@@ -11,7 +11,6 @@ using TorbeRo.Backup.Console.Dialogs;
 using TorbeRo.Backup.Console.Properties;
 using TorbeRo.Backup.Console.Wizard.Base;
 using TorbeRo.Backup.Engine;
-using TorbeRo.Backup.Engine.Options;
 using TorbeRo.Backup.Engine.Plan;
 using TorbeRo.Backup.Engine.Plan.VM;
 using TorbeRo.Base.StreamImpl;

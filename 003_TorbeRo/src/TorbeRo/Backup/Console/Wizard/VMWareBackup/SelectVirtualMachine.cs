@@ -8,10 +8,9 @@ using System.ComponentModel;
 using TorbeRo.Backup.Console.Wizard.VMWareBackup;
 using TorbeRo.Backup.Console.Properties;
 using TorbeRo.Backup.Console.Wizard.HyperVBackup;
-using TorbeRo.Backup.Engine.FileStructure.VM;
 using System.Globalization;
+using TorbeRo.Backup.Engine.Plan;
 using TorbeRo.Backup.Engine.Utils;
-using TorbeRo.Backup.Console.Forms.FileBrowser;
 
 namespace TorbeRo.Backup.Console.Wizard.VMWareBackup
 {

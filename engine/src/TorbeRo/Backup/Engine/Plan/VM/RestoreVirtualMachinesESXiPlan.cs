@@ -8,7 +8,7 @@ namespace TorbeRo.Backup.Engine.Plan.VM
     /// server itself) and datastore to restore to, the machines at the point in time, whether to replace a machine of
     /// the same name and to power the machines on.
     /// </summary>
-    public class RestoreVirtualMachinesESXiPlan : BaseRestorePlan
+    public class RestoreVirtualMachinesESXiPlan : BaseRestorePlan, IVirtualMachineRestorePlan
     {
         public string ConnectionHost { get; set; }
         public string User { get; set; }
@@ -27,5 +27,9 @@ namespace TorbeRo.Backup.Engine.Plan.VM
 
         public RestorePlanType RestorePlanType { get; set; }
         public RestoreType RestoreType { get; set; }
+
+        // The VMware host page: the vCenter the server was reached through, and the host restored to.
+        public string VCenter { get; set; }
+        public string Host { get { return VMwareHost; } }
     }
 }

@@ -7,6 +7,9 @@ namespace TorbeRo.Backup.Engine.Plan.VM
     {
         AllVms,
         Selected,
-        AllPowerdOn
+        AllPowerdOn,
+        BackupAllMachines = AllVms,
+        BackupSelectedMachines = Selected,
+        BackupAllPowerdOnMachines = AllPowerdOn
     }
 }

@@ -1,0 +1,6 @@
+/// <summary>
+/// The cancel token of a call that is never cancelled.
+/// </summary>
+public class NoCancellation
+{
+}
