@@ -78,8 +78,9 @@ public class AppOptions
     public bool RemoteManaged { get; set; }
     public ConnectionOptions Connection { get; set; } = new ConnectionOptions();
 
-    // The VMware host page: the last server and the logins whose passwords are remembered.
+    // The VMware host and SQL instance pages: the last server and the logins whose passwords are remembered.
     public string LastSelectedVMwareHostName { get; set; }
+    public string LastSelectedSqlInstance { get; set; }
     public List<LoginPassword> Logins { get; set; } = new List<LoginPassword>();
 
     public void RememberLoginPassword(string login, string password)

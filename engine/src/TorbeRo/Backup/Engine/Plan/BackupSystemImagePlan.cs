@@ -10,5 +10,8 @@ namespace TorbeRo.Backup.Engine.Plan
     {
         public List<string> BackupSubjects { get; set; } = new List<string>();
         public string TargetPath { get; set; }
+
+        // The system image wizard: the kind of target.
+        public TorbeRo.Backup.Engine.WindowsServer.WindowsBackupTargets BackupTarget { get; set; }
     }
 }
