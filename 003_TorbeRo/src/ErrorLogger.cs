@@ -15,7 +15,7 @@ public static class ErrorLogger
 
     public static void Warn(string message, Exception ex)
     {
-        Log.WarnFormat("{0}: {1}", message, ex);
+        Logger.WarnFormat("{0}: {1}", message, ex);
     }
 
     public static void error(string message, Exception ex)
