@@ -213,7 +213,7 @@ namespace TorbeRo.Backup.Engine
         }
 
         /// <summary>
-        /// The bandwidth limit of the run's transfers; the storage layer sends at full speed.
+        /// The bandwidth limit of the run's transfers: each transfer reads the limits in force when it ends (WaitForBandwidth).
         /// </summary>
         public void EnableBandwidthWatcher()
         {
@@ -261,6 +261,30 @@ namespace TorbeRo.Backup.Engine
         public void FindShareAndConnect(string folder)
         {
             NetworkShareMapper.A(NetworkShares.FindAll(s => !string.IsNullOrEmpty(s.Path) && folder.StartsWith(s.Path, StringComparison.OrdinalIgnoreCase)));
+        }
+
+        // The bandwidth options, the Glacier folder prefixes and the block-level chunk size.
+
+        public const string S3FolderPrefix = "TRB$";
+        public const string S3EncryptedFolderPrefix = "TRE$";
+        public long ChunkSize { get; set; } = 10 * 1024 * 1024;
+        public TorbeRo.Base.Schedule.BandwidthSettings Bandwidth { get; set; } = new TorbeRo.Base.Schedule.BandwidthSettings();
+        public bool UseBandwidthSchedule { get; set; }
+        public List<TorbeRo.Base.Schedule.BandwidthSchedule> BandwidthSchedule { get; set; } = new List<TorbeRo.Base.Schedule.BandwidthSchedule>();
+
+        /// <summary>
+        /// Holds a transfer of that many bytes until it has taken as long as the limit in force allows (the first
+        /// schedule that holds now, when schedules are used; else the general limits).
+        /// </summary>
+        public void WaitForBandwidth(bool local, long bytes, TimeSpan spent)
+        {
+            TorbeRo.Base.Schedule.BandwidthSchedule schedule = UseBandwidthSchedule ? BandwidthSchedule.Find(s => s.IsActive(DateTime.Now)) : null;
+            long limit = (schedule != null ? schedule.Bandwidth : Bandwidth).GetBytesPerSecond(local);
+            TimeSpan due = limit > 0 ? TimeSpan.FromSeconds((double)bytes / limit) - spent : TimeSpan.Zero;
+            if (due > TimeSpan.Zero)
+            {
+                System.Threading.Thread.Sleep(due);
+            }
         }
     }
 }

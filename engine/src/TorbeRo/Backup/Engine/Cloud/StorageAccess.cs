@@ -43,6 +43,7 @@ namespace TorbeRo.Backup.Engine.Cloud
 
         public void Put(string key, string localFile)
         {
+            DateTime started = DateTime.UtcNow;
             if (IsFolder)
             {
                 string target = LocalPath(key);
@@ -53,6 +54,7 @@ namespace TorbeRo.Backup.Engine.Cloud
             {
                 CloudStore.PutFile(connection.Bucket, Prefix + key, localFile, null);
             }
+            EngineSettings.Instance.WaitForBandwidth(IsFolder, new FileInfo(localFile).Length, DateTime.UtcNow - started);
         }
 
         public void Get(string key, string localFile)

@@ -161,6 +161,26 @@ namespace TorbeRo.Backup.Engine.Cloud.Connection
             TorbeRo.Stubs.StandInSettings.UseSettingsFolder(TorbeRo.Backup.Engine.EngineSettings.DefaultSettingsFolder);
         }
 
+        // Block-level uploads (multipart): the part limits of the storage and the history of differential versions.
+
+        [XmlIgnore]
+        public virtual int MaxUploadPartCount { get { return 10000; } }
+
+        [XmlIgnore]
+        public virtual long MaxUploadPartSize { get { return 5L * 1024 * 1024 * 1024; } }
+
+        [XmlIgnore]
+        public virtual long MinUploadPartSize { get { return 5L * 1024 * 1024; } }
+
+        [XmlIgnore]
+        public virtual long DefaultInCloudPartSize { get { return 0; } }
+
+        [XmlIgnore]
+        public TorbeRo.Backup.Engine.DifferentialHistory PlanHistory
+        {
+            get { return new TorbeRo.Backup.Engine.DifferentialHistory(Path.Combine(TorbeRo.Backup.Engine.EngineSettings.DefaultSettingsFolder, "DifferentialHistory", ID.ToString())); }
+        }
+
         public static class ErrorMessages
         {
             public const string strErrorNoMatchingBackupVersionsFound = "No matching backup versions were found.";

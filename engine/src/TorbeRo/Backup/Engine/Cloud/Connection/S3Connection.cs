@@ -39,5 +39,25 @@ namespace TorbeRo.Backup.Engine.Cloud.Connection
             TorbeRo.S3Client.ImportExport.Data.GetStatusResult status = GetImportJobStatus(jobId);
             return status.LocationMessage + " " + status.ProgressMessage;
         }
+
+        // The bucket's lifecycle rules and its browser (Archive to Glacier).
+
+        public TorbeRo.S3Client.Data.LifecycleConfiguration GetLifecycleConfiguration(object proxy)
+        {
+            SetCloudOptions();
+            return TorbeRo.Stubs.CloudStore.GetLifecycleConfiguration(Bucket);
+        }
+
+        public void ApplyLifecycleConfiguration(TorbeRo.S3Client.Data.LifecycleConfiguration configuration, object proxy)
+        {
+            SetCloudOptions();
+            TorbeRo.Stubs.CloudStore.SetLifecycleConfiguration(Bucket, configuration);
+        }
+
+        public CloudBucket GetBucket(string bucket)
+        {
+            SetCloudOptions();
+            return new CloudBucket(bucket);
+        }
     }
 }
