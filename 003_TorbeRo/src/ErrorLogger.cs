@@ -89,4 +89,17 @@ public static class ErrorLogger
     {
         Error(module, ex);
     }
+
+    // File differences and the Glacier folder tree.
+
+    public static void WriteException(string message, Exception ex)
+    {
+        Error(message, ex);
+    }
+
+    public static void ShowError(string title, Exception ex)
+    {
+        Error(title, ex);
+        System.Windows.Forms.MessageBox.Show(ErrorReporter.MainWindow(), ex.Message, title, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+    }
 }

@@ -229,4 +229,11 @@ public static class ErrorReporter
             return dialog.ShowDialog(MainWindow());
         }
     }
+
+    // File differences.
+
+    public static void Show(Exception ex)
+    {
+        ShowException(s_form, ex);
+    }
 }

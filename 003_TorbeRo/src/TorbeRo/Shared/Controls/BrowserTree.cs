@@ -1,0 +1,25 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace TorbeRo.Shared.Controls
+{
+    /// <summary>
+    /// A tree of storage folders and files.
+    /// </summary>
+    public class BrowserTree : TreeView
+    {
+        /// <summary>
+        /// A new list each call, for the caller to add its own images after the tree's ten (0 item, 1 file, 3 folder,
+        /// 4 virtual folder, 6 bucket, 7 encrypted bucket, 9 loading).
+        /// </summary>
+        public static ImageList GetTreeImages()
+        {
+            ImageList images = new ImageList { ImageSize = new Size(16, 16), ColorDepth = ColorDepth.Depth32Bit };
+            for (int i = 0; i < 10; i++)
+            {
+                images.Images.Add(new Bitmap(16, 16));
+            }
+            return images;
+        }
+    }
+}
