@@ -66,6 +66,9 @@ public static class AppOptionsStore
     // The VMware host page's saved logins.
     public static AppOptions Options { get { return GetOptions(); } }
     public static void Save() { SaveOptions(); }
+
+    // Archive to Glacier.
+    public static AppOptions Instance { get { return GetOptions(); } }
 }
 
 public class AppOptions
@@ -93,4 +96,9 @@ public class AppOptions
     {
         Logins.RemoveAll(l => l.Login == login);
     }
+
+    /// <summary>
+    /// The days after which a folder's files move to Glacier when no other number is set.
+    /// </summary>
+    public int DefaultTransitionDays { get; set; } = 30;
 }

@@ -135,7 +135,7 @@ namespace TorbeRo.Backup.Console.Dialogs
 			// Elapsed time is cut to whole seconds so the label shows no fractions.
 			TimeSpan elapsedTime = TimeSpan.FromSeconds((int)DateTime.Now.Subtract(bgWorkerStart).TotalSeconds);
 			lbElapsedTime.Text = string.Format(Resources.FileDifferences_ElapsedTime, elapsedTime);
-			lbReadSpeed.Text = string.Format(Resources.FileDifferences_DiskReadSpeed, SizeFormatter.GetSizeStr((long)data.Speed));
+			lbReadSpeed.Text = string.Format(Resources.FileDifferences_DiskReadSpeed, DisplayFormatter.FormatSize((long)data.Speed));
 
 			TimeSpan timeLeft;
 			// Time left assumes a steady rate. For example, 30 s elapsed at 25% gives 30*100/25 -
@@ -183,9 +183,9 @@ namespace TorbeRo.Backup.Console.Dialogs
 				UpdateSizeLabel(Math.Min(modifiedBytes, fileSize));
 			}
 
-            // With MD5 calculation on, or with a file-system target, no upload parts are planned,
+            // For a differential plan, or with a file-system target, no upload parts are planned,
             // so the upload chart is hidden and the changed-page size is shown as the upload size.
-            if (fileSourceConfig.PlanOptions.IsMd5Calculated || fileSourceConfig.ConnectionInfo is FileSystemConnection)
+            if (fileSourceConfig.PlanOptions.IsDifferential || fileSourceConfig.ConnectionInfo is FileSystemConnection)
             {
                 fileDifferences.Visible = false;
 				UpdateRemainingLabel(modifiedBytes);
@@ -363,7 +363,7 @@ namespace TorbeRo.Backup.Console.Dialogs
             if (size <= 0)
                 size = 1;
 
-            lbAverageBlockSizeValue.Text = string.Format(Resources.FileDifferences_SelectedAverageBlockSize, SizeFormatter.GetSizeStr(size));
+            lbAverageBlockSizeValue.Text = string.Format(Resources.FileDifferences_SelectedAverageBlockSize, DisplayFormatter.FormatSize(size));
         }
 
 		void fileDifferences_SizeChanged(object sender, EventArgs e) 

@@ -105,7 +105,7 @@ namespace TorbeRo.Backup.Console.Dialogs.ArchiveToGlacier
         private void selectStorageAccount_AccountChanged(object sender, EventArgs e)
         {
             // Ignores account changes while a load is running, because RunWorkerAsync on a busy
-            // worker throws; the tree then keeps the previous account's contents.
+            // worker throws; the finished load then starts the chosen account's.
             if (backgroundLoadConfiguration.IsBusy)
             {
                 return;
@@ -225,7 +225,7 @@ namespace TorbeRo.Backup.Console.Dialogs.ArchiveToGlacier
             }
 
             SetTransitionDialog dlg = new SetTransitionDialog();
-            dlg.Days = ((S3ObjectTreeNode)treeView.SelectedNode).TransitionDays();
+            dlg.Days = ((S3ObjectTreeNode)treeView.SelectedNode).TransitionDays;
             if (dlg.ShowDialog(this) != DialogResult.OK)
             {
                 return;
@@ -238,7 +238,7 @@ namespace TorbeRo.Backup.Console.Dialogs.ArchiveToGlacier
                 ((S3ObjectTreeNode)treeView.SelectedNode).ToggleState();
             }
 
-            ((S3ObjectTreeNode)treeView.SelectedNode).TransitionDays(dlg.Days);
+            ((S3ObjectTreeNode)treeView.SelectedNode).TransitionDays = dlg.Days;
         }
 
         private void chkShowCustomPath_CheckedChanged(object sender, EventArgs e)
@@ -306,6 +306,12 @@ namespace TorbeRo.Backup.Console.Dialogs.ArchiveToGlacier
                 return;
             }
 
+            if (selectStorageAccount.SelectedAccount as S3Connection != m_currentConnection)
+            {
+                selectStorageAccount_AccountChanged(this, EventArgs.Empty);
+                return;
+            }
+
             if (e.Error != null)
             {
                 ErrorLogger.LogError("Load lifecycle configuration error", e.Error);
@@ -314,8 +320,8 @@ namespace TorbeRo.Backup.Console.Dialogs.ArchiveToGlacier
             }
 
             S3FolderListNode root = new S3FolderListNode();
-            root.NodeData(m_currentBucket);
-            root.IncludeFiles(chkShowCustomPath.Checked);
+            root.NodeData = m_currentBucket;
+            root.IncludeFiles = chkShowCustomPath.Checked;
             // Passed by ref so rules matched to tree nodes can be taken out of the loaded list.
             root.ExtractMatchingRules(ref m_currentConfiguration.Rules);
 
