@@ -20,4 +20,10 @@ public static class Initializer
     {
         System.GC.KeepAlive(EngineSettings.Instance);
     }
+
+    // The Glacier folder tree's name for it.
+    public static void Check()
+    {
+        EnsureInitialized();
+    }
 }

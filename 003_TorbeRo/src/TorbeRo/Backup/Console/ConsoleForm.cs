@@ -47,9 +47,12 @@ namespace TorbeRo.Backup.Console
             file.DropDownItems.Add("E&xit", null, (s, e) => Close());
             ToolStripMenuItem view = new ToolStripMenuItem("&View");
             view.DropDownItems.Add(new ToolStripMenuItem("&Refresh", null, (s, e) => MainControl.RefreshCurrentPage(), Keys.F5));
+            ToolStripMenuItem toolsMenu = new ToolStripMenuItem("&Tools");
+            toolsMenu.DropDownItems.Add("Archive to &Glacier...", null, (s, e) => OpenArchiveToGlacier());
+            toolsMenu.DropDownItems.Add("File &differences...", null, (s, e) => OpenFileDifferences());
             ToolStripMenuItem help = new ToolStripMenuItem("&Help");
             help.DropDownItems.Add(new ToolStripMenuItem("&Online help", null, (s, e) => MainControl.OpenOnlineHelp(), Keys.F1));
-            menu.Items.AddRange(new ToolStripItem[] { file, view, help });
+            menu.Items.AddRange(new ToolStripItem[] { file, view, toolsMenu, help });
 
             ToolStrip tools = new ToolStrip();
             tools.Items.Add("New backup plan", null, (s, e) => OpenWizard("Files"));
@@ -99,5 +102,12 @@ namespace TorbeRo.Backup.Console
         partial void OpenStorageAccounts();
 
         partial void OpenOptions();
+
+        /// <summary>
+        /// In ConsoleForm.Tools.cs.
+        /// </summary>
+        partial void OpenArchiveToGlacier();
+
+        partial void OpenFileDifferences();
     }
 }

@@ -1,28 +1,47 @@
 using System;
 using System.Windows.Forms;
+using TorbeRo.Backup.Console.Controls.Options;
+using TorbeRo.Backup.Engine;
 
 namespace TorbeRo.Backup.Console.Dialogs
 {
     /// <summary>
-    /// The console's options, one tab per page.
+    /// The console's options, one tab per page; callers open it on the page they need. OK stores the bandwidth
+    /// page in the engine settings and saves them.
     /// </summary>
     public class Options : Form
     {
-        public enum OptionsPage { GeneralOptions, Proxy, Paths, proxy = Proxy }
+        public enum OptionsPage { GeneralOptions, Paths, Proxy, Bandwidth, proxy = Proxy }
 
         private readonly TabControl tabs = new TabControl { Dock = DockStyle.Fill, Name = "tabs" };
+        private readonly BandwidthOptions bandwidth = new BandwidthOptions { Dock = DockStyle.Fill };
 
         public Options()
         {
             Text = "Options";
-            Size = new System.Drawing.Size(500, 400);
-            foreach (OptionsPage page in Enum.GetValues(typeof(OptionsPage)))
-                if (!tabs.TabPages.ContainsKey(page.ToString()))
-                    tabs.TabPages.Add(page.ToString(), page.ToString());
-            var close = new Button { Text = "Close", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
+            Size = new System.Drawing.Size(640, 480);
+            foreach (OptionsPage page in new[] { OptionsPage.GeneralOptions, OptionsPage.Paths, OptionsPage.Proxy, OptionsPage.Bandwidth })
+                tabs.TabPages.Add(page.ToString(), page.ToString());
+            bandwidth.PreInit();
+            tabs.TabPages[OptionsPage.Bandwidth.ToString()].Controls.Add(bandwidth);
+            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 34 };
+            var cancel = new Button { Text = "Cancel", Name = "btnCancel", DialogResult = DialogResult.Cancel };
+            var ok = new Button { Text = "OK", Name = "btnOK", DialogResult = DialogResult.OK };
+            ok.Click += (s, e) => Save();
+            buttons.Controls.AddRange(new Control[] { cancel, ok });
             Controls.Add(tabs);
-            Controls.Add(close);
-            AcceptButton = close;
+            Controls.Add(buttons);
+            AcceptButton = ok;
+            CancelButton = cancel;
+        }
+
+        /// <summary>
+        /// The pages' values into the engine settings, and those to their file.
+        /// </summary>
+        public void Save()
+        {
+            if (bandwidth.IsValid && bandwidth.Validate())
+                EngineSettings.Save();
         }
 
         /// <summary>
@@ -30,7 +49,7 @@ namespace TorbeRo.Backup.Console.Dialogs
         /// </summary>
         public void View(OptionsPage page)
         {
-            tabs.SelectedIndex = (int)page;
+            tabs.SelectedTab = tabs.TabPages[page.ToString()];
         }
 
         public void A(OptionsPage page)
