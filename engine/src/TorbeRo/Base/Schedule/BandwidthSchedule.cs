@@ -16,11 +16,18 @@ namespace TorbeRo.Base.Schedule
         public BandwidthSettings Bandwidth { get; set; } = new BandwidthSettings();
 
         /// <summary>
-        /// A copy each way, so the caller's list and this schedule never share their days.
+        /// A copy each way, so the caller's list and this schedule never share their days (Days in the settings file).
         /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
         public List<DayOfWeek> WeekDays
         {
             get { return new List<DayOfWeek>(weekDays); }
+            set { weekDays = new List<DayOfWeek>(value); }
+        }
+
+        public DayOfWeek[] Days
+        {
+            get { return weekDays.ToArray(); }
             set { weekDays = new List<DayOfWeek>(value); }
         }
 
