@@ -9,7 +9,6 @@ namespace TorbeRo.Backup.Engine.Plan
     public class RestoreDatabaseFilesPlan : BaseRestorePlan, IRestoreDatabasePlan
     {
         public List<RestoreDatabase> Databases { get; set; } = new List<RestoreDatabase>();
-        public DateTime PointInTime { get; set; }
         public string Destination { get; set; }
         public bool CreateFolderForEachDatabase { get; set; }
         public string FileNameTemplate { get; set; }

@@ -9,7 +9,6 @@ namespace TorbeRo.Backup.Engine.Plan
     public class RestoreDatabasePlan : BaseRestorePlan, IRestoreDatabasePlan
     {
         public List<RestoreDatabase> Databases { get; set; } = new List<RestoreDatabase>();
-        public DateTime PointInTime { get; set; }
         public string DestinationInstanceName { get; set; }
         public bool WindowsAuthentication { get; set; }
         public string UserName { get; set; }
@@ -19,8 +18,6 @@ namespace TorbeRo.Backup.Engine.Plan
         public string LogPath { get; set; }
         public string FileMask { get; set; }
         public bool CloseConnection { get; set; }
-        public RestorePlanType RestorePlanType { get; set; }
-        public RestoreType RestoreType { get; set; }
 
         public List<RestoreDatabase> GetDatabases() { return Databases; }
     }

@@ -12,15 +12,9 @@ namespace TorbeRo.Backup.Engine.Plan
         public string Destination { get; set; }
         public PlanItems Items { get; set; } = new PlanItems();
         public List<RestoreVersion> Versions { get; set; } = new List<RestoreVersion>();
-        public bool LimitRestore { get; set; }
-        public int PeakRetrievalRateLimit { get; set; }
         public bool OnlyNewFiles { get; set; }
-        public DateTime PointInTime { get; set; }
         public bool RenameExistingFilesBeforeOverride { get; set; }
-        public RestorePlanType RestorePlanType { get; set; }
-        public string RestoreSourcePrefix { get; set; }
         public bool RestoreToOriginalLocation { get; set; }
-        public RestoreType RestoreType { get; set; }
         public bool SkipExistingFiles { get; set; }
     }
 }

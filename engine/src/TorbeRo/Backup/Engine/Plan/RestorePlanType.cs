@@ -11,6 +11,19 @@ namespace TorbeRo.Backup.Engine.Plan
         MsSql = Database,
         VmwarePlan,
         HyperVPlan,
-        SystemImage
+        SystemImage,
+        DatabaseFiles,
+        Exchange,
+        File = Files,
+        BareMetal = SystemImage,
+        BareMental = SystemImage,
+        SystemState = SystemStateOnly,
+        MSSQLDatabases = Database,
+        MSSQLBackupFiles = DatabaseFiles,
+        MSSQLDatabaseFiles = DatabaseFiles,
+        VMware = VmwarePlan,
+        VMWareESXi = VmwarePlan,
+        HyperV = HyperVPlan,
+        PostgreSQL = PostgreSQLOnly
     }
 }

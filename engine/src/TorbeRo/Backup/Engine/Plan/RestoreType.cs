@@ -5,6 +5,8 @@ namespace TorbeRo.Backup.Engine.Plan
         Whole,
         PerFilesInFolder,
         RestoreTo,
-        PointInTime
+        PointInTime,
+        Default = Whole,
+        ToPointInTime = PointInTime
     }
 }

@@ -15,7 +15,6 @@ namespace TorbeRo.Backup.Engine.Plan.VM
         public string Password { get; set; }
         public string VMwareHost { get; set; }
         public string Datastore { get; set; }
-        public DateTime PointInTime { get; set; }
         public List<RestoredVirtualMachine> VirtualMachines { get; set; } = new List<RestoredVirtualMachine>();
         public bool Overwrite { get; set; }
         public bool PowerOn { get; set; }
@@ -25,8 +24,6 @@ namespace TorbeRo.Backup.Engine.Plan.VM
             return PowerOn;
         }
 
-        public RestorePlanType RestorePlanType { get; set; }
-        public RestoreType RestoreType { get; set; }
 
         // The VMware host page: the vCenter the server was reached through, and the host restored to.
         public string VCenter { get; set; }
