@@ -84,6 +84,7 @@ public class AppOptions
     // The VMware host and SQL instance pages: the last server and the logins whose passwords are remembered.
     public string LastSelectedVMwareHostName { get; set; }
     public string LastSelectedSqlInstance { get; set; }
+    public string DefaultRestorePath { get; set; }
     public List<LoginPassword> Logins { get; set; } = new List<LoginPassword>();
 
     public void RememberLoginPassword(string login, string password)

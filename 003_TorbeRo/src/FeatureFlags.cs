@@ -72,4 +72,21 @@ public static class FeatureFlags
     {
         return System.DateTime.Now < WebzillaEndDate;
     }
+    // The restore wizard's data types: DataTypeStep names them by agent, RestoreWizardForm by restore.
+    public static bool IsFileBackupSupported() { return true; }
+    public static bool IsWindowsOsSupported() { return true; }
+    public static bool IsMSSQLAgentSupported() { return true; }
+    public static bool IsVMwareAgentSupported() { return true; }
+    public static bool IsHyperVAgentSupported() { return true; }
+    public static bool IsPostgreSQLAgentSupported() { return true; }
+    public static bool AllowRestoreFile() { return IsFileBackupSupported(); }
+    public static bool AllowBareMetalIndicator() { return IsWindowsOsSupported(); }
+    public static bool AllowBareMetalMode() { return IsWindowsOsSupported(); }
+    public static bool AllowRestoreDatabaseFeatures() { return IsMSSQLAgentSupported(); }
+    public static bool AllowRestoreVMware() { return IsVMwareAgentSupported(); }
+    public static bool AllowRestoreHyperV() { return IsHyperVAgentSupported(); }
+    public static bool AllowRestorePostgreSql() { return IsPostgreSQLAgentSupported(); }
+    public static bool AllowCloudServices() { return !NoWebServices(); }
+    public static bool AnonymousRestore() { return false; }
+    public static bool IsS3BackupVersion() { return IsS3Edition(); }
 }

@@ -15,16 +15,13 @@ namespace TorbeRo.Backup.Console.Wizard.Restore
     public partial class Destination : Base.WizardStep
     {
         /// <summary>
-        /// Characters refused in the destination folder. The drive colon is not on the list, so a
-        /// path such as C:\Restore still contains a backslash and is rejected as typed.
+        /// Characters refused in the destination folder; the path separators are allowed.
         /// </summary>
-        private readonly string[] m_invalidCharacters = {  C.ConvertFromUtf32(92),
-                                                           C.ConvertFromUtf32(47),
-                                                           C.ConvertFromUtf32(42),
+        private readonly string[] m_invalidCharacters = {  C.ConvertFromUtf32(42),
                                                            C.ConvertFromUtf32(63),
                                                            C.ConvertFromUtf32(34),
                                                            C.ConvertFromUtf32(60), 
-                                                           C.ConvertFromUtf32(62)}; //\\/*?"<>
+                                                           C.ConvertFromUtf32(62)}; //*?"<>
 
         private bool m_invalidSymbol = false;
         private string m_prevDestination = string.Empty;
