@@ -1,4 +1,5 @@
 using TorbeRo.Backup.Engine.Cloud.Connection;
+using TorbeRo.Backup.Engine.PlanHistory;
 
 /// <summary>
 /// The browser of an account's backups: the storage tree and the restore wizard build on it.
@@ -28,4 +29,34 @@ public class BackupBrowser : BackupContext
     {
         return name;
     }
+
+    // What the restore wizard shows of the storage: each kind of backup is under its own top folder.
+    private bool showDeleted, showExchange, showDatabase, showVirtualMachine, showPostgreSql, showFile = true, allowBareMetal;
+    public void SetShowDeletedItems(bool value) { showDeleted = value; }
+    public void SetAllowBareMetalMode(bool value) { allowBareMetal = value; }
+    public void SetShowExchangeItems(bool value) { showExchange = value; }
+    public void SetShowDatabaseItems(bool value) { showDatabase = value; }
+    public void SetShowVirtualMachineItems(bool value) { showVirtualMachine = value; }
+    public void SetShowPostgreSqlItems(bool value) { showPostgreSql = value; }
+    public void SetShowFileItems(bool value) { showFile = value; }
+
+    /// <summary>
+    /// Whether a top folder of the storage is shown: the product's own folders by their kind, the others as files.
+    /// </summary>
+    public bool IsShown(string topFolder)
+    {
+        switch (topFolder)
+        {
+            case HistoryPathHelper.ExchangeFolderName: return showExchange;
+            case HistoryPathHelper.DatabaseFolderName: return showDatabase;
+            case HistoryPathHelper.HVFolderName: return showVirtualMachine;
+            case TorbeRo.Backup.Engine.PostgreSQL.CloudLocationProvider.RootFolder: return showPostgreSql;
+            default: return showFile && !HistoryPathHelper.IsCustomPath(topFolder);
+        }
+    }
+
+    /// <summary>
+    /// Whether the storage's backups are in the S3 edition's form.
+    /// </summary>
+    public bool IsS3BackupVersion() { return FeatureFlags.IsS3BackupVersion(); }
 }

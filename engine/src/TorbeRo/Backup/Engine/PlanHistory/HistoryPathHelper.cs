@@ -13,6 +13,17 @@ namespace TorbeRo.Backup.Engine.PlanHistory
         public const string SystemImageFolderName = "$SystemImage$";
         public const string DatabaseFolderName = "$MSSQL$";
         public const string ExchangeFolderName = "$Exchange$";
+        public const string CloudFolderName = "$Cloud$";
+        // Hyper-V machines are stored as the VMware ones (VMHistoryPathHelper).
+        public const string HVFolderName = "$VM$";
+
+        /// <summary>
+        /// Whether a history path is one of the product's own folders ("$...$") rather than made from a local path.
+        /// </summary>
+        public static bool IsCustomPath(string historyPath)
+        {
+            return historyPath.StartsWith("$", System.StringComparison.Ordinal);
+        }
 
         public static string GetHistoryPathFromLocal(string localPath, string prefix, string computer)
         {
