@@ -22,7 +22,7 @@ namespace TorbeRo.Backup.Console.Wizard.CreateBackupPlan
             Title = "Volumes";
             Description = "Select the volumes to back up.";
             Controls.Add(lstVolumes);
-            lstVolumes.ItemCheck += (s, e) => BeginInvoke((Action)OnChanged);
+            lstVolumes.ItemCheck += (s, e) => { if (IsHandleCreated) BeginInvoke((Action)OnChanged); };
         }
 
         public WindowsBackupManager GetBackupManager()
