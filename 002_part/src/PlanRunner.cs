@@ -922,6 +922,7 @@ internal abstract class PlanRunner : IDisposable
 						if (IsPaused())
 						{
 							Log2.A(LogMessages.Messages.O());
+							SetPaused(false);
 							ReleaseLock();
 						}
 
@@ -933,6 +934,7 @@ internal abstract class PlanRunner : IDisposable
 						if (IsPaused())
 						{
 							Log2.A(LogMessages.Messages.O());
+							SetPaused(false);
 							ReleaseLock();
 						}
 

@@ -35,7 +35,10 @@ namespace TorbeRo.Tests.Runner
 				OnAfterStart();
 				SaveFinalStatus();
 				ReportResources();
-				OnFinished();
+				if (InterruptReason != TorbeRo.Backup.Engine.EngineInterruptedReason.Manual)
+				{
+					OnFinished();
+				}
 				GetStatus().SaveAlways();
 				statusTimer.Dispose();
 				Dispose();

@@ -37,6 +37,15 @@ namespace TorbeRo.Backup.Engine
 		}
 
 		/// <summary>
+		/// The flag last written for the plan in this settings folder; null when there is none.
+		/// </summary>
+		public static PlanFlag Get(Guid planId)
+		{
+			string file = Path.Combine(GetFolder(EngineSettings.DefaultSettingsFolder), planId + ".flag");
+			return File.Exists(file) ? Parse(File.ReadAllText(file)) : null;
+		}
+
+		/// <summary>
 		/// Writes the flag for its plan, replacing the one before.
 		/// </summary>
 		public static void A(PlanFlag flag)

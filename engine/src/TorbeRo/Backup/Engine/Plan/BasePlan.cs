@@ -60,11 +60,14 @@ namespace TorbeRo.Backup.Engine.Plan
         }
 
         /// <summary>
-        /// Asks the plan's runner to stop, through the plan's flag.
+        /// Asks the plan's runner to stop, through the plan's flag; a pause stays in the flag, since
+        /// the runner takes a flag that is no longer paused for a resume.
         /// </summary>
         public void Stop()
         {
-            PlanFlagStore.A(new PlanFlag(ID) { ForceInterrupt = true });
+            PlanFlag flag = PlanFlagStore.Get(ID) ?? new PlanFlag(ID);
+            flag.ForceInterrupt = true;
+            PlanFlagStore.A(flag);
         }
 
         /// <summary>

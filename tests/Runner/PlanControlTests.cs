@@ -1,0 +1,61 @@
+using System.IO;
+using System.Threading;
+using TorbeRo.Backup.Engine;
+using TorbeRo.Backup.Engine.Plan;
+using TorbeRo.Backup.Engine.Status;
+using Xunit;
+
+namespace TorbeRo.Tests.Runner
+{
+	/// <summary>
+	/// R12: pause, resume and stop reach a running file backup through plan flags, as the console
+	/// and the tool send them (BasePlan.Stop).
+	/// </summary>
+	public class PlanControlTests : RunnerFixture
+	{
+		private ExecutionStatus result;
+
+		private Thread Start(Plan plan, string log)
+		{
+			Thread run = new Thread(() => result = new FileBackupTests.BehindGate(plan).Run());
+			run.Start();
+			while (!File.Exists(log))
+			{
+				Thread.Sleep(50);
+			}
+			PlanFlagStore.A(new PlanFlag(plan.ID) { Paused = true });
+			Thread.Sleep(3000);
+			return run;
+		}
+
+		[Fact]
+		public void PauseHoldsTheUploadsResumeLetsThemGoStopEndsTheRun()
+		{
+			string a = Write("src/a.txt", "one");
+			string log = Path.Combine(Folder, "pre.log");
+			Plan plan = new Plan { ConnectionID = Store.ID };
+			plan.Items.Add(new PlanItem { Path = Path.GetDirectoryName(a) });
+			plan.Actions.Pre = new BackupActionPre { Enabled = true, FullCommandLine = "echo pre > " + log + "; sleep 1" };
+			Save(plan);
+
+			Thread run = Start(plan, log);
+			Assert.False(Directory.Exists(Store.Bucket));
+			PlanFlagStore.A(new PlanFlag(plan.ID) { Paused = false });
+			run.Join();
+			Assert.Equal(ExecutionStatus.Success, result);
+			Assert.True(Directory.Exists(Store.Bucket));
+
+			// Stopped while paused: a plan of its own, since the first run's engine still listens for
+			// its plan's flags in this process.
+			File.Delete(log);
+			File.WriteAllText(a, "changed");
+			int stored = Directory.GetFiles(Store.Bucket, "*", SearchOption.AllDirectories).Length;
+			plan.ID = System.Guid.NewGuid();
+			run = Start(Save(plan), log);
+			plan.Stop();
+			run.Join();
+			Assert.Equal(ExecutionStatus.Interrupted, result);
+			Assert.Equal(stored, Directory.GetFiles(Store.Bucket, "*", SearchOption.AllDirectories).Length);
+		}
+	}
+}
