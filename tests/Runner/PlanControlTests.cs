@@ -17,14 +17,19 @@ namespace TorbeRo.Tests.Runner
 
 		private Thread Start(Plan plan, string log)
 		{
-			Thread run = new Thread(() => result = new FileBackupTests.BehindGate(plan).Run());
+			FileBackupTests.BehindGate engine = new FileBackupTests.BehindGate(plan);
+			Thread run = new Thread(() => result = engine.Run());
 			run.Start();
 			while (!File.Exists(log))
 			{
 				Thread.Sleep(50);
 			}
 			PlanFlagStore.A(new PlanFlag(plan.ID) { Paused = true });
-			Thread.Sleep(3000);
+			while (!engine.IsPaused())
+			{
+				Thread.Sleep(50);
+			}
+			Thread.Sleep(2000);
 			return run;
 		}
 
