@@ -75,12 +75,15 @@ namespace TorbeRo.Tests.Console
                 {
                     Find<Button>(options, "m_AddButton").PerformClick();
                 }
+                options.View(Options.OptionsPage.proxy);
+                Find<TabControl>(options, "tabs").SelectedTab.Controls.OfType<TextBox>().ElementAt(2).Text = "proxy-user";
                 Find<Button>(options, "btnOK").PerformClick();
             }
 
             EngineSettings.Load();
             Assert.True(EngineSettings.Instance.Bandwidth.BandwidthLimitEnabled);
             Assert.Equal(100, EngineSettings.Instance.Bandwidth.BandwidthLimit);
+            Assert.Equal("proxy-user", EngineSettings.Instance.Proxer.UserName);
             Assert.True(EngineSettings.Instance.UseBandwidthSchedule);
             BandwidthSchedule schedule = EngineSettings.Instance.BandwidthSchedule.Single();
             Assert.Equal(7, schedule.WeekDays.Count);

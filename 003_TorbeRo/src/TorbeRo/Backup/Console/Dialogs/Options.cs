@@ -2,12 +2,13 @@ using System;
 using System.Windows.Forms;
 using TorbeRo.Backup.Console.Controls.Options;
 using TorbeRo.Backup.Engine;
+using TorbeRo.Backup.Engine.Utils.Options;
 
 namespace TorbeRo.Backup.Console.Dialogs
 {
     /// <summary>
-    /// The console's options, one tab per page; callers open it on the page they need. OK stores the bandwidth
-    /// page in the engine settings and saves them.
+    /// The console's options, one tab per page; callers open it on the page they need. OK stores the paths, the
+    /// proxy and the bandwidth page in the engine settings and saves them.
     /// </summary>
     public class Options : Form
     {
@@ -24,6 +25,15 @@ namespace TorbeRo.Backup.Console.Dialogs
                 tabs.TabPages.Add(page.ToString(), page.ToString());
             bandwidth.PreInit();
             tabs.TabPages[OptionsPage.Bandwidth.ToString()].Controls.Add(bandwidth);
+            ProxySettings proxy = EngineSettings.Instance.Proxer;
+            TabPage proxyPage = tabs.TabPages[OptionsPage.Proxy.ToString()], pathsPage = tabs.TabPages[OptionsPage.Paths.ToString()];
+            proxyAddress = Field(proxyPage, "Proxy address (empty: the system's)", proxy.Address, 0);
+            proxyPort = Field(proxyPage, "Port", proxy.Port.ToString(), 1);
+            proxyUser = Field(proxyPage, "User name", proxy.UserName, 2);
+            proxyPassword = Field(proxyPage, "Password", proxy.Password, 3);
+            proxyPassword.UseSystemPasswordChar = true;
+            tempFolder = Field(pathsPage, "Temporary folder", EngineSettings.Instance.MemoryManagerTemporaryFolder, 0);
+            logFolder = Field(pathsPage, "Log folder", EngineSettings.Instance.LoggingPath, 1);
             var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 34 };
             var cancel = new Button { Text = "Cancel", Name = "btnCancel", DialogResult = DialogResult.Cancel };
             var ok = new Button { Text = "OK", Name = "btnOK", DialogResult = DialogResult.OK };
@@ -35,13 +45,32 @@ namespace TorbeRo.Backup.Console.Dialogs
             CancelButton = cancel;
         }
 
+        private readonly TextBox proxyAddress, proxyPort, proxyUser, proxyPassword, tempFolder, logFolder;
+
+        private static TextBox Field(TabPage page, string label, string text, int row)
+        {
+            var box = new TextBox { Text = text, Left = 220, Top = 12 + row * 30, Width = 360 };
+            page.Controls.Add(new Label { Text = label, Left = 12, Top = 15 + row * 30, Width = 205 });
+            page.Controls.Add(box);
+            return box;
+        }
+
         /// <summary>
         /// The pages' values into the engine settings, and those to their file.
         /// </summary>
         public void Save()
         {
+            ProxySettings proxy = EngineSettings.Instance.Proxer;
+            int port;
+            proxy.Address = proxyAddress.Text.Trim();
+            proxy.Port = int.TryParse(proxyPort.Text, out port) ? port : 0;
+            proxy.UserName = proxyUser.Text;
+            proxy.Password = proxyPassword.Text;
+            EngineSettings.Instance.MemoryManagerTemporaryFolder = tempFolder.Text;
+            EngineSettings.Instance.LoggingPath = logFolder.Text;
             if (bandwidth.IsValid && bandwidth.Validate())
                 EngineSettings.Save();
+            proxy.SetCommonProxy();
         }
 
         /// <summary>
