@@ -30,7 +30,7 @@ namespace TorbeRo.Tests.Cli
 
         public void Dispose()
         {
-            Directory.Delete(folder, true);
+            TempFolder.Delete(folder);
         }
 
         private string Run(params string[] args)

@@ -25,7 +25,7 @@ namespace TorbeRo.Tests.Engine
 
 		public void Dispose()
 		{
-			Directory.Delete(folder, true);
+			TempFolder.Delete(folder);
 		}
 
 		[Fact]

@@ -31,12 +31,8 @@ namespace TorbeRo.Tests.Runner
 
 		public void Dispose()
 		{
-			// A run's last log or status write may still be closing: try again briefly.
-			for (int i = 0; ; i++)
-			{
-				try { Directory.Delete(Folder, true); return; }
-				catch (IOException) when (i < 20) { System.Threading.Thread.Sleep(100); }
-			}
+			TempFolder.Delete(Folder);
+		}
 		}
 
 		protected string Write(string relative, string text)

@@ -40,7 +40,7 @@ namespace TorbeRo.Tests.Runner
 
         public void Dispose()
         {
-            Directory.Delete(folder, true);
+            TempFolder.Delete(folder);
         }
 
         private class Esxi : BackupVirtualMachinesESXi
