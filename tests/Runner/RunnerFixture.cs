@@ -33,7 +33,6 @@ namespace TorbeRo.Tests.Runner
 		{
 			TempFolder.Delete(Folder);
 		}
-		}
 
 		protected string Write(string relative, string text)
 		{
