@@ -213,7 +213,8 @@ namespace TorbeRo.Backup.Engine
         }
 
         /// <summary>
-        /// The bandwidth limit of the run's transfers: each transfer reads the limits in force when it ends (WaitForBandwidth).
+        /// The bandwidth limit of the run's transfers: each transfer waits out the limit that holds when it ends, from the
+        /// settings the run loaded (WaitForBandwidth).
         /// </summary>
         public void EnableBandwidthWatcher()
         {
