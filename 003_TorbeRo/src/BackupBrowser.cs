@@ -54,9 +54,4 @@ public class BackupBrowser : BackupContext
             default: return showFile && !HistoryPathHelper.IsCustomPath(topFolder);
         }
     }
-
-    /// <summary>
-    /// Whether the storage's backups are in the S3 edition's form.
-    /// </summary>
-    public bool IsS3BackupVersion() { return FeatureFlags.IsS3BackupVersion(); }
 }

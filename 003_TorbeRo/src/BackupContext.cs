@@ -80,4 +80,9 @@ public class BackupContext
     {
         return folder.Length == 0 ? name : folder + "/" + name;
     }
+
+    /// <summary>
+    /// Whether the storage's backups are in the S3 edition's form.
+    /// </summary>
+    public bool IsS3BackupVersion() { return FeatureFlags.IsS3BackupVersion(); }
 }

@@ -10,7 +10,7 @@ public class HyperVCatalog : VMwareHostProvider
     {
     }
 
-    public static new VMwareHostProvider Create(BaseConnection connection, object settings)
+    public static new HyperVCatalog Create(BaseConnection connection, object settings)
     {
         return new HyperVCatalog(new BackupBrowser(connection, settings, false));
     }

@@ -33,4 +33,5 @@ public class ItemGroup : BackupContext2
     public long GetDifferentialSize() { return differential; }
     public long GetSystemStateSize() { return kind == SystemImageBackupKinds.OSDriverOnly ? total : 0; }
     public SystemImageBackupKinds GetImageKind() { return kind; }
+    public SystemImageBackupKinds GetKind() { return GetImageKind(); }
 }

@@ -27,4 +27,6 @@ public static class LicenseManager2
             return false;
         }
     }
+
+    public static bool IsFreeEdition() { return FeatureFlags.IsFreeEdition(); }
 }

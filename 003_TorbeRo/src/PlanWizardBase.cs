@@ -231,4 +231,21 @@ public class PlanWizardBase
 	protected void OnFinishStepCancel(CancelEventArgs e) { OnWizardFinishing(e); }
 	protected void OnFinishStepLeave(CancelEventArgs e) { OnWizardFinishing(e); }
 	protected void finishStep_StepValidating(CancelEventArgs e) { OnWizardFinishing(e); }
+
+	// The restore wizard's storage step: the account whose backups are restored (one step serves every storage, so
+	// manageContainerStep stays unset), and the hooks called when it is chosen or its list refreshed.
+	protected SelectStorage manageBucketStep;
+	protected WizardStep manageContainerStep;
+	protected void AddBrowserSteps()
+	{
+		if (!FeatureFlags.IsStorageSelectionEnabled())
+			return;
+		StoragePage = manageBucketStep = new SelectStorage();
+		manageBucketStep.AddStorageChanged((s, e) => { if (GetConnection() != null) { OnConnectionSelected(GetConnection()); OnSelectionRefreshed(s, e); } });
+		manageBucketStep.Init += e => { if (GetConnection() != null) OnConnectionSelected(GetConnection()); };
+		Wizard.Add(manageBucketStep);
+	}
+	protected void AddConnection(BaseConnection value) { SetConnection(value); }
+	protected virtual void OnConnectionSelected(BaseConnection connection) { }
+	protected virtual void OnSelectionRefreshed(object sender, EventArgs e) { Wizard.UpdateButton(); }
 }

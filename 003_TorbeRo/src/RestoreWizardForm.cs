@@ -11,6 +11,7 @@ using TorbeRo.Backup.Engine.Plan.VM;
 using TorbeRo.Backup.Engine.PlanHistory;
 using TorbeRo.Backup.Engine.WindowsServer;
 using TorbeRo.Backup.Console.Properties;
+using TorbeRo.Backup.Console.Wizard.BackupDatabase;
 using TorbeRo.Backup.Console.Wizard.Common;
 using TorbeRo.Backup.Console.Wizard.Restore;
 using TorbeRo.Backup.Console.Wizard.VMWareBackup;
@@ -624,7 +625,7 @@ public class RestoreWizardForm : PlanWizardBase
 
             if (!useOriginOnly && SourceStep.CheckedPlanVersions != null)
             {
-                foreach (VersionInfo v in SourceStep.CheckedPlanVersions)
+                foreach (RestoreVersion v in SourceStep.CheckedPlanVersions)
                 {
                     if (!IsPathComingFromLocalGarneVio(HistoryPathHelper.GetHistoryPathFromLocal(v.Path, null, null)))
                     {
@@ -820,10 +821,10 @@ public class RestoreWizardForm : PlanWizardBase
             switch (CurrentRestorePlan.RestorePlanType)
             {
                 case RestorePlanType.Database:
-                    ((RestoreDatabasePlan) CurrentRestorePlan).DestinationInstanceName = DatabaseInstanceStep.Instance.GetConnectionName();
-                    ((RestoreDatabasePlan) CurrentRestorePlan).WindowsAuthentication = DatabaseInstanceStep.Instance.GetWindowsAuthentication();
-                    ((RestoreDatabasePlan) CurrentRestorePlan).UserName = DatabaseInstanceStep.Instance.GetLogin();
-                    ((RestoreDatabasePlan) CurrentRestorePlan).Password = DatabaseInstanceStep.Instance.GetPassword();
+                    ((RestoreDatabasePlan) CurrentRestorePlan).DestinationInstanceName = DatabaseInstanceStep.Instance.Server;
+                    ((RestoreDatabasePlan) CurrentRestorePlan).WindowsAuthentication = DatabaseInstanceStep.Instance.IsWindowsAuthentication;
+                    ((RestoreDatabasePlan) CurrentRestorePlan).UserName = DatabaseInstanceStep.Instance.Login;
+                    ((RestoreDatabasePlan) CurrentRestorePlan).Password = DatabaseInstanceStep.Instance.Password;
                     break;
                 case RestorePlanType.DatabaseFiles:
                     ((DatabaseSelector)CurrentRestorePlan).SetSelectedDatabases(SourceStep.CheckedMSSQLDatabases);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using TorbeRo.Backup.Engine.Cloud.Connection;
 using TorbeRo.Backup.Engine.PlanHistory;
 
@@ -30,4 +31,8 @@ public class SqlDatabaseCatalog : BackupContext2
         Context.Refresh();
         instances = null;
     }
+
+    // The restore wizard's names: the catalog, and the databases backed up in it.
+    public static SqlDatabaseCatalog Create(BaseConnection connection, object credentials) { return Load(connection, credentials); }
+    public List<ComputerItem> GetVersionInfos() { return Instances.SelectMany(i => i.Databases).ToList(); }
 }

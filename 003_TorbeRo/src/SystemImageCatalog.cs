@@ -50,4 +50,6 @@ public class SystemImageCatalog : BackupContext2
         }
         return images;
     }
+
+    public IList<ItemGroup> GetKinds() { return GetImages(); }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using TorbeRo.Backup.Engine.Cloud.Connection;
 using TorbeRo.Backup.Engine.BackupBrowser.VM;
 
@@ -28,4 +29,9 @@ public class VMwareHostProvider : BackupContext2
         Context.Refresh();
         hosts = null;
     }
+
+    /// <summary>
+    /// The restore wizard's name: the machines backed up in the catalog.
+    /// </summary>
+    public IEnumerable<VirtualMachineInfo> GetVersionInfos() { return GetHosts().SelectMany(h => h.GetVirtualMachines()); }
 }

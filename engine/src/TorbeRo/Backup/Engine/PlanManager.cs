@@ -30,6 +30,11 @@ namespace TorbeRo.Backup.Engine
             SavePlan(plan);
         }
 
+        public static void AddPlan(BasePlan plan)
+        {
+            SavePlan(plan);
+        }
+
         public static void DeletePlan(BasePlan plan)
         {
             PlanStore.Delete(plan);

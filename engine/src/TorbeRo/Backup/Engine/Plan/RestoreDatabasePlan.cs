@@ -6,7 +6,7 @@ namespace TorbeRo.Backup.Engine.Plan
     /// <summary>
     /// Restores databases into a SQL Server instance (DestinationInstanceName; else each database's own instance).
     /// </summary>
-    public class RestoreDatabasePlan : BaseRestorePlan, IRestoreDatabasePlan
+    public class RestoreDatabasePlan : BaseRestorePlan, IRestoreDatabasePlan, DatabaseSelector
     {
         public List<RestoreDatabase> Databases { get; set; } = new List<RestoreDatabase>();
         public string DestinationInstanceName { get; set; }
@@ -20,5 +20,9 @@ namespace TorbeRo.Backup.Engine.Plan
         public bool CloseConnection { get; set; }
 
         public List<RestoreDatabase> GetDatabases() { return Databases; }
+
+        public List<RestoreDatabase> GetSelectedDatabases() { return Databases; }
+        public void SetSelectedDatabases(List<RestoreDatabase> databases) { Databases = databases; }
+        public List<RestoreDatabase> GetDatasourcesSet() { return GetSelectedDatabases(); }
     }
 }

@@ -7,6 +7,8 @@ namespace TorbeRo.Backup.Engine.WindowsServer
     {
         LocalSystemImage,
         OSDriverOnly,
-        BareMetalRecovery = LocalSystemImage
+        BareMetalRecovery = LocalSystemImage,
+        BareMetal = LocalSystemImage,
+        SystemState = OSDriverOnly
     }
 }

@@ -56,6 +56,10 @@ namespace TorbeRo.Backup.Console.Wizard.BackupDatabase
             }
         }
 
+        // The restore wizard's names: the instance restored to.
+        public bool IsRestoreMode { get; set; }
+        public ConnectionCredentials Instance { get { return InstanceName; } set { InstanceName = value; } }
+
         public override bool IsValid
         {
             get { return cmbInstance.Text.Trim().Length > 0 && (rbWindows.Checked || txtLogin.Text.Trim().Length > 0); }

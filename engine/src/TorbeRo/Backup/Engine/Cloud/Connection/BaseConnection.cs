@@ -193,5 +193,9 @@ namespace TorbeRo.Backup.Engine.Cloud.Connection
         [XmlIgnore] public virtual bool IsSupportCompression { get { return true; } }
         [XmlIgnore] public virtual bool IsSupportEncryption { get { return true; } }
         [XmlIgnore] public virtual bool IsSupportFilenameEncyption { get { return true; } }
+        // The restore wizard: the storage's kind by name ("Glacier", "SG": the class name without "Connection"),
+        // and whether retrieval from it is rate-limited.
+        [XmlIgnore] public string CloudType { get { return GetType().Name.Replace("Connection", string.Empty); } }
+        [XmlIgnore] public virtual bool IsRestoreLimitRequired { get { return false; } }
     }
 }

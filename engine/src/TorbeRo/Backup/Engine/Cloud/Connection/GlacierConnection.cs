@@ -7,6 +7,7 @@ namespace TorbeRo.Backup.Engine.Cloud.Connection
     {
         public string Key { get; set; }
         public string SecretKey { get; set; }
+        public override bool IsRestoreLimitRequired { get { return true; } }
 
         public override bool IsValid()
         {

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace TorbeRo.Backup.Engine.Plan.VM
 {
     /// <summary>
@@ -6,5 +8,13 @@ namespace TorbeRo.Backup.Engine.Plan.VM
     public interface IVirtualMachineRestorePlan
     {
         string Host { get; }
+        List<RestoredVirtualMachine> GetVirtualMachines();
+        void SetVirtualMachines(List<RestoredVirtualMachine> machines);
+        void SetHost(string host);
+        void SetLogin(string login);
+        void SetPassword(string password);
+        void SetOverwrite(bool overwrite);
+        void SetVMRestoreBehavior(VMRestoreBehavior behavior);
+        void SetPowerOn(bool powerOn);
     }
 }

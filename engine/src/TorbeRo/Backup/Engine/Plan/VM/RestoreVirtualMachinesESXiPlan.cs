@@ -28,5 +28,18 @@ namespace TorbeRo.Backup.Engine.Plan.VM
         // The VMware host page: the vCenter the server was reached through, and the host restored to.
         public string VCenter { get; set; }
         public string Host { get { return VMwareHost; } }
+
+        // The restore wizard's names.
+        public VMRestoreBehavior VMBehavior { get; set; }
+        public List<RestoredVirtualMachine> GetVirtualMachines() { return VirtualMachines; }
+        public List<RestoredVirtualMachine> GetVirtualMachinesSet() { return GetVirtualMachines(); }
+        public void SetVirtualMachines(List<RestoredVirtualMachine> machines) { VirtualMachines = machines; }
+        public void SetHost(string host) { VMwareHost = ConnectionHost = host; }
+        public void SetLogin(string login) { User = login; }
+        public void SetPassword(string password) { Password = password; }
+        public void SetOverwrite(bool overwrite) { Overwrite = overwrite; }
+        public bool GetOverwriteSet() { return Overwrite; }
+        public void SetVMRestoreBehavior(VMRestoreBehavior behavior) { VMBehavior = behavior; }
+        public void SetPowerOn(bool powerOn) { PowerOn = powerOn; }
     }
 }
