@@ -16,6 +16,8 @@ namespace TorbeRo.Backup.Console.Wizard.Restore
         private readonly RadioButton rbManual = new RadioButton { Name = "rbManual", Text = "Select versions manually", Left = 12, Top = 62, Width = 400 };
         private readonly CheckBox chkGlacier = new CheckBox { Name = "chkGlacier", Text = "Restore files stored in Glacier", Left = 12, Top = 96, Width = 400, Visible = false };
 
+        private bool m_allowManual = true, m_glacierVisible;
+
         public event EventHandler TypeChanged;
 
         public RestoreTypeStep()
@@ -30,7 +32,7 @@ namespace TorbeRo.Backup.Console.Wizard.Restore
 
         public RestoreType Type
         {
-            get { return rbPointInTime.Checked ? RestoreType.ToPointInTime : rbManual.Checked && rbManual.Visible ? RestoreType.PerFilesInFolder : RestoreType.Default; }
+            get { return rbPointInTime.Checked ? RestoreType.ToPointInTime : rbManual.Checked && m_allowManual ? RestoreType.PerFilesInFolder : RestoreType.Default; }
             set { (value == RestoreType.ToPointInTime ? rbPointInTime : value == RestoreType.PerFilesInFolder ? rbManual : rbLatest).Checked = true; }
         }
 
@@ -46,18 +48,18 @@ namespace TorbeRo.Backup.Console.Wizard.Restore
             {
                 if (!value && rbManual.Checked)
                     rbLatest.Checked = true;
-                rbManual.Visible = value;
+                rbManual.Visible = m_allowManual = value;
             }
         }
 
         public bool GlacierCheckboxVisible
         {
-            set { chkGlacier.Visible = value; }
+            set { chkGlacier.Visible = m_glacierVisible = value; }
         }
 
         public bool RestoreGlacierFiles
         {
-            get { return chkGlacier.Visible && chkGlacier.Checked; }
+            get { return m_glacierVisible && chkGlacier.Checked; }
             set { chkGlacier.Checked = value; }
         }
 

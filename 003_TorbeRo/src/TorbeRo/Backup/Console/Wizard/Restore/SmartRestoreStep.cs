@@ -12,6 +12,8 @@ namespace TorbeRo.Backup.Console.Wizard.Restore
         private readonly NumericUpDown nudRate = new NumericUpDown { Name = "nudRate", Left = 300, Top = 36, Width = 80, Maximum = 100000 };
         private readonly RadioButton rbSkipGlacier = new RadioButton { Name = "rbSkipGlacier", Text = "Skip the files stored in Glacier", Left = 12, Top = 62, Width = 400 };
 
+        private bool m_skipVisible = true;
+
         public SmartRestoreStep()
         {
             Title = "Retrieval options";
@@ -33,13 +35,13 @@ namespace TorbeRo.Backup.Console.Wizard.Restore
 
         public bool SkipGlacierFiles
         {
-            get { return rbSkipGlacier.Visible && rbSkipGlacier.Checked; }
+            get { return m_skipVisible && rbSkipGlacier.Checked; }
             set { if (value) rbSkipGlacier.Checked = true; else if (rbSkipGlacier.Checked) rbNoLimit.Checked = true; }
         }
 
         public bool SkipGlacierFilesRadiobuttonVisisble
         {
-            set { rbSkipGlacier.Visible = value; }
+            set { rbSkipGlacier.Visible = m_skipVisible = value; }
         }
 
         public override string SummaryText
