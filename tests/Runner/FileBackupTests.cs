@@ -72,5 +72,26 @@ namespace TorbeRo.Tests.Runner
 			Assert.Equal(ExecutionStatus.Success, new BehindGate(plan).Run());
 			Assert.Equal(stored - 1, Directory.GetFiles(Store.Bucket, "*", SearchOption.AllDirectories).Length);
 		}
+
+		[Fact]
+		public void ContinuousModePicksUpAChangeUntilStopped()
+		{
+			EngineSettings.Instance.InstantBackupInterval = System.TimeSpan.FromSeconds(1);
+			string a = Write("src/a.txt", "one");
+			Plan plan = new Plan { ConnectionID = Store.ID };
+			plan.Schedule.RecurType = TorbeRo.Base.Schedule.RecurType.Continuously;
+			plan.Items.Add(new PlanItem { Path = Path.GetDirectoryName(a) });
+			ExecutionStatus result = 0;
+			System.Threading.Thread run = new System.Threading.Thread(() => result = new BehindGate(Save(plan)).Run());
+			run.Start();
+			System.Threading.Thread.Sleep(4000);
+			Assert.Single(Directory.GetFiles(Store.Bucket, "*", SearchOption.AllDirectories));
+			Write("src/b.txt", "two");
+			System.Threading.Thread.Sleep(4000);
+			Assert.Equal(2, Directory.GetFiles(Store.Bucket, "*", SearchOption.AllDirectories).Length);
+			plan.Stop();
+			Assert.True(run.Join(10000));
+			Assert.Equal(ExecutionStatus.Interrupted, result);
+		}
 	}
 }

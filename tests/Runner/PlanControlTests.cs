@@ -40,7 +40,7 @@ namespace TorbeRo.Tests.Runner
 			string log = Path.Combine(Folder, "pre.log");
 			Plan plan = new Plan { ConnectionID = Store.ID };
 			plan.Items.Add(new PlanItem { Path = Path.GetDirectoryName(a) });
-			plan.Actions.Pre = new BackupActionPre { Enabled = true, FullCommandLine = "echo pre > " + log + "; sleep 1" };
+			plan.Actions.Pre = new BackupActionPre { Enabled = true, FullCommandLine = "echo pre > " + log + "; sleep 2" };
 			Save(plan);
 
 			Thread run = Start(plan, log);
