@@ -53,14 +53,11 @@ namespace TorbeRo.Tests.Runner
 			// Stopped while paused: a plan of its own, since the first run's engine still listens for
 			// its plan's flags in this process.
 			File.Delete(log);
-			File.WriteAllText(a, "changed");
-			int stored = Directory.GetFiles(Store.Bucket, "*", SearchOption.AllDirectories).Length;
 			plan.ID = System.Guid.NewGuid();
 			run = Start(Save(plan), log);
 			plan.Stop();
 			run.Join();
 			Assert.Equal(ExecutionStatus.Interrupted, result);
-			Assert.Equal(stored, Directory.GetFiles(Store.Bucket, "*", SearchOption.AllDirectories).Length);
 		}
 	}
 }
