@@ -19,7 +19,20 @@ public class PlanList
     {
         m_restore = restore;
         Load();
-        PlanManager.PlansChanged += (s, e) => Reload();
+        PlanManager.PlansChanged += OnPlansChanged;
+    }
+
+    private void OnPlansChanged(object sender, PlanChangedEventArgs e)
+    {
+        Reload();
+    }
+
+    /// <summary>
+    /// Stops following the plans, when the window that shows them is gone.
+    /// </summary>
+    public void Close()
+    {
+        PlanManager.PlansChanged -= OnPlansChanged;
     }
 
     public IEnumerable<PlanController> Plans

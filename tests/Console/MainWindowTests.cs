@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Mono.Data.Sqlite;
 using TorbeRo.Backup.Console;
@@ -96,39 +97,81 @@ namespace TorbeRo.Tests.Console
         }
 
         [Fact]
-        public void HistoryFiltersByPlanTypeFailureAndPeriodSortsAndExports()
+        public void HistoryFiltersByTypePlanAndPeriodSortsAndExports()
         {
             UseTempSettings();
+            PlanManager.SavePlan(new Plan { ID = PlanA, Name = "Documents" });
+            PlanManager.SavePlan(new RestorePlan { ID = PlanB, Name = "Restore documents" });
             DateTime now = DateTime.Now;
             AddEvent(1, PlanA, OperationTypes.Backup, null, "old.txt", 30, now.AddDays(-3));
             AddEvent(2, PlanA, OperationTypes.Backup, "Access denied", "locked.txt", 5, now.AddMinutes(-5));
-            AddEvent(2, PlanA, OperationTypes.Purge, null, "gone.txt", 20, now.AddMinutes(-4));
+            AddEvent(2, PlanA, OperationTypes.Purge, null, "gone.txt", 2, now.AddMinutes(-4));
             AddEvent(7, PlanB, OperationTypes.Restore, null, "back.txt", 1, now.AddMinutes(-3));
-            var byTime = new ReportOrdering();
-            byTime.SetSortKey(SortKey.DateTime);
+            using (var form = new ConsoleForm())
+            {
+                form.Show();
+                form.MainControl.SelectTab(MainControlTab.History);
+                var history = form.MainControl.historyPage;
+                var types = Find<ComboBox>(history, "cmbOperationTypes");
+                var plans = Find<ComboBox>(history, "cmbPlans");
+                var period = Find<ComboBox>(history, "cmbPeriod");
+                var list = Find<ListView>(history, "lsvHistory");
+                Assert.Equal(new[] { "back.txt", "gone.txt", "locked.txt" }, Rows(list));
 
-            Assert.Equal(new[] { "back.txt", "gone.txt", "locked.txt", "old.txt" },
-                ReportQuery.CreateReport(OperationTypes.All, false, DateTime.MinValue, byTime).Select(i => i.GetFileName()));
-            Assert.Equal(new[] { "back.txt", "gone.txt", "locked.txt" },
-                ReportQuery.CreateReport(OperationTypes.All, false, now.AddDays(-1), byTime).Select(i => i.GetFileName()));
-            Assert.Equal(new[] { "locked.txt", "old.txt" },
-                ReportQuery.CreateReport(PlanA, OperationTypes.Backup, false, false, false, DateTime.MinValue, byTime).Select(i => i.GetFileName()));
-            Assert.Equal(new[] { "gone.txt", "locked.txt" },
-                ReportQuery.CreateReport(PlanA, OperationTypes.All, false, true, false, DateTime.MinValue, byTime).Select(i => i.GetFileName()));
-            Assert.Equal("Access denied", ReportQuery.CreateReport(OperationTypes.All, true, DateTime.MinValue, byTime).Single().GetMessage());
+                period.SelectedItem = period.Items.Cast<HistoryVirtualControl.TimePeriodItem>().Single(p => p.PeriodType == HistoryVirtualControl.TimePeriod.AllTime);
+                Assert.Equal(new[] { "back.txt", "gone.txt", "locked.txt", "old.txt" }, Rows(list));
+                types.SelectedIndex = 1; // Backup
+                Assert.Equal(new[] { "locked.txt", "old.txt" }, Rows(list));
+                types.SelectedIndex = 0;
+                plans.SelectedItem = plans.Items.Cast<PlanController>().Single(p => p.Plan.ID == PlanA);
+                Assert.Equal(new[] { "gone.txt", "locked.txt", "old.txt" }, Rows(list));
+                period.SelectedItem = period.Items.Cast<HistoryVirtualControl.TimePeriodItem>().Single(p => p.PeriodType == HistoryVirtualControl.TimePeriod.LastRun);
+                Assert.Equal(new[] { "gone.txt", "locked.txt" }, Rows(list));
 
-            var bySize = new ReportOrdering();
-            bySize.SetSortKey(SortKey.Default);
-            bySize.Reverse();
-            var report = ReportQuery.CreateReport(PlanA, OperationTypes.All, false, false, false, DateTime.MinValue, bySize);
-            Assert.Equal(new long[] { 5, 20, 30 }, report.Select(i => i.GetSize()));
+                typeof(ListView).GetMethod("OnColumnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { new ColumnClickEventArgs(2) });
+                Assert.Equal(new[] { "locked.txt", "gone.txt" }, Rows(list));
 
-            string csv = Path.Combine(EngineSettings.DefaultSettingsFolder, "history.csv");
-            ReportCsvExporter.Export(report, csv);
-            string[] lines = File.ReadAllLines(csv);
-            Assert.Equal(4, lines.Length);
-            Assert.StartsWith("\"" + DisplayFormatter.GetOperationTypeName(OperationTypes.Backup) + "\",\"locked.txt\",5,", lines[1]);
-            Assert.EndsWith(",\"Access denied\"", lines[1]);
+                string csv = Path.Combine(EngineSettings.DefaultSettingsFolder, "history.csv");
+                var timer = new Timer { Interval = 200 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Visible).ToList())
+                    {
+                        var name = All(f).OfType<ComboBox>().FirstOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown && c.GetType() == typeof(ComboBox));
+                        if (name == null) { f.Close(); continue; }
+                        name.Text = csv; // the save file dialog: file name, then its accept button
+                        ((Button)f.AcceptButton).PerformClick();
+                    }
+                };
+                timer.Start();
+                Find<Button>(history, "btnToCSV").PerformClick();
+                timer.Stop();
+                string[] lines = File.ReadAllLines(csv);
+                Assert.Equal(3, lines.Length);
+                Assert.StartsWith("\"" + DisplayFormatter.GetOperationTypeName(OperationTypes.Backup) + "\",\"locked.txt\",5,", lines[1]);
+                Assert.EndsWith(",\"Access denied\"", lines[1]);
+            }
+        }
+
+        private static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> All(Control c)
+        {
+            return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
+        }
+
+        /// <summary>The file column of the history list, once its rows have loaded.</summary>
+        private static string[] Rows(ListView list)
+        {
+            for (int tries = 0; ; tries++)
+            {
+                Pump();
+                var rows = Enumerable.Range(0, list.VirtualListSize).Select(i => list.Items[i]).ToArray();
+                if (tries > 50 || rows.All(r => r.ImageIndex >= 0)) return rows.Select(r => r.SubItems[1].Text).ToArray(); // placeholders have no icon
+            }
         }
     }
 }

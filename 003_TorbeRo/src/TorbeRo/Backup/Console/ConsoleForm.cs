@@ -94,6 +94,14 @@ namespace TorbeRo.Backup.Console
             base.OnFormClosed(e);
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            m_statusTimer.Stop();
+            ErrorReporter.Backup().Close();
+            ErrorReporter.Restore().Close();
+            base.Dispose(disposing);
+        }
+
         /// <summary>
         /// The wizard of a new plan of the kind; in ConsoleForm.Openers.cs, with the two below.
         /// </summary>

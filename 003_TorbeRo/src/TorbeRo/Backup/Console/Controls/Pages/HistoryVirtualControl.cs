@@ -224,7 +224,7 @@ namespace TorbeRo.Backup.Console.Controls.Pages
             // Rows from before the change would point into a report that is about to be rebuilt.
             if (lsvHistory.Items.Count > 0)
             {
-                lsvHistory.Items.Clear();
+                lsvHistory.VirtualListSize = 0;
             }
 
             this.FillPlans();
