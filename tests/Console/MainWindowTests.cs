@@ -8,6 +8,7 @@ using TorbeRo.Backup.Console;
 using TorbeRo.Backup.Console.Controls;
 using TorbeRo.Backup.Console.Controls.Pages;
 using TorbeRo.Backup.Console.Controls.TabControl;
+using TorbeRo.Backup.Console.Dialogs;
 using TorbeRo.Backup.Engine;
 using TorbeRo.Backup.Engine.Plan;
 using TorbeRo.Backup.Engine.Utils.Report;
@@ -79,15 +80,77 @@ namespace TorbeRo.Tests.Console
                 Assert.True(File.Exists(TorbeRo.Backup.Engine.Status.PlanStatus.GetFileName(PlanA)));
                 controller.StopPlan();
                 Assert.Contains("True", File.ReadAllLines(Path.Combine(EngineSettings.DefaultSettingsFolder, "Flags", PlanA + ".flag"))[4]);
+            }
+        }
 
-                var clone = controller.Plan.CreatePlanCopy();
-                clone.Name = "Documents 2";
-                PlanManager.CreateClonePlan(clone);
+        [Fact]
+        public void ACardCopiesItsIdAndNameClonesUnderTheNameGivenAndDeletesWhenConfirmed()
+        {
+            UseTempSettings();
+            PlanManager.SavePlan(new Plan { ID = PlanA, Name = "Documents" });
+            using (var form = new ConsoleForm())
+            {
+                form.Show();
+                form.MainControl.SelectTab(MainControlTab.BackupPlans);
                 Pump();
-                Assert.Equal(2, Cards(main.backupPlansPage).Count());
-                PlanManager.DeletePlan(clone);
+                var page = form.MainControl.backupPlansPage;
+                ToolStripItemCollection menu = All(Cards(page).Single()).Select(c => c.ContextMenuStrip).First(m => m != null).Items;
+                menu["copyIDToClipboardToolStripMenuItem"].PerformClick();
+                Assert.Equal(PlanA.ToString(), Clipboard.GetText());
+                menu["copyNameToClipboardToolStripMenuItem"].PerformClick();
+                Assert.Equal("Documents", Clipboard.GetText());
+
+                DialogResult answer = DialogResult.No;
+                var timer = new Timer { Interval = 200 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Visible).ToList())
+                    {
+                        if (f is ClonePlanDialog)
+                        {
+                            Find<TextBox>(f, "txtPlanName").Text = "Documents 2";
+                            ((Button)f.AcceptButton).PerformClick();
+                        }
+                        else All(f).OfType<Button>().First(b => b.Text.Replace("&", "") == answer.ToString()).PerformClick(); // the Yes/No box
+                    }
+                };
+                timer.Start();
+                menu["clonePlanToolStripMenuItem"].PerformClick();
                 Pump();
-                Assert.Single(Cards(main.backupPlansPage));
+                Assert.Equal(new[] { "Documents", "Documents 2" }, PlanManager.GetPlans().Select(p => p.Name).OrderBy(n => n));
+                PlanControl card = Cards(page).Single(c => c.PlanName == "Documents 2");
+                var delete = All(card).OfType<LinkLabel>().Single(l => l.Text == "Delete");
+                MethodInfo click = typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance);
+                click.Invoke(delete, new object[] { new LinkLabelLinkClickedEventArgs(delete.Links[0]) });
+                Pump();
+                Assert.Equal(2, Cards(page).Count());
+                answer = DialogResult.Yes;
+                click.Invoke(delete, new object[] { new LinkLabelLinkClickedEventArgs(delete.Links[0]) });
+                Pump();
+                timer.Stop();
+                Assert.Equal("Documents", Cards(page).Single().PlanName);
+            }
+        }
+
+        [Fact]
+        public void TheFileMenuOpensTheStorageAccountAndOptionsDialogs()
+        {
+            UseTempSettings();
+            using (var form = new ConsoleForm())
+            {
+                form.Show();
+                var opened = new System.Collections.Generic.List<Type>();
+                var timer = new Timer { Interval = 200 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Visible).ToList()) { opened.Add(f.GetType()); f.Close(); }
+                };
+                timer.Start();
+                var file = (ToolStripMenuItem)form.MainMenuStrip.Items[0];
+                foreach (string item in new[] { "&Storage accounts...", "&Options..." })
+                    file.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == item).PerformClick();
+                timer.Stop();
+                Assert.Equal(new[] { typeof(AccountDialog), typeof(Options) }, opened);
             }
         }
 

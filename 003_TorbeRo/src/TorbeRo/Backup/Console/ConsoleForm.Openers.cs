@@ -26,15 +26,5 @@ namespace TorbeRo.Backup.Console
             ErrorReporter.Backup().Reload();
             ErrorReporter.Restore().Reload();
         }
-
-        partial void OpenStorageAccounts()
-        {
-            new TorbeRo.Backup.Console.Dialogs.AccountsDialog().ShowDialog(this);
-        }
-
-        partial void OpenOptions()
-        {
-            new TorbeRo.Backup.Console.Dialogs.Options().ShowDialog(this);
-        }
     }
 }

@@ -9,6 +9,25 @@ namespace TorbeRo.Backup.Console
 {
     public partial class ConsoleForm
     {
+        /// <summary>
+        /// A new storage account; the dialog saves it on OK.
+        /// </summary>
+        partial void OpenStorageAccounts()
+        {
+            using (AccountDialog dialog = new AccountDialog())
+            {
+                dialog.ShowDialog(this);
+            }
+        }
+
+        partial void OpenOptions()
+        {
+            using (Options dialog = new Options())
+            {
+                dialog.ShowDialog(this);
+            }
+        }
+
         partial void OpenArchiveToGlacier()
         {
             using (ArchiveToGlacierSettings dialog = new ArchiveToGlacierSettings())

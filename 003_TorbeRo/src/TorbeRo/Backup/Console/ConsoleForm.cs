@@ -103,17 +103,17 @@ namespace TorbeRo.Backup.Console
         }
 
         /// <summary>
-        /// The wizard of a new plan of the kind; in ConsoleForm.Openers.cs, with the two below.
+        /// The wizard of a new plan of the kind; in ConsoleForm.Openers.cs.
         /// </summary>
         partial void OpenWizard(string kind);
 
+        /// <summary>
+        /// These in ConsoleForm.Tools.cs.
+        /// </summary>
         partial void OpenStorageAccounts();
 
         partial void OpenOptions();
 
-        /// <summary>
-        /// In ConsoleForm.Tools.cs.
-        /// </summary>
         partial void OpenArchiveToGlacier();
 
         partial void OpenFileDifferences();
