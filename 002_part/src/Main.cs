@@ -182,7 +182,7 @@ internal class BackupCommandRunner
             else if (this.plan is BackupDatabasePlan)
             {
                 this.backup = new SqlServerBackupTask((BackupDatabasePlan)this.plan);
-                ((SqlServerBackupTask)this.backup).CurrentBackupType(runType);
+                ((SqlServerBackupTask)this.backup).CurrentBackupType = runType;
             } 
             else if (this.plan is BackupPostgreSQLPlan)
             {
