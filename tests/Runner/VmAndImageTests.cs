@@ -46,19 +46,19 @@ namespace TorbeRo.Tests.Runner
         private class Esxi : BackupVirtualMachinesESXi
         {
             public Esxi(BackupVirtualMachinesESXiPlan plan) : base(plan) { }
-            public ExecutionStatus RunBehindGate(out BaseError error) { Initialize(); Execute(); return ComputeExecutionStatus(false, out error); }
+            public ExecutionStatus RunBehindGate(out BaseError error) { Initialize(); Execute(); statusTimer.Dispose(); return ComputeExecutionStatus(false, out error); }
         }
 
         private class HyperV : BackupVirtualMachinesHyperV
         {
             public HyperV(BackupVirtualMachinesHyperVPlan plan) : base(plan) { }
-            public ExecutionStatus RunBehindGate(out BaseError error) { Initialize(); Execute(); return ComputeExecutionStatus(false, out error); }
+            public ExecutionStatus RunBehindGate(out BaseError error) { Initialize(); Execute(); statusTimer.Dispose(); return ComputeExecutionStatus(false, out error); }
         }
 
         private class Image : BackupSystemImage
         {
             public Image(BackupSystemImagePlan plan) : base(plan) { }
-            public ExecutionStatus RunBehindGate(out BaseError error) { Initialize(); Execute(); return ComputeExecutionStatus(false, out error); }
+            public ExecutionStatus RunBehindGate(out BaseError error) { Initialize(); Execute(); statusTimer.Dispose(); return ComputeExecutionStatus(false, out error); }
         }
 
         private T Saved<T>(T plan) where T : BasePlan
@@ -156,8 +156,34 @@ namespace TorbeRo.Tests.Runner
                 Assert.False(engine.Run2());
                 Assert.Equal(ExecutionStatus.FatalError, engine.GetStatus().Mode);
                 Assert.Equal(string.Format(Resources.VMware_LicenseLimit_Error, 0, 2), engine.GetStatus().Error.Message);
+                engine.statusTimer.Dispose();
             }
             Assert.Empty(new FileScanner(account, false, true).PlanHistory.GetFiles());
         }
-    }
+    
+        [Fact]
+        public void TheRunnerStartsAndALicensedPlanEndsAtTheGate()
+        {
+            string events = Path.Combine(folder, "EventLog");
+            Func<string[], string> run = args =>
+            {
+                var info = new System.Diagnostics.ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BackupPlanRunner.exe") + "\" " + string.Join(" ", args));
+                info.UseShellExecute = false;
+                info.RedirectStandardOutput = true;
+                info.EnvironmentVariables["MONO_EVENTLOG_TYPE"] = "local:" + events;
+                using (var process = System.Diagnostics.Process.Start(info))
+                {
+                    string output = process.StandardOutput.ReadToEnd();
+                    process.WaitForExit();
+                    return process.ExitCode + " " + output;
+                }
+            };
+            Assert.StartsWith("1 Switch for backup plan ID was not provided", run(new string[0]));
+
+            var plan = Saved(new BackupVirtualMachinesESXiPlan { ConnectionHost = "esx1", Login = "root", Password = "pw" });
+            Assert.StartsWith("1 ERRORS, please see log", run(new[] { plan.ID.ToString(), "\"" + folder + "\"" }));
+            Assert.Contains("message: License", string.Join("", Directory.GetFiles(events, "*.log", SearchOption.AllDirectories).Select(File.ReadAllText)));
+            Assert.Empty(new FileScanner(account, false, true).PlanHistory.GetFiles());
+        }
+}
 }
