@@ -63,8 +63,9 @@ public static class AppOptionsStore
         SaveOptions();
     }
 
-    // The VMware host page's saved logins.
+    // The wizards' names: the options, saving them.
     public static AppOptions Options { get { return GetOptions(); } }
+    public static AppOptions GetInstance() { return GetOptions(); }
     public static void Save() { SaveOptions(); }
 
     // Archive to Glacier.

@@ -4,14 +4,13 @@ using System.Windows.Forms;
 using TorbeRo.Wizard;
 
 using TorbeRo.Base;
-using TorbeRo.Base.Arguments;
 using TorbeRo.Backup.Engine;
 using TorbeRo.Backup.Engine.Plan;
+using TorbeRo.Backup.Engine.Cloud.Connection;
 
 using TorbeRo.Backup.Console.Properties;
 using TorbeRo.Backup.Console.Wizard.Common;
 using TorbeRo.Backup.Console.Wizard.GarneVio;
-using TorbeRo.Backup.Console.Wizard.CloudImportExport;
 using TorbeRo.Backup.Console.Wizard.CreateBackupPlan;
 using Schedule = TorbeRo.Backup.Console.Wizard.CreateBackupPlan.Schedule;
 
@@ -256,7 +255,7 @@ class BackupPlanWizard : PlanWizardBase
 
 	void scheduleStep_WizardPaging(object sender, EventArgs e)
 	{
-		this.scheduleStep.SetExcludedDayRepeat(false, false);
+		this.scheduleStep.InstantBackupVisible = false;
 		
 	}
 
@@ -293,7 +292,7 @@ class BackupPlanWizard : PlanWizardBase
 
 		if (!FeatureFlags.NoWebServices() && this.GetConnection() != null)
 		{
-			builder.AppendFormat(Resources.strCloudStorageSummaryText, this.GetConnection().DisplayName);
+			builder.AppendFormat(Resources.strCloudStorageSummaryText, this.StorageStep.Connection.DisplayName);
 			builder.AppendLine();
 		}
 

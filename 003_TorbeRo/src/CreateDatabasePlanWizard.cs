@@ -274,6 +274,7 @@ public class CreateDatabasePlanWizard : PlanWizardBase
 			_oPlan.ScheduleDiff.Enabled = false;
 			_oPlan.ScheduleTLog.Enabled = false;
 		}
+		_oPlan.IsSimpleSchedule = _oScheduleOptions.IsSimpleRecurring;
 		_oPlan.ForceMissedSchedule = _oScheduleOptions.ForceMissed;
 		
 		if (_oActions.ShowStep)

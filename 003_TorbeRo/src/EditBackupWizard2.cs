@@ -1,7 +1,5 @@
 using System;
 
-using TorbeRo.Base.Dialogs;
-using TorbeRo.Backup.Base;
 using TorbeRo.Backup.Engine;
 using TorbeRo.Backup.Engine.Plan;
 using TorbeRo.Backup.Console.Wizard.CreateBackupPlan;

@@ -13,6 +13,21 @@ public static class ErrorLogger
         Logger.Error(message, ex);
     }
 
+    public static void Error(object message, Exception ex)
+    {
+        Error(Convert.ToString(message), ex);
+    }
+
+    public static void Error(string format, params object[] args)
+    {
+        Logger.ErrorFormat(format, args);
+    }
+
+    public static void Debug(string format, params object[] args)
+    {
+        Logger.DebugFormat(format, args);
+    }
+
     public static void Warn(string message, Exception ex)
     {
         Logger.WarnFormat("{0}: {1}", message, ex);

@@ -130,6 +130,16 @@ public static class ErrorReporter
         ShowMessageBox(owner, ex.Message);
     }
 
+    public static void ShowError(IWin32Window owner, string message)
+    {
+        ShowMessageBox(owner, message);
+    }
+
+    public static void ShowError(Exception ex)
+    {
+        ShowException(s_form, ex);
+    }
+
     public static void ShowMessageBox(IWin32Window owner, string message)
     {
         MessageBox.Show(owner, message, GetTitle(), MessageBoxButtons.OK, MessageBoxIcon.Error);

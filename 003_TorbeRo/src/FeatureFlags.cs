@@ -43,6 +43,9 @@ public static class FeatureFlags
     public static bool AllowDifferentialAndOtherBackupModes { get { return true; } }
     public static bool IsStorageSelectionEnabled() { return true; }
     public static bool DisposeConnectionsOnClose() { return true; }
+    public static bool IsDestinationSelectable() { return IsStorageSelectionEnabled(); }
+    public static bool IsDifferentialAvailable() { return AllowDifferentialAndOtherBackupModes; }
+    public static bool AllowActionBeforeAfterBackup() { return AllowBackupAdvanceLevel; }
     public static bool NoWebServices() { return false; }
     public static bool IsFreeEdition() { return false; }
     public static bool HasNavigation() { return false; }

@@ -5,7 +5,6 @@ using TorbeRo.Backup.Console.Wizard.CreateBackupPlan;
 using TorbeRo.Backup.Console.Wizard.VMWareBackup;
 using TorbeRo.Backup.Console.Wizard.HyperVBackup;
 using TorbeRo.Wizard;
-using TorbeRo.Backup.Console.Wizard.CreateBackupPlan.VM;
 using TorbeRo.Backup.Engine.Plan.VM;
 using TorbeRo.Backup.Engine;
 

@@ -7,6 +7,14 @@ using TorbeRo.Backup.Engine;
 /// </summary>
 public static class LicenseManager2
 {
+    /// <summary>
+    /// The virtual machines the licence allows (the VM plan wizards' limit).
+    /// </summary>
+    public static int GetMaxVmCount()
+    {
+        return LicenseCheck.GetVmLimit();
+    }
+
     public static bool IsTrialExpired()
     {
         return LicenseGate<LicensedProduct>.GetState() == LicenseState.TrialExpired;

@@ -139,6 +139,7 @@ public class PostgreSqlPlanWizard : PlanWizardBase
 			// The full-backup schedule step is shown only for connections that support advanced
 			// differential backups.
 			scheduleFullBackupStep.ShowStep = connection.IsSupportAdvancedDifferential;
+			backupOptionsStep.Configure(connection, true, false, true, true, true);
 		}
 	}
 

@@ -12,12 +12,10 @@ using TorbeRo.Wizard;
 using TorbeRo.Backup.Engine.Plan;
 using TorbeRo.Backup.Engine;
 using TorbeRo.Backup.Engine.Cloud.Connection;
-using TorbeRo.Backup.Wizard;
 using TorbeRo.Client;
 using TorbeRo.Backup.Engine.Utils;
 using System.ComponentModel;
 using TorbeRo.Backup.Engine.Plan.VM;
-using TorbeRo.Backup.Console.Wizard.CreateBackupPlan.VM;
 using TorbeRo.Backup.Engine.PlanHistory.SqliteDatabaseAccessor;
 
 /// <summary>

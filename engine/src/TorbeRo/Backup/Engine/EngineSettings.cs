@@ -187,6 +187,8 @@ namespace TorbeRo.Backup.Engine
         public string MBSUser { get; set; }
         public string MBSPassword { get; set; }
         public bool DefaultRetentionDeleteLastVersion { get; set; }
+        /// <summary>The Exchange databases are typed in by hand instead of listed from the server.</summary>
+        public bool ExchangeManualMode { get; set; }
         public TimeSpan DefaultRetentionTime { get; set; } = TimeSpan.MaxValue;
         public string LogRequestCountersOnExit { get; set; }
         public int UploadQueueMaximumItemsIn { get; set; } = 1000;

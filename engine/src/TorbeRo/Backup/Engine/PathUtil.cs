@@ -23,6 +23,19 @@ namespace TorbeRo.Backup.Engine
             return Path.GetDirectoryName(path);
         }
 
+        public static bool Exists(string path)
+        {
+            return Directory.Exists(path);
+        }
+
+        /// <summary>
+        /// The root (drive) of a rooted path; empty otherwise.
+        /// </summary>
+        public static string GetDrive(string path)
+        {
+            return string.IsNullOrEmpty(path) ? string.Empty : Path.GetPathRoot(path);
+        }
+
         public static bool IsUncPath(string path)
         {
             return !string.IsNullOrEmpty(path) && (path.StartsWith("\\\\") || path.StartsWith("//"));

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using TorbeRo.Backup.Engine.Plan;
 using TorbeRo.Backup.Engine.Status.Monitoring;
 
@@ -76,5 +77,28 @@ namespace TorbeRo.Backup.Engine
         public static void VerifyPolicies()
         {
         }
-    }
+    
+        // The plan wizards' names for saving a plan, and the VM plans' licensed count.
+        public static void ActivatePlan(BasePlan plan)
+        {
+            SavePlan(plan);
+        }
+
+        public static void PutPlan(BasePlan plan)
+        {
+            SavePlan(plan);
+        }
+
+        /// <summary>
+        /// The sockets the VM plans would hold with this plan on the given server: its sockets, and those recorded for
+        /// the servers of the other VMware plans.
+        /// </summary>
+        public static int GetLicensedVmNumber(string server, int sockets, BasePlan plan)
+        {
+            return sockets + GetPlans().OfType<TorbeRo.Backup.Engine.Plan.VM.BackupVirtualMachinesESXiPlan>()
+                .Where(p => p.ID != plan.ID && !string.Equals(p.ConnectionHost, server, StringComparison.OrdinalIgnoreCase))
+                .Select(p => p.ConnectionHost).Distinct(StringComparer.OrdinalIgnoreCase)
+                .Sum(s => TorbeRo.Backup.Engine.PlanHistory.SqliteDatabaseAccessor.BaseDatabaseUtil.GetSocketCount(s));
+        }
+}
 }

@@ -16,6 +16,9 @@ namespace TorbeRo.Base.Schedule
         _Immediate,
         MonthDayOfWeek = Monthly,
         MonthDate = DayOfMonth,
-        Realtime = Continuous
+        Realtime = Continuous,
+        // The wizards: a schedule not set up yet, and one that runs after another plan.
+        Unknown,
+        AfterBackup
     }
 }

@@ -18,5 +18,10 @@ namespace TorbeRo.Backup.Engine.Plan
         public bool CopyOnly { get; set; }
         public string CopyFullToAnotherLocation { get; set; }
         public bool SavePlanInCloud { get; set; }
+
+        // The SQL Server plan wizard: the simple or advanced recurring schedule, and the differential and log schedules.
+        public bool IsSimpleSchedule { get; set; }
+        public TorbeRo.Base.Schedule.ScheduleSettings ScheduleDiff { get; set; } = new TorbeRo.Base.Schedule.ScheduleSettings();
+        public TorbeRo.Base.Schedule.ScheduleSettings ScheduleTLog { get; set; } = new TorbeRo.Base.Schedule.ScheduleSettings();
     }
 }

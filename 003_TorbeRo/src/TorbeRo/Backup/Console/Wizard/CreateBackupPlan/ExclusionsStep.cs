@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using TorbeRo.Backup.Console.Wizard.Base;
 
@@ -44,6 +45,19 @@ namespace TorbeRo.Backup.Console.Wizard.CreateBackupPlan
             get { return requestSingleVolume; }
         }
 
+        // The system image wizard: the folders it writes to, checked like the shares.
+        public event System.EventHandler CheckCompleted;
+
+        public List<string> GetFoldersToCheck()
+        {
+            return requestSingleVolume;
+        }
+
+        public bool IsCheckSuccessful()
+        {
+            return lstShares.Items.Cast<string>().All(Directory.Exists);
+        }
+
         public string UserName { get { return txtUser.Text.Trim(); } }
 
         public string Password { get { return txtPassword.Text; } }
@@ -52,6 +66,8 @@ namespace TorbeRo.Backup.Console.Wizard.CreateBackupPlan
         {
             Fill();
             base.Selected();
+            if (IsCheckSuccessful())
+                CheckCompleted?.Invoke(this, System.EventArgs.Empty);
         }
 
         private void Fill()

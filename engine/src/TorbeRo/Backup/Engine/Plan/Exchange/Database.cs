@@ -9,5 +9,24 @@ namespace TorbeRo.Backup.Engine.Plan.Exchange
         public string StorageGroupName { get; set; }
         public string DataFilePath { get; set; }
         public string LogFolderPath { get; set; }
+
+        // The Exchange plan wizard: a database of a kind.
+        public DatabaseTypes Type { get; set; }
+
+        public Database()
+        {
+        }
+
+        public Database(string name, DatabaseTypes type)
+        {
+            Name = name;
+            Type = type;
+        }
+    }
+
+    public enum DatabaseTypes
+    {
+        Mailbox,
+        PublicFolder
     }
 }

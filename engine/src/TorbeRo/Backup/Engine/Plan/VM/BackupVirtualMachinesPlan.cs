@@ -11,6 +11,7 @@ namespace TorbeRo.Backup.Engine.Plan.VM
         public string Password { get; set; }
         public string Host { get; set; }
         public VMBackupTypes VMBackupType { get; set; }
+        public bool SavePlanInCloud { get; set; }
         public List<string> VirtualMachines { get; set; } = new List<string>();
     }
 }

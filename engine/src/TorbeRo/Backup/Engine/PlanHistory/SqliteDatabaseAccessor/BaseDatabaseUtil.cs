@@ -23,7 +23,8 @@ namespace TorbeRo.Backup.Engine.PlanHistory.SqliteDatabaseAccessor
             "CREATE TABLE IF NOT EXISTS import_jobs (job TEXT PRIMARY KEY, status INTEGER NOT NULL);" +
             "CREATE TABLE IF NOT EXISTS mssql_backups (id INTEGER PRIMARY KEY, account TEXT NOT NULL, instance TEXT NOT NULL, database TEXT NOT NULL, type INTEGER NOT NULL, " +
             "time INTEGER NOT NULL, length INTEGER, compressed INTEGER, encrypted INTEGER, status INTEGER NOT NULL, history_path TEXT, cloud_file TEXT, cloud_file_id TEXT);" +
-            "CREATE TABLE IF NOT EXISTS backup_data (id INTEGER PRIMARY KEY, account TEXT NOT NULL, kind TEXT NOT NULL, data TEXT NOT NULL, recorded INTEGER NOT NULL);";
+            "CREATE TABLE IF NOT EXISTS backup_data (id INTEGER PRIMARY KEY, account TEXT NOT NULL, kind TEXT NOT NULL, data TEXT NOT NULL, recorded INTEGER NOT NULL);" +
+            "CREATE TABLE IF NOT EXISTS vm_sockets (server TEXT PRIMARY KEY COLLATE NOCASE, sockets INTEGER NOT NULL);";
 
         public static string FileName
         {
@@ -154,5 +155,19 @@ namespace TorbeRo.Backup.Engine.PlanHistory.SqliteDatabaseAccessor
         {
             A(settings.JobID, ImportStatus.ImportedDataToDevice);
         }
-    }
+    
+        /// <summary>
+        /// Records the CPU sockets of a VMware server (the VM plan wizard's licence count).
+        /// </summary>
+        public static void UpdateSocketCount(string server, int sockets)
+        {
+            Execute("INSERT OR REPLACE INTO vm_sockets (server, sockets) VALUES (@p0, @p1)", server, sockets);
+        }
+
+        public static int GetSocketCount(string server)
+        {
+            List<object[]> rows = Query("SELECT sockets FROM vm_sockets WHERE server = @p0", server);
+            return rows.Count == 0 ? 0 : Convert.ToInt32(rows[0][0]);
+        }
+}
 }
