@@ -5,13 +5,8 @@ using TorbeRo.Backup.Engine.Plan.Exchange;
 using TorbeRo.Backup.Engine.Plan.VM;
 
 // Placeholders, so that the main window compiles before these first-commit classes do: each one goes when its
-// own file (PlanWizardBase.cs, the edit wizards)
+// own file (the edit wizards)
 // leaves the exclusion list. They open nothing and name no storage.
-public class PlanWizardBase
-{
-    public DialogResult ShowWizard(IWin32Window parent) { return DialogResult.Cancel; }
-    public bool IsFinishChecked() { return false; }
-}
 public class EditBackupExchangePlanWizard : PlanWizardBase { public EditBackupExchangePlanWizard(BackupExchangePlan p) { } }
 public class EditPostgreSqlPlanWizard : PlanWizardBase { public EditPostgreSqlPlanWizard(BackupPostgreSQLPlan p) { } }
 public class EditBackupSystemImagePlanWizard : PlanWizardBase { public EditBackupSystemImagePlanWizard(BackupSystemImagePlan p) { } }
@@ -20,7 +15,3 @@ public class EditBackupWizard2 : PlanWizardBase { public EditBackupWizard2(Garne
 public class EditGarneVioPlanWizard : PlanWizardBase { public EditGarneVioPlanWizard(Cloud2GarneVioPlan p) { } }
 public class EditVMwareBackupPlanWizard : PlanWizardBase { public EditVMwareBackupPlanWizard(BackupVirtualMachinesESXiPlan p) { } }
 public class EditHyperVBackupWizard : PlanWizardBase { public EditHyperVBackupWizard(BackupVirtualMachinesHyperVPlan p) { } }
-namespace TorbeRo.Backup.Console.Wizard.CreateBackupPlan
-{
-    public class EditBackupPlanWizard : PlanWizardBase { public EditBackupPlanWizard(TorbeRo.Backup.Engine.Plan.Plan p) { } }
-}

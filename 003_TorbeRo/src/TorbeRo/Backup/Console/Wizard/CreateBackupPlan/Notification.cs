@@ -1,6 +1,7 @@
 using System.Text;
 using System.Windows.Forms;
 using TorbeRo.Backup.Console.Wizard.Base;
+using TorbeRo.Backup.Engine;
 using TorbeRo.Backup.Engine.Utils;
 
 namespace TorbeRo.Backup.Console.Wizard.CreateBackupPlan
