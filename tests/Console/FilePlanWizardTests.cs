@@ -130,5 +130,43 @@ namespace TorbeRo.Tests.Console
             Assert.Equal(saved.ID, edited.ID);
             Assert.Equal(DayOfWeek.Monday, edited.Schedule.WeekDays.Single());
         }
+
+        [Fact]
+        public void TheConsoleStartedWithPathsRunsThePlanWizardForThem()
+        {
+            Exception failure = null;
+            using (var start = new CreateBackupPlan { InputParameters = new[] { source } })
+            using (var drive = new Timer { Interval = 100 })
+            {
+                drive.Tick += (s, e) =>
+                {
+                    WizardForm form = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
+                    if (form == null || form.CurrentStep == null)
+                        return;
+                    drive.Stop();
+                    try
+                    {
+                        // The welcome page is passed by itself and the local account is chosen.
+                        Assert.IsType<SelectStorage>(form.CurrentStep);
+                        Assert.Equal(account.ID, ((SelectStorage)form.CurrentStep).Connection.ID);
+                        To<PlanNameStep>(form).PlanName = "Given files";
+                        Assert.Equal(source, To<BackupSource>(form).SelectedItems[0].Path);
+                        To<Finish>(form);
+                        form.MoveNext();
+                    }
+                    catch (Exception x)
+                    {
+                        failure = x;
+                        form.Close();
+                    }
+                };
+                drive.Start();
+                start.ShowDialog();
+            }
+            Assert.Null(failure);
+            Plan plan = (Plan)PlanManager.GetPlans().Single();
+            Assert.Equal("Given files", plan.Name);
+            Assert.Equal(source, plan.Items.Cast<PlanItem>().Single().Path);
+        }
     }
 }
