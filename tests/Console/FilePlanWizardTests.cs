@@ -84,6 +84,7 @@ namespace TorbeRo.Tests.Console
             To<Finish>(form).Checked = true;
             form.MoveNext();
             Assert.Equal(DialogResult.OK, form.DialogResult);
+            Assert.False(form.Visible);
             Assert.True(wizard.IsFinishChecked());
 
             Plan plan = (Plan)PlanManager.GetPlans().Single();
@@ -124,6 +125,7 @@ namespace TorbeRo.Tests.Console
             Assert.Equal(RecurType.Weekly, To<Schedule>(form).ScheduleObject.RecurType);
             To<Finish>(form);
             form.MoveNext();
+            Assert.False(form.Visible);
 
             Plan edited = (Plan)PlanManager.GetPlans().Single();
             Assert.Equal("Documents and photos", edited.Name);
@@ -135,13 +137,14 @@ namespace TorbeRo.Tests.Console
         public void TheConsoleStartedWithPathsRunsThePlanWizardForThem()
         {
             Exception failure = null;
+            int ticks = 0;
             using (var start = new CreateBackupPlan { InputParameters = new[] { source } })
             using (var drive = new Timer { Interval = 100 })
             {
                 drive.Tick += (s, e) =>
                 {
-                    WizardForm form = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
-                    if (form == null || form.CurrentStep == null)
+                    WizardForm form = Application.OpenForms.OfType<WizardForm>().FirstOrDefault(f => f.Owner == start);
+                    if ((form == null || form.CurrentStep == null) && ++ticks < 100)
                         return;
                     drive.Stop();
                     try
@@ -157,7 +160,7 @@ namespace TorbeRo.Tests.Console
                     catch (Exception x)
                     {
                         failure = x;
-                        form.Close();
+                        start.Close();
                     }
                 };
                 drive.Start();

@@ -19,6 +19,12 @@ namespace TorbeRo.Backup.Console.Controls
             {
                 components.Dispose();
             }
+            // The pages of the tabs not shown are off the panel; they go with the control too.
+            if (disposing && backupPlansPage != null)
+            {
+                backupPlansPage.Dispose();
+                restorePlansPage.Dispose();
+            }
             base.Dispose(disposing);
         }
 
