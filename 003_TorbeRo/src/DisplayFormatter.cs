@@ -167,6 +167,10 @@ public class DisplayFormatter
                 return Resources.strPreAction;
             case OperationTypes.PostAction:
                 return Resources.strPostAction;
+            case OperationTypes.Collect:
+            case OperationTypes.Disk_Image:
+            case OperationTypes.Move:
+                return ot.ToString().Replace('_', ' ');
             default:
                 return String.Empty;
         }

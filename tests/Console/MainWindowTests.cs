@@ -180,6 +180,7 @@ namespace TorbeRo.Tests.Console
                 var period = Find<ComboBox>(history, "cmbPeriod");
                 var list = Find<ListView>(history, "lsvHistory");
                 Assert.Equal(new[] { "back.txt", "gone.txt", "locked.txt" }, Rows(list));
+                Assert.DoesNotContain("", types.Items.Cast<HistoryVirtualControl.OperationTypeItem>().Select(t => t.Name));
 
                 period.SelectedItem = period.Items.Cast<HistoryVirtualControl.TimePeriodItem>().Single(p => p.PeriodType == HistoryVirtualControl.TimePeriod.AllTime);
                 Assert.Equal(new[] { "back.txt", "gone.txt", "locked.txt", "old.txt" }, Rows(list));
