@@ -171,5 +171,33 @@ namespace TorbeRo.Tests.Console
             Assert.Equal("Given files", plan.Name);
             Assert.Equal(source, plan.Items.Cast<PlanItem>().Single().Path);
         }
+
+        [Fact]
+        public void AMistakeOnAPageKeepsTheWizardThere()
+        {
+            var wizard = new Create(new Plan());
+            WizardForm form = wizard.Form;
+            form.Show();
+            To<SelectStorage>(form).Connection = account;
+            PlanNameStep name = To<PlanNameStep>(form);
+            name.PlanName = "  ";
+            form.MoveNext();
+            Assert.Same(name, form.CurrentStep);
+            name.PlanName = "Documents";
+            Find<RadioButton>(To<BackupModeStep>(form), "rdbAdvancedMode").Checked = true;
+            To<BackupSource>(form).AddPath(source);
+            BackupOptionsStep options = To<BackupOptionsStep>(form);
+            options.SetEncryptionEnabled(true);
+            options.SetEncryptionPassword("secret");
+            Find<TextBox>(options, "txtVerifyPassword").Text = "other";
+            form.MoveNext();
+            Assert.Same(options, form.CurrentStep);
+            Find<TextBox>(options, "txtVerifyPassword").Text = "secret";
+            PrePostActions actions = To<PrePostActions>(form);
+            Find<CheckBox>(actions, "chkPre").Checked = true;
+            form.MoveNext();
+            Assert.Same(actions, form.CurrentStep);
+            form.Dispose();
+        }
     }
 }
