@@ -126,6 +126,73 @@ namespace TorbeRo.Tests.Console
             }
         }
 
+        private static System.Collections.Generic.IEnumerable<Control> All(Control root)
+        {
+            return root.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
+
+        [Fact]
+        public void EachListedProvidersPageMakesSavesReopensAndChangesItsAccount()
+        {
+            string folder = NewSettingsFolder();
+            foreach (CloudProviderRegistry.ProviderDescriptor descriptor in CloudProviderRegistry.GetDescriptorMap().Values.Where(d => d.CloudType != CloudType.Google_Drive))
+            {
+                string name = "A" + descriptor.CloudType;
+                var typed = new System.Collections.Generic.Dictionary<string, string>();
+                using (var dialog = new AccountDialog(descriptor.CloudType))
+                {
+                    Assert.IsType(descriptor.OptionsType, dialog.Page);
+                    foreach (Control field in All(dialog.Page).Where(c => (c is TextBox || c is ComboBox) && c.Enabled && c.Text == ""))
+                    {
+                        field.Text = typed[field.Name] = field.Name == "txtDisplayName" ? name : field.Name.EndsWith("Path") ? folder : "v" + typed.Count;
+                    }
+                    Assert.True(dialog.SaveAccount(), descriptor.OptionsType.Name + ": " + dialog.Page.ErrorMessage);
+                }
+                EngineSettings.DefaultSettingsFolder = folder;
+                BaseConnection saved = EngineSettings.Instance.GetAccountByDisplayName(name);
+                Assert.IsType(descriptor.ConnectionType, saved);
+                using (var dialog = new AccountDialog(saved))
+                {
+                    Assert.Equal(typed, typed.ToDictionary(f => f.Key, f => dialog.Controls.Find(f.Key, true).First().Text));
+                    Type(dialog, "txtDisplayName", name + "2");
+                    Assert.True(dialog.SaveAccount(), descriptor.OptionsType.Name);
+                }
+                EngineSettings.DefaultSettingsFolder = folder;
+                Assert.Equal(saved.ID, EngineSettings.Instance.GetAccountByDisplayName(name + "2").ID);
+            }
+        }
+
+        [Fact]
+        public void AGoogleDriveServiceAccountIsSavedWithItsKeyFile()
+        {
+            string folder = NewSettingsFolder();
+            string keyFile = Path.Combine(folder, "key.p12");
+            File.WriteAllBytes(keyFile, new byte[] { 1, 2, 3 });
+            using (var dialog = new AccountDialog(CloudType.Google_Drive))
+            {
+                dialog.Show();
+                Type(dialog, "txtDisplayName", "Service");
+                ((ComboBox)dialog.Controls.Find("cboAuthType", true).First()).SelectedIndex = 1;
+                Type(dialog, "txtServiceAccountEMail", "svc@localhost");
+                var timer = new Timer { Interval = 100 };
+                timer.Tick += (sender, e) =>
+                {
+                    var window = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != dialog && f.Visible);
+                    if (window == null) return;
+                    timer.Stop();
+                    All(window).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = keyFile;
+                    All(window).OfType<Button>().First(b => b.Text == "Open").PerformClick();
+                };
+                timer.Start();
+                ((Button)dialog.Controls.Find("btnImport", true).First()).PerformClick();
+                Assert.True(dialog.SaveAccount(), dialog.Page.ErrorMessage);
+            }
+            EngineSettings.DefaultSettingsFolder = folder;
+            var saved = (GoogleDriveConnection)EngineSettings.Instance.GetAccountByDisplayName("Service");
+            Assert.Equal("svc@localhost", saved.ServiceAccountEMail);
+            Assert.Equal(new byte[] { 1, 2, 3 }, saved.Key);
+        }
+
         [Fact]
         public void GoogleSettingsAreImportedFromTheFreeEditionsFile()
         {
