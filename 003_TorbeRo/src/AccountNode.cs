@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using TorbeRo.Backup.Console.Controls.Pages;
 using TorbeRo.Backup.Engine.Cloud.Connection;
@@ -41,13 +42,17 @@ public class AccountNode : FolderNode
             node.Bind(browser);
             nodes.Add(node);
         }
-        // Hyper-V machines are stored as the VMware ones, so the one node shows both.
-        if (top.Contains(VMHistoryPathHelper.GetRootFolderName()))
+        // Hyper-V machines are stored as the VMware ones; their servers are told apart by their disks.
+        string root = VMHistoryPathHelper.GetRootFolderName();
+        List<bool> hyperV = browser.GetChildren(root).Keys.Select(s => VMwareHostProvider.IsHyperVHost(browser, BackupContext.Combine(root, s))).ToList();
+        foreach (VMwareHostsNode node in new[] { hyperV.Contains(false) ? new VMwareHostsNode() : null, hyperV.Contains(true) ? new HyperVHostsNode() : null })
         {
-            VMwareHostsNode node = new VMwareHostsNode();
-            node.SetMediator(MainForm);
-            node.Initialize(browser);
-            nodes.Add(node);
+            if (node != null)
+            {
+                node.SetMediator(MainForm);
+                node.Initialize(browser);
+                nodes.Add(node);
+            }
         }
         return nodes.ToArray();
     }

@@ -17,6 +17,13 @@ public class BackupBrowser : BackupContext
         caching = value;
     }
 
+    /// <summary>
+    /// The storage's login as the VM restore host picker hands it to VMwareHostProvider.Instance: the account's ID and
+    /// the browser's prefix.
+    /// </summary>
+    public string GetUserName() { return Connection.ID.ToString(); }
+    public string GetPassword() { return Credentials as string; }
+
     public void SetFlatMode(bool value)
     {
         SetCaching(value);

@@ -2,8 +2,8 @@ using System;
 using TorbeRo.Backup.Engine.Plan;
 
 /// <summary>
-/// One stored database backup file; its kind comes from the file's extension (".dif" differential,
-/// ".trn" transaction log, anything else full).
+/// One stored database backup file; its kind comes from the file's name ("db_Diff_time.bak" differential,
+/// "db_Log_time.bak" transaction log, anything else full: BackupFileNamer).
 /// </summary>
 public class BackupItem : BackupContext2
 {
@@ -18,8 +18,9 @@ public class BackupItem : BackupContext2
     {
         get
         {
-            string name = Name.ToLowerInvariant();
-            return name.EndsWith(".dif", StringComparison.Ordinal) ? BackupType.Differential : name.EndsWith(".trn", StringComparison.Ordinal) ? BackupType.TransactionLog : BackupType.Full;
+            string[] parts = Name.Split('_');
+            string kind = parts.Length > 2 ? parts[parts.Length - 2] : null;
+            return kind == "Diff" ? BackupType.Differential : kind == "Log" ? BackupType.TransactionLog : BackupType.Full;
         }
     }
 

@@ -3,7 +3,8 @@ using TorbeRo.Backup.Engine.Cloud.Connection;
 using TorbeRo.Backup.Engine.PlanHistory;
 
 /// <summary>
-/// The Exchange backups of an account: "$Exchange$/database/storage group/file/version".
+/// The Exchange backups of an account: "Exchange/host/[storage group/]database/file" (BackupPathBuilder): the hosts are
+/// the catalog's databases, their sub-folders its storage groups.
 /// </summary>
 public class ExchangeServerCatalog : BackupContext2
 {

@@ -38,7 +38,7 @@ public class FolderNode : BackupNodeBase
 
     /// <summary>
     /// A history path that has versions of its own is a file; one with paths under it is a folder
-    /// (the engine's "$…$" folders at the top are not).
+    /// (the engine's "$…$" and Exchange folders at the top are not).
     /// </summary>
     public override TreeNode[] LoadChildNodes(bool refresh)
     {
@@ -56,7 +56,7 @@ public class FolderNode : BackupNodeBase
             {
                 files.Add(new FileVersionItem(this, new BackupVersion2(browser, path, versions)));
             }
-            if (versions.Count < child.Value.Count && !(folder.Length == 0 && child.Key.StartsWith("$")))
+            if (versions.Count < child.Value.Count && !(folder.Length == 0 && (child.Key.StartsWith("$") || child.Key == HistoryPathHelper.ExchangeFolderName)))
             {
                 folders.Add(new FolderNode(MainForm, browser, path, child.Key));
             }

@@ -2,7 +2,7 @@ using TorbeRo.Backup.Engine.Cloud.Connection;
 using TorbeRo.Backup.Engine.BackupBrowser.VM;
 
 /// <summary>
-/// The Hyper-V backups of an account, stored as the VMware ones (under "$VM$").
+/// The Hyper-V backups of an account, stored as the VMware ones (under "$VM$"): the servers whose disks are Hyper-V disks.
 /// </summary>
 public class HyperVCatalog : VMwareHostProvider
 {

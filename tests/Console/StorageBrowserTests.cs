@@ -11,6 +11,11 @@ using TorbeRo.Backup.Engine.Cloud.Connection;
 using TorbeRo.Backup.Engine.Plan;
 using HistoryPathHelper = TorbeRo.Backup.Engine.PlanHistory.HistoryPathHelper;
 using TorbeRo.Backup.Console.Controls.TabControl;
+using TorbeRo.Backup.Engine.Plan.Exchange;
+using TorbeRo.Backup.Engine.Plan.VM;
+using TorbeRo.Backup.Engine.Status.Error;
+using TorbeRo.Backup.VM;
+using TorbeRo.Stubs;
 using Xunit;
 
 namespace TorbeRo.Tests.Console
@@ -92,9 +97,7 @@ namespace TorbeRo.Tests.Console
             Store(account, "$SystemImage$/WindowsImageBackup/PC/Set1/C/a.vhd", T1, "12345");
             Store(account, "$SystemImage$/WindowsImageBackup/PC/Set1/C/b.vhd", T1, "123");
             Store(account, "$SystemImage$/WindowsImageBackup/PC/Set1/C/a.vhd", T1.AddDays(1), "1234567");
-            Store(account, "$MSSQL$/SQL1/Sales/Sales_1.bak", T1, "full");
-            Store(account, "$MSSQL$/SQL1/Sales/Sales_2.DIF", T1.AddHours(1), "diff");
-            new StorageAccess(account).Put("$MSSQL$/SQL1/Sales/Sales_3.trn/notaversion", Path.GetTempFileName());
+            new StorageAccess(account).Put("$SystemImage$/WindowsImageBackup/PC/Set1/C/c.vhd/notaversion", Path.GetTempFileName());
 
             var images = SystemImageCatalog.Create(account, null).GetImages();
             Assert.Equal(new[] { T1, T1.AddDays(1) }, images.Select(i => i.GetDate()));
@@ -103,11 +106,89 @@ namespace TorbeRo.Tests.Console
             long b = new StorageAccess(account).List().Where(k => k.Contains("b.vhd")).Select(k => new StorageAccess(account).GetSize(k)).Single();
             Assert.Equal(new[] { a1 + b, a2 + b }, images.Select(i => i.GetTotalSize()));
             Assert.Equal(a2, images[1].GetDifferentialSize());
+        }
+    
+        private class Esxi : BackupVirtualMachinesESXi
+        {
+            public Esxi(BackupVirtualMachinesESXiPlan plan) : base(plan) { }
+            public void Run() { Initialize(); Execute(); BaseError e; ComputeExecutionStatus(false, out e); Dispose(); }
+        }
 
-            var database = SqlDatabaseCatalog.Load(account, null).Instances.Single().Databases.Single();
-            Assert.Equal("Sales", database.GetName());
-            var backups = database.GetDatabases().Single().GetBackups().OrderBy(x => x.Date).ToList();
-            Assert.Equal(new[] { TorbeRo.Backup.Engine.Plan.BackupType.Full, TorbeRo.Backup.Engine.Plan.BackupType.Differential }, backups.Select(x => x.BackupType).ToArray());
+        private class HyperV : BackupVirtualMachinesHyperV
+        {
+            public HyperV(BackupVirtualMachinesHyperVPlan plan) : base(plan) { }
+            public void Run() { Initialize(); Execute(); BaseError e; ComputeExecutionStatus(false, out e); Dispose(); }
+        }
+
+        private class Image : BackupSystemImage
+        {
+            public Image(BackupSystemImagePlan plan) : base(plan) { }
+            public void Run() { Initialize(); Execute(); BaseError e; ComputeExecutionStatus(false, out e); Dispose(); }
+        }
+
+        private static T Saved<T>(T plan, BaseConnection account) where T : BasePlan
+        {
+            plan.Name = typeof(T).Name;
+            plan.ConnectionID = account.ID;
+            PlanStore.Save(plan);
+            return plan;
+        }
+
+        [Fact]
+        public void TheCatalogsBrowseWhatTheEnginesStored()
+        {
+            var account = UseAccount();
+            ((FileSystemConnection)account).Path = account.Bucket;
+            EngineSettings.Save();
+            StandInSettings.UseSettingsFolder(EngineSettings.DefaultSettingsFolder);
+            string folder = EngineSettings.DefaultSettingsFolder;
+            SqlServerHost.CreateInstance("SQL1", new Version(15, 0), "SQL Server", false, true);
+            File.WriteAllText(Path.Combine(SqlServerHost.CreateDatabase("SQL1", "db1", false, "FULL"), "db1.mdf"), "db1");
+            var sql = Saved(new BackupDatabasePlan { InstanceName = "SQL1", WindowsAuthentication = true, DatabaseSelectionType = DatabaseSelectionType.Specific, Databases = { "db1" } }, account);
+            foreach (var type in new[] { TorbeRo.Backup.Engine.Plan.BackupType.Full, TorbeRo.Backup.Engine.Plan.BackupType.Diff })
+            {
+                new TorbeRo.Tests.Runner.DatabaseJobsTests.Sql(sql, type).Run();
+                System.Threading.Thread.Sleep(1100);
+            }
+            var exchange = new BackupExchangePlan();
+            Directory.CreateDirectory(Path.Combine(folder, "exch/logs"));
+            File.WriteAllText(Path.Combine(folder, "exch/logs/E00.log"), "log");
+            File.WriteAllText(Path.Combine(folder, "exch/mail.edb"), "data");
+            exchange.Databases.Add(new Database { Name = "mail", DataFilePath = Path.Combine(folder, "exch/mail.edb"), LogFolderPath = Path.Combine(folder, "exch/logs") });
+            new TorbeRo.Tests.Runner.DatabaseJobsTests.Exchange(Saved(exchange, account)).Run();
+            VmHost.CreateServer("esx1", VmHost.ESXi, "6.7", "root", "pw");
+            VmHost.AddHost("esx1", "esx1", 1);
+            File.WriteAllText(Path.Combine(VmHost.AddMachine("esx1", "esx1", "web", VMPowerStates.poweredOn), "web.vmdk"), "web disk");
+            new Esxi(Saved(new BackupVirtualMachinesESXiPlan { ConnectionHost = "esx1", Login = "root", Password = "pw", VMBackupType = VMBackupTypes.AllVms }, account)).Run();
+            VmHost.CreateServer(Environment.MachineName, VmHost.HyperV, "10.0", null, null);
+            VmHost.AddHost(Environment.MachineName, Environment.MachineName, 1);
+            File.WriteAllText(Path.Combine(VmHost.AddMachine(Environment.MachineName, Environment.MachineName, "dc", VMPowerStates.poweredOn), "dc.vhdx"), "dc");
+            new HyperV(Saved(new BackupVirtualMachinesHyperVPlan { VMBackupType = VMBackupTypes.AllPowerdOn }, account)).Run();
+            WindowsServerBackupHost.InstallFeature();
+            File.WriteAllText(Path.Combine(WindowsServerBackupHost.AddVolume("C:", "System", true, true), "boot.ini"), "boot");
+            var image = Saved(new BackupSystemImagePlan(), account);
+            image.BackupSubjects.Add("C:");
+            new Image(image).Run();
+
+            var backups = SqlDatabaseCatalog.Load(account, null).Instances.Single().Databases.Single().GetDatabases().Single().GetBackups();
+            Assert.Equal(new[] { TorbeRo.Backup.Engine.Plan.BackupType.Differential, TorbeRo.Backup.Engine.Plan.BackupType.Full }, backups.Select(b => b.BackupType).ToArray());
+            var host = ExchangeServerCatalog.Load(account, null).Databases.Single();
+            Assert.Equal(TorbeRo.Backup.Engine.BackupEngine.Exchange.HostInfo.GetHostName(), host.GetName());
+            Assert.Equal(new[] { "E00.log", "mail.edb", "metadata.xml" }, host.StorageGroups.Single().Databases.Select(f => f.GetName()).OrderBy(n => n));
+            Assert.Equal("web", VMwareHostProvider.Create(account, null).GetHosts().Single().GetVirtualMachines().Single().GetName());
+            Assert.Equal("dc", HyperVCatalog.Create(account, null).GetHosts().Single().GetVirtualMachines().Single().GetName());
+            Assert.Single(SystemImageCatalog.Create(account, null).GetImages());
+            PlanManager.GetPlans().ToList().ForEach(PlanManager.DeletePlan); // plan cards would wait for the main window's start
+            using (var form = new ConsoleForm())
+            {
+                form.Show();
+                form.MainControl.SelectTab(MainControlTab.Storage);
+                VersionControl page = form.MainControl.versionControlPage;
+                var root = (BackupNodeBase)page.tree.Nodes.Cast<TreeNode>().Single();
+                page.tree.SelectedNode = root;
+                Pump(() => !root.IsLoading && root.Nodes.Count > 1);
+                Assert.Equal(new[] { "SqlServerNode", "ExchangeServerNode", "SystemImageNode", "VMwareHostsNode", "HyperVHostsNode" }, root.Nodes.Cast<TreeNode>().Select(n => n.GetType().Name));
+            }
         }
     }
 }

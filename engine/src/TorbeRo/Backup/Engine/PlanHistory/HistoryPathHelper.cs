@@ -12,7 +12,7 @@ namespace TorbeRo.Backup.Engine.PlanHistory
         public const string ReportFolderName = "$Reports$";
         public const string SystemImageFolderName = "$SystemImage$";
         public const string DatabaseFolderName = "$MSSQL$";
-        public const string ExchangeFolderName = "$Exchange$";
+        public const string ExchangeFolderName = BackupEngine.Exchange.BackupPathBuilder.RootFolder;
         public const string CloudFolderName = "$Cloud$";
         // Hyper-V machines are stored as the VMware ones (VMHistoryPathHelper).
         public const string HVFolderName = "$VM$";
