@@ -1,0 +1,325 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using TorbeRo.Backup.Console.Wizard.BackupDatabase;
+using TorbeRo.Backup.Console.Wizard.Base;
+using TorbeRo.Backup.Console.Wizard.Common;
+using TorbeRo.Backup.Console.Wizard.CreateBackupPlan;
+using TorbeRo.Backup.Engine;
+using TorbeRo.Backup.Engine.Cloud.Connection;
+using TorbeRo.Backup.Engine.Plan;
+using TorbeRo.Backup.Engine.Plan.Exchange;
+using TorbeRo.Backup.Engine.Plan.VM;
+using TorbeRo.Base.Schedule;
+using TorbeRo.Stubs;
+using TorbeRo.Wizard;
+using Xunit;
+
+namespace TorbeRo.Tests.Console
+{
+    /// <summary>
+    /// G10–G15: each plan wizard, created directly (behind the licence gate), saves the plan chosen on its pages; its
+    /// edit wizard opens with the plan and saves a change.
+    /// </summary>
+    [Collection("settings folder")]
+    public class PlanWizardJobsTests
+    {
+        private class Sql : DatabasePlanDialog
+        {
+            public Sql(BackupDatabasePlan plan) : base(plan) { }
+            public WizardForm Form { get { return Wizard; } }
+        }
+
+        private class NewSql : CreateDatabasePlanWizard
+        {
+            public NewSql(BackupDatabasePlan plan) : base(plan) { }
+            public WizardForm Form { get { return Wizard; } }
+        }
+
+        private class NewPg : PostgreSqlPlanWizard
+        {
+            public NewPg(BackupPostgreSQLPlan plan) : base(plan) { }
+            public WizardForm Form { get { return Wizard; } }
+        }
+
+        private class Pg : EditPostgreSqlPlanWizard
+        {
+            public Pg(BackupPostgreSQLPlan plan) : base(plan) { }
+            public WizardForm Form { get { return Wizard; } }
+        }
+
+        private class NewExchange : BackupExchangePlanWizard
+        {
+            public NewExchange(BackupExchangePlan plan) : base(plan) { }
+            public WizardForm Form { get { return Wizard; } }
+        }
+
+        private class Exchange : EditBackupExchangePlanWizard
+        {
+            public Exchange(BackupExchangePlan plan) : base(plan) { }
+            public WizardForm Form { get { return Wizard; } }
+        }
+
+        private class NewImage : BackupSystemImagePlanWizard
+        {
+            public NewImage(BackupSystemImagePlan plan) : base(plan) { }
+            public WizardForm Form { get { return Wizard; } }
+        }
+
+        private class Image : EditBackupSystemImagePlanWizard
+        {
+            public Image(BackupSystemImagePlan plan) : base(plan) { }
+            public WizardForm Form { get { return Wizard; } }
+        }
+
+        private class NewHyperV : HyperVBackupWizard
+        {
+            public NewHyperV(BackupVirtualMachinesHyperVPlan plan) : base(plan) { }
+            public WizardForm Form { get { return Wizard; } }
+        }
+
+        private class HyperV : EditHyperVBackupWizard
+        {
+            public HyperV(BackupVirtualMachinesHyperVPlan plan) : base(plan) { }
+            public WizardForm Form { get { return Wizard; } }
+        }
+
+        private class NewCopy : BackupPlanWizard
+        {
+            public NewCopy(GarneVioPlan plan) : base(plan) { }
+            public WizardForm Form { get { return Wizard; } }
+        }
+
+        private class Copy : EditBackupWizard2
+        {
+            public Copy(GarneVioPlan plan) : base(plan) { }
+            public WizardForm Form { get { return Wizard; } }
+        }
+
+        private readonly FileSystemConnection account;
+
+        public PlanWizardJobsTests()
+        {
+            EngineSettings.DefaultSettingsFolder = Path.Combine(Path.GetTempPath(), "wizjobs-" + Guid.NewGuid().ToString("N"));
+            StandInSettings.UseSettingsFolder(EngineSettings.DefaultSettingsFolder);
+            account = new FileSystemConnection { DisplayName = "Local", Path = Path.Combine(EngineSettings.DefaultSettingsFolder, "storage") };
+            Directory.CreateDirectory(account.Path);
+            EngineSettings.Instance.Accounts.Add(account);
+            EngineSettings.Save();
+        }
+
+        internal static T To<T>(WizardForm form) where T : WizardStep
+        {
+            while (!(form.CurrentStep is T))
+            {
+                WizardStep step = form.CurrentStep;
+                form.MoveNext();
+                Assert.NotSame(step, form.CurrentStep);
+            }
+            return (T)form.CurrentStep;
+        }
+
+        private static void Finish(WizardForm form)
+        {
+            To<Finish>(form);
+            form.MoveNext();
+            Assert.Equal(DialogResult.OK, form.DialogResult);
+        }
+
+        [Fact]
+        public void SqlServerPlanG11()
+        {
+            SqlServerHost.CreateInstance("SRV\\SQL1", new Version(13, 0), "SQL Server 2016", true, true);
+            SqlServerHost.CreateDatabase("SRV\\SQL1", "Sales", false, "FULL");
+            SqlServerHost.CreateDatabase("SRV\\SQL1", "Stock", false, "FULL");
+            var wizard = new NewSql(new BackupDatabasePlan());
+            WizardForm form = wizard.Form;
+            form.Show();
+            To<SelectStorage>(form).Connection = account;
+            To<PlanNameStep>(form).PlanName = "Sales db";
+            Assert.Equal("SRV\\SQL1", To<DatabaseInstanceStep>(form).InstanceName.Server);
+            SelectDatabase databases = To<SelectDatabase>(form);
+            PlanWizardPagesTests.Pump(() => databases.IsFilled);
+            Assert.False(databases.IsValid);
+            form.MoveNext();
+            Assert.Same(databases, form.CurrentStep);
+            ((ListView)databases.Controls.Find("lvDatabases", true).Single()).Items.Cast<ListViewItem>().Single(i => i.Text == "Sales").Checked = true;
+            To<ScheduleOptions>(form).IsSimpleRecurring = true;
+            To<ScheduleSimple>(form).DefaultStartTime = DateTime.Today.AddHours(23);
+            Finish(form);
+
+            var plan = (BackupDatabasePlan)PlanManager.GetPlans().Single();
+            Assert.Equal("Sales db", plan.Name);
+            Assert.Equal(account.ID, plan.ConnectionID);
+            Assert.Equal("SRV\\SQL1", plan.InstanceName);
+            Assert.Equal(new[] { "Sales" }, plan.Databases);
+            Assert.True(plan.IsSimpleSchedule);
+            Assert.Equal(RecurType.Weekly, plan.Schedule.RecurType);
+            Assert.Equal(23, plan.ScheduleDiff.Hour);
+
+            var edit = new Sql(plan);
+            form = edit.Form;
+            form.Show();
+            Assert.Equal("Sales db", To<PlanNameStep>(form).PlanName);
+            databases = To<SelectDatabase>(form);
+            PlanWizardPagesTests.Pump(() => databases.IsFilled);
+            ((ListView)databases.Controls.Find("lvDatabases", true).Single()).Items.Cast<ListViewItem>().Single(i => i.Text == "Stock").Checked = true;
+            Assert.True(To<ScheduleOptions>(form).IsSimpleRecurring);
+            Finish(form);
+            Assert.Equal(new[] { "Sales", "Stock" }, ((BackupDatabasePlan)PlanManager.GetPlans().Single()).Databases);
+        }
+
+        [Fact]
+        public void PostgreSqlPlanG15()
+        {
+            var wizard = new NewPg(new BackupPostgreSQLPlan());
+            WizardForm form = wizard.Form;
+            form.Show();
+            To<SelectStorage>(form).Connection = account;
+            To<PlanNameStep>(form).PlanName = "Postgres";
+            To<Schedule>(form).ScheduleObject = new ScheduleSettings { Enabled = true, RecurType = RecurType.Daily, Hour = 2 };
+            Finish(form);
+            var plan = (BackupPostgreSQLPlan)PlanManager.GetPlans().Single();
+            Assert.Equal("Postgres", plan.Name);
+            Assert.Equal(account.ID, plan.ConnectionID);
+            Assert.Equal(2, plan.Schedule.Hour);
+
+            form = new Pg(plan).Form;
+            form.Show();
+            Assert.Equal("Postgres", To<PlanNameStep>(form).PlanName);
+            To<Schedule>(form).ScheduleObject = new ScheduleSettings { Enabled = true, RecurType = RecurType.Daily, Hour = 4 };
+            Finish(form);
+            Assert.Equal(4, PlanManager.GetPlans().Single().Schedule.Hour);
+        }
+
+        [Fact]
+        public void ExchangePlanG12()
+        {
+            ExchangeServerHost.SetVersion("15.1");
+            ExchangeServerHost.AddDatabase("Mailbox01", false, null, false, "D:\\db\\Mailbox01.edb", "D:\\logs\\Mailbox01");
+            ExchangeServerHost.AddDatabase("Public01", true, null, false, "D:\\db\\Public01.edb", "D:\\logs\\Public01");
+            var wizard = new NewExchange(new BackupExchangePlan());
+            WizardForm form = wizard.Form;
+            form.Show();
+            To<SelectStorage>(form).Connection = account;
+            To<PlanNameStep>(form).PlanName = "Mail";
+            var databases = To<TorbeRo.Backup.Console.Wizard.BackupExchange.SelectExchangeDatabases>(form);
+            Assert.False(databases.IsValid);
+            var list = (CheckedListBox)databases.Controls.Find("lstDatabases", true).Single();
+            list.SetItemChecked(list.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == "Public01"), true);
+            Finish(form);
+            var plan = (BackupExchangePlan)PlanManager.GetPlans().Single();
+            Assert.Equal("Mail", plan.Name);
+            Assert.Equal("15.1", plan.ExchangeVersion);
+            var db = plan.Databases.Single();
+            Assert.Equal("Public01", db.Name);
+            Assert.Equal(TorbeRo.Backup.Engine.Plan.Exchange.DatabaseTypes.PublicFolder, db.Type);
+            Assert.Equal("D:\\logs\\Public01", db.LogFolderPath);
+
+            form = new Exchange(plan).Form;
+            form.Show();
+            databases = To<TorbeRo.Backup.Console.Wizard.BackupExchange.SelectExchangeDatabases>(form);
+            list = (CheckedListBox)databases.Controls.Find("lstDatabases", true).Single();
+            Assert.Equal(new[] { "Public01" }, list.CheckedItems.Cast<object>().Select(i => i.ToString()));
+            list.SetItemChecked(list.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == "Mailbox01"), true);
+            Finish(form);
+            Assert.Equal(2, ((BackupExchangePlan)PlanManager.GetPlans().Single()).Databases.Count);
+        }
+
+        [Fact]
+        public void SystemImagePlanG13()
+        {
+            WindowsServerBackupHost.AddVolume("C:", "System", true, true);
+            WindowsServerBackupHost.AddVolume("D:", "Data", false, false);
+            var wizard = new NewImage(new BackupSystemImagePlan());
+            WizardForm form = wizard.Form;
+            form.Show();
+            To<SelectStorage>(form).Connection = account;
+            To<PlanNameStep>(form).PlanName = "Image";
+            var feature = To<WindowsServerFeatureStep>(form);
+            Assert.False(feature.IsValid);
+            ((Button)feature.Controls.Find("btnInstall", true).Single()).PerformClick();
+            var subjects = To<BackupSubjectsStep>(form);
+            Assert.False(subjects.IsValid);
+            var list = (CheckedListBox)subjects.Controls.Find("lstVolumes", true).Single();
+            list.SetItemChecked(list.Items.IndexOf("D:"), true);
+            To<BackupTargetStep>(form);
+            Finish(form);
+            var plan = (BackupSystemImagePlan)PlanManager.GetPlans().Single();
+            Assert.Equal("Image", plan.Name);
+            Assert.Equal(new[] { "D:" }, plan.BackupSubjects);
+
+            form = new Image(plan).Form;
+            form.Show();
+            subjects = To<BackupSubjectsStep>(form);
+            Assert.Equal(new[] { "D:" }, subjects.GetSelectedSubjects());
+            list = (CheckedListBox)subjects.Controls.Find("lstVolumes", true).Single();
+            list.SetItemChecked(list.Items.IndexOf("C:"), true);
+            Finish(form);
+            Assert.Equal(new[] { "C:", "D:" }, ((BackupSystemImagePlan)PlanManager.GetPlans().Single()).BackupSubjects);
+        }
+
+        [Fact]
+        public void HyperVPlanG14()
+        {
+            VmHost.CreateServer(Environment.MachineName, VmHost.HyperV, "10.0", null, null);
+            VmHost.AddHost(Environment.MachineName, Environment.MachineName, 1);
+            VmHost.AddMachine(Environment.MachineName, Environment.MachineName, "web", TorbeRo.Backup.VM.VMPowerStates.poweredOn);
+            VmHost.AddMachine(Environment.MachineName, Environment.MachineName, "db", TorbeRo.Backup.VM.VMPowerStates.poweredOff);
+            var wizard = new NewHyperV(new BackupVirtualMachinesHyperVPlan());
+            WizardForm form = wizard.Form;
+            form.Show();
+            To<SelectStorage>(form).Connection = account;
+            To<PlanNameStep>(form).PlanName = "Machines";
+            var machines = To<TorbeRo.Backup.Console.Wizard.HyperVBackup.SelectHyperVMachine>(form);
+            PlanWizardPagesTests.Pump(() => machines.IsFilled);
+            Assert.False(machines.IsValid);
+            ((ListView)machines.Controls.Find("lvDatabases", true).Single()).Items.Cast<ListViewItem>().Single(i => i.Text == "db").Checked = true;
+            Finish(form);
+            var plan = (BackupVirtualMachinesHyperVPlan)PlanManager.GetPlans().Single();
+            Assert.Equal("Machines", plan.Name);
+            Assert.Equal(TorbeRo.Backup.Engine.Plan.VM.VMBackupTypes.Selected, plan.VMBackupType);
+            Assert.Equal(new[] { "db" }, plan.VirtualMachines);
+
+            form = new HyperV(plan).Form;
+            form.Show();
+            machines = To<TorbeRo.Backup.Console.Wizard.HyperVBackup.SelectHyperVMachine>(form);
+            PlanWizardPagesTests.Pump(() => machines.IsFilled);
+            machines.VMSelectionType = TorbeRo.Backup.Engine.Plan.VM.VMBackupTypes.BackupAllMachines;
+            Finish(form);
+            Assert.Equal(TorbeRo.Backup.Engine.Plan.VM.VMBackupTypes.AllVms, ((BackupVirtualMachinesHyperVPlan)PlanManager.GetPlans().Single()).VMBackupType);
+        }
+
+        [Fact]
+        public void CloudToLocalPlanG10()
+        {
+            var cloud = new FileSystemConnection { DisplayName = "Cloud", Bucket = Path.Combine(EngineSettings.DefaultSettingsFolder, "cloud") };
+            EngineSettings.Instance.Accounts.Add(cloud);
+            string file = Path.GetTempFileName();
+            new TorbeRo.Backup.Engine.Cloud.StorageAccess(cloud).Put(TorbeRo.Backup.Engine.Cloud.StoredObjectFormat.MakeKey("docs/a.txt", DateTime.UtcNow, false, false), TorbeRo.Backup.Engine.Cloud.StoredObjectFormat.Pack(file, false, null));
+            var wizard = new NewCopy(new GarneVioPlan());
+            WizardForm form = wizard.Form;
+            form.Show();
+            To<SelectStorage>(form).Connection = cloud;
+            var source = To<TorbeRo.Backup.Console.Wizard.GarneVio.GarneVioSource>(form);
+            Assert.False(source.IsValid);
+            ((TreeView)source.Controls.Find("tree", true).Single()).Nodes[0].Checked = true;
+            form.MoveNext();
+            ((SelectStorage)form.CurrentStep).Connection = account;
+            To<PlanNameStep>(form).PlanName = "Copy";
+            Finish(form);
+            var plan = (GarneVioPlan)PlanManager.GetPlans().Single();
+            Assert.Equal("Copy", plan.Name);
+            Assert.Equal(cloud.ID, plan.SourceConnectionID);
+            Assert.Equal(account.ID, plan.ConnectionID);
+            Assert.Single(plan.Items);
+
+            form = new Copy(plan).Form;
+            form.Show();
+            To<PlanNameStep>(form).PlanName = "Copy of docs";
+            Finish(form);
+            Assert.Equal("Copy of docs", PlanManager.GetPlans().Single().Name);
+        }
+    }
+}
