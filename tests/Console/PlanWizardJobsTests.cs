@@ -97,6 +97,12 @@ namespace TorbeRo.Tests.Console
             public WizardForm Form { get { return Wizard; } }
         }
 
+        private class NewVMware : VMwareBackupWizard
+        {
+            public NewVMware(BackupVirtualMachinesESXiPlan plan) : base(plan) { }
+            public WizardForm Form { get { return Wizard; } }
+        }
+
         private readonly FileSystemConnection account;
 
         public PlanWizardJobsTests()
@@ -320,6 +326,33 @@ namespace TorbeRo.Tests.Console
             To<PlanNameStep>(form).PlanName = "Copy of docs";
             Finish(form);
             Assert.Equal("Copy of docs", PlanManager.GetPlans().Single().Name);
+        }
+
+        [Fact]
+        public void VMwarePlanG14StopsAtAHostOverTheLicensedMachineCount()
+        {
+            VmHost.CreateServer("esx1", VmHost.ESXi, "6.7", "root", "pw");
+            VmHost.AddHost("esx1", "esx1", 2);
+            VmHost.AddMachine("esx1", "esx1", "web", TorbeRo.Backup.VM.VMPowerStates.poweredOn);
+            var wizard = new NewVMware(new BackupVirtualMachinesESXiPlan());
+            WizardForm form = wizard.Form;
+            using (var closeMessage = new Timer { Interval = 300 })
+            {
+                form.Show();
+                To<SelectStorage>(form).Connection = account;
+                To<PlanNameStep>(form).PlanName = "ESXi";
+                var host = To<TorbeRo.Backup.Console.Wizard.VMWareBackup.SelectHost>(form);
+                host.Server = "esx1";
+                host.Login = "root";
+                host.Password = "pw";
+                // Without a licence no machine is allowed: the message is closed and the page stays.
+                closeMessage.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != form && !(f is TorbeRo.Backup.Console.Dialogs.ProgressForm)).ToList()) f.Close(); };
+                closeMessage.Start();
+                form.MoveNext();
+                Assert.Same(host, form.CurrentStep);
+                Assert.Empty(PlanManager.GetPlans());
+                Assert.Equal(2, TorbeRo.Backup.Engine.PlanHistory.SqliteDatabaseAccessor.BaseDatabaseUtil.GetSocketCount("esx1"));
+            }
         }
     }
 }
