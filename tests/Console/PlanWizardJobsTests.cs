@@ -23,7 +23,7 @@ namespace TorbeRo.Tests.Console
     /// edit wizard opens with the plan and saves a change.
     /// </summary>
     [Collection("settings folder")]
-    public class PlanWizardJobsTests
+    public class PlanWizardJobsTests : IDisposable
     {
         private class Sql : DatabasePlanDialog
         {
@@ -113,6 +113,12 @@ namespace TorbeRo.Tests.Console
             Directory.CreateDirectory(account.Path);
             EngineSettings.Instance.Accounts.Add(account);
             EngineSettings.Save();
+        }
+
+        public void Dispose()
+        {
+            foreach (Form form in Application.OpenForms.OfType<WizardForm>().ToList())
+                form.Dispose();
         }
 
         internal static T To<T>(WizardForm form) where T : WizardStep
