@@ -97,6 +97,12 @@ namespace TorbeRo.Tests.Console
             public WizardForm Form { get { return Wizard; } }
         }
 
+        private class NewCloudCopy : GarneVioPlanWizard
+        {
+            public NewCloudCopy(Cloud2GarneVioPlan plan) : base(plan) { }
+            public WizardForm Form { get { return Wizard; } }
+        }
+
         private class NewVMware : VMwareBackupWizard
         {
             public NewVMware(BackupVirtualMachinesESXiPlan plan) : base(plan) { }
@@ -359,6 +365,26 @@ namespace TorbeRo.Tests.Console
                 Assert.Empty(PlanManager.GetPlans());
                 Assert.Equal(2, TorbeRo.Backup.Engine.PlanHistory.SqliteDatabaseAccessor.BaseDatabaseUtil.GetSocketCount("esx1"));
             }
+        }
+
+        [Fact]
+        public void CloudToCloudPlanG10()
+        {
+            var cloud = new FileSystemConnection { DisplayName = "Cloud", Bucket = Path.Combine(EngineSettings.DefaultSettingsFolder, "cloud") };
+            EngineSettings.Instance.Accounts.Add(cloud);
+            string file = Path.GetTempFileName();
+            new TorbeRo.Backup.Engine.Cloud.StorageAccess(cloud).Put(TorbeRo.Backup.Engine.Cloud.StoredObjectFormat.MakeKey("docs/a.txt", DateTime.UtcNow, false, false), TorbeRo.Backup.Engine.Cloud.StoredObjectFormat.Pack(file, false, null));
+            WizardForm form = new NewCloudCopy(new Cloud2GarneVioPlan()).Form;
+            form.Show();
+            To<SelectStorage>(form).Connection = cloud;
+            ((TreeView)To<TorbeRo.Backup.Console.Wizard.GarneVio.GarneVioSource>(form).Controls.Find("tree", true).Single()).Nodes[0].Checked = true;
+            form.MoveNext();
+            ((SelectStorage)form.CurrentStep).Connection = account;
+            To<PlanNameStep>(form).PlanName = "Cloud copy";
+            Finish(form);
+            var plan = (Cloud2GarneVioPlan)PlanManager.GetPlans().Single();
+            Assert.Equal(cloud.ID, plan.SourceConnectionID);
+            Assert.Equal(account.ID, plan.ConnectionID);
         }
     }
 }
