@@ -242,6 +242,7 @@ namespace TorbeRo.Backup.Console.Dialogs
             tabPage.TabPages.Add("tabAccount", string.Empty);
             tabPage.TabPages.Add("tabVirtualDisk", string.Empty);
             btnOK.Click += OnOK;
+            foreach (Control control in new Control[] { ButtonsPanel, bottomLine, btnOK, btnCancel }) resources.ApplyResources(control, control.Name);
             Controls.Add(lvProviders);
             Controls.Add(pnlPage);
             Controls.Add(tabPage);

@@ -149,6 +149,7 @@ namespace TorbeRo.Backup.Console.Controls.Options
             lblAccount.Name = "lblAccount";
             resources.ApplyResources(lnkProxySetting, "lnkProxySetting");
             lnkProxySetting.Name = "lnkProxySetting";
+            lnkProxySetting.LinkClicked += (sender, e) => { var options = new Dialogs.Options(); options.View(Dialogs.Options.OptionsPage.Proxy); options.ShowDialog(this); };
             resources.ApplyResources(selectBucketAndPath, "selectBucketAndPath");
             selectBucketAndPath.Name = "selectBucketAndPath";
             resources.ApplyResources(lblUserName, "lblUserName");
