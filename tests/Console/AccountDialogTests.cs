@@ -135,6 +135,7 @@ namespace TorbeRo.Tests.Console
         public void EachListedProvidersPageMakesSavesReopensAndChangesItsAccount()
         {
             string folder = NewSettingsFolder();
+            int listed = 0;
             foreach (CloudProviderRegistry.ProviderDescriptor descriptor in CloudProviderRegistry.GetDescriptorMap().Values.Where(d => d.CloudType != CloudType.Google_Drive))
             {
                 string name = "A" + descriptor.CloudType;
@@ -159,7 +160,15 @@ namespace TorbeRo.Tests.Console
                 }
                 EngineSettings.DefaultSettingsFolder = folder;
                 Assert.Equal(saved.ID, EngineSettings.Instance.GetAccountByDisplayName(name + "2").ID);
+                using (var storage = new TorbeRo.Backup.Console.Wizard.Common.SelectStorage())
+                {
+                    if (storage.Controls.Find(descriptor.CloudType.ToString(), true).Length == 0) continue;
+                    listed++;
+                    storage.Connection = saved;
+                    Assert.Equal(saved.ID, storage.Connection.ID);
+                }
             }
+            Assert.True(listed > 30, listed.ToString());
         }
 
         [Fact]
