@@ -114,6 +114,7 @@ internal class BackupCommandRunner
 
             if (parameters.Count > 1) 
                 EngineSettings.DefaultSettingsFolder = parameters[1];
+            TorbeRo.Stubs.StandInSettings.UseSettingsFolder(EngineSettings.DefaultSettingsFolder);
 
             TordaFenLogger.InMemoryEventListSize = EngineSettings.Instance.LogInMemoryEventListSize;
             TordaFenLogger.LogFileName = EngineSettings.TaskSchedulerLogFileName;

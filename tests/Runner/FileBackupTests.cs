@@ -1,5 +1,11 @@
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using TorbeRo.Backup.Engine;
 using TorbeRo.Backup.Engine.Plan;
 using TorbeRo.Backup.Engine.Status;
@@ -71,6 +77,67 @@ namespace TorbeRo.Tests.Runner
 			File.Delete(a);
 			Assert.Equal(ExecutionStatus.Success, new BehindGate(plan).Run());
 			Assert.Equal(stored - 1, Directory.GetFiles(Store.Bucket, "*", SearchOption.AllDirectories).Length);
+		}
+
+		[Fact]
+		public async Task NotificationMailWithTheReportLinkReachesTheMailServer()
+		{
+			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			Task<string> mail = Task.Run(() => Receive(listener));
+			EngineSettings.Instance.NotificationSettings.UseSMTPServer = true;
+			EngineSettings.Instance.NotificationSettings.Server = "127.0.0.1";
+			EngineSettings.Instance.NotificationSettings.Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+			EngineSettings.Instance.NotificationSettings.Email = "me@localhost";
+			Plan plan = new Plan { ConnectionID = Store.ID };
+			plan.Items.Add(new PlanItem { Path = Path.GetDirectoryName(Write("src/a.txt", "one")) });
+			plan.Notification.SendNotification = true;
+			plan.Notification.GenerateReport = true;
+			try
+			{
+				Assert.Equal(ExecutionStatus.Success, new BehindGate(Save(plan)).Run());
+				Assert.Same(mail, await Task.WhenAny(mail, Task.Delay(10000)));
+			}
+			finally
+			{
+				listener.Stop();
+			}
+			string text = await mail;
+			Assert.Contains("Plan: Plan", text);
+			string report = Regex.Match(text, @"file://\S+").Value;
+			using (StreamReader reader = new StreamReader(new GZipStream(File.OpenRead(new System.Uri(report).LocalPath), CompressionMode.Decompress)))
+			{
+				Assert.Contains("a.txt", reader.ReadToEnd());
+			}
+		}
+
+		/// <summary>
+		/// One SMTP session on the listener; returns the mail's text.
+		/// </summary>
+		private static string Receive(TcpListener listener)
+		{
+			using (TcpClient client = listener.AcceptTcpClient())
+			using (StreamReader reader = new StreamReader(client.GetStream()))
+			using (StreamWriter writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" })
+			{
+				client.ReceiveTimeout = 10000;
+				StringBuilder data = new StringBuilder();
+				writer.WriteLine("220 localhost");
+				for (string line = reader.ReadLine(); line != null && !line.StartsWith("QUIT"); line = reader.ReadLine())
+				{
+					if (line == "DATA")
+					{
+						writer.WriteLine("354 go on");
+						for (line = reader.ReadLine(); line != "."; line = reader.ReadLine())
+						{
+							data.AppendLine(line);
+						}
+					}
+					writer.WriteLine("250 ok");
+				}
+				writer.WriteLine("221 bye");
+				return data.ToString();
+			}
 		}
 
 		[Fact]

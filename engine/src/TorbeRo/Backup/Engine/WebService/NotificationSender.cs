@@ -6,7 +6,7 @@ namespace TorbeRo.Backup.Engine.WebService
 {
     /// <summary>
     /// The mail of a run through the user's own mail server (the notification settings' Server,
-    /// "host[:port]", to their Email). The setters fill it; the statistics call sends it.
+    /// "host[:port]" or host and Port, to their Email). The setters fill it; the statistics call sends it.
     /// </summary>
     public class NotificationSender
     {
@@ -91,7 +91,7 @@ namespace TorbeRo.Backup.Engine.WebService
         {
             TorbeRo.Backup.Engine.Utils.NotificationSettings settings = EngineSettings.Instance.NotificationSettings;
             string[] server = (settings.Server ?? string.Empty).Split(':');
-            using (SmtpClient client = new SmtpClient(server[0], server.Length > 1 ? int.Parse(server[1]) : 25))
+            using (SmtpClient client = new SmtpClient(server[0], server.Length > 1 ? int.Parse(server[1]) : settings.Port))
             using (MailMessage message = new MailMessage(settings.Email, settings.Email))
             {
                 message.Subject = string.IsNullOrEmpty(subject) ? string.Format("{0}: {1}", planName, success ? "Success" : "Failed") : subject;
