@@ -9,7 +9,7 @@ public interface IPlanSelection
     /// <summary>
     /// Read-only: derived from the checked plan items rather than set directly.
     /// </summary>
-    PlanVersions CheckedPlanVersions { get; }
+    System.Collections.Generic.List<RestoreVersion> CheckedPlanVersions { get; }
 
     /// <summary>
     /// Lets callers skip work when nothing is checked.

@@ -133,7 +133,7 @@ public class TruncatingLabel : Label
         while (i >= 0)
         {
             source = source.Remove(i + 1, 1);
-            i = source.IndexOf(@"$");
+            i = source.IndexOf(@"$", i + 1);
         }
         i = source.IndexOf(@")");
         source = source.Insert(i + 1, "...");

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using TorbeRo.Backup.Console.Controls;
+using TorbeRo.Shared.Controls;
 
 namespace TorbeRo.Backup.Console
 {
@@ -59,7 +59,7 @@ namespace TorbeRo.Backup.Console
         private void InitializeComponent()
         {
 			this.button1 = new System.Windows.Forms.Button();
-			this.browserTree1 = new TorbeRo.Backup.Console.Controls.BrowserTree();
+			this.browserTree1 = new BrowserTree();
 			this.label3 = new System.Windows.Forms.Label();
 			this.button8 = new System.Windows.Forms.Button();
 			this.button10 = new System.Windows.Forms.Button();

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -20,6 +21,34 @@ namespace TorbeRo.Shared.Controls
                 images.Images.Add(new Bitmap(16, 16));
             }
             return images;
+        }
+
+        /// <summary>
+        /// True while no node of the tree is checked.
+        /// </summary>
+        public bool Empty
+        {
+            get { return !AnyChecked(Nodes); }
+        }
+
+        /// <summary>
+        /// Calls the handler after each change of a node's check.
+        /// </summary>
+        public void A(EventHandler handler)
+        {
+            AfterCheck += handler.Invoke;
+        }
+
+        private static bool AnyChecked(TreeNodeCollection nodes)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                if (node.Checked || AnyChecked(node.Nodes))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
     }
 }
