@@ -19,7 +19,7 @@ namespace TorbeRo.Backup.Console.Controls.Options
         {
             lblPath.Text = Resources.strLabelPath;
             lblPath.Location = new Point(60, 156);
-            lblPath.Size = new Size(120, 13);
+            lblPath.Size = new Size(120, 17);
             txtPath.Location = new Point(190, 153);
             txtPath.Size = new Size(230, 20);
             txtPath.Name = "txtPath";
