@@ -88,6 +88,15 @@ internal class CloudRestoreEngine : PlanBackupEngine
 		base.Execute();
 	}
 
+	public override void Dispose()
+	{
+		if (_statusCheckTimer != null)
+		{
+			_statusCheckTimer.Dispose();
+		}
+		base.Dispose();
+	}
+
 	protected override ExecutorBase CreateFileExecutor()
 	{
 		return new RestoreWorker(EngineSettings.Instance.GetAccountByID(_plan.SourceConnectionID), _plan,

@@ -1021,6 +1021,11 @@ internal abstract class PlanRunner : IDisposable
 
 	public virtual void Dispose()
 	{
+		if (statusTimer != null)
+		{
+			statusTimer.Dispose();
+		}
+
 		foreach (NetworkCredentialsSettings networkShare in EngineSettings.Instance.NetworkShares)
 		{
 			networkShare.Disconnect();

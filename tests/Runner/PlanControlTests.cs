@@ -50,12 +50,12 @@ namespace TorbeRo.Tests.Runner
 			Assert.Equal(ExecutionStatus.Success, result);
 			Assert.True(Directory.Exists(Store.Bucket));
 
-			// Stopped while paused: a plan of its own, since the first run's engine still listens for
-			// its plan's flags in this process.
+			// Stopped while paused: a plan (object) of its own, since the first run's engine still listens
+			// for its plan's flags in this process.
 			File.Delete(log);
-			plan.ID = System.Guid.NewGuid();
-			run = Start(Save(plan), log);
-			plan.Stop();
+			Plan second = new Plan { ConnectionID = Store.ID, Items = plan.Items, Actions = plan.Actions };
+			run = Start(Save(second), log);
+			second.Stop();
 			run.Join();
 			Assert.Equal(ExecutionStatus.Interrupted, result);
 		}
