@@ -151,14 +151,30 @@ namespace TorbeRo.Tests.Runner
 			ExecutionStatus result = 0;
 			System.Threading.Thread run = new System.Threading.Thread(() => result = new BehindGate(Save(plan)).Run());
 			run.Start();
-			System.Threading.Thread.Sleep(4000);
-			Assert.Single(Directory.GetFiles(Store.Bucket, "*", SearchOption.AllDirectories));
-			Write("src/b.txt", "two");
-			System.Threading.Thread.Sleep(4000);
-			Assert.Equal(2, Directory.GetFiles(Store.Bucket, "*", SearchOption.AllDirectories).Length);
-			plan.Stop();
-			Assert.True(run.Join(10000));
+			try
+			{
+				Assert.Equal(1, Stored(1));
+				Write("src/b.txt", "two");
+				Assert.Equal(2, Stored(2));
+			}
+			finally
+			{
+				plan.Stop();
+				Assert.True(run.Join(10000));
+			}
 			Assert.Equal(ExecutionStatus.Interrupted, result);
+		}
+
+		/// <summary>
+		/// The number of files in the store once it holds count of them, or after 20 seconds.
+		/// </summary>
+		private int Stored(int count)
+		{
+			for (int i = 0; i < 200 && (!Directory.Exists(Store.Bucket) || Directory.GetFiles(Store.Bucket, "*", SearchOption.AllDirectories).Length < count); i++)
+			{
+				System.Threading.Thread.Sleep(100);
+			}
+			return Directory.GetFiles(Store.Bucket, "*", SearchOption.AllDirectories).Length;
 		}
 	}
 }

@@ -29,6 +29,8 @@ namespace TorbeRo.Tests.Runner
 			{
 				Thread.Sleep(50);
 			}
+			// The pre-action ends once the run is paused; the uploads come after it.
+			File.WriteAllText(log + ".go", string.Empty);
 			Thread.Sleep(2000);
 			return run;
 		}
@@ -40,7 +42,7 @@ namespace TorbeRo.Tests.Runner
 			string log = Path.Combine(Folder, "pre.log");
 			Plan plan = new Plan { ConnectionID = Store.ID };
 			plan.Items.Add(new PlanItem { Path = Path.GetDirectoryName(a) });
-			plan.Actions.Pre = new BackupActionPre { Enabled = true, FullCommandLine = "echo pre > " + log + "; sleep 2" };
+			plan.Actions.Pre = new BackupActionPre { Enabled = true, FullCommandLine = "echo pre > " + log + "; while [ ! -e " + log + ".go ]; do sleep 0.1; done" };
 			Save(plan);
 
 			Thread run = Start(plan, log);
@@ -50,10 +52,12 @@ namespace TorbeRo.Tests.Runner
 			Assert.Equal(ExecutionStatus.Success, result);
 			Assert.True(Directory.Exists(Store.Bucket));
 
-			// Stopped while paused: a plan (object) of its own, since the first run's engine still listens
-			// for its plan's flags in this process.
+			// Stopped while paused, with a file still to upload: a plan (object) of its own, since the first
+			// run's engine still listens for its plan's flags in this process.
 			File.Delete(log);
-			Plan second = new Plan { ConnectionID = Store.ID, Items = plan.Items, Actions = plan.Actions };
+			File.Delete(log + ".go");
+			Plan second = new Plan { ConnectionID = Store.ID, Actions = plan.Actions };
+			second.Items.Add(new PlanItem { Path = Path.GetDirectoryName(Write("other/b.txt", "two")) });
 			run = Start(Save(second), log);
 			second.Stop();
 			run.Join();
