@@ -16,6 +16,8 @@ using TorbeRo.Backup.Engine.Plan.VM;
 using TorbeRo.Backup.Engine.Status.Error;
 using TorbeRo.Backup.VM;
 using TorbeRo.Stubs;
+using TorbeRo.Backup.Console.Wizard.Base;
+using TorbeRo.Wizard;
 using Xunit;
 
 namespace TorbeRo.Tests.Console
@@ -82,7 +84,26 @@ namespace TorbeRo.Tests.Console
                 Assert.Equal(new[] { "a.txt", "b.txt" }, Enumerable.Range(0, 2).Select(i => files.GetItem(i).GetSubItems()[0]).OrderBy(n => n));
 
                 files.LV.SelectedIndices.Clear();
-                var plan = (RestorePlan)page.Restore(docs);
+                RestorePlan plan;
+                using (var drive = new Timer { Interval = 100 })
+                {
+                    // The restore wizard opens with the node's plan; it is taken through to Finish as it stands.
+                    drive.Tick += (s, e) =>
+                    {
+                        WizardForm wizard = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
+                        if (wizard == null || wizard.CurrentStep == null)
+                            return;
+                        drive.Stop();
+                        for (int i = 0; i < 30 && !(wizard.CurrentStep is Finish); i++)
+                            wizard.MoveNext();
+                        if (wizard.CurrentStep is Finish)
+                            wizard.MoveNext();
+                        else
+                            wizard.Dispose();
+                    };
+                    drive.Start();
+                    plan = (RestorePlan)page.Restore(docs);
+                }
                 Assert.Equal(HistoryPathHelper.GetLocalPathFromHistory("docs"), plan.Items.Single().Path);
                 Assert.Equal(account.ID, plan.ConnectionID);
                 Assert.Contains(PlanManager.GetPlans(), p => p.ID == plan.ID && p is RestorePlan);

@@ -83,8 +83,8 @@ namespace TorbeRo.Backup.Console.Controls.Pages
         }
 
         /// <summary>
-        /// Restore from a node: the node's restore plan is saved (the restore wizard does not take it
-        /// yet) and shown on the Restore plans tab.
+        /// Restore from a node: the restore wizard opens with the node's restore plan; the plan it
+        /// saves is shown on the Restore plans tab.
         /// </summary>
         public BaseRestorePlan Restore(BackupNodeBase node)
         {
@@ -92,8 +92,8 @@ namespace TorbeRo.Backup.Console.Controls.Pages
             if (plan != null)
             {
                 plan.Name = node.Text;
-                PlanManager.SavePlan(plan);
-                if (ErrorReporter.Restore() != null)
+                var wizard = new RestorePlanViewModel(new BackupContext(plan.GetActualConnection(), null, false), plan, null);
+                if (wizard.ShowWizard(FindForm()) == DialogResult.OK && ErrorReporter.Restore() != null)
                 {
                     ErrorReporter.Restore().Reload();
                     ErrorReporter.ShowPlan(plan);

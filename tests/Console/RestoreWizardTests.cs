@@ -1,0 +1,167 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using TorbeRo.Backup.Console.Wizard.Base;
+using TorbeRo.Backup.Console.Wizard.BackupDatabase;
+using TorbeRo.Backup.Console.Wizard.Common;
+using TorbeRo.Backup.Console.Wizard.Restore;
+using TorbeRo.Backup.Engine;
+using TorbeRo.Backup.Engine.Cloud;
+using TorbeRo.Backup.Engine.Cloud.Connection;
+using TorbeRo.Backup.Engine.Plan;
+using TorbeRo.Base.Schedule;
+using TorbeRo.Wizard;
+using HistoryPathHelper = TorbeRo.Backup.Engine.PlanHistory.HistoryPathHelper;
+using Xunit;
+
+namespace TorbeRo.Tests.Console
+{
+    [Collection("settings folder")]
+    public class RestoreWizardTests : IDisposable
+    {
+        private class New : RestoreWizardForm
+        {
+            public New(BackupContext context) : base(context) { }
+            public WizardForm Form { get { return Wizard; } }
+            public WizardStep[] Steps { get { return new WizardStep[] { DatabaseInstanceStep, DatabasesStep, DatabaseOptionsStep, DatabaseFilesOptionsStep, VMwareHostStep, VirtualMachinesStep, VMwareOptionsStep, DestinationStep, SourceStep }; } }
+            public RestoreTypeStep Kind { get { return RestoreKindStep; } }
+            public DataTypeStep DataType { get { return DataTypeChoiceStep; } }
+        }
+
+        private class Edit : RestorePlanViewModel
+        {
+            public Edit(BackupContext context, BaseRestorePlan plan) : base(context, plan) { }
+            public WizardForm Form { get { return Wizard; } }
+        }
+
+        private static readonly DateTime T1 = new DateTime(2026, 3, 1, 10, 0, 0, DateTimeKind.Utc);
+        private readonly FileSystemConnection account;
+        private readonly string target;
+
+        public RestoreWizardTests()
+        {
+            EngineSettings.DefaultSettingsFolder = Path.Combine(Path.GetTempPath(), "restorewiz-" + Guid.NewGuid().ToString("N"));
+            target = Directory.CreateDirectory(Path.Combine(EngineSettings.DefaultSettingsFolder, "restored")).FullName;
+            account = new FileSystemConnection { DisplayName = "Local", Bucket = Path.Combine(EngineSettings.DefaultSettingsFolder, "store") };
+            EngineSettings.Instance.Accounts.Add(account);
+            EngineSettings.Save();
+            Store("docs/a.txt");
+        }
+
+        public void Dispose()
+        {
+            foreach (Form form in Application.OpenForms.OfType<WizardForm>().ToList())
+                form.Dispose();
+        }
+
+        private void Store(string historyPath)
+        {
+            string source = Path.GetTempFileName();
+            File.WriteAllText(source, "data");
+            new StorageAccess(account).Put(StoredObjectFormat.MakeKey(historyPath, T1, true, false), StoredObjectFormat.Pack(source, true, null));
+        }
+
+        private static T To<T>(WizardForm form) where T : WizardStep
+        {
+            while (!(form.CurrentStep is T))
+            {
+                WizardStep step = form.CurrentStep;
+                form.MoveNext();
+                Assert.NotSame(step, form.CurrentStep);
+            }
+            return (T)form.CurrentStep;
+        }
+
+        private static T Find<T>(Control page, string name) where T : Control
+        {
+            return (T)page.Controls.Find(name, true).Single();
+        }
+
+        [Fact]
+        public void TheWizardSavesANewFilesRestorePlanWithItsSourceAndDestination()
+        {
+            var wizard = new New(new BackupContext(account, null, false));
+            WizardForm form = wizard.Form;
+            form.Show();
+            Assert.Equal(account.ID, To<SelectStorage>(form).Connection.ID);
+            To<RestorePlanName>(form).PlanName = "Documents back";
+            To<RestoreTypeStep>(form);
+            Assert.False(wizard.DataType.ShowStep);
+            Find<TreeView>(To<Source>(form), "tvSource").Nodes.Cast<TreeNode>().Single(n => n.Text == "docs").Checked = true;
+            Destination destination = To<Destination>(form);
+            destination.UseOriginalLocaiton = false;
+            destination.Path = string.Empty;
+            form.MoveNext();
+            Assert.Same(destination, form.CurrentStep);
+            destination.Path = target;
+            To<RestoreScheduleStep>(form).ScheduleObject = new ScheduleSettings { Enabled = true, RecurType = RecurType.Daily, Hour = 3 };
+            To<Finish>(form);
+            form.MoveNext();
+            Assert.Equal(DialogResult.OK, form.DialogResult);
+
+            RestorePlan plan = (RestorePlan)PlanManager.GetPlans().Single();
+            Assert.Equal("Documents back", plan.Name);
+            Assert.Equal(account.ID, plan.ConnectionID);
+            Assert.Equal(RestorePlanType.Files, plan.RestorePlanType);
+            Assert.Equal(HistoryPathHelper.GetLocalPathFromHistory("docs"), plan.Items.Single().Path);
+            Assert.Equal(target, plan.Destination);
+            Assert.False(plan.RestoreToOriginalLocation);
+            Assert.Equal(RecurType.Daily, plan.Schedule.RecurType);
+            Assert.Equal(3, plan.Schedule.Hour);
+        }
+
+        [Fact]
+        public void EditingARestorePlanOpensWithItsValuesAndSavesAChange()
+        {
+            var saved = new RestorePlan { Name = "Documents back", ConnectionID = account.ID, RestorePlanType = RestorePlanType.Files, Destination = target };
+            saved.Items.Add(PlanItemFactory.Create(HistoryPathHelper.GetLocalPathFromHistory("docs")));
+            PlanManager.SavePlan(saved);
+
+            var wizard = new Edit(new BackupContext(account, null, false), (BaseRestorePlan)PlanManager.GetPlans().Single());
+            WizardForm form = wizard.Form;
+            form.Show();
+            RestorePlanName name = To<RestorePlanName>(form);
+            Assert.Equal("Documents back", name.PlanName);
+            name.PlanName = "Documents to the archive";
+            Assert.True(Find<TreeView>(To<Source>(form), "tvSource").Nodes.Cast<TreeNode>().Single(n => n.Text == "docs").Checked);
+            Assert.Equal(target, To<Destination>(form).Path);
+            To<Finish>(form);
+            form.MoveNext();
+
+            RestorePlan edited = (RestorePlan)PlanManager.GetPlans().Single();
+            Assert.Equal(saved.ID, edited.ID);
+            Assert.Equal("Documents to the archive", edited.Name);
+            Assert.Equal(target, edited.Destination);
+            Assert.Equal(HistoryPathHelper.GetLocalPathFromHistory("docs"), edited.Items.Single().Path);
+        }
+
+        [Fact]
+        public void ThePagesShownFollowTheDataTypeAndRestoreType()
+        {
+            Store("$MSSQL$/SQL1/Sales/Sales_1.bak");
+            Store("$VM$/esx1/web/web.vmdk");
+            var wizard = new New(new BackupContext(account, null, false));
+            Assert.True(wizard.DataType.ShowStep);
+            // Shown: instance, database list, database options, database files options, host, machines, VM options, destination, source.
+            var expected = new[]
+            {
+                new { Type = RestorePlanType.Database, Shown = "111000001" },
+                new { Type = RestorePlanType.DatabaseFiles, Shown = "000100001" },
+                new { Type = RestorePlanType.VMware, Shown = "000011101" },
+                new { Type = RestorePlanType.Files, Shown = "000000011" },
+            };
+            foreach (var row in expected)
+            {
+                wizard.SetPlanType(row.Type);
+                Assert.Equal(row.Type, wizard.DataType.TypeOfData);
+                wizard.SetRestoreType(RestoreType.ToPointInTime);
+                wizard.SetRestoreType(RestoreType.Default);
+                Assert.Equal(row.Shown, string.Concat(wizard.Steps.Select(s => s.ShowStep ? "1" : "0")));
+            }
+            // With no system image stored, neither image kind is offered.
+            wizard.SetPlanType(RestorePlanType.SystemState);
+            Assert.Equal(RestorePlanType.Files, wizard.DataType.TypeOfData);
+        }
+    }
+}
