@@ -12,6 +12,7 @@ using TorbeRo.Backup.Console.Dialogs;
 using TorbeRo.Backup.Engine;
 using TorbeRo.Backup.Engine.Plan;
 using TorbeRo.Backup.Engine.Utils.Report;
+using TorbeRo.Wizard;
 using Xunit;
 
 namespace TorbeRo.Tests.Console
@@ -133,7 +134,7 @@ namespace TorbeRo.Tests.Console
         }
 
         [Fact]
-        public void TheFileMenuOpensTheStorageAccountAndOptionsDialogs()
+        public void TheMenuAndToolBarOpenTheAccountAndOptionsDialogsAndAWizardForEachKindOfPlan()
         {
             UseTempSettings();
             using (var form = new ConsoleForm())
@@ -143,14 +144,23 @@ namespace TorbeRo.Tests.Console
                 var timer = new Timer { Interval = 200 };
                 timer.Tick += (s, e) =>
                 {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Visible).ToList()) { opened.Add(f.GetType()); f.Close(); }
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Visible).ToList())
+                    {
+                        opened.Add(f.GetType());
+                        if (f is WizardForm) ((WizardForm)f).ShowExitMessage = false;
+                        f.Close();
+                    }
                 };
                 timer.Start();
                 var file = (ToolStripMenuItem)form.MainMenuStrip.Items[0];
                 foreach (string item in new[] { "&Storage accounts...", "&Options..." })
                     file.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == item).PerformClick();
+                form.Controls.OfType<ToolStrip>().Single(t => !(t is MenuStrip)).Items[0].PerformClick();
+                var kinds = ((ToolStripMenuItem)file.DropDownItems[0]).DropDownItems;
+                foreach (ToolStripItem kind in kinds) kind.PerformClick();
+                file.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "New &restore plan").PerformClick();
                 timer.Stop();
-                Assert.Equal(new[] { typeof(AccountDialog), typeof(Options) }, opened);
+                Assert.Equal(new[] { typeof(AccountDialog), typeof(Options) }.Concat(Enumerable.Repeat(typeof(WizardForm), 2 + kinds.Count)), opened);
             }
         }
 
