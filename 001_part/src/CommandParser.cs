@@ -143,7 +143,7 @@ public class CommandParser
             {
                 option.AddValue(args[++i]);
             }
-            else if (strict && !option.IsAllowEmptyParameter)
+            else if (strict && !option.IsAllowEmptyParameter && !option.Matches(ConsoleOutput.HelpLongName))
             {
                 ReportError(AppStrings.Messages.OptionValueRequiredFormat(), option.Name());
             }

@@ -195,6 +195,13 @@ namespace TorbeRo.Tests.Cli
         }
 
         [Fact]
+        public void HelpOfACommandIsShownWithoutAnError()
+        {
+            Assert.StartsWith("Usage: list", Run("list", "-help"));
+            Assert.Equal(0, exitCode);
+        }
+
+        [Fact]
         public void ResetAndStatusReportNoLicence()
         {
             Assert.Contains("This computer is not licensed.", Run("reset"));
