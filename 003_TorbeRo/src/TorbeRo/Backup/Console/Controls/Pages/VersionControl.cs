@@ -24,7 +24,7 @@ namespace TorbeRo.Backup.Console.Controls.Pages
         public readonly VirtualListPanel vmwareBackupControl = new VirtualListPanel(new FileBackupsNode());
         public readonly VirtualListPanel hyperVBackupControl = new VirtualListPanel(new FileBackupsNode());
         public readonly VirtualListPanel systemImageRightPanelControl = new VirtualListPanel(new BackupTypeNode());
-        private readonly SplitContainer split = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 300 };
+        private readonly SplitContainer split = new SplitContainer { Dock = DockStyle.Fill };
 
         public VersionControl()
         {
@@ -35,7 +35,12 @@ namespace TorbeRo.Backup.Console.Controls.Pages
             mnuRestore.Click += (s, e) => Restore(tree.SelectedNode as BackupNodeBase);
             split.Panel1.Controls.Add(tree);
             Controls.Add(split);
-            Controls.Add(new ToolStrip(mnuRestore, toolStripSeparator1, mnuRefresh));
+            // Added one by one: Mono's ToolStrip(items) constructor leaves them without an owner, never shown.
+            ToolStrip strip = new ToolStrip();
+            Controls.Add(strip);
+            strip.Items.AddRange(new[] { mnuRestore, toolStripSeparator1, mnuRefresh });
+            // The tree keeps 300 pixels once the page has its size; the panel takes the rest.
+            split.SizeChanged += (s, e) => { if (split.FixedPanel == FixedPanel.None && split.Width > 600) { split.SplitterDistance = 300; split.FixedPanel = FixedPanel.Panel1; } };
             Load += (s, e) => Refresh();
             ShowNode(null);
         }
