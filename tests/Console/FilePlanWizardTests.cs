@@ -61,6 +61,7 @@ namespace TorbeRo.Tests.Console
         [Fact]
         public void TheCreateWizardSavesThePlanChosenOnItsPages()
         {
+            File.WriteAllText(Path.Combine(source, "a.txt"), "one");
             var wizard = new Create(new Plan());
             WizardForm form = wizard.Form;
             form.Show();
@@ -103,6 +104,9 @@ namespace TorbeRo.Tests.Console
             Assert.Equal("echo pre", plan.Actions.Pre.FullCommandLine);
             Assert.True(plan.Notification.SendNotification);
             Assert.Equal("me@localhost", plan.Notification.Email);
+
+            Assert.Equal(TorbeRo.Backup.Engine.Status.ExecutionStatus.Success, SavedPlanRun.Backup(plan));
+            Assert.Single(Directory.GetFiles(account.Path, "*", SearchOption.AllDirectories));
         }
 
         [Fact]

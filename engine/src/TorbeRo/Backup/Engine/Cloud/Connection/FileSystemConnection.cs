@@ -5,7 +5,8 @@ namespace TorbeRo.Backup.Engine.Cloud.Connection
     /// </summary>
     public class FileSystemConnection : BaseConnection
     {
-        public string Path { get; set; }
+        /// <summary>The folder: the Bucket the storage is kept in.</summary>
+        public string Path { get { return Bucket; } set { Bucket = value; } }
 
         public override bool IsSupportSSL
         {

@@ -1,0 +1,26 @@
+using TorbeRo.Backup.Engine;
+using TorbeRo.Backup.Engine.Plan;
+using TorbeRo.Backup.Engine.Status;
+using TorbeRo.Tests.Runner;
+
+namespace TorbeRo.Tests.Console
+{
+    /// <summary>
+    /// Runs a plan a wizard saved, read back as Main reads it, through the engine Main builds for it: a backup plan
+    /// from behind the licence check as tests/Runner do, a restore plan through Run2 whole.
+    /// </summary>
+    internal static class SavedPlanRun
+    {
+        private static BasePlan Read(BasePlan saved)
+        {
+            TorbeRo.Stubs.StandInSettings.UseSettingsFolder(EngineSettings.DefaultSettingsFolder);
+            return LicenseLimits.ReadPlanByID(saved.ID.ToString());
+        }
+
+        public static ExecutionStatus Backup(BasePlan saved)
+        {
+            BasePlan plan = Read(saved);
+            return new FileBackupTests.BehindGate((Plan)plan).Run();
+        }
+    }
+}
