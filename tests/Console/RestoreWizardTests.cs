@@ -109,6 +109,9 @@ namespace TorbeRo.Tests.Console
             Assert.False(plan.RestoreToOriginalLocation);
             Assert.Equal(RecurType.Daily, plan.Schedule.RecurType);
             Assert.Equal(3, plan.Schedule.Hour);
+
+            Assert.True(SavedPlanRun.Restore(plan));
+            Assert.Equal("data", File.ReadAllText(Directory.GetFiles(target, "a.txt", SearchOption.AllDirectories).Single()));
         }
 
         [Fact]

@@ -22,5 +22,14 @@ namespace TorbeRo.Tests.Console
             BasePlan plan = Read(saved);
             return new FileBackupTests.BehindGate((Plan)plan).Run();
         }
+
+        public static bool Restore(BasePlan saved)
+        {
+            BasePlan plan = Read(saved);
+            using (PlanRunner task = plan is RestorePlan ? (PlanRunner)new RestoreTask((RestorePlan)plan) : new RestoreDatabase((IRestoreDatabasePlan)plan))
+            {
+                return task.Run2();
+            }
+        }
     }
 }
