@@ -115,6 +115,35 @@ namespace TorbeRo.Tests.Console
         }
 
         [Fact]
+        public void TheWizardSavesASqlDatabaseRestorePlanThatTheRunnerRestores()
+        {
+            TorbeRo.Stubs.StandInSettings.UseSettingsFolder(EngineSettings.DefaultSettingsFolder);
+            TorbeRo.Stubs.SqlServerHost.CreateInstance("SQL1", new Version(15, 0), "SQL Server", false, true);
+            string data = Path.Combine(TorbeRo.Stubs.SqlServerHost.CreateDatabase("SQL1", "Sales", false, "FULL"), "Sales.mdf");
+            File.WriteAllText(data, "sales");
+            var backup = new BackupDatabasePlan { Name = "Sales", ConnectionID = account.ID, InstanceName = "SQL1", WindowsAuthentication = true, DatabaseSelectionType = DatabaseSelectionType.Specific, Databases = { "Sales" } };
+            PlanStore.Save(backup);
+            Assert.Equal(TorbeRo.Backup.Engine.Status.ExecutionStatus.Success, new TorbeRo.Tests.Runner.DatabaseJobsTests.Sql(backup, BackupType.Full).Run().Mode);
+            File.WriteAllText(data, "lost");
+
+            var wizard = new New(new BackupContext(account, null, false));
+            WizardForm form = wizard.Form;
+            form.Show();
+            To<RestorePlanName>(form).PlanName = "Sales back";
+            To<DataTypeStep>(form).TypeOfData = RestorePlanType.Database;
+            Find<TreeView>(To<Source>(form), "tvSource").Nodes.Cast<TreeNode>().Single(n => n.Text == "SQL1").Nodes[0].Checked = true;
+            To<DatabasesToRestore>(form).Overwrite = true;
+            To<Finish>(form);
+            form.MoveNext();
+
+            var plan = PlanManager.GetPlans().OfType<RestoreDatabasePlan>().Single();
+            Assert.Equal("Sales", plan.Databases.Single().DatabaseName);
+            Assert.True(plan.Overwrite);
+            Assert.True(SavedPlanRun.Restore(plan));
+            Assert.Equal("sales", File.ReadAllText(data));
+        }
+
+        [Fact]
         public void EditingARestorePlanOpensWithItsValuesAndSavesAChange()
         {
             var saved = new RestorePlan { Name = "Documents back", ConnectionID = account.ID, RestorePlanType = RestorePlanType.Files, Destination = target };
