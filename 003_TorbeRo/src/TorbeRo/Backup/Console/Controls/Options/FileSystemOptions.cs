@@ -17,7 +17,7 @@ namespace TorbeRo.Backup.Console.Controls.Options
 
         public FileSystemOptions()
         {
-            lblPath.Text = Resources.strLabelPath;
+            lblPath.Text = "Path:";
             lblPath.Location = new Point(60, 156);
             lblPath.Size = new Size(120, 17);
             txtPath.Location = new Point(190, 153);
