@@ -138,6 +138,13 @@ namespace TorbeRo.Tests.Console
             return (T)form.CurrentStep;
         }
 
+        /// <summary>The saved plan runs through the runner's engine for it and stores its data in the account.</summary>
+        private void RunsAndStores(BasePlan plan)
+        {
+            Assert.Equal(TorbeRo.Backup.Engine.Status.ExecutionStatus.Success, SavedPlanRun.Backup(plan));
+            Assert.NotEmpty(Directory.GetFiles(account.Path, "*", SearchOption.AllDirectories));
+        }
+
         private static void Finish(WizardForm form)
         {
             To<Finish>(form);
@@ -175,6 +182,7 @@ namespace TorbeRo.Tests.Console
             Assert.True(plan.IsSimpleSchedule);
             Assert.Equal(RecurType.Weekly, plan.Schedule.RecurType);
             Assert.Equal(23, plan.ScheduleDiff.Hour);
+            RunsAndStores(plan);
 
             var edit = new Sql(plan);
             form = edit.Form;
@@ -216,7 +224,10 @@ namespace TorbeRo.Tests.Console
         {
             ExchangeServerHost.SetVersion("15.1");
             ExchangeServerHost.AddDatabase("Mailbox01", false, null, false, "D:\\db\\Mailbox01.edb", "D:\\logs\\Mailbox01");
-            ExchangeServerHost.AddDatabase("Public01", true, null, false, "D:\\db\\Public01.edb", "D:\\logs\\Public01");
+            string logs = Directory.CreateDirectory(Path.Combine(EngineSettings.DefaultSettingsFolder, "exch", "logs")).FullName;
+            File.WriteAllText(Path.Combine(logs, "E00.log"), "log");
+            File.WriteAllText(Path.Combine(logs, "..", "Public01.edb"), "data");
+            ExchangeServerHost.AddDatabase("Public01", true, null, false, Path.Combine(logs, "..", "Public01.edb"), logs);
             var wizard = new NewExchange(new BackupExchangePlan());
             WizardForm form = wizard.Form;
             form.Show();
@@ -233,7 +244,8 @@ namespace TorbeRo.Tests.Console
             var db = plan.Databases.Single();
             Assert.Equal("Public01", db.Name);
             Assert.Equal(TorbeRo.Backup.Engine.Plan.Exchange.DatabaseTypes.PublicFolder, db.Type);
-            Assert.Equal("D:\\logs\\Public01", db.LogFolderPath);
+            Assert.Equal(logs, db.LogFolderPath);
+            RunsAndStores(plan);
 
             form = new Exchange(plan).Form;
             form.Show();
@@ -267,6 +279,7 @@ namespace TorbeRo.Tests.Console
             var plan = (BackupSystemImagePlan)PlanManager.GetPlans().Single();
             Assert.Equal("Image", plan.Name);
             Assert.Equal(new[] { "D:" }, plan.BackupSubjects);
+            RunsAndStores(plan);
 
             form = new Image(plan).Form;
             form.Show();
@@ -299,6 +312,7 @@ namespace TorbeRo.Tests.Console
             Assert.Equal("Machines", plan.Name);
             Assert.Equal(TorbeRo.Backup.Engine.Plan.VM.VMBackupTypes.Selected, plan.VMBackupType);
             Assert.Equal(new[] { "db" }, plan.VirtualMachines);
+            RunsAndStores(plan);
 
             form = new HyperV(plan).Form;
             form.Show();
@@ -332,6 +346,7 @@ namespace TorbeRo.Tests.Console
             Assert.Equal(cloud.ID, plan.SourceConnectionID);
             Assert.Equal(account.ID, plan.ConnectionID);
             Assert.Single(plan.Items);
+            RunsAndStores(plan);
 
             form = new Copy(plan).Form;
             form.Show();
@@ -385,6 +400,7 @@ namespace TorbeRo.Tests.Console
             var plan = (Cloud2GarneVioPlan)PlanManager.GetPlans().Single();
             Assert.Equal(cloud.ID, plan.SourceConnectionID);
             Assert.Equal(account.ID, plan.ConnectionID);
+            RunsAndStores(plan);
         }
     }
 }

@@ -1,5 +1,6 @@
 using TorbeRo.Backup.Engine;
 using TorbeRo.Backup.Engine.Plan;
+using TorbeRo.Backup.Engine.Plan.VM;
 using TorbeRo.Backup.Engine.Status;
 using TorbeRo.Tests.Runner;
 
@@ -20,6 +21,19 @@ namespace TorbeRo.Tests.Console
         public static ExecutionStatus Backup(BasePlan saved)
         {
             BasePlan plan = Read(saved);
+            TorbeRo.Backup.Engine.Status.Error.BaseError error;
+            if (plan is BaseGarneVioPlan)
+                return new CopyPlanTests.BehindGate((BaseGarneVioPlan)plan).Run();
+            if (plan is BackupVirtualMachinesHyperVPlan)
+                return new VmAndImageTests.HyperV((BackupVirtualMachinesHyperVPlan)plan).RunBehindGate(out error);
+            if (plan is BackupDatabasePlan)
+                return new DatabaseJobsTests.Sql((BackupDatabasePlan)plan, BackupType.Full).Run().Mode;
+            if (plan is BackupPostgreSQLPlan)
+                return new DatabaseJobsTests.Postgre((BackupPostgreSQLPlan)plan).Run().Mode;
+            if (plan is TorbeRo.Backup.Engine.Plan.Exchange.BackupExchangePlan)
+                return new DatabaseJobsTests.Exchange((TorbeRo.Backup.Engine.Plan.Exchange.BackupExchangePlan)plan).Run().Mode;
+            if (plan is BackupSystemImagePlan)
+                return new VmAndImageTests.Image((BackupSystemImagePlan)plan).RunBehindGate(out error);
             return new FileBackupTests.BehindGate((Plan)plan).Run();
         }
 

@@ -49,13 +49,13 @@ namespace TorbeRo.Tests.Runner
             public ExecutionStatus RunBehindGate(out BaseError error) { Initialize(); Execute(); statusTimer.Dispose(); return ComputeExecutionStatus(false, out error); }
         }
 
-        private class HyperV : BackupVirtualMachinesHyperV
+        internal class HyperV : BackupVirtualMachinesHyperV
         {
             public HyperV(BackupVirtualMachinesHyperVPlan plan) : base(plan) { }
             public ExecutionStatus RunBehindGate(out BaseError error) { Initialize(); Execute(); statusTimer.Dispose(); return ComputeExecutionStatus(false, out error); }
         }
 
-        private class Image : BackupSystemImage
+        internal class Image : BackupSystemImage
         {
             public Image(BackupSystemImagePlan plan) : base(plan) { }
             public ExecutionStatus RunBehindGate(out BaseError error) { Initialize(); Execute(); statusTimer.Dispose(); return ComputeExecutionStatus(false, out error); }
