@@ -144,6 +144,40 @@ namespace TorbeRo.Tests.Console
         }
 
         [Fact]
+        public void TheWizardSavesAVMwareRestorePlanThatTheRunnerRestores()
+        {
+            TorbeRo.Stubs.StandInSettings.UseSettingsFolder(EngineSettings.DefaultSettingsFolder);
+            TorbeRo.Stubs.VmHost.CreateServer("esx1", TorbeRo.Stubs.VmHost.ESXi, "6.7", "root", "pw");
+            TorbeRo.Stubs.VmHost.AddHost("esx1", "esx1", 2);
+            string disk = Path.Combine(TorbeRo.Stubs.VmHost.AddMachine("esx1", "esx1", "db", TorbeRo.Backup.VM.VMPowerStates.poweredOff), "db.vmdk");
+            File.WriteAllText(disk, "db disk");
+            var backup = new TorbeRo.Backup.Engine.Plan.VM.BackupVirtualMachinesESXiPlan { Name = "VMs", ConnectionID = account.ID, ConnectionHost = "esx1", Login = "root", Password = "pw", VMBackupType = TorbeRo.Backup.Engine.Plan.VM.VMBackupTypes.AllVms };
+            PlanStore.Save(backup);
+            TorbeRo.Backup.Engine.Status.Error.BaseError error;
+            Assert.Equal(TorbeRo.Backup.Engine.Status.ExecutionStatus.Success, new TorbeRo.Tests.Runner.VmAndImageTests.Esxi(backup).RunBehindGate(out error));
+            File.WriteAllText(disk, "lost");
+
+            var wizard = new New(new BackupContext(account, null, false));
+            WizardForm form = wizard.Form;
+            form.Show();
+            To<RestorePlanName>(form).PlanName = "VM back";
+            To<DataTypeStep>(form).TypeOfData = RestorePlanType.VMware;
+            var host = To<TorbeRo.Backup.Console.Wizard.VMWareBackup.SelectHost>(form);
+            host.Server = "esx1";
+            host.Login = "root";
+            host.Password = "pw";
+            Find<TreeView>(To<Source>(form), "tvSource").Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "db").Checked = true;
+            To<VirtualMachinesToRestore>(form).Overwrite = true;
+            To<Finish>(form);
+            form.MoveNext();
+
+            var plan = PlanManager.GetPlans().OfType<TorbeRo.Backup.Engine.Plan.VM.RestoreVirtualMachinesESXiPlan>().Single();
+            Assert.Equal("db", plan.VirtualMachines.Single().VMName);
+            Assert.True(SavedPlanRun.Restore(plan));
+            Assert.Equal("db disk", File.ReadAllText(disk));
+        }
+
+        [Fact]
         public void EditingARestorePlanOpensWithItsValuesAndSavesAChange()
         {
             var saved = new RestorePlan { Name = "Documents back", ConnectionID = account.ID, RestorePlanType = RestorePlanType.Files, Destination = target };

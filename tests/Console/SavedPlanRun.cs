@@ -40,7 +40,8 @@ namespace TorbeRo.Tests.Console
         public static bool Restore(BasePlan saved)
         {
             BasePlan plan = Read(saved);
-            using (PlanRunner task = plan is RestorePlan ? (PlanRunner)new RestoreTask((RestorePlan)plan) : new RestoreDatabase((IRestoreDatabasePlan)plan))
+            using (PlanRunner task = plan is RestorePlan ? new RestoreTask((RestorePlan)plan) : plan is RestoreVirtualMachinesESXiPlan
+                ? (PlanRunner)new RestoreVirtualMachinesESXi((RestoreVirtualMachinesESXiPlan)plan) : new RestoreDatabase((IRestoreDatabasePlan)plan))
             {
                 return task.Run2();
             }

@@ -43,7 +43,7 @@ namespace TorbeRo.Tests.Runner
             TempFolder.Delete(folder);
         }
 
-        private class Esxi : BackupVirtualMachinesESXi
+        internal class Esxi : BackupVirtualMachinesESXi
         {
             public Esxi(BackupVirtualMachinesESXiPlan plan) : base(plan) { }
             public ExecutionStatus RunBehindGate(out BaseError error) { Initialize(); Execute(); statusTimer.Dispose(); return ComputeExecutionStatus(false, out error); }
