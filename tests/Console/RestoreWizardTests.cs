@@ -178,6 +178,37 @@ namespace TorbeRo.Tests.Console
         }
 
         [Fact]
+        public void TheWizardSavesASystemImageRestorePlanThatTheRunnerRestoresToAFolder()
+        {
+            TorbeRo.Stubs.StandInSettings.UseSettingsFolder(EngineSettings.DefaultSettingsFolder);
+            TorbeRo.Stubs.WindowsServerBackupHost.InstallFeature();
+            string windows = Directory.CreateDirectory(Path.Combine(TorbeRo.Stubs.WindowsServerBackupHost.AddVolume("C:", "System", true, true), "Windows")).FullName;
+            File.WriteAllText(Path.Combine(windows, "kernel.sys"), "kernel");
+            var backup = new BackupSystemImagePlan { Name = "Image", ConnectionID = account.ID };
+            backup.BackupSubjects.Add("C:");
+            PlanStore.Save(backup);
+            TorbeRo.Backup.Engine.Status.Error.BaseError error;
+            Assert.Equal(TorbeRo.Backup.Engine.Status.ExecutionStatus.Success, new TorbeRo.Tests.Runner.VmAndImageTests.Image(backup).RunBehindGate(out error));
+
+            var wizard = new New(new BackupContext(account, null, false));
+            WizardForm form = wizard.Form;
+            form.Show();
+            To<RestorePlanName>(form).PlanName = "System image";
+            To<DataTypeStep>(form).TypeOfData = RestorePlanType.BareMetal;
+            Find<TreeView>(To<Source>(form), "tvSource").Nodes[0].Checked = true;
+            Destination destination = To<Destination>(form);
+            destination.UseOriginalLocaiton = false;
+            destination.Path = target;
+            To<Finish>(form);
+            form.MoveNext();
+
+            var plan = PlanManager.GetPlans().OfType<RestorePlan>().Single();
+            Assert.Equal(RestorePlanType.BareMetal, plan.RestorePlanType);
+            Assert.True(SavedPlanRun.Restore(plan));
+            Assert.Equal("kernel", File.ReadAllText(Directory.GetFiles(target, "kernel.sys", SearchOption.AllDirectories).Single()));
+        }
+
+        [Fact]
         public void EditingARestorePlanOpensWithItsValuesAndSavesAChange()
         {
             var saved = new RestorePlan { Name = "Documents back", ConnectionID = account.ID, RestorePlanType = RestorePlanType.Files, Destination = target };
