@@ -210,6 +210,11 @@ namespace TorbeRo.Tests.Console
             Assert.Equal("Postgres", plan.Name);
             Assert.Equal(account.ID, plan.ConnectionID);
             Assert.Equal(2, plan.Schedule.Hour);
+            string data = Path.Combine(account.Path, "..", "pgdata");
+            Directory.CreateDirectory(data);
+            File.WriteAllText(Path.Combine(data, "PG_VERSION"), "15");
+            Environment.SetEnvironmentVariable("PGDATA", data);
+            try { RunsAndStores(plan); } finally { Environment.SetEnvironmentVariable("PGDATA", null); }
 
             form = new Pg(plan).Form;
             form.Show();
