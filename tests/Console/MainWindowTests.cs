@@ -134,6 +134,51 @@ namespace TorbeRo.Tests.Console
         }
 
         [Fact]
+        public void ARestoreCardRunsStopsOpensItsWizardAndDeletesWhenConfirmed()
+        {
+            UseTempSettings();
+            PlanManager.SavePlan(new RestorePlan { ID = PlanB, Name = "Restore documents" });
+            using (var form = new ConsoleForm())
+            {
+                form.Show();
+                form.MainControl.SelectTab(MainControlTab.RestorePlans);
+                Pump();
+                var page = form.MainControl.restorePlansPage;
+                PlanControl card = Cards(page).Single();
+                MethodInfo click = typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance);
+                Action<string> follow = text =>
+                {
+                    var link = All(card).OfType<LinkLabel>().First(l => l.Text == text);
+                    click.Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+                    Pump();
+                };
+                follow(TorbeRo.Backup.Console.Properties.Resources.linkTextRun);
+                Assert.True(File.Exists(TorbeRo.Backup.Engine.Status.PlanStatus.GetFileName(PlanB)));
+                ErrorReporter.Restore().Plans.Single().StopPlan(); // the card shows Stop once the runner reports it running
+                Assert.Contains("True", File.ReadAllLines(Path.Combine(EngineSettings.DefaultSettingsFolder, "Flags", PlanB + ".flag"))[4]);
+
+                var opened = new System.Collections.Generic.List<Form>();
+                var timer = new Timer { Interval = 200 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Visible).ToList())
+                    {
+                        opened.Add(f);
+                        if (f is WizardForm) { ((WizardForm)f).ShowExitMessage = false; f.Dispose(); }
+                        else All(f).OfType<Button>().First(b => b.Text.Replace("&", "") == "Yes").PerformClick(); // the Yes/No box
+                    }
+                };
+                timer.Start();
+                follow("Edit");
+                Assert.IsType<WizardForm>(opened.Single());
+                follow("Delete");
+                timer.Stop();
+                Assert.Empty(Cards(page));
+                Assert.Empty(PlanManager.GetPlans());
+            }
+        }
+
+        [Fact]
         public void TheMenuAndToolBarOpenTheAccountAndOptionsDialogsAndAWizardForEachKindOfPlan()
         {
             UseTempSettings();
