@@ -34,11 +34,5 @@ namespace TorbeRo.Backup.Console.Dialogs.Import
             connection.Password = GetValue(doc, Read(node, "Password"));
             return connection;
         }
-
-        private static string Read(XmlNode node, string name)
-        {
-            XmlNode value = node.SelectSingleNode(name);
-            return value == null ? null : value.InnerText;
-        }
     }
 }

@@ -27,12 +27,9 @@ namespace TorbeRo.Backup.Console.Dialogs.Import
         protected override BaseConnection CreateConnection(XmlDocument doc, XmlNode node, string ivString)
         {
             S3Connection connection = new S3Connection();
-            XmlNode value = node.SelectSingleNode("DisplayName");
-            connection.DisplayName = value == null ? null : value.InnerText;
-            value = node.SelectSingleNode(AppStrings.NODE_ACCESS_KEY);
-            connection.Key = value == null ? null : value.InnerText;
-            value = node.SelectSingleNode(AppStrings.NODE_GOOGLE_SECRET);
-            connection.SecretKey = value == null ? null : GetValue(doc, value.InnerText);
+            connection.DisplayName = Read(node, "DisplayName");
+            connection.Key = Read(node, AppStrings.NODE_ACCESS_KEY);
+            connection.SecretKey = GetValue(doc, Read(node, AppStrings.NODE_GOOGLE_SECRET));
             return connection;
         }
     }

@@ -46,6 +46,15 @@ namespace TorbeRo.Backup.Console.Dialogs.Import
         }
 
         /// <summary>
+        /// The text of the element's child of that name, or null without one.
+        /// </summary>
+        protected static string Read(XmlNode node, string name)
+        {
+            XmlNode value = node.SelectSingleNode(name);
+            return value == null ? null : value.InnerText;
+        }
+
+        /// <summary>
         /// The values are kept as the settings file stores them.
         /// </summary>
         protected string GetValue(XmlDocument doc, string text)
