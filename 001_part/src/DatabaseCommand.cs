@@ -27,6 +27,7 @@ public class DatabaseCommand : ConsoleOutput
         parameters.Description = Resources.DatabaseCommandsHelp;
 
         CommandOption pShrink = new CommandOption(Resources.CommandName_Shrink, Resources.ShrinkParameterDescription);
+        pShrink.IsValueRequired = false;
 
         parameters.Add(pShrink);
         parameters.Add(GetAddConnectionParameters());

@@ -23,6 +23,7 @@ public class PlanCommand : ConsoleOutput
 		parser.AddOption(runOption);
 		CommandOption listOption = new CommandOption(AppStrings.Messages.ListOption(), AppStrings.Messages.ListOptionDescription());
 		listOption.Aliases().Add(AppStrings.Messages.ListAlias());
+		listOption.IsValueRequired = false;
 		parser.AddOption(listOption);
 		parser.AddOption(ConsoleOutput.CreateQuietOption());
 		CommandOption helpOption = new CommandOption(AppStrings.Messages.HelpOption(), AppStrings.Messages.PlanHelpDescription());

@@ -76,6 +76,7 @@ namespace TorbeRo.Tests.Cli
             string output = Run("database", "-shrink");
             Assert.Equal(0, exitCode);
             Assert.Contains("history database is shrunk", output);
+            Assert.DoesNotContain("needs a value", output);
         }
 
         [Fact]

@@ -93,6 +93,7 @@ namespace TorbeRo.Tests.Cli
             Assert.Contains("1. Docs", output);
             Assert.Contains(plan.ID.ToString(), output);
             Assert.Contains("never run", output);
+            Assert.DoesNotContain("needs a value", output);
         }
 
         [Fact]

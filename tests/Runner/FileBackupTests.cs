@@ -89,6 +89,10 @@ namespace TorbeRo.Tests.Runner
 			EngineSettings.Instance.NotificationSettings.Server = "127.0.0.1";
 			EngineSettings.Instance.NotificationSettings.Port = ((IPEndPoint)listener.LocalEndpoint).Port;
 			EngineSettings.Instance.NotificationSettings.Email = "me@localhost";
+			EngineSettings.Instance.NotificationSettings.EmailFrom = "backup@localhost";
+			EngineSettings.Instance.NotificationSettings.SMTPRequiresAuthentication = true;
+			EngineSettings.Instance.NotificationSettings.SMTPUser = "mailer";
+			EngineSettings.Instance.NotificationSettings.SMTPPassword = "secret";
 			Plan plan = new Plan { ConnectionID = Store.ID };
 			plan.Items.Add(new PlanItem { Path = Path.GetDirectoryName(Write("src/a.txt", "one")) });
 			plan.Notification.SendNotification = true;
@@ -103,6 +107,8 @@ namespace TorbeRo.Tests.Runner
 				listener.Stop();
 			}
 			string text = await mail;
+			Assert.Contains("MAIL FROM:<backup@localhost>", text);
+			Assert.Contains(System.Convert.ToBase64String(Encoding.ASCII.GetBytes("mailer")), text);
 			Assert.Contains("Plan: Plan", text);
 			string report = Regex.Match(text, @"file://\S+").Value;
 			using (StreamReader reader = new StreamReader(new GZipStream(File.OpenRead(new System.Uri(report).LocalPath), CompressionMode.Decompress)))
@@ -112,7 +118,7 @@ namespace TorbeRo.Tests.Runner
 		}
 
 		/// <summary>
-		/// One SMTP session on the listener; returns the mail's text.
+		/// One SMTP session on the listener, which offers a login; returns the commands and the mail's text.
 		/// </summary>
 		private static string Receive(TcpListener listener)
 		{
@@ -125,6 +131,22 @@ namespace TorbeRo.Tests.Runner
 				writer.WriteLine("220 localhost");
 				for (string line = reader.ReadLine(); line != null && !line.StartsWith("QUIT"); line = reader.ReadLine())
 				{
+					data.AppendLine(line);
+					if (line.StartsWith("EHLO"))
+					{
+						writer.WriteLine("250-localhost");
+						writer.WriteLine("250 AUTH LOGIN");
+						continue;
+					}
+					if (line == "AUTH LOGIN")
+					{
+						writer.WriteLine("334 VXNlcm5hbWU6");
+						data.AppendLine(reader.ReadLine());
+						writer.WriteLine("334 UGFzc3dvcmQ6");
+						reader.ReadLine();
+						writer.WriteLine("235 ok");
+						continue;
+					}
 					if (line == "DATA")
 					{
 						writer.WriteLine("354 go on");

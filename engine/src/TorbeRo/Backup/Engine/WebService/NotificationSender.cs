@@ -6,7 +6,8 @@ namespace TorbeRo.Backup.Engine.WebService
 {
     /// <summary>
     /// The mail of a run through the user's own mail server (the notification settings' Server,
-    /// "host[:port]" or host and Port, to their Email). The setters fill it; the statistics call sends it.
+    /// "host[:port]" or host and Port, to their Email, from EmailFrom where one is set, with SSL and the
+    /// SMTP login where asked). The setters fill it; the statistics call sends it.
     /// </summary>
     public class NotificationSender
     {
@@ -92,8 +93,13 @@ namespace TorbeRo.Backup.Engine.WebService
             TorbeRo.Backup.Engine.Utils.NotificationSettings settings = EngineSettings.Instance.NotificationSettings;
             string[] server = (settings.Server ?? string.Empty).Split(':');
             using (SmtpClient client = new SmtpClient(server[0], server.Length > 1 ? int.Parse(server[1]) : settings.Port))
-            using (MailMessage message = new MailMessage(settings.Email, settings.Email))
+            using (MailMessage message = new MailMessage(string.IsNullOrEmpty(settings.EmailFrom) ? settings.Email : settings.EmailFrom, settings.Email))
             {
+                client.EnableSsl = settings.UseSSL;
+                if (settings.SMTPRequiresAuthentication)
+                {
+                    client.Credentials = new System.Net.NetworkCredential(settings.SMTPUser, settings.SMTPPassword);
+                }
                 message.Subject = string.IsNullOrEmpty(subject) ? string.Format("{0}: {1}", planName, success ? "Success" : "Failed") : subject;
                 message.Body = body.ToString();
                 client.Send(message);
