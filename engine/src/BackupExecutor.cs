@@ -75,7 +75,7 @@ public class BackupExecutor : ExecutorBase
             {
                 foreach (string folder in Directory.GetDirectories(path).OrderBy(f => f, StringComparer.Ordinal))
                 {
-                    if (!excluded.Contains(folder))
+                    if (!excluded.Contains(folder) && (plan == null || !plan.IsSkippedFolder(Path.GetFileName(folder))))
                     {
                         AddDirectory(root, folder, HistoryPathHelper.GetHistoryPathFromLocal(folder, null, null), true, excluded, plan);
                     }

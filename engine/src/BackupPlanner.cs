@@ -1,17 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using TorbeRo.Backup.Engine.PlanHistory;
 
 /// <summary>
-/// The watch of a continuous backup over its plan's items: each look compares the files with the
-/// last look (modification time and size) and tells what changed and what is gone.
+/// The watch of a continuous backup over its plan's items (less the folders the plan skips): each look
+/// compares the files with the last look (modification time and size) and tells what changed and what is gone.
 /// </summary>
 public class BackupPlanner
 {
     private readonly TorbeRo.Backup.Engine.Plan.Plan plan;
     private Dictionary<string, KeyValuePair<string, string>> known = new Dictionary<string, KeyValuePair<string, string>>();
-    private bool deletions;
+    private bool pending;
 
     public BackupPlanner(TorbeRo.Backup.Engine.Plan.Plan plan)
     {
@@ -45,17 +46,17 @@ public class BackupPlanner
                 batch.Deleted.Add(new FileEntry(file.Key, file.Value.Key, HistoryPathHelper.GetHistoryPathFromLocal(file.Key, null, null)));
             }
         }
-        deletions = batch.Deleted.Count > 0;
+        pending = batch.Deleted.Count > 0 || batch.Changed.Count > 0;
         known = now;
         return batch;
     }
 
     /// <summary>
-    /// Whether the last look found deletions, which retention has to see.
+    /// Whether the last look found deletions or changes (new versions), which retention has to see.
     /// </summary>
     public bool HasPendingUploads()
     {
-        return deletions;
+        return pending;
     }
 
     private Dictionary<string, KeyValuePair<string, string>> Look()
@@ -67,6 +68,11 @@ public class BackupPlanner
             IEnumerable<string> found = Directory.Exists(root) ? Directory.GetFiles(root, "*", SearchOption.AllDirectories) : (System.IO.File.Exists(root) ? new[] { root } : new string[0]);
             foreach (string file in found)
             {
+                string[] folders = file.Substring(root.Length).Split(new[] { Path.DirectorySeparatorChar }, StringSplitOptions.RemoveEmptyEntries);
+                if (folders.Take(folders.Length - 1).Any(plan.IsSkippedFolder))
+                {
+                    continue;
+                }
                 FileInfo info = new FileInfo(file);
                 files[file] = new KeyValuePair<string, string>(root, info.LastWriteTimeUtc.Ticks + ":" + info.Length);
             }

@@ -80,6 +80,45 @@ namespace TorbeRo.Tests.Runner
 		}
 
 		[Fact]
+		public void RetentionKeepsThePlansNumberOfVersions()
+		{
+			string a = Write("src/a.txt", "one");
+			Plan plan = new Plan { ConnectionID = Store.ID, RetentionUseDefaultSettings = false, RetentionNumberOfVersions = 1 };
+			plan.Items.Add(new PlanItem { Path = Path.GetDirectoryName(a) });
+			Assert.Equal(ExecutionStatus.Success, new BehindGate(Save(plan)).Run());
+			File.WriteAllText(a, "one, changed");
+			Assert.Equal(ExecutionStatus.Success, new BehindGate(plan).Run());
+			File.WriteAllText(a, "one, changed again");
+			Assert.Equal(ExecutionStatus.Success, new BehindGate(plan).Run());
+			Assert.Equal("one, changed again", File.ReadAllText(Directory.GetFiles(Store.Bucket, "*", SearchOption.AllDirectories).Single()));
+		}
+
+		[Fact]
+		public void APlanOnTheDefaultsLosesVersionsOlderThanTheDefaultAgeTheLastOneToo()
+		{
+			EngineSettings.Instance.DefaultRetentionTime = System.TimeSpan.FromDays(7);
+			EngineSettings.Instance.DefaultRetentionDeleteLastVersion = true;
+			EngineSettings.Save();
+			File.SetLastWriteTimeUtc(Write("src/old.txt", "old"), System.DateTime.UtcNow.AddDays(-30));
+			string recent = Write("src/recent.txt", "recent");
+			Plan plan = new Plan { ConnectionID = Store.ID };
+			plan.Items.Add(new PlanItem { Path = Path.GetDirectoryName(recent) });
+			Assert.Equal(ExecutionStatus.Success, new BehindGate(Save(plan)).Run());
+			Assert.Equal("recent", File.ReadAllText(Directory.GetFiles(Store.Bucket, "*", SearchOption.AllDirectories).Single()));
+		}
+
+		[Fact]
+		public void TheFoldersThePlanSkipsAreNotBackedUp()
+		{
+			string photo = Write("photos/a.jpg", "photo");
+			Write("photos/temp/skip.tmp", "temporary");
+			Plan plan = new Plan { ConnectionID = Store.ID, ExcludeFodlerList = { "temp" } };
+			plan.Items.Add(new PlanItem { Path = Path.GetDirectoryName(photo) });
+			Assert.Equal(ExecutionStatus.Success, new BehindGate(Save(plan)).Run());
+			Assert.Equal("photo", File.ReadAllText(Directory.GetFiles(Store.Bucket, "*", SearchOption.AllDirectories).Single()));
+		}
+
+		[Fact]
 		public async Task NotificationMailWithTheReportLinkReachesTheMailServer()
 		{
 			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);

@@ -189,7 +189,20 @@ namespace TorbeRo.Backup.Engine
         public bool DefaultRetentionDeleteLastVersion { get; set; }
         /// <summary>The Exchange databases are typed in by hand instead of listed from the server.</summary>
         public bool ExchangeManualMode { get; set; }
+        [XmlIgnore]
         public TimeSpan DefaultRetentionTime { get; set; } = TimeSpan.MaxValue;
+
+        [XmlElement("DefaultRetentionTime")]
+        public long DefaultRetentionTimeTicks
+        {
+            get { return DefaultRetentionTime.Ticks; }
+            set { DefaultRetentionTime = new TimeSpan(value); }
+        }
+
+        /// <summary>
+        /// The versions of a file a plan that uses the default retention keeps; int.MaxValue keeps all.
+        /// </summary>
+        public int DefaultRetentionNumberOfVersions { get; set; } = int.MaxValue;
         public string LogRequestCountersOnExit { get; set; }
         public int UploadQueueMaximumItemsIn { get; set; } = 1000;
         public int UploadQueueItemsOnContinue { get; set; } = 500;

@@ -10,8 +10,8 @@ namespace TorbeRo.Backup.Engine
 {
     /// <summary>
     /// The transfer of a copy plan: the latest version of every file the source account holds under
-    /// the plan's items (all of them when there are none) that the plan's account lacks or holds
-    /// older is queued for copying into it.
+    /// the plan's items (all of them when there are none; none in a folder the plan skips) that the
+    /// plan's account lacks or holds older is queued for copying into it.
     /// </summary>
     public class RestoreWorker : ExecutorBase
     {
@@ -32,7 +32,8 @@ namespace TorbeRo.Backup.Engine
             foreach (TorbeRo.Backup.Engine.PlanHistory.File file in sourceScanner.B().GetFiles())
             {
                 FileVersion last = file.LastVersion;
-                if (IsStopped || last == null || file.DeletedUtc != null || (roots.Length > 0 && !roots.Any(r => IsUnder(file.Path, r))) || excluded.Any(r => IsUnder(file.Path, r)))
+                if (IsStopped || last == null || file.DeletedUtc != null || (roots.Length > 0 && !roots.Any(r => IsUnder(file.Path, r))) || excluded.Any(r => IsUnder(file.Path, r))
+                    || IsInSkippedFolder(file.Path, roots.FirstOrDefault(r => IsUnder(file.Path, r)) ?? string.Empty))
                 {
                     continue;
                 }
@@ -50,6 +51,15 @@ namespace TorbeRo.Backup.Engine
                 Queue(entry);
             }
             Count(s => s.SearchFinished = true);
+        }
+
+        /// <summary>
+        /// Whether a folder of the path below the root is one the plan skips.
+        /// </summary>
+        private bool IsInSkippedFolder(string path, string root)
+        {
+            string[] folders = path.Substring(root.Length).Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+            return folders.Take(folders.Length - 1).Any(((BaseGarneVioPlan)Settings).IsSkippedFolder);
         }
 
         private static bool IsUnder(string path, string root)

@@ -52,6 +52,14 @@ namespace TorbeRo.Backup.Engine.Plan
 
         // The plan wizards' members.
         public System.Collections.Generic.List<string> ExcludeFodlerList { get; set; } = new System.Collections.Generic.List<string>();
+
+        /// <summary>
+        /// Whether ExcludeFodlerList names a folder of that name (the case aside): such folders are not backed up.
+        /// </summary>
+        public bool IsSkippedFolder(string name)
+        {
+            return ExcludeFodlerList != null && ExcludeFodlerList.Exists(f => string.Equals(f.Trim(), name, StringComparison.OrdinalIgnoreCase));
+        }
         public bool BackupEmptyFolders { get; set; }
         /// <summary>
         /// Only files modified in the last so many days are backed up; 0 for no limit.

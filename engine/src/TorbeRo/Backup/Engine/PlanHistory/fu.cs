@@ -9,7 +9,9 @@ namespace TorbeRo.Backup.Engine.PlanHistory
     /// <summary>
     /// The retention of a file backup plan: a file found deleted at its source (under the plan's
     /// items) is marked deleted; when the plan deletes such files, its versions go once the plan's
-    /// delay (days) has passed, and until then it is kept as a delayed item.
+    /// delay (days) has passed, and until then it is kept as a delayed item. The versions of the other
+    /// files go by BackupRetention: the number of versions and their age that the plan keeps, or the
+    /// engine's defaults when the plan uses them.
     /// </summary>
     public class fu : DeleteTaskBase
     {
@@ -26,6 +28,10 @@ namespace TorbeRo.Backup.Engine.PlanHistory
 
         public override IEnumerable<FileToDelete> bi()
         {
+            bool defaults = plan.RetentionUseDefaultSettings;
+            int versions = defaults ? EngineSettings.Instance.DefaultRetentionNumberOfVersions : plan.RetentionNumberOfVersions;
+            TimeSpan age = defaults ? EngineSettings.Instance.DefaultRetentionTime : plan.RetentionTime;
+            bool deleteLast = defaults ? EngineSettings.Instance.DefaultRetentionDeleteLastVersion : plan.RetentionDeleteLastVersion;
             string[] roots = plan.Items.Select(i => HistoryPathHelper.GetHistoryPathFromLocal(Path.GetFullPath(i.Path), null, null)).ToArray();
             foreach (File file in scanner.B().GetFiles())
             {
@@ -38,26 +44,32 @@ namespace TorbeRo.Backup.Engine.PlanHistory
                     continue;
                 }
                 string local = HistoryPathHelper.GetLocalPathFromHistory(file.Path);
-                if (System.IO.File.Exists(local))
+                if (!System.IO.File.Exists(local))
                 {
-                    continue;
+                    scanner.B().MarkDeleted(file, true);
+                    if (plan.DeleteCloudVersionIfDeletedLocally)
+                    {
+                        DelayedPurgeItem item = new DelayedPurgeItem(file.Path, file.DeletedUtc.Value);
+                        int days = item.A(plan.ActualRetentionDelay);
+                        if (days > 0)
+                        {
+                            Delayed.Add(item);
+                            DaysLeft = Math.Min(DaysLeft, days);
+                            continue;
+                        }
+                        foreach (FileToDelete version in A(file, false))
+                        {
+                            yield return version;
+                        }
+                        continue;
+                    }
                 }
-                scanner.B().MarkDeleted(file, true);
-                if (!plan.DeleteCloudVersionIfDeletedLocally)
+                for (int i = 0; i < file.Versions.Count; i++)
                 {
-                    continue;
-                }
-                DelayedPurgeItem item = new DelayedPurgeItem(file.Path, file.DeletedUtc.Value);
-                int days = item.A(plan.ActualRetentionDelay);
-                if (days > 0)
-                {
-                    Delayed.Add(item);
-                    DaysLeft = Math.Min(DaysLeft, days);
-                    continue;
-                }
-                foreach (FileToDelete version in A(file, false))
-                {
-                    yield return version;
+                    if (!BackupRetention.IsKept(file.Versions.Count - 1 - i, file.Versions[i].ModifyDateUTC, versions, age, deleteLast))
+                    {
+                        yield return new FileToDelete(file.Versions[i]);
+                    }
                 }
             }
         }
