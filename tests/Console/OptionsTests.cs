@@ -3,9 +3,12 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using TorbeRo.Backup.Console.Controls;
 using TorbeRo.Backup.Console.Controls.Schedule.Recurrence;
 using TorbeRo.Backup.Console.Dialogs;
+using TorbeRo.Backup.Console.Wizard.CreateBackupPlan;
 using TorbeRo.Backup.Engine;
 using TorbeRo.Backup.Engine.Cloud;
 using TorbeRo.Backup.Engine.Cloud.Connection;
@@ -96,6 +99,54 @@ namespace TorbeRo.Tests.Console
             var watch = Stopwatch.StartNew();
             new StorageAccess(account).Put("data.bin", file);
             Assert.InRange(watch.Elapsed.TotalSeconds, 0.9, 5);
+        }
+
+        [Fact]
+        public void DefaultRetentionSetOnTheGeneralTabFromThePurgePageIsSavedAndReadBack()
+        {
+            EngineSettings.DefaultSettingsFolder = Path.Combine(Path.GetTempPath(), "options-" + Guid.NewGuid().ToString("N"));
+            MethodInfo click = typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance);
+            string tab = null;
+            int versions = 0;
+            TimeSpan age = TimeSpan.Zero;
+            using (var host = new Form())
+            {
+                var purge = new Purge { Dock = DockStyle.Fill };
+                host.Controls.Add(purge);
+                host.Show();
+                var link = Find<LinkLabel>(purge, "lnkUseDefaults");
+                using (WhenOpen<Options>(options =>
+                {
+                    tab = Find<TabControl>(options, "tabs").SelectedTab.Name;
+                    Find<CheckBox>(options, "chkVersions").Checked = true;
+                    Find<NumericUpDown>(options, "udVersions").Value = 2;
+                    Find<CheckBox>(options, "chkAge").Checked = true;
+                    Find<NumericUpDown>(options, "udAge").Value = 3;
+                    Find<ComboBox>(options, "cmbAge").SelectedIndex = 1;
+                    Find<CheckBox>(options, "chkDeleteLast").Checked = true;
+                    Find<Button>(options, "btnOK").PerformClick();
+                }))
+                {
+                    click.Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+                }
+                EngineSettings.Load();
+                using (WhenOpen<Options>(options =>
+                {
+                    var retention = Find<PurgeOptions>(options, "defaultRetention");
+                    versions = retention.NumberOfVersions;
+                    age = retention.RetentionTime;
+                    options.Close();
+                }))
+                {
+                    click.Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+                }
+            }
+            Assert.Equal("GeneralOptions", tab);
+            Assert.Equal(2, EngineSettings.Instance.DefaultRetentionNumberOfVersions);
+            Assert.Equal(TimeSpan.FromDays(21), EngineSettings.Instance.DefaultRetentionTime);
+            Assert.True(EngineSettings.Instance.DefaultRetentionDeleteLastVersion);
+            Assert.Equal(2, versions);
+            Assert.Equal(TimeSpan.FromDays(21), age);
         }
 
         [Fact]

@@ -7,8 +7,8 @@ using TorbeRo.Backup.Engine.Utils.Options;
 namespace TorbeRo.Backup.Console.Dialogs
 {
     /// <summary>
-    /// The console's options, one tab per page; callers open it on the page they need. OK stores the paths, the
-    /// proxy and the bandwidth page in the engine settings and saves them.
+    /// The console's options, one tab per page; callers open it on the page they need. OK stores the default
+    /// retention (General), the paths, the proxy and the bandwidth page in the engine settings and saves them.
     /// </summary>
     public class Options : Form
     {
@@ -16,6 +16,7 @@ namespace TorbeRo.Backup.Console.Dialogs
 
         private readonly TabControl tabs = new TabControl { Dock = DockStyle.Fill, Name = "tabs" };
         private readonly BandwidthOptions bandwidth = new BandwidthOptions { Dock = DockStyle.Fill };
+        private readonly TorbeRo.Backup.Console.Controls.PurgeOptions retention = new TorbeRo.Backup.Console.Controls.PurgeOptions { Name = "defaultRetention" };
 
         public Options()
         {
@@ -34,6 +35,14 @@ namespace TorbeRo.Backup.Console.Dialogs
             proxyPassword.UseSystemPasswordChar = true;
             tempFolder = Field(pathsPage, "Temporary folder", EngineSettings.Instance.MemoryManagerTemporaryFolder, 0);
             logFolder = Field(pathsPage, "Log folder", EngineSettings.Instance.LoggingPath, 1);
+            TabPage generalPage = tabs.TabPages[OptionsPage.GeneralOptions.ToString()];
+            generalPage.Controls.Add(new Label { Text = "Default retention of the plans that use the defaults:", Left = 12, Top = 15, Width = 560 });
+            retention.SetBounds(12, 42, 400, 104);
+            retention.ShowDelayPurge = false;
+            retention.NumberOfVersions = EngineSettings.Instance.DefaultRetentionNumberOfVersions;
+            retention.RetentionTime = EngineSettings.Instance.DefaultRetentionTime;
+            retention.RetentionDeleteLastVersion = EngineSettings.Instance.DefaultRetentionDeleteLastVersion;
+            generalPage.Controls.Add(retention);
             var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 34 };
             var cancel = new Button { Text = "Cancel", Name = "btnCancel", DialogResult = DialogResult.Cancel };
             var ok = new Button { Text = "OK", Name = "btnOK", DialogResult = DialogResult.OK };
@@ -68,6 +77,9 @@ namespace TorbeRo.Backup.Console.Dialogs
             proxy.Password = proxyPassword.Text;
             EngineSettings.Instance.MemoryManagerTemporaryFolder = tempFolder.Text;
             EngineSettings.Instance.LoggingPath = logFolder.Text;
+            EngineSettings.Instance.DefaultRetentionNumberOfVersions = retention.NumberOfVersions;
+            EngineSettings.Instance.DefaultRetentionTime = retention.RetentionTime;
+            EngineSettings.Instance.DefaultRetentionDeleteLastVersion = retention.RetentionDeleteLastVersion;
             if (bandwidth.IsValid && bandwidth.Validate())
                 EngineSettings.Save();
             proxy.SetCommonProxy();
