@@ -10,6 +10,7 @@ using TorbeRo.Backup.Console.Controls.Pages;
 using TorbeRo.Backup.Console.Controls.TabControl;
 using TorbeRo.Backup.Console.Dialogs;
 using TorbeRo.Backup.Engine;
+using TorbeRo.Backup.Engine.Cloud.Connection;
 using TorbeRo.Backup.Engine.Plan;
 using TorbeRo.Backup.Engine.Utils.Report;
 using TorbeRo.Wizard;
@@ -60,23 +61,35 @@ namespace TorbeRo.Tests.Console
         public void TheWindowShowsEachTabACardPerPlanAndItsRunStopAndHistory()
         {
             UseTempSettings();
-            PlanManager.SavePlan(new Plan { ID = PlanA, Name = "Documents" });
+            var account = new FileSystemConnection { DisplayName = "Local", Path = Path.Combine(EngineSettings.DefaultSettingsFolder, "storage") };
+            EngineSettings.Instance.Accounts.Add(account);
+            EngineSettings.Save();
+            PlanManager.SavePlan(new Plan { ID = PlanA, Name = "Documents", ConnectionID = account.ID });
+            PlanManager.SavePlan(new Plan { Name = "Photos", ConnectionID = account.ID });
             PlanManager.SavePlan(new RestorePlan { ID = PlanB, Name = "Restore documents" });
+            // As at the console's start, the UI-initialised wait is held (an earlier window released it); a watchdog ends a hang.
+            var uiInitialized = (System.Threading.ManualResetEvent)typeof(EngineSettings).GetField("uiInitialized", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            uiInitialized.Reset();
+            bool hung = false;
+            var watchdog = new System.Threading.Timer(s => { hung = true; uiInitialized.Set(); }, null, 20000, System.Threading.Timeout.Infinite);
             using (var form = new ConsoleForm())
             {
                 form.Show();
                 Pump();
+                watchdog.Dispose();
+                Assert.False(hung, "the window hangs on opening");
                 var main = form.MainControl;
+                Assert.Equal(new[] { "Documents", "Photos" }, All(main.welcomePage).OfType<PlanControlOverview>().Select(l => l.Controls[0].Text.Split(' ')[0]).OrderBy(n => n));
                 foreach (MainControlTab tab in new[] { MainControlTab.BackupPlans, MainControlTab.RestorePlans, MainControlTab.Storage, MainControlTab.Welcome })
                 {
                     main.SelectTab(tab);
                     Pump();
                     Assert.Equal(tab, main.SelectedTab);
                 }
-                Assert.Single(Cards(main.backupPlansPage));
+                Assert.Equal(2, Cards(main.backupPlansPage).Count());
                 Assert.Single(Cards(main.restorePlansPage));
 
-                PlanController controller = ErrorReporter.Backup().Plans.Single();
+                PlanController controller = ErrorReporter.Backup().Plans.Single(p => p.Plan.ID == PlanA);
                 controller.StartPlan(form);
                 Assert.True(File.Exists(TorbeRo.Backup.Engine.Status.PlanStatus.GetFileName(PlanA)));
                 controller.StopPlan();

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using TorbeRo.Backup.Engine;
 
 namespace TorbeRo.Backup.Console.Controls.Pages
 {
@@ -30,7 +31,12 @@ namespace TorbeRo.Backup.Console.Controls.Pages
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            Refresh();
+            // A plan line waits until the main control releases the UI-initialised wait, which it
+            // does in the Load of the page hosting this one, after this Load: fill after that.
+            if (EngineSettings.IsUIInitialized())
+                Refresh();
+            else
+                BeginInvoke((MethodInvoker)Refresh);
         }
 
         public new void Refresh()
