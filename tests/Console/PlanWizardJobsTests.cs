@@ -138,6 +138,14 @@ namespace TorbeRo.Tests.Console
             return (T)form.CurrentStep;
         }
 
+        /// <summary>The box a user finds right of a label, on the label's row.</summary>
+        private static Control Beside(Control page, string label)
+        {
+            Control l = page.Controls.Find(label, true).Single();
+            int middle = l.Top + l.Height / 2;
+            return page.Controls.Cast<Control>().Where(c => c.Left > l.Left && c.Top <= middle && c.Bottom >= middle).OrderBy(c => c.Left).First();
+        }
+
         /// <summary>The saved plan runs through the runner's engine for it and stores its data in the account.</summary>
         private void RunsAndStores(BasePlan plan)
         {
@@ -311,7 +319,9 @@ namespace TorbeRo.Tests.Console
             var machines = To<TorbeRo.Backup.Console.Wizard.HyperVBackup.SelectHyperVMachine>(form);
             PlanWizardPagesTests.Pump(() => machines.IsFilled);
             Assert.False(machines.IsValid);
-            ((ListView)machines.Controls.Find("lvDatabases", true).Single()).Items.Cast<ListViewItem>().Single(i => i.Text == "db").Checked = true;
+            var list = (ListView)machines.Controls.Find("lvDatabases", true).Single();
+            Assert.DoesNotContain(machines.Controls.OfType<RadioButton>(), r => r.Bounds.IntersectsWith(list.Bounds));
+            list.Items.Cast<ListViewItem>().Single(i => i.Text == "db").Checked = true;
             Finish(form);
             var plan = (BackupVirtualMachinesHyperVPlan)PlanManager.GetPlans().Single();
             Assert.Equal("Machines", plan.Name);
@@ -374,9 +384,10 @@ namespace TorbeRo.Tests.Console
                 To<SelectStorage>(form).Connection = account;
                 To<PlanNameStep>(form).PlanName = "ESXi";
                 var host = To<TorbeRo.Backup.Console.Wizard.VMWareBackup.SelectHost>(form);
-                host.Server = "esx1";
-                host.Login = "root";
-                host.Password = "pw";
+                Beside(host, "lblServer").Text = "esx1";
+                Beside(host, "lblLogin").Text = "root";
+                Beside(host, "lblPassword").Text = "pw";
+                Assert.Equal(new[] { "esx1", "root", "pw" }, new[] { host.Server, host.Login, host.Password });
                 // Without a licence no machine is allowed: the message is closed and the page stays.
                 closeMessage.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != form && !(f is TorbeRo.Backup.Console.Dialogs.ProgressForm)).ToList()) f.Close(); };
                 closeMessage.Start();
