@@ -27,6 +27,7 @@ namespace TorbeRo.Tests.Console
             public WizardStep[] Steps { get { return new WizardStep[] { DatabaseInstanceStep, DatabasesStep, DatabaseOptionsStep, DatabaseFilesOptionsStep, VMwareHostStep, VirtualMachinesStep, VMwareOptionsStep, DestinationStep, SourceStep }; } }
             public RestoreTypeStep Kind { get { return RestoreKindStep; } }
             public DataTypeStep DataType { get { return DataTypeChoiceStep; } }
+            public WizardStep[] Headed { get { return Steps.Concat(new WizardStep[] { manageBucketStep, DataTypeChoiceStep }).ToArray(); } }
         }
 
         private class Edit : RestorePlanViewModel
@@ -167,7 +168,10 @@ namespace TorbeRo.Tests.Console
             host.Login = "root";
             host.Password = "pw";
             Find<TreeView>(To<Source>(form), "tvSource").Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "db").Checked = true;
-            To<VirtualMachinesToRestore>(form).Overwrite = true;
+            var machines = To<VirtualMachinesToRestore>(form);
+            var overwrite = Find<CheckBox>(machines, "chkOverwriteDatabase");
+            Assert.False(overwrite.Bounds.IntersectsWith(Find<DataGridView>(machines, "grid").Bounds));
+            overwrite.Checked = true;
             To<Finish>(form);
             form.MoveNext();
 
@@ -240,6 +244,10 @@ namespace TorbeRo.Tests.Console
             Store("$VM$/esx1/web/web.vmdk");
             var wizard = new New(new BackupContext(account, null, false));
             Assert.True(wizard.DataType.ShowStep);
+            // Each page heads with a title of its own.
+            var titles = wizard.Headed.Select(s => s.Title).ToList();
+            Assert.DoesNotContain(titles, string.IsNullOrEmpty);
+            Assert.Equal(titles.Count, titles.Distinct().Count());
             // Shown: instance, database list, database options, database files options, host, machines, VM options, destination, source.
             var expected = new[]
             {
