@@ -215,10 +215,7 @@ namespace TorbeRo.Backup.Console.Dialogs
 
         private void OnOK(object sender, EventArgs e)
         {
-            if (!SaveAccount())
-            {
-                DialogResult = DialogResult.None;
-            }
+            DialogResult = SaveAccount() ? DialogResult.OK : DialogResult.None;
         }
 
         private void InitializeComponent()
@@ -241,6 +238,9 @@ namespace TorbeRo.Backup.Console.Dialogs
             tabPage.Visible = false;
             tabPage.TabPages.Add("tabAccount", string.Empty);
             tabPage.TabPages.Add("tabVirtualDisk", string.Empty);
+            // OK closes from its handler: Mono applies a button's DialogResult before the Click handlers, and a
+            // refused OK could not keep the dialog open.
+            btnOK.DialogResult = DialogResult.None;
             btnOK.Click += OnOK;
             foreach (Control control in new Control[] { ButtonsPanel, bottomLine, btnOK, btnCancel }) resources.ApplyResources(control, control.Name);
             Controls.Add(lvProviders);

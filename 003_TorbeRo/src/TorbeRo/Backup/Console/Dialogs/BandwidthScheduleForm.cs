@@ -22,6 +22,8 @@ namespace TorbeRo.Backup.Console.Dialogs
         public BandwidthScheduleForm()
         {
             InitializeComponent();
+            // OK closes from btnOK_Click: Mono applies a button's DialogResult before its Click handlers.
+            btnOK.DialogResult = DialogResult.None;
 
             // Starts from the default schedule so the controls never hold the designer values
             // alone.
@@ -118,6 +120,7 @@ namespace TorbeRo.Backup.Console.Dialogs
 				timeDailyFrom.Select();
 				return;
 			}
+            DialogResult = DialogResult.OK;
         }
 		#endregion OK button click event handler
 		#endregion Event handlers

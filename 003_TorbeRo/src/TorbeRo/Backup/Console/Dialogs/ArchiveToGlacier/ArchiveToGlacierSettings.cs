@@ -60,6 +60,8 @@ namespace TorbeRo.Backup.Console.Dialogs.ArchiveToGlacier
             blockControl.BringToFront();
             // OK stays disabled until a configuration load finishes and EnableDialog(true) runs.
             btnOK.Enabled = false;
+            // The save's completion closes the dialog: Mono would apply the button's DialogResult before btnOK_Click.
+            btnOK.DialogResult = DialogResult.None;
         }
 
         //*********************************************************************

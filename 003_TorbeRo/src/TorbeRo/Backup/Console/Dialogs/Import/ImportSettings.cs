@@ -22,6 +22,8 @@ namespace TorbeRo.Backup.Console.Dialogs.Import
         public ImportSettings()
         {
             InitializeComponent();
+            // OK closes from its handler, as in AccountDialog.
+            btnOK.DialogResult = DialogResult.None;
             btnOK.Click += OnOK;
         }
 
@@ -106,10 +108,7 @@ namespace TorbeRo.Backup.Console.Dialogs.Import
 
         private void OnOK(object sender, EventArgs e)
         {
-            if (Import() == null)
-            {
-                DialogResult = DialogResult.None;
-            }
+            DialogResult = Import() == null ? DialogResult.None : DialogResult.OK;
         }
 
         private void InitializeComponent()
