@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using TorbeRo.Backup.Console.Controls.Pages;
+using TorbeRo.Backup.Console.Dialogs;
 using TorbeRo.Backup.Engine.Cloud.Connection;
 using TorbeRo.Backup.Engine.BackupBrowser.VM;
 using TorbeRo.Backup.Engine.PlanHistory;
@@ -15,6 +16,24 @@ public class AccountNode : FolderNode
     public AccountNode(VersionControl owner, BaseConnection account) : base(owner, new BackupBrowser(account, null, false), string.Empty, account.DisplayName)
     {
         ImageIndex = SelectedImageIndex = 22;
+        ContextMenuStrip = new ContextMenuStrip();
+        ContextMenuStrip.Items.Add("&Edit account...", null, (s, e) => EditAccount());
+    }
+
+    /// <summary>
+    /// Opens the account on its provider page; a change is saved under its ID and the tree reads the accounts again.
+    /// </summary>
+    public void EditAccount()
+    {
+        using (AccountDialog dialog = new AccountDialog(connection))
+        {
+            if (dialog.ShowDialog(MainForm.FindForm()) == DialogResult.OK)
+            {
+                MainForm.WebNode = null;
+                MainForm.Refresh();
+                MainForm.ShowNode(null);
+            }
+        }
     }
 
     public override TreeNode[] LoadChildNodes(bool refresh)
