@@ -102,9 +102,9 @@ namespace TorbeRo.Shared.Dialogs
             if (1 < split.Length)
             {
                 newToken = split[1];
-                // Hiding the form ends the modal ShowDialog, so control returns to GetAuthToken
-                // with the code stored.
-                Hide();
+                // Closing the form ends the modal ShowDialog, so control returns to GetAuthToken
+                // with the code stored (under Mono a hidden modal form leaves its owner disabled).
+                Close();
             }
 
             if (!string.IsNullOrEmpty(newToken))
@@ -119,7 +119,7 @@ namespace TorbeRo.Shared.Dialogs
                 {
                     // An error page closes the dialog without a code, which GetAuthToken reports
                     // as access denied.
-                    Hide();
+                    Close();
                 }
             }
         }
