@@ -126,6 +126,7 @@ namespace TorbeRo.Backup.Console.Dialogs.Import
             rbFromFreeware.Name = "rbFromFreeware";
             resources.ApplyResources(rbFromPRO, "rbFromPRO");
             rbFromPRO.Name = "rbFromPRO";
+            foreach (Control control in new Control[] { ButtonsPanel, bottomLine, btnOK, btnCancel }) resources.ApplyResources(control, control.Name);
             Controls.Add(pictureBox);
             Controls.Add(rbFromFreeware);
             Controls.Add(rbFromPRO);
