@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using TorbeRo.Backup.Console;
+using TorbeRo.Backup.Console.Controls.TabControl;
 using TorbeRo.Backup.Console.Controls.Options;
 using TorbeRo.Backup.Console.Dialogs;
 using TorbeRo.Backup.Console.Dialogs.Import;
@@ -30,6 +32,59 @@ namespace TorbeRo.Tests.Console
             root.Controls.Find(name, true).First().Text = text;
         }
 
+        /// <summary>
+        /// Runs the steps one after the other on a timer, each until it returns true; a step clicks through Click, so
+        /// that a window the click opens does not hold the timer. After 30 s every modal window is cancelled, so that a
+        /// test whose dialog stays where it should not ends.
+        /// </summary>
+        internal static Timer Steps(params Func<bool>[] steps)
+        {
+            int next = 0, ticks = 0;
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                if (++ticks > 300)
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) form.DialogResult = DialogResult.Cancel;
+                else if (next < steps.Length && steps[next]())
+                    next++;
+            };
+            timer.Start();
+            return timer;
+        }
+
+        internal static bool Click(Control root, string name)
+        {
+            var button = (Button)root.Controls.Find(name, true).First();
+            button.BeginInvoke((Action)button.PerformClick);
+            return true;
+        }
+
+        internal static T Open<T>() where T : Form
+        {
+            return Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+        }
+
+        /// <summary>
+        /// Closes the message box that is up, if one is.
+        /// </summary>
+        internal static bool CloseMessage()
+        {
+            Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().DeclaringType == typeof(MessageBox));
+            if (box != null) box.Close();
+            return box != null;
+        }
+
+        private static void OpenStorageAccounts(ConsoleForm form)
+        {
+            ((ToolStripMenuItem)form.MainMenuStrip.Items[0]).DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "&Storage accounts...").PerformClick();
+        }
+
+        private static bool Choose(AccountDialog dialog, string provider)
+        {
+            ((ListView)dialog.Controls.Find("lvProviders", true).First()).Items.Cast<ListViewItem>().Single(i => i.Text == provider).Selected = true;
+            return true;
+        }
+
         private static AccountDialog NewS3CompatibleAccount(string name, string key)
         {
             var dialog = new AccountDialog(CloudType.S3Compatible_Cloud);
@@ -55,16 +110,60 @@ namespace TorbeRo.Tests.Console
             var saved = (S3CompatibleConnection)EngineSettings.Instance.Accounts.Single();
             Assert.Equal(new[] { "Lab", "AKIA1", "http://localhost:9000", "backups" }, new[] { saved.DisplayName, saved.Key, saved.ServicePoint, saved.Bucket });
 
-            using (var dialog = new AccountDialog(saved))
+            // The account's node on the Storage tab opens it on its page.
+            using (var form = new ConsoleForm())
             {
-                Assert.Equal("Lab", dialog.Controls.Find("txtDisplayName", true).First().Text);
-                Type(dialog, "txtAccessKey", "AKIA2");
-                Assert.True(dialog.SaveAccount());
+                form.Show();
+                form.MainControl.SelectTab(MainControlTab.Storage);
+                TreeView tree = form.MainControl.versionControlPage.tree;
+                string shown = null;
+                using (Steps(() =>
+                {
+                    AccountDialog dialog = Open<AccountDialog>();
+                    if (dialog == null || !(dialog.Page is S3CompatibleOptions) || dialog.Controls.Find("cboBucket", true).First().Text != "backups") return false;
+                    shown = dialog.Controls.Find("txtDisplayName", true).First().Text;
+                    Type(dialog, "txtDisplayName", "Lab 2");
+                    Type(dialog, "txtAccessKey", "AKIA2");
+                    return Click(dialog, "btnOK");
+                }))
+                {
+                    tree.Nodes[0].ContextMenuStrip.Items[0].PerformClick();
+                }
+                Assert.Equal("Lab", shown);
+                Assert.Equal("Lab 2", tree.Nodes.Cast<TreeNode>().Single().Text);
             }
             EngineSettings.DefaultSettingsFolder = folder;
             var changed = (S3CompatibleConnection)EngineSettings.Instance.Accounts.Single();
             Assert.Equal(saved.ID, changed.ID);
-            Assert.Equal("AKIA2", changed.Key);
+            Assert.Equal(new[] { "Lab 2", "AKIA2", "backups" }, new[] { changed.DisplayName, changed.Key, changed.Bucket });
+        }
+
+        [Fact]
+        public void ARefusedOKKeepsTheAccountDialogOfTheMenuOpenAndAGoodOneSavesTheAccountAndClosesIt()
+        {
+            string folder = NewSettingsFolder();
+            using (var form = new ConsoleForm())
+            {
+                form.Show();
+                AccountDialog dialog = null;
+                using (Steps(
+                    () => (dialog = Open<AccountDialog>()) != null && Click(dialog, "btnOK"),
+                    CloseMessage,
+                    () =>
+                    {
+                        if (!dialog.Visible) return false;
+                        Type(dialog, "txtDisplayName", "Kept");
+                        Type(dialog, "txtAccessKey", "AKIA1");
+                        Type(dialog, "txtSecretKey", "secret");
+                        Type(dialog, "cboBucket", "backups");
+                        return Click(dialog, "btnOK");
+                    }))
+                {
+                    OpenStorageAccounts(form);
+                }
+            }
+            EngineSettings.DefaultSettingsFolder = folder;
+            Assert.Equal("AKIA1", ((S3Connection)EngineSettings.Instance.GetAccountByDisplayName("Kept")).Key);
         }
 
         [Fact]
@@ -91,39 +190,38 @@ namespace TorbeRo.Tests.Console
         }
 
         [Fact]
-        public void AGoogleDriveAccountSignsInThroughTheSignInWindowToItsToken()
+        public void AGoogleDriveAccountSignsInThroughTheSignInWindowAndTheAccountDialogThenSavesIt()
         {
-            NewSettingsFolder();
-            using (var owner = new Form())
-            using (var dialog = new AccountDialog(CloudType.Google_Drive))
+            string folder = NewSettingsFolder();
+            using (var form = new ConsoleForm())
             {
-                owner.Show();
-                dialog.Show();
-                // What the main window registers: the sign-in window over the console form.
-                AuthRegistry.Register((sender, e) =>
+                form.Show();
+                AccountDialog dialog = null;
+                using (Steps(
+                    () => (dialog = Open<AccountDialog>()) != null && Choose(dialog, "Google Drive"),
+                    () =>
+                    {
+                        Type(dialog, "txtDisplayName", "Drive");
+                        return Click(dialog, "btnLogin");
+                    },
+                    () =>
+                    {
+                        // The sign-in window the main window registers, over the account dialog.
+                        var window = Open<GoogleInteractiveAuthenticationForm>();
+                        if (window == null) return false;
+                        Type(window, "txtEmail", "user@localhost");
+                        ((Button)window.Controls.Find("btnAllow", true).First()).PerformClick();
+                        return true;
+                    },
+                    () => Open<GoogleInteractiveAuthenticationForm>() == null && Click(dialog, "btnOK")))
                 {
-                    var form = new GoogleInteractiveAuthenticationForm { ConsoleForm = owner };
-                    e.AuthenticationToken = form.GetAuthToken(e.AuthorizationUrl, e.DriveName, e.Scopes);
-                });
-                var timer = new Timer { Interval = 100 };
-                timer.Tick += (sender, e) =>
-                {
-                    var window = Application.OpenForms.OfType<GoogleInteractiveAuthenticationForm>().FirstOrDefault(f => f.Visible);
-                    if (window == null) return;
-                    timer.Stop();
-                    Type(window, "txtEmail", "user@localhost");
-                    ((Button)window.Controls.Find("btnAllow", true).First()).PerformClick();
-                };
-                timer.Start();
-                Type(dialog, "txtDisplayName", "Drive");
-                ((Button)dialog.Controls.Find("btnLogin", true).First()).PerformClick();
-
-                var connection = (GoogleDriveConnection)dialog.Account;
-                Assert.Equal("user@localhost", connection.UserEMail);
-                Assert.False(string.IsNullOrEmpty(connection.RefreshToken));
-                Assert.True(dialog.SaveAccount());
-                Assert.Equal(connection.RefreshToken, ((GoogleDriveConnection)EngineSettings.Instance.GetAccountByDisplayName("Drive")).RefreshToken);
+                    OpenStorageAccounts(form);
+                }
             }
+            EngineSettings.DefaultSettingsFolder = folder;
+            var saved = (GoogleDriveConnection)EngineSettings.Instance.GetAccountByDisplayName("Drive");
+            Assert.Equal("user@localhost", saved.UserEMail);
+            Assert.False(string.IsNullOrEmpty(saved.RefreshToken));
         }
 
         private static System.Collections.Generic.IEnumerable<Control> All(Control root)
@@ -203,24 +301,61 @@ namespace TorbeRo.Tests.Console
         }
 
         [Fact]
-        public void GoogleSettingsAreImportedFromTheFreeEditionsFile()
+        public void TheGooglePagesImportReadsTheOtherEditionsSettingsFileIntoTheAccount()
         {
             string folder = NewSettingsFolder();
             string previous = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
             try
             {
-                string file = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + AppStrings.G_PATH_ONLINE_FREE.Replace('\\', Path.DirectorySeparatorChar);
-                Directory.CreateDirectory(Path.GetDirectoryName(file));
-                File.WriteAllText(file, "<Settings><Cloud name=\"Google Accounts Settings\"><SecretKey>s3cret</SecretKey><UseSSL>true</UseSSL>"
-                    + "<AuthType>ServiceAccountThroughP12Key</AuthType><ProjectID>p1</ProjectID><AccessKey>svc@localhost</AccessKey></Cloud></Settings>");
-                using (var dialog = new ImportGoogleSettings())
+                // The free edition's file holds no Google account; the PRO edition's does.
+                foreach (string edition in new[] { AppStrings.G_PATH_ONLINE_FREE, AppStrings.G_PATH_Online_PRO })
                 {
-                    dialog.Init();
-                    var connection = (GoogleConnection)dialog.Import();
-                    Assert.Equal(new[] { "s3cret", "p1", "svc@localhost", null }, new[] { connection.SecretKey, connection.ProjectID, connection.ServiceAccountEMail, connection.AccessKey });
-                    Assert.True(connection.UseSSL);
+                    string file = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + edition.Replace('\\', Path.DirectorySeparatorChar);
+                    Directory.CreateDirectory(Path.GetDirectoryName(file));
+                    File.WriteAllText(file, edition == AppStrings.G_PATH_ONLINE_FREE
+                        ? "<Settings><Cloud name=\"FTP Accounts Settings\"><Server>ftp.localhost</Server></Cloud></Settings>"
+                        : "<Settings><Cloud name=\"Google Accounts Settings\"><SecretKey>s3cret</SecretKey><UseSSL>true</UseSSL><ProjectID>p1</ProjectID><AccessKey>GOOG1</AccessKey></Cloud></Settings>");
                 }
+                using (var form = new ConsoleForm())
+                {
+                    form.Show();
+                    AccountDialog dialog = null;
+                    ImportGoogleSettings import = null;
+                    string shown = null;
+                    using (Steps(
+                        () => (dialog = Open<AccountDialog>()) != null && Choose(dialog, "Google Cloud Storage"),
+                        () =>
+                        {
+                            var link = (LinkLabel)dialog.Controls.Find("lnkImport", true).First();
+                            var click = typeof(LinkLabel).GetMethod("OnLinkClicked", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                            link.BeginInvoke((Action)(() => click.Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) })));
+                            return true;
+                        },
+                        () => (import = Open<ImportGoogleSettings>()) != null && Click(import, "btnOK"),
+                        () =>
+                        {
+                            // Refused: the free edition has no Google account. The dialog stays for the other edition.
+                            if (!import.Visible) return false;
+                            ((RadioButton)import.Controls.Find("rbFromPRO", true).First()).Checked = true;
+                            return Click(import, "btnOK");
+                        },
+                        () =>
+                        {
+                            if (import.Visible) return false;
+                            shown = dialog.Controls.Find("txtAccessKey", true).First().Text;
+                            Type(dialog, "txtDisplayName", "Imported");
+                            Type(dialog, "cboBucket", "backups");
+                            return Click(dialog, "btnOK");
+                        }))
+                    {
+                        OpenStorageAccounts(form);
+                    }
+                    Assert.Equal("GOOG1", shown);
+                }
+                EngineSettings.DefaultSettingsFolder = folder;
+                var saved = (GoogleConnection)EngineSettings.Instance.GetAccountByDisplayName("Imported");
+                Assert.Equal(new[] { "GOOG1", "s3cret", "p1", "backups" }, new[] { saved.AccessKey, saved.SecretKey, saved.ProjectID, saved.Bucket });
             }
             finally
             {

@@ -99,28 +99,41 @@ namespace TorbeRo.Tests.Console
         }
 
         [Fact]
-        public void AScheduleWithNoWeekdayOrNoLimitIsRefusedAndACancelledEditLeavesTheScheduleAsItWas()
+        public void AScheduleWithNoWeekdayOrNoLimitIsRefusedWithItsDialogKeptOpenAndACancelAddsNone()
         {
-            BandwidthSchedule original = BandwidthSchedule.CreateDefault();
-            using (var form = new BandwidthScheduleForm())
+            EngineSettings.DefaultSettingsFolder = Path.Combine(Path.GetTempPath(), "options-" + Guid.NewGuid().ToString("N"));
+            using (var options = new Options())
             {
-                form.Show();
-                form.Schedule = original;
-                using (CloseMessages(form))
+                options.Show();
+                options.View(Options.OptionsPage.Bandwidth);
+                Find<CheckBox>(options, "m_UseBandwidthScheduleCheckBox").Checked = true;
+                BandwidthScheduleForm form = null;
+                int kept = 0;
+                using (AccountDialogTests.Steps(
+                    () =>
+                    {
+                        if ((form = AccountDialogTests.Open<BandwidthScheduleForm>()) == null) return false;
+                        Find<Weekly>(form, "ucWeekly").Day = new List<DayOfWeek>();
+                        return AccountDialogTests.Click(form, "btnOK");
+                    },
+                    AccountDialogTests.CloseMessage,
+                    () =>
+                    {
+                        if (!form.Visible) return false;
+                        kept++;
+                        Find<CheckBox>(form, "cbMonday").Checked = true;
+                        Find<BandwidthFlatControl>(form, "bandwidthCloud").Unlimited = true;
+                        Find<BandwidthFlatControl>(form, "bandwidthLocal").Unlimited = true;
+                        return AccountDialogTests.Click(form, "btnOK");
+                    },
+                    AccountDialogTests.CloseMessage,
+                    () => form.Visible && ++kept > 0 && AccountDialogTests.Click(form, "btnCancel")))
                 {
-                    Find<CheckBox>(form, "cbMonday").Checked = false;
-                    Find<BandwidthFlatControl>(form, "bandwidthCloud").Unlimited = true;
-                    Find<Button>(form, "btnOK").PerformClick();
-                    Assert.Equal(DialogResult.None, form.DialogResult);
-                    Find<Weekly>(form, "ucWeekly").Day = new List<DayOfWeek>();
-                    Find<BandwidthFlatControl>(form, "bandwidthCloud").Unlimited = false;
-                    Find<Button>(form, "btnOK").PerformClick();
-                    Assert.Equal(DialogResult.None, form.DialogResult);
+                    Find<Button>(options, "m_AddButton").PerformClick();
                 }
+                Assert.Equal(2, kept);
+                Assert.Empty(Find<ListView>(options, "m_ScheduleListView").Items);
             }
-            Assert.Contains(DayOfWeek.Monday, original.WeekDays);
-            Assert.Equal(5, original.WeekDays.Count);
-            Assert.Equal(5, BandwidthSchedule.CreateDefault().WeekDays.Count);
         }
 
         [Fact]
