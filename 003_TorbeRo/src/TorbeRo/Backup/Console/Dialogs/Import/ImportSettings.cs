@@ -22,6 +22,8 @@ namespace TorbeRo.Backup.Console.Dialogs.Import
         public ImportSettings()
         {
             InitializeComponent();
+            // OK closes from its handler, as in AccountDialog.
+            btnOK.DialogResult = DialogResult.None;
             btnOK.Click += OnOK;
         }
 
@@ -106,10 +108,7 @@ namespace TorbeRo.Backup.Console.Dialogs.Import
 
         private void OnOK(object sender, EventArgs e)
         {
-            if (Import() == null)
-            {
-                DialogResult = DialogResult.None;
-            }
+            DialogResult = Import() == null ? DialogResult.None : DialogResult.OK;
         }
 
         private void InitializeComponent()
@@ -127,6 +126,7 @@ namespace TorbeRo.Backup.Console.Dialogs.Import
             rbFromFreeware.Name = "rbFromFreeware";
             resources.ApplyResources(rbFromPRO, "rbFromPRO");
             rbFromPRO.Name = "rbFromPRO";
+            foreach (Control control in new Control[] { ButtonsPanel, bottomLine, btnOK, btnCancel }) resources.ApplyResources(control, control.Name);
             Controls.Add(pictureBox);
             Controls.Add(rbFromFreeware);
             Controls.Add(rbFromPRO);
