@@ -115,6 +115,44 @@ namespace TorbeRo.Tests.Console
         }
 
         [Fact]
+        public void APointInTimeRestorePlanBringsBackTheVersionOfThatTime()
+        {
+            account.Path = account.Bucket;
+            EngineSettings.Save();
+            string source = Directory.CreateDirectory(Path.Combine(EngineSettings.DefaultSettingsFolder, "src")).FullName;
+            File.WriteAllText(Path.Combine(source, "a.txt"), "first");
+            var backup = new Plan { Name = "Files", ConnectionID = account.ID };
+            backup.Items.Add(new PlanItem { Path = source });
+            PlanStore.Save(backup);
+            Assert.Equal(TorbeRo.Backup.Engine.Status.ExecutionStatus.Success, SavedPlanRun.Backup(backup));
+            System.Threading.Thread.Sleep(1100);
+            DateTime between = DateTime.Now;
+            System.Threading.Thread.Sleep(1100);
+            File.WriteAllText(Path.Combine(source, "a.txt"), "second, changed");
+            Assert.Equal(TorbeRo.Backup.Engine.Status.ExecutionStatus.Success, SavedPlanRun.Backup(backup));
+
+            var wizard = new New(new BackupContext(account, null, false));
+            WizardForm form = wizard.Form;
+            form.Show();
+            To<RestorePlanName>(form).PlanName = "As it was";
+            RestoreTypeStep kind = To<RestoreTypeStep>(form);
+            kind.Type = RestoreType.ToPointInTime;
+            kind.PointInTime = between;
+            string top = HistoryPathHelper.GetHistoryPathFromLocal(source, null, null).Split('/')[0];
+            Find<TreeView>(To<Source>(form), "tvSource").Nodes.Cast<TreeNode>().Single(n => n.Text == top).Checked = true;
+            Destination destination = To<Destination>(form);
+            destination.UseOriginalLocaiton = false;
+            destination.Path = target;
+            To<Finish>(form);
+            form.MoveNext();
+
+            RestorePlan plan = PlanManager.GetPlans().OfType<RestorePlan>().Single();
+            Assert.Equal(RestoreType.PointInTime, plan.RestoreType);
+            Assert.True(SavedPlanRun.Restore(plan));
+            Assert.Equal("first", File.ReadAllText(Path.Combine(target, HistoryPathHelper.GetHistoryPathFromLocal(source, null, null), "a.txt")));
+        }
+
+        [Fact]
         public void TheWizardSavesASqlDatabaseRestorePlanThatTheRunnerRestores()
         {
             TorbeRo.Stubs.StandInSettings.UseSettingsFolder(EngineSettings.DefaultSettingsFolder);

@@ -20,6 +20,7 @@ namespace TorbeRo.Backup.Engine.Status
         private readonly Guid planId;
         private readonly List<KeyValuePair<FileVersion, string>> items = new List<KeyValuePair<FileVersion, string>>();
         private readonly List<BackupEntry> errors = new List<BackupEntry>();
+        private readonly List<FileFilter> filters = new List<FileFilter>();
         private PlanStatus status;
         private string password;
         private bool cancelled;
@@ -86,9 +87,15 @@ namespace TorbeRo.Backup.Engine.Status
         }
 
         /// <summary>
-        /// Every file under the filter's paths, at the version of the point in time (the latest when none is set).
+        /// Every file under the filter's paths, at the version of the point in time (the latest when none is set);
+        /// the versions are chosen in Prepare, with the point in time the run has set by then.
         /// </summary>
         public void Add(FileFilter filter)
+        {
+            filters.Add(filter);
+        }
+
+        private void Choose(FileFilter filter)
         {
             foreach (string local in filter.BrowseTo)
             {
@@ -116,6 +123,8 @@ namespace TorbeRo.Backup.Engine.Status
         /// </summary>
         public void Prepare()
         {
+            filters.ForEach(Choose);
+            filters.Clear();
             foreach (FileVersion version in items.Select(i => i.Key))
             {
                 Count(s => { s.FileCount++; s.ScannedFileCount++; s.DataSize += version.OriginalSize ?? version.CompressedSize; });
