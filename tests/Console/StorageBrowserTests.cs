@@ -17,6 +17,7 @@ using TorbeRo.Backup.Engine.Status.Error;
 using TorbeRo.Backup.VM;
 using TorbeRo.Stubs;
 using TorbeRo.Backup.Console.Wizard.Base;
+using TorbeRo.Backup.Console.Wizard.Restore;
 using TorbeRo.Wizard;
 using Xunit;
 
@@ -153,6 +154,95 @@ namespace TorbeRo.Tests.Console
             plan.ConnectionID = account.ID;
             PlanStore.Save(plan);
             return plan;
+        }
+
+        /// <summary>
+        /// On the Storage tab, selects a node at each level (picked among the children its parent loaded), restores from
+        /// the last one through the restore wizard taken to Finish with the folder as destination, and runs the plan saved.
+        /// </summary>
+        private static RestorePlan RestoreFromNode(string destination, params Func<TreeNode, bool>[] path)
+        {
+            PlanManager.GetPlans().ToList().ForEach(PlanManager.DeletePlan); // plan cards would wait for the main window's start
+            Directory.CreateDirectory(destination);
+            using (var form = new ConsoleForm())
+            {
+                form.Show();
+                form.MainControl.SelectTab(MainControlTab.Storage);
+                VersionControl page = form.MainControl.versionControlPage;
+                TreeNodeCollection children = page.tree.Nodes;
+                BackupNodeBase node = null;
+                foreach (var pick in path)
+                {
+                    Pump(() => children.Cast<TreeNode>().Any(pick));
+                    node = (BackupNodeBase)children.Cast<TreeNode>().Single(pick);
+                    page.tree.SelectedNode = node;
+                    children = node.Nodes;
+                }
+                using (var drive = new Timer { Interval = 100 })
+                {
+                    drive.Tick += (s, e) =>
+                    {
+                        WizardForm wizard = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
+                        if (wizard == null || wizard.CurrentStep == null)
+                            return;
+                        drive.Stop();
+                        for (int i = 0; i < 30 && !(wizard.CurrentStep is Finish); i++)
+                        {
+                            if (wizard.CurrentStep is Destination)
+                                ((Destination)wizard.CurrentStep).Path = destination;
+                            wizard.MoveNext();
+                        }
+                        if (wizard.CurrentStep is Finish)
+                            wizard.MoveNext();
+                        else
+                            wizard.Dispose();
+                    };
+                    drive.Start();
+                    page.Restore(node);
+                }
+                Pump(() => !node.IsLoading);
+            }
+            RestorePlan plan = PlanManager.GetPlans().OfType<RestorePlan>().Single();
+            Assert.True(SavedPlanRun.Restore(plan));
+            return plan;
+        }
+
+        [Fact]
+        public void RestoreFromAnExchangeNodeBringsBackTheDatabaseFiles()
+        {
+            var account = UseAccount();
+            ((FileSystemConnection)account).Path = account.Bucket;
+            EngineSettings.Save();
+            StandInSettings.UseSettingsFolder(EngineSettings.DefaultSettingsFolder);
+            string folder = Directory.CreateDirectory(Path.Combine(EngineSettings.DefaultSettingsFolder, "exch/logs")).Parent.FullName;
+            File.WriteAllText(Path.Combine(folder, "logs/E00.log"), "log");
+            File.WriteAllText(Path.Combine(folder, "mail.edb"), "mail data");
+            var exchange = new BackupExchangePlan();
+            exchange.Databases.Add(new Database { Name = "mail", DataFilePath = Path.Combine(folder, "mail.edb"), LogFolderPath = Path.Combine(folder, "logs") });
+            new TorbeRo.Tests.Runner.DatabaseJobsTests.Exchange(Saved(exchange, account)).Run();
+            string target = Path.Combine(EngineSettings.DefaultSettingsFolder, "restored");
+
+            RestorePlan plan = RestoreFromNode(target, n => true, n => n is ExchangeServerNode, n => n is ExchangeDatabaseNode);
+            Assert.Equal(HistoryPathHelper.GetLocalPathFromHistory("Exchange/" + TorbeRo.Backup.Engine.BackupEngine.Exchange.HostInfo.GetHostName()), plan.Items.Single().Path);
+            Assert.Equal("mail data", File.ReadAllText(Directory.GetFiles(target, "mail.edb", SearchOption.AllDirectories).Single()));
+        }
+
+        [Fact]
+        public void RestoreFromAHyperVMachineNodeBringsBackTheMachinesFiles()
+        {
+            var account = UseAccount();
+            ((FileSystemConnection)account).Path = account.Bucket;
+            EngineSettings.Save();
+            StandInSettings.UseSettingsFolder(EngineSettings.DefaultSettingsFolder);
+            VmHost.CreateServer(Environment.MachineName, VmHost.HyperV, "10.0", null, null);
+            VmHost.AddHost(Environment.MachineName, Environment.MachineName, 1);
+            File.WriteAllText(Path.Combine(VmHost.AddMachine(Environment.MachineName, Environment.MachineName, "dc", VMPowerStates.poweredOn), "dc.vhdx"), "dc disk");
+            new HyperV(Saved(new BackupVirtualMachinesHyperVPlan { VMBackupType = VMBackupTypes.AllPowerdOn }, account)).Run();
+            string target = Path.Combine(EngineSettings.DefaultSettingsFolder, "restored");
+
+            RestorePlan plan = RestoreFromNode(target, n => true, n => n is HyperVHostsNode, n => n.Text == Environment.MachineName, n => n.Text == "dc");
+            Assert.Equal(RestorePlanType.HyperV, plan.RestorePlanType);
+            Assert.Equal("dc disk", File.ReadAllText(Directory.GetFiles(target, "dc.vhdx", SearchOption.AllDirectories).Single()));
         }
 
         [Fact]

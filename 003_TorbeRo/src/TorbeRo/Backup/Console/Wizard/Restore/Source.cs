@@ -70,8 +70,6 @@ namespace TorbeRo.Backup.Console.Wizard.Restore
             {
                 if (tvSource.Nodes.Count == 0)
                     return m_items;
-                if (ControlType == ControlMode.Versions)
-                    return new PlanItems();
                 var items = new PlanItems();
                 items.AddRange(Checked(tvSource.Nodes).Where(n => n.Tag is string).Select(n => PlanItemFactory.Create(HistoryPathHelper.GetLocalPathFromHistory((string)n.Tag))));
                 return items;
@@ -79,13 +77,16 @@ namespace TorbeRo.Backup.Console.Wizard.Restore
             set { m_items = value ?? new PlanItems(); }
         }
 
+        /// <summary>
+        /// The versions picked one by one: those of a checked file or folder go with it, as an item.
+        /// </summary>
         public List<RestoreVersion> CheckedPlanVersions
         {
             get
             {
                 if (tvSource.Nodes.Count == 0)
                     return m_versions;
-                return All(tvSource.Nodes).Where(n => n.Checked && n.Tag is FileVersion).Select(n => (FileVersion)n.Tag)
+                return All(tvSource.Nodes).Where(n => n.Checked && n.Tag is FileVersion && !n.Parent.Checked).Select(n => (FileVersion)n.Tag)
                     .Select(v => new RestoreVersion { Path = HistoryPathHelper.GetLocalPathFromHistory(v.HistoryPath), ModifyDate = v.ModifiedUtc }).ToList();
             }
             set { m_versions = value ?? new List<RestoreVersion>(); }
@@ -140,7 +141,9 @@ namespace TorbeRo.Backup.Console.Wizard.Restore
                 string root = GetRootFolder();
                 if (root.Length == 0)
                 {
-                    foreach (string top in Browser.GetChildren(string.Empty).Keys.Where(Browser.IsShown))
+                    // The file folders, and those that hold an item of the plan (a storage node's plan may name an
+                    // Exchange folder, which the browser hides).
+                    foreach (string top in Browser.GetChildren(string.Empty).Keys.Where(t => Browser.IsShown(t) || ItemPaths().Any(p => (p + "/").StartsWith(t + "/", StringComparison.Ordinal))))
                         AddFolder(tvSource.Nodes, top);
                 }
                 else if (Browser.GetChildren(string.Empty).ContainsKey(root))
@@ -148,6 +151,9 @@ namespace TorbeRo.Backup.Console.Wizard.Restore
             }
             m_checking = false;
             tvSource.EndUpdate();
+            // What the plan names is shown checked, also deep in the tree.
+            foreach (TreeNode node in All(tvSource.Nodes).Where(n => n.Checked && n.Parent != null && !n.Parent.Checked).ToList())
+                node.EnsureVisible();
             OnChanged();
         }
 
@@ -166,10 +172,9 @@ namespace TorbeRo.Backup.Console.Wizard.Restore
 
         private void AddFolder(TreeNodeCollection nodes, string path)
         {
-            string local = HistoryPathHelper.GetLocalPathFromHistory(path);
             TreeNode node = nodes.Add(path.Substring(path.LastIndexOf('/') + 1));
             node.Tag = path;
-            node.Checked = m_items.Any(i => i.Path == local) || (node.Parent != null && node.Parent.Checked);
+            node.Checked = ItemPaths().Contains(path) || (node.Parent != null && node.Parent.Checked);
             foreach (var child in Browser.GetChildren(path))
             {
                 string childPath = BackupContext.Combine(path, child.Key);
@@ -177,7 +182,7 @@ namespace TorbeRo.Backup.Console.Wizard.Restore
                 {
                     TreeNode file = node.Nodes.Add(child.Key);
                     file.Tag = childPath;
-                    file.Checked = node.Checked || m_items.Any(i => i.Path == HistoryPathHelper.GetLocalPathFromHistory(childPath));
+                    file.Checked = node.Checked || ItemPaths().Contains(childPath);
                     if (ControlType == ControlMode.Versions)
                     {
                         foreach (FileVersion version in child.Value)
@@ -188,6 +193,14 @@ namespace TorbeRo.Backup.Console.Wizard.Restore
                 else
                     AddFolder(node.Nodes, childPath);
             }
+        }
+
+        /// <summary>
+        /// The history paths of the plan's items (a storage node's plan may give an item in a form of its own, "Exchange\host").
+        /// </summary>
+        private IEnumerable<string> ItemPaths()
+        {
+            return m_items.Select(i => HistoryPathHelper.GetHistoryPathFromLocal(i.Path, null, null));
         }
 
         private static void CheckChildren(TreeNode node, bool check)
