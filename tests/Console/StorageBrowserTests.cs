@@ -36,6 +36,17 @@ namespace TorbeRo.Tests.Console
             return account;
         }
 
+        /// <summary>
+        /// The account saved, and the stand-ins in the settings folder, as the runner's engines find them.
+        /// </summary>
+        private static FileSystemConnection UseSavedAccount()
+        {
+            var account = UseAccount();
+            EngineSettings.Save();
+            StandInSettings.UseSettingsFolder(EngineSettings.DefaultSettingsFolder);
+            return account;
+        }
+
         private static void Store(BaseConnection account, string historyPath, DateTime modified, string text)
         {
             string source = Path.GetTempFileName();
@@ -210,10 +221,7 @@ namespace TorbeRo.Tests.Console
         [Fact]
         public void RestoreFromAnExchangeNodeBringsBackTheDatabaseFiles()
         {
-            var account = UseAccount();
-            ((FileSystemConnection)account).Path = account.Bucket;
-            EngineSettings.Save();
-            StandInSettings.UseSettingsFolder(EngineSettings.DefaultSettingsFolder);
+            var account = UseSavedAccount();
             string folder = Directory.CreateDirectory(Path.Combine(EngineSettings.DefaultSettingsFolder, "exch/logs")).Parent.FullName;
             File.WriteAllText(Path.Combine(folder, "logs/E00.log"), "log");
             File.WriteAllText(Path.Combine(folder, "mail.edb"), "mail data");
@@ -230,10 +238,7 @@ namespace TorbeRo.Tests.Console
         [Fact]
         public void RestoreFromAHyperVMachineNodeBringsBackTheMachinesFiles()
         {
-            var account = UseAccount();
-            ((FileSystemConnection)account).Path = account.Bucket;
-            EngineSettings.Save();
-            StandInSettings.UseSettingsFolder(EngineSettings.DefaultSettingsFolder);
+            var account = UseSavedAccount();
             VmHost.CreateServer(Environment.MachineName, VmHost.HyperV, "10.0", null, null);
             VmHost.AddHost(Environment.MachineName, Environment.MachineName, 1);
             File.WriteAllText(Path.Combine(VmHost.AddMachine(Environment.MachineName, Environment.MachineName, "dc", VMPowerStates.poweredOn), "dc.vhdx"), "dc disk");
@@ -248,10 +253,7 @@ namespace TorbeRo.Tests.Console
         [Fact]
         public void TheCatalogsBrowseWhatTheEnginesStored()
         {
-            var account = UseAccount();
-            ((FileSystemConnection)account).Path = account.Bucket;
-            EngineSettings.Save();
-            StandInSettings.UseSettingsFolder(EngineSettings.DefaultSettingsFolder);
+            var account = UseSavedAccount();
             string folder = EngineSettings.DefaultSettingsFolder;
             SqlServerHost.CreateInstance("SQL1", new Version(15, 0), "SQL Server", false, true);
             File.WriteAllText(Path.Combine(SqlServerHost.CreateDatabase("SQL1", "db1", false, "FULL"), "db1.mdf"), "db1");
