@@ -67,7 +67,10 @@ namespace TorbeRo.Tests.Console
             form.Show();
             To<SelectStorage>(form).Connection = account;
             To<PlanNameStep>(form).PlanName = "Documents";
-            Find<RadioButton>(To<BackupModeStep>(form), "rdbAdvancedMode").Checked = true;
+            BackupModeStep mode = To<BackupModeStep>(form);
+            Find<RadioButton>(mode, "rdbAdvancedMode").Checked = true;
+            Assert.True(Find<CheckBox>(mode, "chkUseDifferential").Visible);
+            Find<CheckBox>(mode, "chkUseDifferential").Checked = true;
             To<BackupSource>(form).AddPath(source);
             To<FilesForBackup>(form).SkipFolders = new System.Collections.Generic.List<string> { "temp" };
             BackupOptionsStep options = To<BackupOptionsStep>(form);
@@ -92,6 +95,7 @@ namespace TorbeRo.Tests.Console
             Assert.Equal("Documents", plan.Name);
             Assert.Equal(account.ID, plan.ConnectionID);
             Assert.False(plan.IsSimple);
+            Assert.True(plan.UseDifferentialUpload);
             Assert.Equal(source, plan.Items[0].Path);
             Assert.Equal("temp", plan.ExcludeFodlerList.Single());
             Assert.True(plan.UseCompression);

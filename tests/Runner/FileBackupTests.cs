@@ -80,6 +80,42 @@ namespace TorbeRo.Tests.Runner
 		}
 
 		[Fact]
+		public void ABlockLevelRunStoresTheChangedPagesThatRestoreRebuildsAndTheFullScheduleAFullVersion()
+		{
+			byte[] data = new byte[16 * 4096];
+			new System.Random(1).NextBytes(data);
+			string a = Write("src/a.bin", string.Empty);
+			File.WriteAllBytes(a, data);
+			Plan plan = new Plan { ConnectionID = Store.ID, UseDifferentialUpload = true };
+			plan.Items.Add(new PlanItem { Path = Path.GetDirectoryName(a) });
+			Assert.Equal(ExecutionStatus.Success, new BehindGate(Save(plan)).Run());
+
+			data[3 * 4096 + 1]++;
+			data[11 * 4096]++;
+			File.WriteAllBytes(a, data.Concat(new byte[300]).ToArray());
+			Assert.Equal(ExecutionStatus.Success, new BehindGate(plan).Run());
+			string differential = Directory.GetFiles(Store.Bucket, "*.diff", SearchOption.AllDirectories).Single();
+			Assert.InRange(new FileInfo(differential).Length, 2 * 4096 + 300, 3 * 4096);
+			Assert.Equal(new FileInfo(differential).Length, PlanStatus.Load(plan.ID).UploadedFileSize);
+			Assert.Equal(new uint[] { 3, 11, 16 }, Store.PlanHistory.GetVersions(a, uint.MaxValue, 0, int.MaxValue).Keys.OrderBy(p => p));
+
+			RestorePlan restore = new RestorePlan { ConnectionID = Store.ID, Destination = Path.Combine(Folder, "restored") };
+			restore.Items.Add(new PlanItem { Path = a });
+			using (RestoreTask task = new RestoreTask(Save(restore)))
+			{
+				Assert.True(task.Run2());
+			}
+			Assert.Equal(File.ReadAllBytes(a), File.ReadAllBytes(Path.Combine(Folder, "restored") + a));
+
+			plan.ForceFullSchedule = new TorbeRo.Base.Schedule.ScheduleSettings { Enabled = true, RecurType = TorbeRo.Base.Schedule.RecurType.Once, OnceDate = System.DateTime.Now };
+			File.AppendAllText(a, "more");
+			Assert.Equal(ExecutionStatus.Success, new BehindGate(Save(plan)).Run());
+			Assert.Single(Directory.GetFiles(Store.Bucket, "*.diff", SearchOption.AllDirectories));
+			Assert.Equal(2, Directory.GetFiles(Store.Bucket, "*", SearchOption.AllDirectories).Count(f => new FileInfo(f).Length >= data.Length));
+			Assert.Empty(Store.PlanHistory.GetVersions(a, uint.MaxValue, 0, int.MaxValue));
+		}
+
+		[Fact]
 		public async Task NotificationMailWithTheReportLinkReachesTheMailServer()
 		{
 			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using TorbeRo.Backup.Engine.Cloud;
 using TorbeRo.Backup.Engine.Plan;
 using TorbeRo.Backup.Engine.PlanHistory;
@@ -9,7 +11,9 @@ namespace TorbeRo.Backup.Engine
     /// <summary>
     /// The upload of one version into an account: the source (a local file, or a version held by
     /// another account) is packed as the settings say, stored under its key and recorded in the
-    /// account's history.
+    /// account's history. A file plan with differential upload stores a local file that has a full
+    /// version as a differential version (its pages changed since that version, see DifferentialVersion)
+    /// unless the run is a full one or the plan's full-backup schedule came due since that version.
     /// </summary>
     public class ExchangeOperation : BackupEntry
     {
@@ -30,8 +34,6 @@ namespace TorbeRo.Backup.Engine
         /// A version of another account to copy instead of a local file, and the password it is encrypted with.
         /// </summary>
         public FileVersion SourceVersion { get; set; }
-
-        public StorageAccess SourceStorage { get; set; }
 
         public string SourcePassword { get; set; }
 
@@ -57,20 +59,32 @@ namespace TorbeRo.Backup.Engine
                 string source = SourcePath;
                 if (SourceVersion != null)
                 {
-                    packed = Path.GetTempFileName();
-                    SourceStorage.Get(SourceVersion.Key, packed);
                     fetched = Path.GetTempFileName();
-                    StoredObjectFormat.Unpack(packed, fetched, SourceVersion.IsCompressed, SourceVersion.IsEncrypted, SourcePassword);
-                    System.IO.File.Delete(packed);
+                    DifferentialVersion.Fetch(SourceVersion, SourcePassword, fetched);
                     source = fetched;
                     Length = new FileInfo(fetched).Length;
                 }
+                TorbeRo.Backup.Engine.Plan.Plan plan = SourceVersion == null ? settings as TorbeRo.Backup.Engine.Plan.Plan : null;
+                FileVersion full = plan != null && plan.UseDifferentialUpload ? GetFullVersion(plan) : null;
+                List<uint> pages = new List<uint>();
+                if (full != null)
+                {
+                    fetched = Path.GetTempFileName();
+                    DifferentialVersion.Fetch(full, settings.EncryptionPassword, fetched);
+                    string written = DifferentialVersion.Write(fetched, full.ModifyDateUTC, source, new CloudFileSource { FilePath = source }.GetDifferentialFileInfo().PageSize, pages);
+                    System.IO.File.Delete(fetched);
+                    source = fetched = written;
+                }
                 bool encrypt = settings.UseEncryption && !string.IsNullOrEmpty(settings.EncryptionPassword);
                 packed = StoredObjectFormat.Pack(source, settings.UseCompression, encrypt ? settings.EncryptionPassword : null);
-                key = StoredObjectFormat.MakeKey(HistoryPath, modifiedUtc, settings.UseCompression, encrypt);
+                key = StoredObjectFormat.MakeKey(HistoryPath, modifiedUtc, settings.UseCompression, encrypt, full != null);
                 target.Storage.Put(key, packed);
                 TransferredSize = new FileInfo(packed).Length;
                 target.AddVersion(HistoryPath, modifiedUtc, Length, TransferredSize, settings.UseCompression, encrypt, key);
+                if (plan != null && plan.UseDifferentialUpload)
+                {
+                    target.Connection.PlanHistory.Record(new CloudFileSource { FilePath = SourcePath }.GetDifferentialFileInfo().DifferentialVersions, full == null ? null : pages);
+                }
                 Kind = EngineEventKind.Completed;
             }
             catch (Exception e)
@@ -88,6 +102,22 @@ namespace TorbeRo.Backup.Engine
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// The last full version of the file to store the differential version against; null where a full version
+        /// is to be stored.
+        /// </summary>
+        private FileVersion GetFullVersion(TorbeRo.Backup.Engine.Plan.Plan plan)
+        {
+            TorbeRo.Backup.Engine.PlanHistory.File history = target.FindFile(HistoryPath);
+            FileVersion full = history == null ? null : history.Versions.LastOrDefault(v => !StoredObjectFormat.IsDifferential(v.Key));
+            if (full == null || plan.RuntimeForceFullBackup)
+            {
+                return null;
+            }
+            DateTime due = BasePlan.GetNextRunTime(plan.ForceFullSchedule, full.UploadDateUTC.ToLocalTime());
+            return due != DateTime.MinValue && due <= DateTime.Now ? null : full;
         }
     }
 }

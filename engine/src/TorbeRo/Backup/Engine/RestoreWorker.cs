@@ -44,7 +44,6 @@ namespace TorbeRo.Backup.Engine
                 }
                 ExchangeOperation entry = new ExchangeOperation(Scanner.B(), Settings, file.Path, last.ModifyDateUTC);
                 entry.SourceVersion = last;
-                entry.SourceStorage = sourceScanner.B().Storage;
                 entry.SourcePassword = password;
                 entry.Length = last.OriginalSize ?? last.CompressedSize;
                 Queue(entry);

@@ -8,15 +8,23 @@ using TorbeRo.Base.Encryption;
 namespace TorbeRo.Backup.Engine.Cloud
 {
     /// <summary>
-    /// How a version is stored: under "history path/modification ticks (UTC)", with ".gz" when
-    /// compressed (GZip) and ".enc" when encrypted (AES-256, key from the password and a salt kept at
-    /// the head of the object with the IV).
+    /// How a version is stored: under "history path/modification ticks (UTC)", with ".diff" when it is a
+    /// differential version (DifferentialVersion), ".gz" when compressed (GZip) and ".enc" when encrypted
+    /// (AES-256, key from the password and a salt kept at the head of the object with the IV).
     /// </summary>
     public static class StoredObjectFormat
     {
-        public static string MakeKey(string historyPath, DateTime modifiedUtc, bool compressed, bool encrypted)
+        private const string DifferentialSuffix = ".diff";
+
+        public static string MakeKey(string historyPath, DateTime modifiedUtc, bool compressed, bool encrypted, bool differential = false)
         {
-            return historyPath + "/" + modifiedUtc.Ticks.ToString(CultureInfo.InvariantCulture) + (compressed ? ".gz" : string.Empty) + (encrypted ? ".enc" : string.Empty);
+            return historyPath + "/" + modifiedUtc.Ticks.ToString(CultureInfo.InvariantCulture) + (differential ? DifferentialSuffix : string.Empty) +
+                (compressed ? ".gz" : string.Empty) + (encrypted ? ".enc" : string.Empty);
+        }
+
+        public static bool IsDifferential(string key)
+        {
+            return key.Substring(key.LastIndexOf('/') + 1).Contains(DifferentialSuffix);
         }
 
         public static bool TryParseKey(string key, out string historyPath, out DateTime modifiedUtc, out bool compressed, out bool encrypted)
@@ -28,6 +36,7 @@ namespace TorbeRo.Backup.Engine.Cloud
             name = encrypted ? name.Substring(0, name.Length - 4) : name;
             compressed = name.EndsWith(".gz", StringComparison.Ordinal);
             name = compressed ? name.Substring(0, name.Length - 3) : name;
+            name = name.EndsWith(DifferentialSuffix, StringComparison.Ordinal) ? name.Substring(0, name.Length - DifferentialSuffix.Length) : name;
             long ticks;
             bool valid = slash > 0 && long.TryParse(name, NumberStyles.None, CultureInfo.InvariantCulture, out ticks) && ticks <= DateTime.MaxValue.Ticks;
             modifiedUtc = valid ? new DateTime(long.Parse(name, CultureInfo.InvariantCulture), DateTimeKind.Utc) : DateTime.MinValue;

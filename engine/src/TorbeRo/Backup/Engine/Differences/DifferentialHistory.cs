@@ -5,8 +5,9 @@ using System.IO;
 namespace TorbeRo.Backup.Engine
 {
     /// <summary>
-    /// The changed pages of the differential versions an account holds of each file, one version a line (page
-    /// indexes separated by spaces) in a file under the settings folder named after the file's path.
+    /// The changed pages of the differential versions an account holds of each file since its last full version,
+    /// one version a line (page indexes separated by spaces) in a file under the settings folder named after the
+    /// file's path.
     /// </summary>
     public class DifferentialHistory
     {
@@ -23,7 +24,7 @@ namespace TorbeRo.Backup.Engine
         public Dictionary<uint, PageDifference> GetVersions(string file, uint maxPage, int first, int count)
         {
             Dictionary<uint, PageDifference> pages = new Dictionary<uint, PageDifference>();
-            string path = Path.Combine(folder, file.Replace('/', '_').Replace('\\', '_').Replace(':', '_') + ".pages");
+            string path = GetPath(file);
             string[] versions = File.Exists(path) ? File.ReadAllLines(path) : new string[0];
             for (int i = first; i < versions.Length && i - first < count; i++)
             {
@@ -37,6 +38,27 @@ namespace TorbeRo.Backup.Engine
                 }
             }
             return pages;
+        }
+
+        /// <summary>
+        /// Adds a differential version of the file with its changed pages; with none (a full version) the file's
+        /// history starts anew.
+        /// </summary>
+        public void Record(string file, IEnumerable<uint> pages)
+        {
+            string path = GetPath(file);
+            Directory.CreateDirectory(folder);
+            if (pages == null)
+            {
+                File.Delete(path);
+                return;
+            }
+            File.AppendAllText(path, string.Join(" ", pages) + "\n");
+        }
+
+        private string GetPath(string file)
+        {
+            return Path.Combine(folder, file.Replace('/', '_').Replace('\\', '_').Replace(':', '_') + ".pages");
         }
     }
 }

@@ -75,8 +75,14 @@ namespace TorbeRo.Backup.Engine.Plan
         /// </summary>
         public DateTime GetNextRunTime()
         {
-            ScheduleSettings s = Schedule;
-            DateTime now = DateTime.Now;
+            return GetNextRunTime(Schedule, DateTime.Now);
+        }
+
+        /// <summary>
+        /// The first time after now that the schedule runs; DateTime.MinValue when it has none.
+        /// </summary>
+        public static DateTime GetNextRunTime(ScheduleSettings s, DateTime now)
+        {
             if (s == null || !s.Enabled)
             {
                 return DateTime.MinValue;

@@ -149,14 +149,10 @@ namespace TorbeRo.Backup.Engine.Status
             {
                 return;
             }
-            string fetched = Path.GetTempFileName();
             string unpacked = Path.GetTempFileName();
             try
             {
-                StorageAccess storage = new StorageAccess(EngineSettings.Instance.GetAccountByID(version.AccountID));
-                storage.Get(version.Key, fetched);
-                StoredObjectFormat.Unpack(fetched, unpacked, version.IsCompressed, version.IsEncrypted, password);
-                entry.TransferredSize = new FileInfo(fetched).Length;
+                entry.TransferredSize = DifferentialVersion.Fetch(version, password, unpacked);
             }
             catch (Exception e)
             {
@@ -165,7 +161,7 @@ namespace TorbeRo.Backup.Engine.Status
                 errors.Add(entry);
                 Count(s => s.FailedFileCount++);
                 Record(version, e.Message);
-                Delete(fetched, unpacked);
+                Delete(unpacked);
                 return;
             }
             try
@@ -188,7 +184,7 @@ namespace TorbeRo.Backup.Engine.Status
             }
             finally
             {
-                Delete(fetched, unpacked);
+                Delete(unpacked);
             }
         }
 

@@ -117,11 +117,15 @@ namespace TorbeRo.Backup.Engine.Cloud.Connection
         public double CostThreshold { get; set; }
         public bool CostThresholdEnabled { get; set; }
 
+        /// <summary>
+        /// Block-level (differential) upload: every account's storage is written by the engine (StorageAccess), which
+        /// stores a changed file's changed pages as a differential version (see DifferentialVersion).
+        /// </summary>
         [XmlIgnore]
-        public virtual bool IsSupportSimpleDifferential { get { return false; } }
+        public virtual bool IsSupportSimpleDifferential { get { return true; } }
 
         [XmlIgnore]
-        public virtual bool IsSupportAdvancedDifferential { get { return false; } }
+        public virtual bool IsSupportAdvancedDifferential { get { return true; } }
 
         /// <summary>
         /// Whether a stored object can be given as a link (StorageAccess.GetUrl).
