@@ -5,7 +5,7 @@ using TorbeRo.Backup.Engine.Cloud.Connection;
 
 /// <summary>
 /// What an account's storage holds: every stored version (key "history path/modified UTC ticks"
-/// with ".gz"/".enc", see StoredObjectFormat), listed once and kept until Refresh.
+/// with ".diff"/".gz"/".enc", see StoredObjectFormat), listed once and kept until Refresh.
 /// </summary>
 public class BackupContext
 {
@@ -48,7 +48,7 @@ public class BackupContext
                 bool compressed, encrypted;
                 if (StoredObjectFormat.TryParseKey(key, out historyPath, out modified, out compressed, out encrypted))
                 {
-                    all.Add(new FileVersion(key, historyPath, modified, storage.GetSize(key), compressed, encrypted));
+                    all.Add(new FileVersion(key, historyPath, modified, storage.GetSize(key), compressed, encrypted) { IsDifferential = StoredObjectFormat.IsDifferential(key) });
                 }
             }
             all.Sort((x, y) => y.ModifiedUtc.CompareTo(x.ModifiedUtc));

@@ -2,10 +2,12 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using TorbeRo.Backup.Console;
 using TorbeRo.Backup.Console.Controls;
 using TorbeRo.Backup.Console.Dialogs;
 using TorbeRo.Backup.Engine;
 using TorbeRo.Backup.Engine.Cloud.Connection;
+using TorbeRo.Backup.Engine.Plan;
 using Xunit;
 
 namespace TorbeRo.Tests.Console
@@ -72,6 +74,57 @@ namespace TorbeRo.Tests.Console
                 Assert.False(Find<Differences>(dialog, "fileDifferences").Visible);
                 Assert.Contains("(8292 bytes)", Find<Label>(dialog, "lbUploadDataSizeVal").Text);
             }
+        }
+
+        [Fact]
+        public void FileDifferencesOfAFileABlockLevelPlanBacksUpShowsThePagesChangedSinceItsFullVersion()
+        {
+            EngineSettings.DefaultSettingsFolder = Path.Combine(Path.GetTempPath(), "diff-" + Guid.NewGuid().ToString("N"));
+            var account = new FileSystemConnection { DisplayName = "Local", Bucket = Path.Combine(EngineSettings.DefaultSettingsFolder, "store") };
+            account.Path = account.Bucket;
+            EngineSettings.Instance.Accounts.Add(account);
+            EngineSettings.Save();
+            string file = Path.Combine(Directory.CreateDirectory(Path.Combine(EngineSettings.DefaultSettingsFolder, "src")).FullName, "a.bin");
+            byte[] data = new byte[16 * 4096];
+            new Random(1).NextBytes(data);
+            File.WriteAllBytes(file, data);
+            var plan = new Plan { Name = "Block level", ConnectionID = account.ID, UseDifferentialUpload = true };
+            plan.Items.Add(new PlanItem { Path = Path.GetDirectoryName(file) });
+            PlanManager.SavePlan(plan);
+            SavedPlanRun.Backup(plan);
+            data[2 * 4096]++;
+            File.WriteAllBytes(file, data.Concat(new byte[100]).ToArray());
+            SavedPlanRun.Backup(plan);
+            data[5 * 4096]++;
+            File.WriteAllBytes(file, data.Concat(new byte[100]).ToArray());
+
+            uint[] pages = null;
+            EngineSettings.UIInitWaitNoMoreRequired(); // the window's overview of an account's plans would wait for it (issue 18)
+            using (var form = new ConsoleForm())
+            using (var drive = new Timer { Interval = 100 })
+            {
+                form.Show();
+                // The file is chosen in the file dialog; the comparison is read once its scan is done.
+                drive.Tick += (s, e) =>
+                {
+                    FileDifferences dialog = Application.OpenForms.OfType<FileDifferences>().FirstOrDefault();
+                    Form chooser = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f != form && f != dialog);
+                    if (dialog != null && !Find<ProgressBar>(dialog, "kbCalculateProgress").Visible)
+                    {
+                        pages = Find<Differences>(dialog, "uploadDifferences").Pages.Select(p => p.PageIndex).ToArray();
+                        dialog.Close();
+                    }
+                    else if (dialog == null && chooser != null)
+                    {
+                        chooser.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file; // "File name:"
+                        ((IButtonControl)chooser.AcceptButton).PerformClick();
+                    }
+                };
+                drive.Start();
+                var tools = (ToolStripMenuItem)form.MainMenuStrip.Items[2];
+                tools.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "File &differences...").PerformClick();
+            }
+            Assert.Equal(new uint[] { 2, 5, 16 }, pages);
         }
 
         [Fact]

@@ -1,9 +1,11 @@
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using TorbeRo.Backup.Console.Dialogs;
 using TorbeRo.Backup.Console.Dialogs.ArchiveToGlacier;
 using TorbeRo.Backup.Engine;
 using TorbeRo.Backup.Engine.Cloud.Connection;
+using TorbeRo.Backup.Engine.Plan;
 
 namespace TorbeRo.Backup.Console
 {
@@ -37,24 +39,51 @@ namespace TorbeRo.Backup.Console
         }
 
         /// <summary>
-        /// Compares a file with an earlier copy of it, as a block-level backup to the first account would.
+        /// Compares a file that a block-level plan backs up with its last version stored on that plan's account,
+        /// with the differential versions the account's history holds of it.
         /// </summary>
         partial void OpenFileDifferences()
         {
             using (OpenFileDialog file = new OpenFileDialog { Title = "File" })
-            using (OpenFileDialog earlier = new OpenFileDialog { Title = "Its earlier copy" })
             {
-                if (file.ShowDialog(this) != DialogResult.OK || earlier.ShowDialog(this) != DialogResult.OK)
+                if (file.ShowDialog(this) != DialogResult.OK)
                 {
                     return;
                 }
-                BackupPlan plan = new BackupPlan { FilePath = file.FileName, OldFilePath = earlier.FileName };
-                plan.ConnectionInfo = EngineSettings.Instance.Accounts.Count > 0 ? EngineSettings.Instance.Accounts[0] : new FileSystemConnection();
-                plan.FileDescrEx.ModifyDateUTC = File.GetLastWriteTimeUtc(file.FileName);
+                string path = Path.GetFullPath(file.FileName);
+                string historyPath = TorbeRo.Backup.Engine.PlanHistory.HistoryPathHelper.GetHistoryPathFromLocal(path, null, null);
+                foreach (Plan source in PlanManager.GetPlans().OfType<Plan>().Where(p => p.UseDifferentialUpload))
+                {
+                    BaseConnection account = EngineSettings.Instance.GetAccountByID(source.ConnectionID);
+                    var history = account == null ? null : new UsageSnapshot(account).FindFile(historyPath);
+                    if (history != null && history.LastVersion != null)
+                    {
+                        ShowFileDifferences(path, source, account, history.LastVersion);
+                        return;
+                    }
+                }
+                MessageBox.Show(this, "No block-level backup plan has stored this file.", "File differences");
+            }
+        }
+
+        private void ShowFileDifferences(string path, Plan source, BaseConnection account, TorbeRo.Backup.Engine.PlanHistory.FileVersion last)
+        {
+            string earlier = Path.GetTempFileName();
+            try
+            {
+                DifferentialVersion.Fetch(last, source.EncryptionPassword, earlier);
+                File.SetLastWriteTimeUtc(earlier, last.ModifyDateUTC);
+                BackupPlan plan = new BackupPlan { FilePath = path, OldFilePath = earlier, ConnectionInfo = account };
+                plan.PlanOptions.IsDifferential = source.UseDifferentialUpload;
+                plan.FileDescrEx.ModifyDateUTC = File.GetLastWriteTimeUtc(path);
                 using (FileDifferences dialog = new FileDifferences(plan))
                 {
                     dialog.ShowDialog(this);
                 }
+            }
+            finally
+            {
+                File.Delete(earlier);
             }
         }
     }

@@ -25,6 +25,8 @@ namespace TorbeRo.Backup.Console.Controls
                 backupPlansPage.Dispose();
                 restorePlansPage.Dispose();
             }
+            // The account event is static; a window closed in a process that goes on must not be told of accounts.
+            Engine.EngineSettings.AccountAdded -= this.OnAccountAdded;
             base.Dispose(disposing);
         }
 
