@@ -94,6 +94,29 @@ namespace TorbeRo.Tests.Runner
 		}
 
 		[Fact]
+		public void RetentionKeepsTheFullVersionThatTheKeptDifferentialVersionIsBuiltOn()
+		{
+			byte[] data = new byte[4 * 4096];
+			string a = Write("src/a.bin", string.Empty);
+			File.WriteAllBytes(a, data);
+			Plan plan = new Plan { ConnectionID = Store.ID, UseDifferentialUpload = true, RetentionUseDefaultSettings = false, RetentionNumberOfVersions = 1 };
+			plan.Items.Add(new PlanItem { Path = Path.GetDirectoryName(a) });
+			Assert.Equal(ExecutionStatus.Success, new BehindGate(Save(plan)).Run());
+			data[4096]++;
+			File.WriteAllBytes(a, data);
+			Assert.Equal(ExecutionStatus.Success, new BehindGate(plan).Run());
+
+			Assert.Equal(2, Directory.GetFiles(Store.Bucket, "*", SearchOption.AllDirectories).Length);
+			RestorePlan restore = new RestorePlan { ConnectionID = Store.ID, Destination = Path.Combine(Folder, "restored") };
+			restore.Items.Add(new PlanItem { Path = a });
+			using (RestoreTask task = new RestoreTask(Save(restore)))
+			{
+				Assert.True(task.Run2());
+			}
+			Assert.Equal(data, File.ReadAllBytes(Path.Combine(Folder, "restored") + a));
+		}
+
+		[Fact]
 		public void APlanOnTheDefaultsLosesVersionsOlderThanTheDefaultAgeTheLastOneToo()
 		{
 			EngineSettings.Instance.DefaultRetentionTime = System.TimeSpan.FromDays(7);

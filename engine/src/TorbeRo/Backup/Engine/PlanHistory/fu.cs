@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using TorbeRo.Backup.Engine.Cloud;
 
 namespace TorbeRo.Backup.Engine.PlanHistory
 {
@@ -11,7 +12,7 @@ namespace TorbeRo.Backup.Engine.PlanHistory
     /// items) is marked deleted; when the plan deletes such files, its versions go once the plan's
     /// delay (days) has passed, and until then it is kept as a delayed item. The versions of the other
     /// files go by BackupRetention: the number of versions and their age that the plan keeps, or the
-    /// engine's defaults when the plan uses them.
+    /// engine's defaults when the plan uses them; a full version that a kept differential version is built on stays.
     /// </summary>
     public class fu : DeleteTaskBase
     {
@@ -64,9 +65,14 @@ namespace TorbeRo.Backup.Engine.PlanHistory
                         continue;
                     }
                 }
-                for (int i = 0; i < file.Versions.Count; i++)
+                // From the newest: a full version stays while a kept differential version after it is built on it.
+                bool fullNeeded = false;
+                for (int i = file.Versions.Count - 1; i >= 0; i--)
                 {
-                    if (!BackupRetention.IsKept(file.Versions.Count - 1 - i, file.Versions[i].ModifyDateUTC, versions, age, deleteLast))
+                    bool differential = StoredObjectFormat.IsDifferential(file.Versions[i].Key);
+                    bool kept = BackupRetention.IsKept(file.Versions.Count - 1 - i, file.Versions[i].ModifyDateUTC, versions, age, deleteLast) || (fullNeeded && !differential);
+                    fullNeeded = differential && (fullNeeded || kept);
+                    if (!kept)
                     {
                         yield return new FileToDelete(file.Versions[i]);
                     }
