@@ -97,23 +97,9 @@ namespace TorbeRo.Tests.Console
 
                 files.LV.SelectedIndices.Clear();
                 RestorePlan plan;
-                using (var drive = new Timer { Interval = 100 })
+                // The restore wizard opens with the node's plan; it is taken through to Finish as it stands.
+                using (FinishWizard(null))
                 {
-                    // The restore wizard opens with the node's plan; it is taken through to Finish as it stands.
-                    drive.Tick += (s, e) =>
-                    {
-                        WizardForm wizard = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
-                        if (wizard == null || wizard.CurrentStep == null)
-                            return;
-                        drive.Stop();
-                        for (int i = 0; i < 30 && !(wizard.CurrentStep is Finish); i++)
-                            wizard.MoveNext();
-                        if (wizard.CurrentStep is Finish)
-                            wizard.MoveNext();
-                        else
-                            wizard.Dispose();
-                    };
-                    drive.Start();
                     plan = (RestorePlan)page.Restore(docs);
                 }
                 Assert.Equal(HistoryPathHelper.GetLocalPathFromHistory("docs"), plan.Items.Single().Path);
@@ -168,6 +154,33 @@ namespace TorbeRo.Tests.Console
         }
 
         /// <summary>
+        /// Takes the restore wizard, once it opens, through to Finish; a destination given is set on its Destination page.
+        /// </summary>
+        private static Timer FinishWizard(string destination)
+        {
+            var drive = new Timer { Interval = 100 };
+            drive.Tick += (s, e) =>
+            {
+                WizardForm wizard = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
+                if (wizard == null || wizard.CurrentStep == null)
+                    return;
+                drive.Stop();
+                for (int i = 0; i < 30 && !(wizard.CurrentStep is Finish); i++)
+                {
+                    if (destination != null && wizard.CurrentStep is Destination)
+                        ((Destination)wizard.CurrentStep).Path = destination;
+                    wizard.MoveNext();
+                }
+                if (wizard.CurrentStep is Finish)
+                    wizard.MoveNext();
+                else
+                    wizard.Dispose();
+            };
+            drive.Start();
+            return drive;
+        }
+
+        /// <summary>
         /// On the Storage tab, selects a node at each level (picked among the children its parent loaded), restores from
         /// the last one through the restore wizard taken to Finish with the folder as destination, and runs the plan saved.
         /// </summary>
@@ -189,26 +202,8 @@ namespace TorbeRo.Tests.Console
                     page.tree.SelectedNode = node;
                     children = node.Nodes;
                 }
-                using (var drive = new Timer { Interval = 100 })
+                using (FinishWizard(destination))
                 {
-                    drive.Tick += (s, e) =>
-                    {
-                        WizardForm wizard = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
-                        if (wizard == null || wizard.CurrentStep == null)
-                            return;
-                        drive.Stop();
-                        for (int i = 0; i < 30 && !(wizard.CurrentStep is Finish); i++)
-                        {
-                            if (wizard.CurrentStep is Destination)
-                                ((Destination)wizard.CurrentStep).Path = destination;
-                            wizard.MoveNext();
-                        }
-                        if (wizard.CurrentStep is Finish)
-                            wizard.MoveNext();
-                        else
-                            wizard.Dispose();
-                    };
-                    drive.Start();
                     page.Restore(node);
                 }
                 Pump(() => !node.IsLoading);
