@@ -65,13 +65,14 @@ namespace TorbeRo.Backup.Engine
                     Length = new FileInfo(fetched).Length;
                 }
                 TorbeRo.Backup.Engine.Plan.Plan plan = SourceVersion == null ? settings as TorbeRo.Backup.Engine.Plan.Plan : null;
-                FileVersion full = plan != null && plan.UseDifferentialUpload ? GetFullVersion(plan) : null;
+                DifferentialFileInfo differential = plan != null && plan.UseDifferentialUpload ? new CloudFileSource { FilePath = SourcePath }.GetDifferentialFileInfo() : null;
+                FileVersion full = differential != null ? GetFullVersion(plan) : null;
                 List<uint> pages = new List<uint>();
                 if (full != null)
                 {
                     fetched = Path.GetTempFileName();
                     DifferentialVersion.Fetch(full, settings.EncryptionPassword, fetched);
-                    string written = DifferentialVersion.Write(fetched, full.ModifyDateUTC, source, new CloudFileSource { FilePath = source }.GetDifferentialFileInfo().PageSize, pages);
+                    string written = DifferentialVersion.Write(fetched, full.ModifyDateUTC, source, differential.PageSize, pages);
                     System.IO.File.Delete(fetched);
                     source = fetched = written;
                 }
@@ -81,9 +82,9 @@ namespace TorbeRo.Backup.Engine
                 target.Storage.Put(key, packed);
                 TransferredSize = new FileInfo(packed).Length;
                 target.AddVersion(HistoryPath, modifiedUtc, Length, TransferredSize, settings.UseCompression, encrypt, key);
-                if (plan != null && plan.UseDifferentialUpload)
+                if (differential != null)
                 {
-                    target.Connection.PlanHistory.Record(new CloudFileSource { FilePath = SourcePath }.GetDifferentialFileInfo().DifferentialVersions, full == null ? null : pages);
+                    target.Connection.PlanHistory.Record(differential.DifferentialVersions, full == null ? null : pages);
                 }
                 Kind = EngineEventKind.Completed;
             }
