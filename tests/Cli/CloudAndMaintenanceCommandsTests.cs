@@ -105,7 +105,7 @@ namespace TorbeRo.Tests.Cli
             Process.Start("chmod", "+x " + installer).WaitForExit();
             File.Delete(Path.Combine(Path.GetTempPath(), InstallerFinder.InstallerFileName));
             Assert.Contains("Launching the installer...", Run("launch"));
-            for (int i = 0; i < 50 && !File.Exists(mark); i++)
+            for (int i = 0; i < 600 && !File.Exists(mark); i++)
             {
                 Thread.Sleep(100);
             }

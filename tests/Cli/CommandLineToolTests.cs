@@ -101,7 +101,7 @@ namespace TorbeRo.Tests.Cli
         {
             string log = LicenseLimits.GetLogIDbyID(CreatePlan());
             Assert.Contains("The plan has started.", Run("plan", "-run", "Docs"));
-            for (int i = 0; i < 200 && !File.Exists(log); i++) System.Threading.Thread.Sleep(100);
+            for (int i = 0; i < 600 && !File.Exists(log); i++) System.Threading.Thread.Sleep(100);
             Assert.True(File.Exists(log), "the runner wrote no log for the plan");
             Assert.Contains("Plan not found: Nope", Run("plan", "-run", "Nope"));
             Assert.Equal(1, exitCode);

@@ -96,7 +96,7 @@ namespace TorbeRo.Tests.Console
             return dialog;
         }
 
-        [Fact]
+        [UiFact]
         public void AnAccountMadeOnItsPageIsSavedAndReopenedWithItsValuesAndChanged()
         {
             string folder = NewSettingsFolder();
@@ -138,7 +138,7 @@ namespace TorbeRo.Tests.Console
             Assert.Equal(new[] { "Lab 2", "AKIA2", "backups" }, new[] { changed.DisplayName, changed.Key, changed.Bucket });
         }
 
-        [Fact]
+        [UiFact]
         public void ARefusedOKKeepsTheAccountDialogOfTheMenuOpenAndAGoodOneSavesTheAccountAndClosesIt()
         {
             string folder = NewSettingsFolder();
@@ -166,7 +166,7 @@ namespace TorbeRo.Tests.Console
             Assert.Equal("AKIA1", ((S3Connection)EngineSettings.Instance.GetAccountByDisplayName("Kept")).Key);
         }
 
-        [Fact]
+        [UiFact]
         public void ADuplicateDisplayNameOrAMissingFieldIsRefusedWithItsMessage()
         {
             NewSettingsFolder();
@@ -189,7 +189,7 @@ namespace TorbeRo.Tests.Console
             }
         }
 
-        [Fact]
+        [UiFact]
         public void AGoogleDriveAccountSignsInThroughTheSignInWindowAndTheAccountDialogThenSavesIt()
         {
             string folder = NewSettingsFolder();
@@ -229,7 +229,7 @@ namespace TorbeRo.Tests.Console
             return root.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
         }
 
-        [Fact]
+        [UiFact]
         public void EachListedProvidersPageMakesSavesReopensAndChangesItsAccount()
         {
             string folder = NewSettingsFolder();
@@ -269,7 +269,7 @@ namespace TorbeRo.Tests.Console
             Assert.True(listed > 30, listed.ToString());
         }
 
-        [Fact]
+        [UiFact]
         public void AGoogleDriveServiceAccountIsSavedWithItsKeyFile()
         {
             string folder = NewSettingsFolder();
@@ -300,7 +300,7 @@ namespace TorbeRo.Tests.Console
             Assert.Equal(new byte[] { 1, 2, 3 }, saved.Key);
         }
 
-        [Fact]
+        [UiFact]
         public void TheGooglePagesImportReadsTheOtherEditionsSettingsFileIntoTheAccount()
         {
             string folder = NewSettingsFolder();

@@ -10,6 +10,7 @@ using TorbeRo.Backup.Engine;
 using TorbeRo.Backup.Engine.Cloud.Connection;
 using TorbeRo.Stubs;
 using Xunit;
+using static TorbeRo.Tests.Ui;
 
 namespace TorbeRo.Tests.Console
 {
@@ -24,16 +25,6 @@ namespace TorbeRo.Tests.Console
             var account = new S3Connection { DisplayName = bucket, Key = "k", SecretKey = "s", Bucket = bucket };
             EngineSettings.Instance.Accounts.Add(account);
             return account;
-        }
-
-        private static void Pump(Func<bool> done)
-        {
-            for (int i = 0; i < 250 && !done(); i++)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
-            }
-            Assert.True(done());
         }
 
         private static T Find<T>(Control parent, string name) where T : Control
@@ -76,7 +67,7 @@ namespace TorbeRo.Tests.Console
             Pump(() => !dialog.Visible);
         }
 
-        [Fact]
+        [UiFact]
         public void TransitionDaysSetOnAFolderBecomeTheBucketsLifecycleRuleAndTheDefaultAndAreShownAgain()
         {
             EngineSettings.DefaultSettingsFolder = Path.Combine(Path.GetTempPath(), "glacier-" + Guid.NewGuid().ToString("N"));
@@ -102,7 +93,7 @@ namespace TorbeRo.Tests.Console
             }
         }
 
-        [Fact]
+        [UiFact]
         public void AnAccountChosenWhileTheFirstLoadsGetsTheRules()
         {
             EngineSettings.DefaultSettingsFolder = Path.Combine(Path.GetTempPath(), "glacier-" + Guid.NewGuid().ToString("N"));

@@ -9,7 +9,7 @@ namespace TorbeRo.Tests.Console
 {
     public class ConsoleResourcesTests
     {
-        [Fact]
+        [UiFact]
         public void TheConsoleResourcesLoadUnderMono()
         {
             // The product icon is read through the console's Properties.Resources.
@@ -21,7 +21,7 @@ namespace TorbeRo.Tests.Console
             Assert.Equal("Next run at 10:00 on 1/2/2030", string.Format(resources.GetString("strNextRunTime"), "10:00", "1/2/2030"));
         }
 
-        [Fact]
+        [UiFact]
         public void ADesignerControlLaysOutFromItsResources()
         {
             using (var weekly = new Weekly())

@@ -70,7 +70,7 @@ namespace TorbeRo.Tests.Console
             }
         }
 
-        [Fact]
+        [UiFact]
         public void PlainStartEndsAtTheLicenceFormWhereTheServerRefusesActivationAndTrial()
         {
             Assert.Equal(0, Start(new string[0], form =>
@@ -89,7 +89,7 @@ namespace TorbeRo.Tests.Console
             Assert.False(LicenseGate<LicensedProduct>.HasLicense());
         }
 
-        [Fact]
+        [UiFact]
         public void MasterPasswordIsAskedFirstRefusedWhenWrongAndCancellingEndsTheStartAsFailed()
         {
             AppOptionsStore.GetOptions().MasterPassword = "s3cret";
@@ -108,7 +108,7 @@ namespace TorbeRo.Tests.Console
             Assert.Equal(Failed, Start(new string[0], form => Click(form, "btnCancel")));
         }
 
-        [Fact]
+        [UiFact]
         public void MaintenanceSwitchesAskTheirStandInsAndARefusedOneFailsWithoutAWindow()
         {
             Action<Form> errorBox = box => { Assert.Equal(ErrorReporter.GetTitle(), box.Text); box.Close(); };
@@ -132,7 +132,7 @@ namespace TorbeRo.Tests.Console
             Assert.True(EventLog.SourceExists(EngineSettings.ProductName));
         }
 
-        [Fact]
+        [UiFact]
         public void ServiceAccountNeedsAWindowAndRestartsTheServiceOnlyWhenAllowed()
         {
             Assert.Equal(0, Start(new[] { "/serviceaccount" }, form => { Assert.IsType<UnregisteredForm>(form); Click(form, "btnClose"); }));

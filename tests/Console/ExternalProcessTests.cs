@@ -6,7 +6,7 @@ namespace TorbeRo.Tests.Console
 {
     public class ExternalProcessTests
     {
-        [Fact]
+        [UiFact]
         public void RestartsTheServiceThroughASecondConsoleAndReadsItsExitCode()
         {
             Assert.True(ExternalProcess.RunByThreadId(IntPtr.Zero));

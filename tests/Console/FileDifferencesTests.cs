@@ -45,15 +45,11 @@ namespace TorbeRo.Tests.Console
         {
             var dialog = new FileDifferences(plan);
             dialog.Show();
-            for (int i = 0; i < 250 && Find<ProgressBar>(dialog, "kbCalculateProgress").Visible; i++)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
-            }
+            Ui.Pump(() => !Find<ProgressBar>(dialog, "kbCalculateProgress").Visible);
             return dialog;
         }
 
-        [Fact]
+        [UiFact]
         public void TheChangedPagesOfAFileAgainstItsEarlierCopyAndThePartsToUploadAreShown()
         {
             using (FileDifferences dialog = Shown(TwoVersions(false)))
@@ -66,7 +62,7 @@ namespace TorbeRo.Tests.Console
             }
         }
 
-        [Fact]
+        [UiFact]
         public void ADifferentialPlanPlansNoPartsAndShowsTheChangedPagesAsTheUpload()
         {
             using (FileDifferences dialog = Shown(TwoVersions(true)))
@@ -76,7 +72,7 @@ namespace TorbeRo.Tests.Console
             }
         }
 
-        [Fact]
+        [UiFact]
         public void FileDifferencesOfAFileABlockLevelPlanBacksUpShowsThePagesChangedSinceItsFullVersion()
         {
             EngineSettings.DefaultSettingsFolder = Path.Combine(Path.GetTempPath(), "diff-" + Guid.NewGuid().ToString("N"));
@@ -126,7 +122,7 @@ namespace TorbeRo.Tests.Console
             Assert.Equal(new uint[] { 2, 5, 16 }, pages);
         }
 
-        [Fact]
+        [UiFact]
         public void TheScannerGivesEachBatchsChangedPagesAndCountsAShortenedLastPage()
         {
             string folder = Path.Combine(Path.GetTempPath(), "scan-" + Guid.NewGuid().ToString("N"));

@@ -58,7 +58,7 @@ namespace TorbeRo.Tests.Console
             return (T)page.Controls.Find(name, true).Single();
         }
 
-        [Fact]
+        [UiFact]
         public void TheCreateWizardSavesThePlanChosenOnItsPages()
         {
             File.WriteAllText(Path.Combine(source, "a.txt"), "one");
@@ -113,7 +113,7 @@ namespace TorbeRo.Tests.Console
             Assert.Single(Directory.GetFiles(account.Path, "*", SearchOption.AllDirectories));
         }
 
-        [Fact]
+        [UiFact]
         public void TheEditWizardOpensWithThePlanAndSavesAChange()
         {
             var saved = new Plan { Name = "Documents", ConnectionID = account.ID, IsSimple = false };
@@ -141,7 +141,7 @@ namespace TorbeRo.Tests.Console
             Assert.Equal(DayOfWeek.Monday, edited.Schedule.WeekDays.Single());
         }
 
-        [Fact]
+        [UiFact]
         public void TheConsoleStartedWithPathsRunsThePlanWizardForThem()
         {
             Exception failure = null;
@@ -180,7 +180,7 @@ namespace TorbeRo.Tests.Console
             Assert.Equal(source, plan.Items.Cast<PlanItem>().Single().Path);
         }
 
-        [Fact]
+        [UiFact]
         public void AMistakeOnAPageKeepsTheWizardThere()
         {
             var wizard = new Create(new Plan());

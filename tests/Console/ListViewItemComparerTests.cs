@@ -5,7 +5,7 @@ namespace TorbeRo.Tests.Console
 {
     public class ListViewItemComparerTests
     {
-        [Fact]
+        [UiFact]
         public void SortsByTheChosenColumnIgnoringCaseAndHonoursTheDirection()
         {
             var a = new ListViewItem(new[] { "x", "apple" });

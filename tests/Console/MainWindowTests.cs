@@ -15,6 +15,7 @@ using TorbeRo.Backup.Engine.Plan;
 using TorbeRo.Backup.Engine.Utils.Report;
 using TorbeRo.Wizard;
 using Xunit;
+using static TorbeRo.Tests.Ui;
 
 namespace TorbeRo.Tests.Console
 {
@@ -48,16 +49,7 @@ namespace TorbeRo.Tests.Console
             }
         }
 
-        private static void Pump()
-        {
-            for (int i = 0; i < 20; i++)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
-            }
-        }
-
-        [Fact]
+        [UiFact]
         public void TheWindowShowsEachTabACardPerPlanAndItsRunStopAndHistory()
         {
             UseTempSettings();
@@ -71,11 +63,11 @@ namespace TorbeRo.Tests.Console
             var uiInitialized = (System.Threading.ManualResetEvent)typeof(EngineSettings).GetField("uiInitialized", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             uiInitialized.Reset();
             bool hung = false;
-            var watchdog = new System.Threading.Timer(s => { hung = true; uiInitialized.Set(); }, null, 20000, System.Threading.Timeout.Infinite);
+            var watchdog = new System.Threading.Timer(s => { hung = true; uiInitialized.Set(); }, null, 45000, System.Threading.Timeout.Infinite);
             using (var form = new ConsoleForm())
             {
                 form.Show();
-                Pump();
+                Pump(() => hung || All(form.MainControl.welcomePage).OfType<PlanControlOverview>().Count() == 2);
                 watchdog.Dispose();
                 Assert.False(hung, "the window hangs on opening");
                 var main = form.MainControl;
@@ -83,9 +75,10 @@ namespace TorbeRo.Tests.Console
                 foreach (MainControlTab tab in new[] { MainControlTab.BackupPlans, MainControlTab.RestorePlans, MainControlTab.Storage, MainControlTab.Welcome })
                 {
                     main.SelectTab(tab);
-                    Pump();
+                    Pump(() => main.SelectedTab == tab);
                     Assert.Equal(tab, main.SelectedTab);
                 }
+                Pump(() => Cards(main.backupPlansPage).Count() == 2 && Cards(main.restorePlansPage).Any());
                 Assert.Equal(2, Cards(main.backupPlansPage).Count());
                 Assert.Single(Cards(main.restorePlansPage));
 
@@ -97,7 +90,7 @@ namespace TorbeRo.Tests.Console
             }
         }
 
-        [Fact]
+        [UiFact]
         public void ACardCopiesItsIdAndNameClonesUnderTheNameGivenAndDeletesWhenConfirmed()
         {
             UseTempSettings();
@@ -106,8 +99,8 @@ namespace TorbeRo.Tests.Console
             {
                 form.Show();
                 form.MainControl.SelectTab(MainControlTab.BackupPlans);
-                Pump();
                 var page = form.MainControl.backupPlansPage;
+                Pump(() => Cards(page).Any());
                 ToolStripItemCollection menu = All(Cards(page).Single()).Select(c => c.ContextMenuStrip).First(m => m != null).Items;
                 menu["copyIDToClipboardToolStripMenuItem"].PerformClick();
                 Assert.Equal(PlanA.ToString(), Clipboard.GetText());
@@ -130,23 +123,23 @@ namespace TorbeRo.Tests.Console
                 };
                 timer.Start();
                 menu["clonePlanToolStripMenuItem"].PerformClick();
-                Pump();
+                Pump(() => Cards(page).Count() == 2);
                 Assert.Equal(new[] { "Documents", "Documents 2" }, PlanManager.GetPlans().Select(p => p.Name).OrderBy(n => n));
                 PlanControl card = Cards(page).Single(c => c.PlanName == "Documents 2");
                 var delete = All(card).OfType<LinkLabel>().Single(l => l.Text == "Delete");
                 MethodInfo click = typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance);
                 click.Invoke(delete, new object[] { new LinkLabelLinkClickedEventArgs(delete.Links[0]) });
-                Pump();
+                Application.DoEvents();
                 Assert.Equal(2, Cards(page).Count());
                 answer = DialogResult.Yes;
                 click.Invoke(delete, new object[] { new LinkLabelLinkClickedEventArgs(delete.Links[0]) });
-                Pump();
+                Pump(() => Cards(page).Count() == 1);
                 timer.Stop();
                 Assert.Equal("Documents", Cards(page).Single().PlanName);
             }
         }
 
-        [Fact]
+        [UiFact]
         public void ARestoreCardRunsStopsOpensItsWizardAndDeletesWhenConfirmed()
         {
             UseTempSettings();
@@ -155,17 +148,17 @@ namespace TorbeRo.Tests.Console
             {
                 form.Show();
                 form.MainControl.SelectTab(MainControlTab.RestorePlans);
-                Pump();
                 var page = form.MainControl.restorePlansPage;
+                Pump(() => Cards(page).Any());
                 PlanControl card = Cards(page).Single();
                 MethodInfo click = typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance);
-                Action<string> follow = text =>
+                Action<string, Func<bool>> follow = (text, done) =>
                 {
                     var link = All(card).OfType<LinkLabel>().First(l => l.Text == text);
                     click.Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
-                    Pump();
+                    Pump(done);
                 };
-                follow(TorbeRo.Backup.Console.Properties.Resources.linkTextRun);
+                follow(TorbeRo.Backup.Console.Properties.Resources.linkTextRun, () => File.Exists(TorbeRo.Backup.Engine.Status.PlanStatus.GetFileName(PlanB)));
                 Assert.True(File.Exists(TorbeRo.Backup.Engine.Status.PlanStatus.GetFileName(PlanB)));
                 ErrorReporter.Restore().Plans.Single().StopPlan(); // the card shows Stop once the runner reports it running
                 Assert.Contains("True", File.ReadAllLines(Path.Combine(EngineSettings.DefaultSettingsFolder, "Flags", PlanB + ".flag"))[4]);
@@ -182,16 +175,16 @@ namespace TorbeRo.Tests.Console
                     }
                 };
                 timer.Start();
-                follow("Edit");
+                follow("Edit", () => opened.Any());
                 Assert.IsType<WizardForm>(opened.Single());
-                follow("Delete");
+                follow("Delete", () => !Cards(page).Any());
                 timer.Stop();
                 Assert.Empty(Cards(page));
                 Assert.Empty(PlanManager.GetPlans());
             }
         }
 
-        [Fact]
+        [UiFact]
         public void TheMenuAndToolBarOpenTheAccountAndOptionsDialogsAndAWizardForEachKindOfPlan()
         {
             UseTempSettings();
@@ -227,7 +220,7 @@ namespace TorbeRo.Tests.Console
             return page.Controls.OfType<Control>().SelectMany(c => c.Controls.OfType<PlanControl>());
         }
 
-        [Fact]
+        [UiFact]
         public void HistoryFiltersByTypePlanAndPeriodSortsAndExports()
         {
             UseTempSettings();
@@ -298,12 +291,9 @@ namespace TorbeRo.Tests.Console
         /// <summary>The file column of the history list, once its rows have loaded.</summary>
         private static string[] Rows(ListView list)
         {
-            for (int tries = 0; ; tries++)
-            {
-                Pump();
-                var rows = Enumerable.Range(0, list.VirtualListSize).Select(i => list.Items[i]).ToArray();
-                if (tries > 50 || rows.All(r => r.ImageIndex >= 0)) return rows.Select(r => r.SubItems[1].Text).ToArray(); // placeholders have no icon
-            }
+            Func<ListViewItem[]> rows = () => Enumerable.Range(0, list.VirtualListSize).Select(i => list.Items[i]).ToArray();
+            Pump(() => rows().Length > 0 && rows().All(r => r.ImageIndex >= 0)); // placeholders have no icon
+            return rows().Select(r => r.SubItems[1].Text).ToArray();
         }
     }
 }

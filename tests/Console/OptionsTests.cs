@@ -53,7 +53,7 @@ namespace TorbeRo.Tests.Console
             return timer;
         }
 
-        [Fact]
+        [UiFact]
         public void BandwidthLimitsAndAScheduleSetInOptionsAreSavedAndHoldATransferBack()
         {
             EngineSettings.DefaultSettingsFolder = Path.Combine(Path.GetTempPath(), "options-" + Guid.NewGuid().ToString("N"));
@@ -101,7 +101,7 @@ namespace TorbeRo.Tests.Console
             Assert.InRange(watch.Elapsed.TotalSeconds, 0.9, 5);
         }
 
-        [Fact]
+        [UiFact]
         public void DefaultRetentionSetOnTheGeneralTabFromThePurgePageIsSavedAndReadBack()
         {
             EngineSettings.DefaultSettingsFolder = Path.Combine(Path.GetTempPath(), "options-" + Guid.NewGuid().ToString("N"));
@@ -149,7 +149,7 @@ namespace TorbeRo.Tests.Console
             Assert.Equal(TimeSpan.FromDays(21), age);
         }
 
-        [Fact]
+        [UiFact]
         public void AScheduleWithNoWeekdayOrNoLimitIsRefusedWithItsDialogKeptOpenAndACancelAddsNone()
         {
             EngineSettings.DefaultSettingsFolder = Path.Combine(Path.GetTempPath(), "options-" + Guid.NewGuid().ToString("N"));
@@ -187,7 +187,7 @@ namespace TorbeRo.Tests.Console
             }
         }
 
-        [Fact]
+        [UiFact]
         public void AScheduleHoldsOnItsDaysAndAnOvernightOneIntoTheNextMorning()
         {
             var schedule = new BandwidthSchedule { WeekDays = new List<DayOfWeek> { DayOfWeek.Monday }, DayStartTime = DateTime.Today.AddHours(22), DayFinishTime = DateTime.Today.AddHours(6) };

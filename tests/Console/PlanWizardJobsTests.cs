@@ -160,7 +160,7 @@ namespace TorbeRo.Tests.Console
             Assert.Equal(DialogResult.OK, form.DialogResult);
         }
 
-        [Fact]
+        [UiFact]
         public void SqlServerPlanG11()
         {
             SqlServerHost.CreateInstance("SRV\\SQL1", new Version(13, 0), "SQL Server 2016", true, true);
@@ -204,7 +204,7 @@ namespace TorbeRo.Tests.Console
             Assert.Equal(new[] { "Sales", "Stock" }, ((BackupDatabasePlan)PlanManager.GetPlans().Single()).Databases);
         }
 
-        [Fact]
+        [UiFact]
         public void PostgreSqlPlanG15()
         {
             var wizard = new NewPg(new BackupPostgreSQLPlan());
@@ -232,7 +232,7 @@ namespace TorbeRo.Tests.Console
             Assert.Equal(4, PlanManager.GetPlans().Single().Schedule.Hour);
         }
 
-        [Fact]
+        [UiFact]
         public void ExchangePlanG12()
         {
             ExchangeServerHost.SetVersion("15.1");
@@ -270,7 +270,7 @@ namespace TorbeRo.Tests.Console
             Assert.Equal(2, ((BackupExchangePlan)PlanManager.GetPlans().Single()).Databases.Count);
         }
 
-        [Fact]
+        [UiFact]
         public void SystemImagePlanG13()
         {
             WindowsServerBackupHost.AddVolume("C:", "System", true, true);
@@ -304,7 +304,7 @@ namespace TorbeRo.Tests.Console
             Assert.Equal(new[] { "C:", "D:" }, ((BackupSystemImagePlan)PlanManager.GetPlans().Single()).BackupSubjects);
         }
 
-        [Fact]
+        [UiFact]
         public void HyperVPlanG14()
         {
             VmHost.CreateServer(Environment.MachineName, VmHost.HyperV, "10.0", null, null);
@@ -338,7 +338,7 @@ namespace TorbeRo.Tests.Console
             Assert.Equal(TorbeRo.Backup.Engine.Plan.VM.VMBackupTypes.AllVms, ((BackupVirtualMachinesHyperVPlan)PlanManager.GetPlans().Single()).VMBackupType);
         }
 
-        [Fact]
+        [UiFact]
         public void CloudToLocalPlanG10()
         {
             var cloud = new FileSystemConnection { DisplayName = "Cloud", Bucket = Path.Combine(EngineSettings.DefaultSettingsFolder, "cloud") };
@@ -370,7 +370,7 @@ namespace TorbeRo.Tests.Console
             Assert.Equal("Copy of docs", PlanManager.GetPlans().Single().Name);
         }
 
-        [Fact]
+        [UiFact]
         public void VMwarePlanG14StopsAtAHostOverTheLicensedMachineCount()
         {
             VmHost.CreateServer("esx1", VmHost.ESXi, "6.7", "root", "pw");
@@ -398,7 +398,7 @@ namespace TorbeRo.Tests.Console
             }
         }
 
-        [Fact]
+        [UiFact]
         public void CloudToCloudPlanG10()
         {
             var cloud = new FileSystemConnection { DisplayName = "Cloud", Bucket = Path.Combine(EngineSettings.DefaultSettingsFolder, "cloud") };

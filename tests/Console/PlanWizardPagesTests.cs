@@ -36,14 +36,10 @@ namespace TorbeRo.Tests.Console
 
         internal static void Pump(Func<bool> done)
         {
-            for (int i = 0; i < 200 && !done(); i++)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
-            }
+            Ui.Pump(done);
         }
 
-        [Fact]
+        [UiFact]
         public void ABadSqlLoginKeepsTheInstancePageAndTheDatabasePageNeedsADatabaseInSelectedMode()
         {
             UseFolder();
@@ -85,7 +81,7 @@ namespace TorbeRo.Tests.Console
             }
         }
 
-        [Fact]
+        [UiFact]
         public void TheImageTargetMustNotLieInAVolumeBackedUpAndTheFeaturePageWaitsForTheFeature()
         {
             UseFolder();
@@ -113,7 +109,7 @@ namespace TorbeRo.Tests.Console
             Assert.Equal(WindowsBackupTargets.LocalDiscSpace, target.GetBackupTarget());
         }
 
-        [Fact]
+        [UiFact]
         public void UntickingAFileUnderATickedFolderOfTheSourceAccountExcludesIt()
         {
             string folder = UseFolder();

@@ -79,7 +79,7 @@ namespace TorbeRo.Tests.Console
             return (T)page.Controls.Find(name, true).Single();
         }
 
-        [Fact]
+        [UiFact]
         public void TheWizardSavesANewFilesRestorePlanWithItsSourceAndDestination()
         {
             var wizard = new New(new BackupContext(account, null, false));
@@ -115,7 +115,7 @@ namespace TorbeRo.Tests.Console
             Assert.Equal("data", File.ReadAllText(Directory.GetFiles(target, "a.txt", SearchOption.AllDirectories).Single()));
         }
 
-        [Fact]
+        [UiFact]
         public void APointInTimeRestorePlanBringsBackTheVersionOfThatTime()
         {
             account.Path = account.Bucket;
@@ -153,7 +153,7 @@ namespace TorbeRo.Tests.Console
             Assert.Equal("first", File.ReadAllText(Path.Combine(target, HistoryPathHelper.GetHistoryPathFromLocal(source, null, null), "a.txt")));
         }
 
-        [Fact]
+        [UiFact]
         public void TheWizardSavesASqlDatabaseRestorePlanThatTheRunnerRestores()
         {
             TorbeRo.Stubs.StandInSettings.UseSettingsFolder(EngineSettings.DefaultSettingsFolder);
@@ -182,7 +182,7 @@ namespace TorbeRo.Tests.Console
             Assert.Equal("sales", File.ReadAllText(data));
         }
 
-        [Fact]
+        [UiFact]
         public void TheWizardSavesAVMwareRestorePlanThatTheRunnerRestores()
         {
             TorbeRo.Stubs.StandInSettings.UseSettingsFolder(EngineSettings.DefaultSettingsFolder);
@@ -219,7 +219,7 @@ namespace TorbeRo.Tests.Console
             Assert.Equal("db disk", File.ReadAllText(disk));
         }
 
-        [Fact]
+        [UiFact]
         public void TheWizardSavesASystemImageRestorePlanThatTheRunnerRestoresToAFolder()
         {
             TorbeRo.Stubs.StandInSettings.UseSettingsFolder(EngineSettings.DefaultSettingsFolder);
@@ -250,7 +250,7 @@ namespace TorbeRo.Tests.Console
             Assert.Equal("kernel", File.ReadAllText(Directory.GetFiles(target, "kernel.sys", SearchOption.AllDirectories).Single()));
         }
 
-        [Fact]
+        [UiFact]
         public void EditingARestorePlanOpensWithItsValuesAndSavesAChange()
         {
             var saved = new RestorePlan { Name = "Documents back", ConnectionID = account.ID, RestorePlanType = RestorePlanType.Files, Destination = target };
@@ -275,7 +275,7 @@ namespace TorbeRo.Tests.Console
             Assert.Equal(HistoryPathHelper.GetLocalPathFromHistory("docs"), edited.Items.Single().Path);
         }
 
-        [Fact]
+        [UiFact]
         public void ThePagesShownFollowTheDataTypeAndRestoreType()
         {
             Store("$MSSQL$/SQL1/Sales/Sales_1.bak");

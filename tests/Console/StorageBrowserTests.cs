@@ -20,6 +20,7 @@ using TorbeRo.Backup.Console.Wizard.Base;
 using TorbeRo.Backup.Console.Wizard.Restore;
 using TorbeRo.Wizard;
 using Xunit;
+using static TorbeRo.Tests.Ui;
 
 namespace TorbeRo.Tests.Console
 {
@@ -55,16 +56,7 @@ namespace TorbeRo.Tests.Console
             new StorageAccess(account).Put(StoredObjectFormat.MakeKey(historyPath, modified, true, false), packed);
         }
 
-        private static void Pump(Func<bool> done)
-        {
-            for (int i = 0; i < 200 && !done(); i++)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
-            }
-        }
-
-        [Fact]
+        [UiFact]
         public void TheStorageTabShowsTheFilesAndVersionsRefreshesAndRestoresFromANode()
         {
             var account = UseAccount();
@@ -109,7 +101,7 @@ namespace TorbeRo.Tests.Console
             }
         }
     
-        [Fact]
+        [UiFact]
         public void CatalogsReadTheStoredLayoutsAndSkipOtherKeys()
         {
             var account = UseAccount();
@@ -213,7 +205,7 @@ namespace TorbeRo.Tests.Console
             return plan;
         }
 
-        [Fact]
+        [UiFact]
         public void RestoreFromAnExchangeNodeBringsBackTheDatabaseFiles()
         {
             var account = UseSavedAccount();
@@ -230,7 +222,7 @@ namespace TorbeRo.Tests.Console
             Assert.Equal("mail data", File.ReadAllText(Directory.GetFiles(target, "mail.edb", SearchOption.AllDirectories).Single()));
         }
 
-        [Fact]
+        [UiFact]
         public void RestoreFromAHyperVMachineNodeBringsBackTheMachinesFiles()
         {
             var account = UseSavedAccount();
@@ -245,7 +237,7 @@ namespace TorbeRo.Tests.Console
             Assert.Equal("dc disk", File.ReadAllText(Directory.GetFiles(target, "dc.vhdx", SearchOption.AllDirectories).Single()));
         }
 
-        [Fact]
+        [UiFact]
         public void TheCatalogsBrowseWhatTheEnginesStored()
         {
             var account = UseSavedAccount();

@@ -20,7 +20,7 @@ namespace TorbeRo.Tests.Console
             ((Button)wizard.Controls.Find(name, true).Single()).PerformClick();
         }
 
-        [Fact]
+        [UiFact]
         public void NextWaitsForAValidPageSkipsHiddenPagesBothWaysAndFinishGivesOk()
         {
             Page first = new Page(), hidden = new Page(), middle = new Page(), last = new Page();
@@ -56,7 +56,7 @@ namespace TorbeRo.Tests.Console
             }
         }
 
-        [Fact]
+        [UiFact]
         public void ALeaveHandlerThatCancelsOrThrowsKeepsThePage()
         {
             Page first = new Page(), second = new Page();

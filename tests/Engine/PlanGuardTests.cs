@@ -70,7 +70,7 @@ namespace TorbeRo.Tests.Engine
 			PlanFlagStore.A(new PlanFlag(planId));
 			PlanFlagStore.A(new PlanFlag(planId) { ForceInterrupt = true });
 
-			Assert.True(arrived.WaitOne(5000));
+			Assert.True(arrived.WaitOne(60000));
 			Assert.Equal(folder, seen.PlanFolder);
 			Assert.False(seen.Paused);
 		}

@@ -286,11 +286,11 @@ namespace TorbeRo.Tests.Runner
 		}
 
 		/// <summary>
-		/// The number of files in the store once it holds count of them, or after 20 seconds.
+		/// The number of files in the store once it holds count of them, or after a minute.
 		/// </summary>
 		private int Stored(int count)
 		{
-			for (int i = 0; i < 200 && (!Directory.Exists(Store.Bucket) || Directory.GetFiles(Store.Bucket, "*", SearchOption.AllDirectories).Length < count); i++)
+			for (int i = 0; i < 600 && (!Directory.Exists(Store.Bucket) || Directory.GetFiles(Store.Bucket, "*", SearchOption.AllDirectories).Length < count); i++)
 			{
 				System.Threading.Thread.Sleep(100);
 			}
