@@ -57,5 +57,18 @@ namespace TorbeRo.Tests.Runner
 			Assert.Equal(ExecutionStatus.Success, new BehindGate(copy).Run());
 			Assert.Equal(0, PlanStatus.Load(copy.ID).UploadedFileCount);
 		}
+
+		[Fact]
+		public void CopySkipsOnlyFoldersBelowTheDataNotNamesAboveIt()
+		{
+			Plan backup = new Plan { ConnectionID = Cloud.ID };
+			backup.Items.Add(new PlanItem { Path = Path.GetDirectoryName(Write("src/a.txt", "one")) });
+			Write("src/sub/b.txt", "two");
+			Assert.Equal(ExecutionStatus.Success, new FileBackupTests.BehindGate(Save(backup)).Run());
+
+			BaseGarneVioPlan copy = Save(new BaseGarneVioPlan { ConnectionID = Store.ID, SourceConnectionID = Cloud.ID, ExcludeFodlerList = { Path.GetFileName(Folder), "sub" } });
+			Assert.Equal(ExecutionStatus.Success, new BehindGate(copy).Run());
+			Assert.Equal(1, PlanStatus.Load(copy.ID).UploadedFileCount);
+		}
 	}
 }

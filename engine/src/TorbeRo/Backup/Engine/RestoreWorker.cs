@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using TorbeRo.Backup.Engine.Cloud.Connection;
@@ -10,8 +11,9 @@ namespace TorbeRo.Backup.Engine
 {
     /// <summary>
     /// The transfer of a copy plan: the latest version of every file the source account holds under
-    /// the plan's items (all of them when there are none; none in a folder the plan skips) that the
-    /// plan's account lacks or holds older is queued for copying into it.
+    /// the plan's items (all of them when there are none; none in a folder the plan skips below the items,
+    /// or below the folder holding all the copied data) that the plan's account lacks or holds older is
+    /// queued for copying into it.
     /// </summary>
     public class RestoreWorker : ExecutorBase
     {
@@ -29,11 +31,15 @@ namespace TorbeRo.Backup.Engine
             string[] roots = items.Select(i => HistoryPathHelper.GetHistoryPathFromLocal(i.Path, null, null)).ToArray();
             string[] excluded = (excludedItems ?? new PlanItems()).Select(i => HistoryPathHelper.GetHistoryPathFromLocal(i.Path, null, null)).ToArray();
             string password = ApplicationConfig.A().a().AdvancedOptions.DecryptionPassword;
-            foreach (TorbeRo.Backup.Engine.PlanHistory.File file in sourceScanner.B().GetFiles())
+            List<TorbeRo.Backup.Engine.PlanHistory.File> files = sourceScanner.B().GetFiles();
+            // With no items, the copied data (beside the product's own folders) begins at the deepest folder that holds all of it.
+            string top = files.Where(f => f.LastVersion != null && f.DeletedUtc == null && !HistoryPathHelper.IsCustomPath(f.Path) && !excluded.Any(r => IsUnder(f.Path, r)))
+                .Select(f => f.Path.Substring(0, Math.Max(f.Path.LastIndexOf('/'), 0))).Aggregate((string)null, (a, b) => a == null ? b : CommonFolder(a, b)) ?? string.Empty;
+            foreach (TorbeRo.Backup.Engine.PlanHistory.File file in files)
             {
                 FileVersion last = file.LastVersion;
                 if (IsStopped || last == null || file.DeletedUtc != null || (roots.Length > 0 && !roots.Any(r => IsUnder(file.Path, r))) || excluded.Any(r => IsUnder(file.Path, r))
-                    || IsInSkippedFolder(file.Path, roots.FirstOrDefault(r => IsUnder(file.Path, r)) ?? string.Empty))
+                    || IsInSkippedFolder(file.Path, roots.FirstOrDefault(r => IsUnder(file.Path, r)) ?? (IsUnder(file.Path, top) ? top : string.Empty)))
                 {
                     continue;
                 }
@@ -59,6 +65,15 @@ namespace TorbeRo.Backup.Engine
         {
             string[] folders = path.Substring(root.Length).Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
             return folders.Take(folders.Length - 1).Any(((BaseGarneVioPlan)Settings).IsSkippedFolder);
+        }
+
+        private static string CommonFolder(string a, string b)
+        {
+            while (a.Length > 0 && !IsUnder(b, a))
+            {
+                a = a.Substring(0, Math.Max(a.LastIndexOf('/'), 0));
+            }
+            return a;
         }
 
         private static bool IsUnder(string path, string root)
