@@ -146,7 +146,7 @@ namespace TorbeRo.Tests.Runner
 		{
 			BackUpTwoDatabases();
 			BackupDatabasePlan plan = Save(new BackupDatabasePlan { ConnectionID = Store.ID, InstanceName = "SQL1", WindowsAuthentication = true,
-				DatabaseSelectionType = DatabaseSelectionType.Specific, Databases = { "db1" }, RetentionNumberOfVersions = 1 });
+				DatabaseSelectionType = DatabaseSelectionType.Specific, Databases = { "db1" }, RetentionUseDefaultSettings = false, RetentionNumberOfVersions = 1 });
 			// The run reads the history before its own backup: the set it makes counts from the next run on. Backup files
 			// are named to the second.
 			for (int run = 0; run < 2; run++)
@@ -159,7 +159,7 @@ namespace TorbeRo.Tests.Runner
 			Assert.Equal(3, HistoryManager.Get(Store, true).Get("SQL1").Get("db2").Backups.Single().Files.Count);
 
 			List<FileToDelete> found = new List<FileToDelete>();
-			CleanupPlanner planner = new CleanupPlanner(new BackupDatabasePlan { RetentionTime = TimeSpan.FromTicks(1) }, Store);
+			CleanupPlanner planner = new CleanupPlanner(new BackupDatabasePlan { RetentionUseDefaultSettings = false, RetentionTime = TimeSpan.FromTicks(1) }, Store);
 			planner.FileFound += (s, e) => found.Add(e.Item);
 			planner.AddDatabase(HistoryManager.Get(Store, true).Get("SQL1").Get("db2"));
 			Assert.Empty(found);
@@ -177,6 +177,21 @@ namespace TorbeRo.Tests.Runner
 			}
 			Assert.Equal(new[] { 0, 2, 3 }, history.GetRestoreChain(t.AddHours(3.5)).Select(f => f.Id).ToArray());
 			Assert.Equal(new[] { 4, 5 }, history.GetRestoreChain(DateTime.MinValue).Select(f => f.Id).ToArray());
+		}
+
+		[Fact]
+		public void ASqlServerPlanOnTheDefaultsLosesTheSetsTheDefaultsDrop()
+		{
+			BackupDatabasePlan plan = BackUpTwoDatabases();
+			EngineSettings.Instance.DefaultRetentionNumberOfVersions = 1;
+			EngineSettings.Save();
+			for (int run = 0; run < 2; run++)
+			{
+				System.Threading.Thread.Sleep(1100);
+				new Sql(plan, BackupType.Full).Run();
+			}
+			Assert.Equal(new[] { 1, 1 }, HistoryManager.Get(Store, true).Get("SQL1").Get("db1").Backups.Select(b => b.Files.Count).ToArray());
+			Assert.Equal(4, Directory.GetFiles(Path.Combine(Store.Bucket, DatabaseBackupEntry.RootFolder), "*", SearchOption.AllDirectories).Length);
 		}
 	}
 }

@@ -29,10 +29,6 @@ namespace TorbeRo.Backup.Engine.PlanHistory
 
         public override IEnumerable<FileToDelete> bi()
         {
-            bool defaults = plan.RetentionUseDefaultSettings;
-            int versions = defaults ? EngineSettings.Instance.DefaultRetentionNumberOfVersions : plan.RetentionNumberOfVersions;
-            TimeSpan age = defaults ? EngineSettings.Instance.DefaultRetentionTime : plan.RetentionTime;
-            bool deleteLast = defaults ? EngineSettings.Instance.DefaultRetentionDeleteLastVersion : plan.RetentionDeleteLastVersion;
             string[] roots = plan.Items.Select(i => HistoryPathHelper.GetHistoryPathFromLocal(Path.GetFullPath(i.Path), null, null)).ToArray();
             foreach (File file in scanner.B().GetFiles())
             {
@@ -70,7 +66,7 @@ namespace TorbeRo.Backup.Engine.PlanHistory
                 for (int i = file.Versions.Count - 1; i >= 0; i--)
                 {
                     bool differential = StoredObjectFormat.IsDifferential(file.Versions[i].Key);
-                    bool kept = BackupRetention.IsKept(file.Versions.Count - 1 - i, file.Versions[i].ModifyDateUTC, versions, age, deleteLast) || (fullNeeded && !differential);
+                    bool kept = BackupRetention.IsKept(file.Versions.Count - 1 - i, file.Versions[i].ModifyDateUTC, plan, false) || (fullNeeded && !differential);
                     fullNeeded = differential && (fullNeeded || kept);
                     if (!kept)
                     {
