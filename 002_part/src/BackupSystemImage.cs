@@ -21,7 +21,9 @@ class BackupSystemImage : BackupTaskBase
         PrepareSync(true);
         Session = new BackupFileQueue(Plan.ID, Usage, GetStatus());
         Session.A(Canceller);
-        Executor = CreateExecutor(CreateBackupOptions(), GetStatus());
+        BackupOptions options = CreateBackupOptions();
+        options.UseDifferentialUpload = plan.UseDifferentialUpload;
+        Executor = CreateExecutor(options, GetStatus());
         string target = string.IsNullOrEmpty(plan.TargetPath) ? Path.Combine(Path.GetTempPath(), "image-" + Guid.NewGuid()) : plan.TargetPath;
         try
         {

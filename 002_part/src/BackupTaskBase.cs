@@ -64,17 +64,15 @@ abstract class BackupTaskBase : PlanRunner
 			UseRRS = Plan2.UseRRS,
 
 			UseServerSideEncryption = Plan2.UseServerSideEncryption,
-			SSEKMSKeyID = Plan2.SSEKMSKeyID
-		};
+			SSEKMSKeyID = Plan2.SSEKMSKeyID,
 
-		// Only plans with a full schedule carry the force-full diff size settings; other plans
-		// keep the defaults.
-		var incrementalPlan = Plan2 as IFullSchedule;
-		if (incrementalPlan != null)
-		{
-			result.ForceFullApplyDiffSizeCondition = incrementalPlan.ForceFullApplyDiffSizeCondition;
-			result.ForceFullDiffSizeCondition = incrementalPlan.ForceFullDiffSizeCondition;
-		}
+			// The full-backup schedule, its size condition and the -full switch, for the engines
+			// that ask for differential versions.
+			ForceFullSchedule = Plan2.ForceFullSchedule,
+			ForceFullApplyDiffSizeCondition = Plan2.ForceFullApplyDiffSizeCondition,
+			ForceFullDiffSizeCondition = Plan2.ForceFullDiffSizeCondition,
+			RuntimeForceFullBackup = Plan2.RuntimeForceFullBackup
+		};
 
 		return result;
 	}

@@ -149,8 +149,9 @@ internal class PostgreSQLBackupTask : BackupTaskBase
 				// creation time as _data.CreateDateUTC.
 				new ArchiveWriter(localCopyOfIndex).WithUtcTimes(_data.CreateDateUTC);
 
-				// Uploading index file
+				// Uploading index file, whole: PostgreSQLBackupManager reads it as stored
 				fp.UseEncryption = false;
+				fp.UseDifferentialUpload = false;
 				Connection.SetBackupOptions(true, fp);
 
 				_basePlan.UploadFile(

@@ -30,6 +30,7 @@ abstract class VmHostBackupTask : VmBackupExecution
         Session = new BackupFileQueue(Plan.ID, Usage, GetStatus());
         Session.A(Canceller);
         VmHost = CreateBackupOptions();
+        VmHost.UseDifferentialUpload = Connection.IsSupportAdvancedDifferential;
         Executor = VmContext = CreateExecutor(VmHost, GetStatus());
         List<string> handled = new List<string>();
         string temporary = Path.Combine(Path.GetTempPath(), "vm-" + Guid.NewGuid());

@@ -178,5 +178,53 @@ namespace TorbeRo.Tests.Runner
 			Assert.Equal(new[] { 0, 2, 3 }, history.GetRestoreChain(t.AddHours(3.5)).Select(f => f.Id).ToArray());
 			Assert.Equal(new[] { 4, 5 }, history.GetRestoreChain(DateTime.MinValue).Select(f => f.Id).ToArray());
 		}
+
+		[Fact]
+		public void ASecondExchangeRunStoresTheDataFilesChangedPagesThatRestoreRebuilds()
+		{
+			byte[] data = new byte[16 * 4096];
+			new Random(1).NextBytes(data);
+			string edb = Write("exch/mail.edb", string.Empty);
+			File.WriteAllBytes(edb, data);
+			BackupExchangePlan plan = new BackupExchangePlan { ConnectionID = Store.ID };
+			plan.Databases.Add(new Database { Name = "mail", DataFilePath = edb, LogFolderPath = Path.GetDirectoryName(Write("exch/logs/E00.log", "log")) });
+			Assert.Equal(ExecutionStatus.Success, new Exchange(Save(plan)).Run().Mode);
+			data[5 * 4096]++;
+			File.WriteAllBytes(edb, data);
+			System.Threading.Thread.Sleep(1100);
+			Assert.Equal(ExecutionStatus.Success, new Exchange(plan).Run().Mode);
+
+			var last = new UsageSnapshot(Store).FindFile(BackupPathBuilder.GetDataFilePath(true, HostInfo.GetHostName(), null, "mail", "mail.edb")).LastVersion;
+			Assert.True(TorbeRo.Backup.Engine.Cloud.StoredObjectFormat.IsDifferential(last.Key));
+			Assert.InRange(last.CompressedSize, 4096, 2 * 4096);
+			RestorePlan restore = new RestorePlan { ConnectionID = Store.ID, Destination = Path.Combine(Folder, "restored") };
+			restore.Items.Add(new PlanItem { Path = HistoryPathHelper.GetLocalPathFromHistory(BackupPathBuilder.RootFolder) });
+			using (RestoreTask task = new RestoreTask(Save(restore)))
+			{
+				Assert.True(task.Run2());
+			}
+			Assert.Equal(data, File.ReadAllBytes(Directory.GetFiles(Path.Combine(Folder, "restored"), "mail.edb", SearchOption.AllDirectories).Single()));
+		}
+
+		[Fact]
+		public void APostgreSqlDifferentialPastTheSizeConditionGivesAFullVersion()
+		{
+			byte[] data = new byte[16 * 4096];
+			string file = Write("pg/data/base/1", string.Empty);
+			BackupPostgreSQLPlan plan = Save(new BackupPostgreSQLPlan { ConnectionID = Store.ID, DataDirectory = Path.Combine(Folder, "pg/data"), ForceFullDiffSizeCondition = 50 });
+			foreach (int changed in new[] { 0, 2, 9 })
+			{
+				for (int page = 0; page < changed; page++)
+				{
+					data[page * 4096]++;
+				}
+				File.WriteAllBytes(file, data);
+				plan.ForceFullApplyDiffSizeCondition = changed > 2;
+				Assert.Equal(ExecutionStatus.Success, new Postgre(plan).Run().Mode);
+			}
+			Assert.Equal(new[] { false, true, false }, new UsageSnapshot(Store).FindFile("PostgreSQL/base/1").Versions.Select(v => TorbeRo.Backup.Engine.Cloud.StoredObjectFormat.IsDifferential(v.Key)));
+			PostgreSQLBackupManager indexes = PostgreSQLBackupManager.Create(Store, new UsageSnapshot(Store));
+			Assert.All(indexes.GetIndexVersions(), index => Assert.Single(indexes.Read(index).Files));
+		}
 	}
 }

@@ -6,7 +6,7 @@ namespace TorbeRo.Backup.Engine
     /// <summary>
     /// The storage options of one transfer, taken from a plan or set for a report upload.
     /// </summary>
-    public class BackupOptions : IBackupFileSettings
+    public class BackupOptions : IBackupFileSettings, IFullSchedule
     {
         public int EncryptionKeySize { get; set; }
         public EncryptionAlgorithm EncryptionAlgorithm { get; set; }
@@ -18,6 +18,7 @@ namespace TorbeRo.Backup.Engine
         public string SSEKMSKeyID { get; set; }
         public bool ForceFullApplyDiffSizeCondition { get; set; }
         public int ForceFullDiffSizeCondition { get; set; }
+        public TorbeRo.Base.Schedule.ScheduleSettings ForceFullSchedule { get; set; }
         public bool IsSimple { get; set; }
 
         // The options of the SQL Server, PostgreSQL and Exchange runs.

@@ -11,9 +11,10 @@ namespace TorbeRo.Backup.Engine
     /// <summary>
     /// The upload of one version into an account: the source (a local file, or a version held by
     /// another account) is packed as the settings say, stored under its key and recorded in the
-    /// account's history. A file plan with differential upload stores a local file that has a full
-    /// version as a differential version (its pages changed since that version, see DifferentialVersion)
-    /// unless the run is a full one or the plan's full-backup schedule came due since that version.
+    /// account's history. Settings with differential upload (a file plan's, or an engine's options) store a
+    /// local file that has a full version as a differential version (its pages changed since that version,
+    /// see DifferentialVersion) unless the run is a full one, the full-backup schedule came due since that
+    /// version, or the size condition is on and the differential version is larger than its share of it.
     /// </summary>
     public class ExchangeOperation : BackupEntry
     {
@@ -64,7 +65,7 @@ namespace TorbeRo.Backup.Engine
                     source = fetched;
                     Length = new FileInfo(fetched).Length;
                 }
-                TorbeRo.Backup.Engine.Plan.Plan plan = SourceVersion == null ? settings as TorbeRo.Backup.Engine.Plan.Plan : null;
+                IFullSchedule plan = SourceVersion == null ? settings as IFullSchedule : null;
                 DifferentialFileInfo differential = plan != null && plan.UseDifferentialUpload ? new CloudFileSource { FilePath = SourcePath }.GetDifferentialFileInfo() : null;
                 FileVersion full = differential != null ? GetFullVersion(plan) : null;
                 List<uint> pages = new List<uint>();
@@ -73,8 +74,14 @@ namespace TorbeRo.Backup.Engine
                     fetched = Path.GetTempFileName();
                     DifferentialVersion.Fetch(full, settings.EncryptionPassword, fetched);
                     string written = DifferentialVersion.Write(fetched, full.ModifyDateUTC, source, differential.PageSize, pages);
+                    long fullSize = new FileInfo(fetched).Length;
                     System.IO.File.Delete(fetched);
                     source = fetched = written;
+                    if (plan.ForceFullApplyDiffSizeCondition && new FileInfo(written).Length * 100 > fullSize * plan.ForceFullDiffSizeCondition)
+                    {
+                        source = SourcePath;
+                        full = null;
+                    }
                 }
                 bool encrypt = settings.UseEncryption && !string.IsNullOrEmpty(settings.EncryptionPassword);
                 packed = StoredObjectFormat.Pack(source, settings.UseCompression, encrypt ? settings.EncryptionPassword : null);
@@ -109,7 +116,7 @@ namespace TorbeRo.Backup.Engine
         /// The last full version of the file to store the differential version against; null where a full version
         /// is to be stored.
         /// </summary>
-        private FileVersion GetFullVersion(TorbeRo.Backup.Engine.Plan.Plan plan)
+        private FileVersion GetFullVersion(IFullSchedule plan)
         {
             TorbeRo.Backup.Engine.PlanHistory.File history = target.FindFile(HistoryPath);
             FileVersion full = history == null ? null : history.Versions.LastOrDefault(v => !StoredObjectFormat.IsDifferential(v.Key));

@@ -6,7 +6,7 @@ namespace TorbeRo.Backup.Engine.Plan
     /// <summary>
     /// A file backup plan: files and folders, filtered, into the account ConnectionID names.
     /// </summary>
-    public class Plan : BaseBackupPlan, IEncryptionSettings, IBackupFileSettings, CloudRetentionSettings
+    public class Plan : BaseBackupPlan, IEncryptionSettings, IBackupFileSettings, CloudRetentionSettings, IFullSchedule
     {
         public PlanItems Items { get; set; } = new PlanItems();
         public FilesFilter BackupFilter { get; set; } = new FilesFilter();
