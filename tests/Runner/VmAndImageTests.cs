@@ -185,5 +185,21 @@ namespace TorbeRo.Tests.Runner
             Assert.Contains("message: License", string.Join("", Directory.GetFiles(events, "*.log", SearchOption.AllDirectories).Select(File.ReadAllText)));
             Assert.Empty(new FileScanner(account, false, true).PlanHistory.GetFiles());
         }
+
+        [Fact]
+        public void ASecondVmRunStoresDifferentialVersions()
+        {
+            var plan = Saved(new BackupVirtualMachinesESXiPlan { ConnectionHost = "esx1", Login = "root", Password = "pw", VMBackupType = VMBackupTypes.AllVms });
+            BaseError error;
+            for (int run = 0; run < 2; run++)
+            {
+                System.Threading.Thread.Sleep(1100 * run);
+                using (var engine = new Esxi(plan))
+                {
+                    Assert.Equal(ExecutionStatus.Success, engine.RunBehindGate(out error));
+                }
+            }
+            Assert.Contains(Directory.GetFiles(account.Bucket, "*.diff", SearchOption.AllDirectories), f => f.Contains("/web.vmdk/"));
+        }
 }
 }
