@@ -66,13 +66,20 @@ abstract class BackupTaskBase : PlanRunner
 			UseServerSideEncryption = Plan2.UseServerSideEncryption,
 			SSEKMSKeyID = Plan2.SSEKMSKeyID,
 
-			// The full-backup schedule, its size condition and the -full switch, for the engines
-			// that ask for differential versions.
+			// The full-backup schedule and the -full switch, for the engines that ask for
+			// differential versions.
 			ForceFullSchedule = Plan2.ForceFullSchedule,
-			ForceFullApplyDiffSizeCondition = Plan2.ForceFullApplyDiffSizeCondition,
-			ForceFullDiffSizeCondition = Plan2.ForceFullDiffSizeCondition,
 			RuntimeForceFullBackup = Plan2.RuntimeForceFullBackup
 		};
+
+		// Only plans with a full schedule carry the force-full diff size settings; other plans
+		// keep the defaults.
+		var incrementalPlan = Plan2 as IFullSchedule;
+		if (incrementalPlan != null)
+		{
+			result.ForceFullApplyDiffSizeCondition = incrementalPlan.ForceFullApplyDiffSizeCondition;
+			result.ForceFullDiffSizeCondition = incrementalPlan.ForceFullDiffSizeCondition;
+		}
 
 		return result;
 	}

@@ -11,9 +11,8 @@ namespace TorbeRo.Backup.Engine.Plan
         public List<string> BackupSubjects { get; set; } = new List<string>();
         public string TargetPath { get; set; }
 
-        // The system image wizard: the kind of target, whether the plan is kept in the cloud, differential upload.
+        // The system image wizard: the kind of target, whether the plan is kept in the cloud.
         public TorbeRo.Backup.Engine.WindowsServer.WindowsBackupTargets BackupTarget { get; set; }
         public bool SavePlanInCloud { get; set; }
-        public bool UseDifferentialUpload { get; set; }
     }
 }

@@ -5,7 +5,7 @@ namespace TorbeRo.Backup.Engine.Plan
     /// <summary>
     /// A plan that backs something up into storage.
     /// </summary>
-    public class BaseBackupPlan : BasePlan, IBackupPlan
+    public class BaseBackupPlan : BasePlan, IBackupPlan, IFullSchedule
     {
         public bool UseCompression { get; set; }
         public EncryptionAlgorithm EncryptionAlgorithm { get; set; }
@@ -40,6 +40,7 @@ namespace TorbeRo.Backup.Engine.Plan
         public TorbeRo.Base.Schedule.ScheduleSettings ForceFullSchedule { get; set; } = new TorbeRo.Base.Schedule.ScheduleSettings();
         public bool ForceFullApplyDiffSizeCondition { get; set; }
         public int ForceFullDiffSizeCondition { get; set; }
+        public bool UseDifferentialUpload { get; set; }
         public bool RetentionUseDefaultSettings { get; set; } = true;
         public bool RetentionDeleteLastVersion { get; set; }
         [System.Xml.Serialization.XmlIgnore]

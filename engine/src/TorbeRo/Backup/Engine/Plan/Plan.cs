@@ -6,7 +6,7 @@ namespace TorbeRo.Backup.Engine.Plan
     /// <summary>
     /// A file backup plan: files and folders, filtered, into the account ConnectionID names.
     /// </summary>
-    public class Plan : BaseBackupPlan, IEncryptionSettings, IBackupFileSettings, CloudRetentionSettings, IFullSchedule
+    public class Plan : BaseBackupPlan, IEncryptionSettings, IBackupFileSettings, CloudRetentionSettings
     {
         public PlanItems Items { get; set; } = new PlanItems();
         public FilesFilter BackupFilter { get; set; } = new FilesFilter();
@@ -29,7 +29,6 @@ namespace TorbeRo.Backup.Engine.Plan
 
         public PlanItems ExcludedItems { get; set; } = new PlanItems();
         public bool UseFileNameEncryption { get; set; }
-        public bool UseDifferentialUpload { get; set; }
 
         /// <summary>
         /// The import job when the plan sends its data on a device; null otherwise.
