@@ -64,7 +64,12 @@ abstract class BackupTaskBase : PlanRunner
 			UseRRS = Plan2.UseRRS,
 
 			UseServerSideEncryption = Plan2.UseServerSideEncryption,
-			SSEKMSKeyID = Plan2.SSEKMSKeyID
+			SSEKMSKeyID = Plan2.SSEKMSKeyID,
+
+			// The full-backup schedule and the -full switch, for the engines that ask for
+			// differential versions.
+			ForceFullSchedule = Plan2.ForceFullSchedule,
+			RuntimeForceFullBackup = Plan2.RuntimeForceFullBackup
 		};
 
 		// Only plans with a full schedule carry the force-full diff size settings; other plans

@@ -29,7 +29,6 @@ namespace TorbeRo.Backup.Engine.Plan
 
         public PlanItems ExcludedItems { get; set; } = new PlanItems();
         public bool UseFileNameEncryption { get; set; }
-        public bool UseDifferentialUpload { get; set; }
 
         /// <summary>
         /// The import job when the plan sends its data on a device; null otherwise.
