@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Threading;
@@ -54,7 +55,7 @@ namespace TorbeRo.Tests
 
     public class UiTestCase : XunitTestCase
     {
-        private static readonly Lazy<TaskScheduler> UiThread = new Lazy<TaskScheduler>(StartUiThread);
+        private static readonly Lazy<TaskScheduler> UiThread = new Lazy<TaskScheduler>(() => new UiScheduler());
 
         [EditorBrowsable(EditorBrowsableState.Never)]
         [Obsolete("Called by the de-serializer", true)]
@@ -73,28 +74,45 @@ namespace TorbeRo.Tests
         }
 
         /// <summary>
-        /// Starts the thread that makes the run's first control and then handles the messages where the tests' steps and the
-        /// workers' completions are posted (a message loop of its own would end with the first one that a test runs).
+        /// The thread that makes the run's first control and runs each test from the top of its own loop, so no test runs
+        /// inside the handling of a message (a modal loop started there never goes idle); between tests it handles messages.
         /// </summary>
-        private static TaskScheduler StartUiThread()
+        private sealed class UiScheduler : TaskScheduler
         {
-            TaskScheduler scheduler = null;
-            var ready = new ManualResetEvent(false);
-            var thread = new Thread(() =>
+            private readonly BlockingCollection<Task> tasks = new BlockingCollection<Task>();
+
+            public UiScheduler()
             {
-                new Control().CreateControl();
-                scheduler = TaskScheduler.FromCurrentSynchronizationContext();
-                ready.Set();
-                while (true)
+                var thread = new Thread(() =>
                 {
-                    Application.DoEvents();
-                    Thread.Sleep(10);
-                }
-            }) { IsBackground = true, Name = "UI" };
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            ready.WaitOne();
-            return scheduler;
+                    new Control().CreateControl();
+                    while (true)
+                    {
+                        Task task;
+                        if (tasks.TryTake(out task, 10))
+                            TryExecuteTask(task);
+                        else
+                            Application.DoEvents();
+                    }
+                }) { IsBackground = true, Name = "UI" };
+                thread.SetApartmentState(ApartmentState.STA);
+                thread.Start();
+            }
+
+            protected override void QueueTask(Task task)
+            {
+                tasks.Add(task);
+            }
+
+            protected override bool TryExecuteTaskInline(Task task, bool taskWasPreviouslyQueued)
+            {
+                return false;
+            }
+
+            protected override IEnumerable<Task> GetScheduledTasks()
+            {
+                return tasks.ToArray();
+            }
         }
     }
 }
