@@ -362,5 +362,35 @@ namespace TorbeRo.Tests.Console
                 Environment.SetEnvironmentVariable("XDG_DATA_HOME", previous);
             }
         }
+
+        [Fact]
+        public void AnAccountAddedWhileTheStorageTabWasShownAppearsThereAndAnotherAfterRefresh()
+        {
+            NewSettingsFolder();
+            using (var form = new ConsoleForm())
+            {
+                form.Show();
+                form.MainControl.SelectTab(MainControlTab.Storage);
+                TreeView tree = form.MainControl.versionControlPage.tree;
+                using (Steps(() =>
+                {
+                    AccountDialog dialog = Open<AccountDialog>();
+                    if (dialog == null) return false;
+                    Type(dialog, "txtDisplayName", "Added");
+                    Type(dialog, "txtAccessKey", "AKIA1");
+                    Type(dialog, "txtSecretKey", "secret");
+                    Type(dialog, "cboBucket", "backups");
+                    return Click(dialog, "btnOK");
+                }))
+                {
+                    OpenStorageAccounts(form);
+                }
+                Assert.Equal(new[] { "Added" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                // An account no event tells of shows after View > Refresh.
+                EngineSettings.Instance.UpdateAccounts(new S3Connection { DisplayName = "Other", Bucket = "b" }, false);
+                ((ToolStripMenuItem)form.MainMenuStrip.Items[1]).DropDownItems[0].PerformClick();
+                Assert.Equal(new[] { "Added", "Other" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            }
+        }
     }
 }

@@ -185,7 +185,7 @@ namespace TorbeRo.Backup.Console.Controls
                 case MainControlTab.Welcome: welcomePage.Refresh(); break;
                 case MainControlTab.BackupPlans: backupPlansPage.Refresh(); break;
                 case MainControlTab.RestorePlans: restorePlansPage.Refresh(); break;
-                case MainControlTab.Storage: versionControlPage.Refresh(); break;
+                case MainControlTab.Storage: ClearVersionStack(); versionControlPage.Refresh(); break;
                 // This assumes the history tab was opened through SelectTab, since that is what
                 // creates the page.
                 case MainControlTab.History: historyPage.Refresh(); break;
@@ -216,6 +216,9 @@ namespace TorbeRo.Backup.Console.Controls
                 else
                 {
                     this.welcomePage.ReloadPage();
+                    // The storage page reads the accounts again, the new one among them.
+                    this.ClearVersionStack();
+                    this.versionControlPage.Refresh();
                 }
             }
         }

@@ -58,6 +58,7 @@ namespace TorbeRo.Backup.Console.Controls.Pages
                 return;
             }
             tree.Nodes.Clear();
+            ShowNode(null);
             foreach (BaseConnection account in EngineSettings.Instance.Accounts)
             {
                 tree.Nodes.Add(new AccountNode(this, account));
