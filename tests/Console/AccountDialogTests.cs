@@ -392,5 +392,30 @@ namespace TorbeRo.Tests.Console
                 Assert.Equal(new[] { "Added", "Other" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
             }
         }
+
+        [Fact]
+        public void TheDialogForAnAccountOrAKindListsTheProvidersWithItsOwnSelected()
+        {
+            NewSettingsFolder();
+            Func<AccountDialog, ListView> providers = d => (ListView)d.Controls.Find("lvProviders", true).First();
+            Func<AccountDialog, CloudProviderRegistry.ProviderDescriptor> selected = d => (CloudProviderRegistry.ProviderDescriptor)providers(d).SelectedItems.Cast<ListViewItem>().Single().Tag;
+            int listed;
+            using (var dialog = new AccountDialog()) listed = providers(dialog).Items.Count;
+            using (var dialog = NewS3CompatibleAccount("Lab", "AKIA1")) Assert.True(dialog.SaveAccount());
+            using (var dialog = new AccountDialog(EngineSettings.Instance.GetAccountByDisplayName("Lab")))
+            {
+                dialog.Show();
+                Assert.Equal(listed, providers(dialog).Items.Count);
+                Assert.Equal(typeof(S3CompatibleConnection), selected(dialog).ConnectionType);
+                Assert.Equal("Lab", dialog.Controls.Find("txtDisplayName", true).First().Text);
+            }
+            // A hidden kind is listed for the dialog of that kind.
+            using (var dialog = new AccountDialog(CloudType.FileSystem))
+            {
+                dialog.Show();
+                Assert.Equal(listed + 1, providers(dialog).Items.Count);
+                Assert.Equal(CloudType.FileSystem, selected(dialog).CloudType);
+            }
+        }
     }
 }

@@ -19,6 +19,7 @@ namespace TorbeRo.Backup.Console.Dialogs
         private Panel pnlPage;
         private SilentTabControl tabPage;
         private BaseOptions m_page;
+        private CloudProviderRegistry.ProviderDescriptor m_descriptor;
         private BaseConnection m_editedAccount;
 
         /// <summary>
@@ -27,7 +28,7 @@ namespace TorbeRo.Backup.Console.Dialogs
         public AccountDialog()
         {
             InitializeComponent();
-            LoadProviders();
+            LoadProviders(null);
             foreach (ListViewItem item in lvProviders.Items)
             {
                 if (((CloudProviderRegistry.ProviderDescriptor)item.Tag).GetIsEnabled())
@@ -49,6 +50,7 @@ namespace TorbeRo.Backup.Console.Dialogs
                 if (descriptor.CloudType == cloudType)
                 {
                     ShowPage(descriptor, null);
+                    LoadProviders(descriptor);
                     break;
                 }
             }
@@ -61,7 +63,9 @@ namespace TorbeRo.Backup.Console.Dialogs
         {
             InitializeComponent();
             m_editedAccount = account;
-            ShowPage(CloudProviderRegistry.GetDescriptorMap()[account.GetType()], account.Clone());
+            CloudProviderRegistry.ProviderDescriptor descriptor = CloudProviderRegistry.GetDescriptorMap()[account.GetType()];
+            ShowPage(descriptor, account.Clone());
+            LoadProviders(descriptor);
         }
 
         [Browsable(false)]
@@ -90,12 +94,15 @@ namespace TorbeRo.Backup.Console.Dialogs
             }
         }
 
-        private void LoadProviders()
+        /// <summary>
+        /// Lists the visible providers and the chosen one, selected; choosing another provider shows its page.
+        /// </summary>
+        private void LoadProviders(CloudProviderRegistry.ProviderDescriptor chosen)
         {
             List<CloudProviderRegistry.ProviderDescriptor> descriptors = new List<CloudProviderRegistry.ProviderDescriptor>();
             foreach (CloudProviderRegistry.ProviderDescriptor descriptor in CloudProviderRegistry.GetDescriptorMap().Values)
             {
-                if (descriptor.GetIsVisible())
+                if (descriptor.GetIsVisible() || descriptor == chosen)
                 {
                     descriptors.Add(descriptor);
                 }
@@ -116,6 +123,7 @@ namespace TorbeRo.Backup.Console.Dialogs
                     item.ForeColor = System.Drawing.SystemColors.GrayText;
                 }
                 lvProviders.Items.Add(item);
+                item.Selected = descriptor == chosen;
             }
             lvProviders.SelectedIndexChanged += OnProviderSelected;
         }
@@ -127,7 +135,7 @@ namespace TorbeRo.Backup.Console.Dialogs
                 return;
             }
             var descriptor = (CloudProviderRegistry.ProviderDescriptor)lvProviders.SelectedItems[0].Tag;
-            if (descriptor.GetIsEnabled())
+            if (descriptor.GetIsEnabled() && descriptor != m_descriptor)
             {
                 ShowPage(descriptor, null);
             }
@@ -143,6 +151,7 @@ namespace TorbeRo.Backup.Console.Dialogs
                 pnlPage.Controls.Remove(m_page);
                 m_page.Dispose();
             }
+            m_descriptor = descriptor;
             m_page = (BaseOptions)Activator.CreateInstance(descriptor.OptionsType);
             m_page.CustomTabControl = tabPage;
             m_page.TabPage = tabPage.TabPages[0];
