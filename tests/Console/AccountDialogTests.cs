@@ -364,6 +364,47 @@ namespace TorbeRo.Tests.Console
         }
 
         [Fact]
+        public void AnImportedGoogleServiceAccountIsSavedOnTheCloudStoragePageAndReopensWithItsValues()
+        {
+            string folder = NewSettingsFolder();
+            string previous = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
+            try
+            {
+                string file = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + AppStrings.G_PATH_ONLINE_FREE.Replace('\\', Path.DirectorySeparatorChar);
+                Directory.CreateDirectory(Path.GetDirectoryName(file));
+                File.WriteAllText(file, "<Settings><Cloud name=\"Google Accounts Settings\"><AuthType>ServiceAccountThroughP12Key</AuthType>"
+                    + "<AccessKey>svc@localhost</AccessKey><PrivateKeyEncrypted>S0VZ</PrivateKeyEncrypted><ProjectID>p1</ProjectID></Cloud></Settings>");
+                using (var dialog = new AccountDialog(CloudType.Google))
+                {
+                    dialog.Show();
+                    var link = (LinkLabel)dialog.Controls.Find("lnkImport", true).First();
+                    using (Steps(() => Open<ImportGoogleSettings>() != null && Click(Open<ImportGoogleSettings>(), "btnOK")))
+                    {
+                        typeof(LinkLabel).GetMethod("OnLinkClicked", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+                    }
+                    Type(dialog, "txtDisplayName", "Service");
+                    Type(dialog, "cboBucket", "backups");
+                    Assert.True(dialog.SaveAccount(), dialog.Page.ErrorMessage);
+                }
+                EngineSettings.DefaultSettingsFolder = folder;
+                var saved = (GoogleConnection)EngineSettings.Instance.GetAccountByDisplayName("Service");
+                Assert.Equal(new[] { "svc@localhost", "S0VZ", "p1" }, new[] { saved.ServiceAccountEMail, saved.PrivateKeyEncrypted, saved.ProjectID });
+                using (var dialog = new AccountDialog(saved))
+                {
+                    dialog.Show();
+                    Assert.Equal(new[] { "svc@localhost", "p1" }, new[] { "txtServiceAccountEMail", "txtProjectID" }.Select(n => dialog.Controls.Find(n, true).First().Text));
+                    Assert.True(dialog.Controls.Find("lblPrivateKeySpecified", true).First().Visible);
+                    Assert.False(dialog.Controls.Find("txtAccessKey", true).First().Visible);
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", previous);
+            }
+        }
+
+        [Fact]
         public void AnAccountAddedWhileTheStorageTabWasShownAppearsThereAndAnotherAfterRefresh()
         {
             NewSettingsFolder();
