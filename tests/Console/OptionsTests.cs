@@ -198,5 +198,14 @@ namespace TorbeRo.Tests.Console
             Assert.False(schedule.IsActive(monday.AddHours(12)));
             Assert.False(schedule.IsActive(monday.AddDays(1).AddHours(23)));
         }
+
+        [Fact]
+        public void TheOptionsTabsHaveTheirTitlesNotTheirPagesNames()
+        {
+            using (var options = new Options())
+            {
+                Assert.Equal(new[] { "General", "Paths", "Proxy", "Bandwidth" }, Find<TabControl>(options, "tabs").TabPages.Cast<TabPage>().Select(p => p.Text));
+            }
+        }
     }
 }

@@ -119,8 +119,12 @@ namespace Localization
         public static string om() => "/installdiskdriver";
         public static string oO() => "/restartservice";
         public static string oP() => "/startservice";
+        public static string OptionsBandwidthTitle() => "Bandwidth";
         public static string OptionsFileName() => "options.xml";
+        public static string OptionsGeneralTitle() => "General";
         public static string OptionsLinkName() => "OptionsLink";
+        public static string OptionsPathsTitle() => "Paths";
+        public static string OptionsProxyTitle() => "Proxy";
         public static string oQ() => "/stopservice";
         public static string oR() => "/serviceaccount";
         public static string os() => "/editaccountname";

@@ -22,8 +22,10 @@ namespace TorbeRo.Backup.Console.Dialogs
         {
             Text = "Options";
             Size = new System.Drawing.Size(640, 480);
-            foreach (OptionsPage page in new[] { OptionsPage.GeneralOptions, OptionsPage.Paths, OptionsPage.Proxy, OptionsPage.Bandwidth })
-                tabs.TabPages.Add(page.ToString(), page.ToString());
+            tabs.TabPages.Add(OptionsPage.GeneralOptions.ToString(), Localization.StringTable.OptionsGeneralTitle());
+            tabs.TabPages.Add(OptionsPage.Paths.ToString(), Localization.StringTable.OptionsPathsTitle());
+            tabs.TabPages.Add(OptionsPage.Proxy.ToString(), Localization.StringTable.OptionsProxyTitle());
+            tabs.TabPages.Add(OptionsPage.Bandwidth.ToString(), Localization.StringTable.OptionsBandwidthTitle());
             bandwidth.PreInit();
             tabs.TabPages[OptionsPage.Bandwidth.ToString()].Controls.Add(bandwidth);
             ProxySettings proxy = EngineSettings.Instance.Proxer;
