@@ -362,5 +362,101 @@ namespace TorbeRo.Tests.Console
                 Environment.SetEnvironmentVariable("XDG_DATA_HOME", previous);
             }
         }
+
+        [Fact]
+        public void AnImportedGoogleServiceAccountIsSavedOnTheCloudStoragePageAndReopensWithItsValues()
+        {
+            string folder = NewSettingsFolder();
+            string previous = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
+            try
+            {
+                string file = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + AppStrings.G_PATH_ONLINE_FREE.Replace('\\', Path.DirectorySeparatorChar);
+                Directory.CreateDirectory(Path.GetDirectoryName(file));
+                File.WriteAllText(file, "<Settings><Cloud name=\"Google Accounts Settings\"><AuthType>ServiceAccountThroughP12Key</AuthType>"
+                    + "<AccessKey>svc@localhost</AccessKey><PrivateKeyEncrypted>S0VZ</PrivateKeyEncrypted><ProjectID>p1</ProjectID></Cloud></Settings>");
+                using (var dialog = new AccountDialog(CloudType.Google))
+                {
+                    dialog.Show();
+                    var link = (LinkLabel)dialog.Controls.Find("lnkImport", true).First();
+                    using (Steps(() => Open<ImportGoogleSettings>() != null && Click(Open<ImportGoogleSettings>(), "btnOK")))
+                    {
+                        typeof(LinkLabel).GetMethod("OnLinkClicked", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+                    }
+                    Type(dialog, "txtDisplayName", "Service");
+                    Type(dialog, "cboBucket", "backups");
+                    Assert.True(dialog.SaveAccount(), dialog.Page.ErrorMessage);
+                }
+                EngineSettings.DefaultSettingsFolder = folder;
+                var saved = (GoogleConnection)EngineSettings.Instance.GetAccountByDisplayName("Service");
+                Assert.Equal(new[] { "svc@localhost", "S0VZ", "p1" }, new[] { saved.ServiceAccountEMail, saved.PrivateKeyEncrypted, saved.ProjectID });
+                using (var dialog = new AccountDialog(saved))
+                {
+                    dialog.Show();
+                    Assert.Equal(new[] { "svc@localhost", "p1" }, new[] { "txtServiceAccountEMail", "txtProjectID" }.Select(n => dialog.Controls.Find(n, true).First().Text));
+                    Assert.True(dialog.Controls.Find("lblPrivateKeySpecified", true).First().Visible);
+                    Assert.False(dialog.Controls.Find("txtAccessKey", true).First().Visible);
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", previous);
+            }
+        }
+
+        [Fact]
+        public void AnAccountAddedWhileTheStorageTabWasShownAppearsThereAndAnotherAfterRefresh()
+        {
+            NewSettingsFolder();
+            using (var form = new ConsoleForm())
+            {
+                form.Show();
+                form.MainControl.SelectTab(MainControlTab.Storage);
+                TreeView tree = form.MainControl.versionControlPage.tree;
+                using (Steps(() =>
+                {
+                    AccountDialog dialog = Open<AccountDialog>();
+                    if (dialog == null) return false;
+                    Type(dialog, "txtDisplayName", "Added");
+                    Type(dialog, "txtAccessKey", "AKIA1");
+                    Type(dialog, "txtSecretKey", "secret");
+                    Type(dialog, "cboBucket", "backups");
+                    return Click(dialog, "btnOK");
+                }))
+                {
+                    OpenStorageAccounts(form);
+                }
+                Assert.Equal(new[] { "Added" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                // An account no event tells of shows after View > Refresh.
+                EngineSettings.Instance.UpdateAccounts(new S3Connection { DisplayName = "Other", Bucket = "b" }, false);
+                ((ToolStripMenuItem)form.MainMenuStrip.Items[1]).DropDownItems[0].PerformClick();
+                Assert.Equal(new[] { "Added", "Other" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            }
+        }
+
+        [Fact]
+        public void TheDialogForAnAccountOrAKindListsTheProvidersWithItsOwnSelected()
+        {
+            NewSettingsFolder();
+            Func<AccountDialog, ListView> providers = d => (ListView)d.Controls.Find("lvProviders", true).First();
+            Func<AccountDialog, CloudProviderRegistry.ProviderDescriptor> selected = d => (CloudProviderRegistry.ProviderDescriptor)providers(d).SelectedItems.Cast<ListViewItem>().Single().Tag;
+            int listed;
+            using (var dialog = new AccountDialog()) listed = providers(dialog).Items.Count;
+            using (var dialog = NewS3CompatibleAccount("Lab", "AKIA1")) Assert.True(dialog.SaveAccount());
+            using (var dialog = new AccountDialog(EngineSettings.Instance.GetAccountByDisplayName("Lab")))
+            {
+                dialog.Show();
+                Assert.Equal(listed, providers(dialog).Items.Count);
+                Assert.Equal(typeof(S3CompatibleConnection), selected(dialog).ConnectionType);
+                Assert.Equal("Lab", dialog.Controls.Find("txtDisplayName", true).First().Text);
+            }
+            // A hidden kind is listed for the dialog of that kind.
+            using (var dialog = new AccountDialog(CloudType.FileSystem))
+            {
+                dialog.Show();
+                Assert.Equal(listed + 1, providers(dialog).Items.Count);
+                Assert.Equal(CloudType.FileSystem, selected(dialog).CloudType);
+            }
+        }
     }
 }
