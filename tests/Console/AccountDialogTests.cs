@@ -363,7 +363,7 @@ namespace TorbeRo.Tests.Console
             }
         }
 
-        [Fact]
+        [UiFact]
         public void AnImportedGoogleServiceAccountIsSavedOnTheCloudStoragePageAndReopensWithItsValues()
         {
             string folder = NewSettingsFolder();
@@ -404,7 +404,7 @@ namespace TorbeRo.Tests.Console
             }
         }
 
-        [Fact]
+        [UiFact]
         public void AnAccountAddedWhileTheStorageTabWasShownAppearsThereAndAnotherAfterRefresh()
         {
             NewSettingsFolder();
@@ -434,7 +434,7 @@ namespace TorbeRo.Tests.Console
             }
         }
 
-        [Fact]
+        [UiFact]
         public void TheDialogForAnAccountOrAKindListsTheProvidersWithItsOwnSelected()
         {
             NewSettingsFolder();

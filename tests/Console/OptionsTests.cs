@@ -199,7 +199,7 @@ namespace TorbeRo.Tests.Console
             Assert.False(schedule.IsActive(monday.AddDays(1).AddHours(23)));
         }
 
-        [Fact]
+        [UiFact]
         public void TheOptionsTabsHaveTheirTitlesNotTheirPagesNames()
         {
             using (var options = new Options())

@@ -85,7 +85,7 @@ namespace TorbeRo.Tests.Console
             Assert.Equal(DialogResult.OK, form.DialogResult);
         }
 
-        [Fact]
+        [UiFact]
         public void TheFilePlanWizardSavesAdvancedModeWithTheFullScheduleCompressionAndRetentionByAgeAsClicked()
         {
             string source = Directory.CreateDirectory(Path.Combine(EngineSettings.DefaultSettingsFolder, "source")).FullName;
@@ -124,7 +124,7 @@ namespace TorbeRo.Tests.Console
             Assert.True(plan.RetentionDeleteLastVersion);
         }
 
-        [Fact]
+        [UiFact]
         public void TheSystemImageWizardSavesBlockLevelCompressionAndTheDifferentialSizeConditionAsClicked()
         {
             WindowsServerBackupHost.AddVolume("D:", "Data", false, false);
