@@ -38,8 +38,15 @@ public static class AppOptionsStore
     {
         AppOptions current = GetOptions();
         Directory.CreateDirectory(EngineSettings.DefaultSettingsFolder);
-        using (FileStream stream = File.Create(GetOptionsFilePath()))
+        string file = GetOptionsFilePath(), written = file + "." + Guid.NewGuid().ToString("N");
+        using (FileStream stream = File.Create(written))
             new XmlSerializer(typeof(AppOptions)).Serialize(stream, current);
+        // Put in place whole: every start saves the connection options, and a console starting beside this one must
+        // not read a half-written file.
+        if (File.Exists(file))
+            File.Replace(written, file, null);
+        else
+            File.Move(written, file);
     }
 
     // The console's start and its connection to the backup service.
