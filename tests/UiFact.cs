@@ -85,14 +85,16 @@ namespace TorbeRo.Tests
             {
                 var thread = new Thread(() =>
                 {
-                    new Control().CreateControl();
+                    // Where the display cannot be reached, each window test fails with that on its own, and the thread
+                    // goes on to run the next; a window left by a finished test throws on no test's account.
+                    try { new Control().CreateControl(); } catch (Exception) { }
                     while (true)
                     {
                         Task task;
                         if (tasks.TryTake(out task, 10))
                             TryExecuteTask(task);
                         else
-                            Application.DoEvents();
+                            try { Application.DoEvents(); } catch (Exception) { }
                     }
                 }) { IsBackground = true, Name = "UI" };
                 thread.SetApartmentState(ApartmentState.STA);

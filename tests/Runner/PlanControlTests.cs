@@ -18,17 +18,19 @@ namespace TorbeRo.Tests.Runner
 		private Thread Start(Plan plan, string log)
 		{
 			FileBackupTests.BehindGate engine = new FileBackupTests.BehindGate(plan);
-			Thread run = new Thread(() => result = engine.Run());
+			Thread run = new Thread(() => result = engine.Run()) { IsBackground = true };
 			run.Start();
-			while (!File.Exists(log))
+			for (int i = 0; i < 1200 && !File.Exists(log); i++)
 			{
 				Thread.Sleep(50);
 			}
+			Assert.True(File.Exists(log), "the pre-action did not start within a minute");
 			PlanFlagStore.A(new PlanFlag(plan.ID) { Paused = true });
-			while (!engine.IsPaused())
+			for (int i = 0; i < 1200 && !engine.IsPaused(); i++)
 			{
 				Thread.Sleep(50);
 			}
+			Assert.True(engine.IsPaused(), "the run did not pause within a minute");
 			// The pre-action ends once the run is paused; the uploads come after it.
 			File.WriteAllText(log + ".go", string.Empty);
 			Thread.Sleep(2000);
