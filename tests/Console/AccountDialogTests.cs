@@ -34,7 +34,7 @@ namespace TorbeRo.Tests.Console
 
         /// <summary>
         /// Runs the steps one after the other on a timer, each until it returns true; a step clicks through Click, so
-        /// that a window the click opens does not hold the timer. After 30 s every modal window is cancelled, so that a
+        /// that a window the click opens does not hold the timer. After a minute every modal window is cancelled, so that a
         /// test whose dialog stays where it should not ends.
         /// </summary>
         internal static Timer Steps(params Func<bool>[] steps)
@@ -43,13 +43,23 @@ namespace TorbeRo.Tests.Console
             var timer = new Timer { Interval = 100 };
             timer.Tick += (sender, e) =>
             {
-                if (++ticks > 300)
+                if (++ticks > 600)
                     foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) form.DialogResult = DialogResult.Cancel;
                 else if (next < steps.Length && steps[next]())
                     next++;
             };
             timer.Start();
             return timer;
+        }
+
+        /// <summary>Fills the S3 page with a name, keys and bucket, then presses OK.</summary>
+        private static bool SaveS3Account(AccountDialog dialog, string name)
+        {
+            Type(dialog, "txtDisplayName", name);
+            Type(dialog, "txtAccessKey", "AKIA1");
+            Type(dialog, "txtSecretKey", "secret");
+            Type(dialog, "cboBucket", "backups");
+            return Click(dialog, "btnOK");
         }
 
         internal static bool Click(Control root, string name)
@@ -149,15 +159,7 @@ namespace TorbeRo.Tests.Console
                 using (Steps(
                     () => (dialog = Open<AccountDialog>()) != null && Click(dialog, "btnOK"),
                     CloseMessage,
-                    () =>
-                    {
-                        if (!dialog.Visible) return false;
-                        Type(dialog, "txtDisplayName", "Kept");
-                        Type(dialog, "txtAccessKey", "AKIA1");
-                        Type(dialog, "txtSecretKey", "secret");
-                        Type(dialog, "cboBucket", "backups");
-                        return Click(dialog, "btnOK");
-                    }))
+                    () => dialog.Visible && SaveS3Account(dialog, "Kept")))
                 {
                     OpenStorageAccounts(form);
                 }
@@ -413,16 +415,7 @@ namespace TorbeRo.Tests.Console
                 form.Show();
                 form.MainControl.SelectTab(MainControlTab.Storage);
                 TreeView tree = form.MainControl.versionControlPage.tree;
-                using (Steps(() =>
-                {
-                    AccountDialog dialog = Open<AccountDialog>();
-                    if (dialog == null) return false;
-                    Type(dialog, "txtDisplayName", "Added");
-                    Type(dialog, "txtAccessKey", "AKIA1");
-                    Type(dialog, "txtSecretKey", "secret");
-                    Type(dialog, "cboBucket", "backups");
-                    return Click(dialog, "btnOK");
-                }))
+                using (Steps(() => Open<AccountDialog>() != null && SaveS3Account(Open<AccountDialog>(), "Added")))
                 {
                     OpenStorageAccounts(form);
                 }

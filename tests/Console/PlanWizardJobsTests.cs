@@ -113,12 +113,19 @@ namespace TorbeRo.Tests.Console
 
         public PlanWizardJobsTests()
         {
-            EngineSettings.DefaultSettingsFolder = Path.Combine(Path.GetTempPath(), "wizjobs-" + Guid.NewGuid().ToString("N"));
+            account = UseFolderAccount("wizjobs-");
+        }
+
+        /// <summary>A settings folder of its own, with a folder account saved in it.</summary>
+        internal static FileSystemConnection UseFolderAccount(string prefix)
+        {
+            EngineSettings.DefaultSettingsFolder = Path.Combine(Path.GetTempPath(), prefix + Guid.NewGuid().ToString("N"));
             StandInSettings.UseSettingsFolder(EngineSettings.DefaultSettingsFolder);
-            account = new FileSystemConnection { DisplayName = "Local", Path = Path.Combine(EngineSettings.DefaultSettingsFolder, "storage") };
+            var account = new FileSystemConnection { DisplayName = "Local", Path = Path.Combine(EngineSettings.DefaultSettingsFolder, "storage") };
             Directory.CreateDirectory(account.Path);
             EngineSettings.Instance.Accounts.Add(account);
             EngineSettings.Save();
+            return account;
         }
 
         public void Dispose()

@@ -59,12 +59,7 @@ namespace TorbeRo.Tests.Console
 
         public WizardPageLayoutTests()
         {
-            EngineSettings.DefaultSettingsFolder = Path.Combine(Path.GetTempPath(), "wizlayout-" + Guid.NewGuid().ToString("N"));
-            StandInSettings.UseSettingsFolder(EngineSettings.DefaultSettingsFolder);
-            account = new FileSystemConnection { DisplayName = "Local", Path = Path.Combine(EngineSettings.DefaultSettingsFolder, "storage") };
-            Directory.CreateDirectory(account.Path);
-            EngineSettings.Instance.Accounts.Add(account);
-            EngineSettings.Save();
+            account = PlanWizardJobsTests.UseFolderAccount("wizlayout-");
         }
 
         public void Dispose()
