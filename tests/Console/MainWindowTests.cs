@@ -257,6 +257,9 @@ namespace TorbeRo.Tests.Console
                 Assert.Equal(new[] { "locked.txt", "gone.txt" }, Rows(list));
 
                 string csv = Path.Combine(EngineSettings.DefaultSettingsFolder, "history.csv");
+                // Mono's save dialog opens in the desktop folder; where that is missing, a box that says so can come up in
+                // front of it and hold the timer below.
+                Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
                 var timer = new Timer { Interval = 200 };
                 timer.Tick += (s, e) =>
                 {
