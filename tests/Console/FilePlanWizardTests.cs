@@ -17,7 +17,7 @@ namespace TorbeRo.Tests.Console
     [Collection("settings folder")]
     public class FilePlanWizardTests
     {
-        private class Create : CreateBackupPlanWizard
+        internal class Create : CreateBackupPlanWizard
         {
             public Create(Plan plan) : base(plan) { }
             public WizardForm Form { get { return Wizard; } }

@@ -61,7 +61,7 @@ namespace TorbeRo.Tests.Console
             public WizardForm Form { get { return Wizard; } }
         }
 
-        private class NewImage : BackupSystemImagePlanWizard
+        internal class NewImage : BackupSystemImagePlanWizard
         {
             public NewImage(BackupSystemImagePlan plan) : base(plan) { }
             public WizardForm Form { get { return Wizard; } }

@@ -22,18 +22,6 @@ namespace TorbeRo.Tests.Console
     [Collection("settings folder")]
     public class WizardPageLayoutTests : IDisposable
     {
-        private class NewFile : CreateBackupPlanWizard
-        {
-            public NewFile(Plan plan) : base(plan) { }
-            public WizardForm Form { get { return Wizard; } }
-        }
-
-        private class NewImage : BackupSystemImagePlanWizard
-        {
-            public NewImage(BackupSystemImagePlan plan) : base(plan) { }
-            public WizardForm Form { get { return Wizard; } }
-        }
-
         private class Mouse : Control
         {
             /// <summary>
@@ -84,7 +72,7 @@ namespace TorbeRo.Tests.Console
         public void TheFilePlanWizardSavesAdvancedModeWithTheFullScheduleCompressionAndRetentionByAgeAsClicked()
         {
             string source = Directory.CreateDirectory(Path.Combine(EngineSettings.DefaultSettingsFolder, "source")).FullName;
-            WizardForm form = new NewFile(new Plan()).Form;
+            WizardForm form = new FilePlanWizardTests.Create(new Plan()).Form;
             using (var closeSchedule = new Timer { Interval = 200 })
             {
                 form.Show();
@@ -123,7 +111,7 @@ namespace TorbeRo.Tests.Console
         public void TheSystemImageWizardSavesBlockLevelCompressionAndTheDifferentialSizeConditionAsClicked()
         {
             WindowsServerBackupHost.AddVolume("D:", "Data", false, false);
-            WizardForm form = new NewImage(new BackupSystemImagePlan()).Form;
+            WizardForm form = new PlanWizardJobsTests.NewImage(new BackupSystemImagePlan()).Form;
             form.Show();
             To<SelectStorage>(form).Connection = account;
             To<PlanNameStep>(form).PlanName = "Image";
