@@ -128,6 +128,37 @@ namespace TorbeRo.Tests.Runner
         }
 
         [Fact]
+        public void ASecondImageRunWithBlockLevelStoresTheChangedPagesThatASystemStateRestoreRebuilds()
+        {
+            WindowsServerBackupHost.InstallFeature();
+            byte[] data = new byte[16 * 4096];
+            new Random(1).NextBytes(data);
+            string disk = Path.Combine(WindowsServerBackupHost.AddVolume("D:", "Data", false, false), "data.bin");
+            var plan = Saved(new BackupSystemImagePlan { UseDifferentialUpload = true });
+            plan.BackupSubjects.Add("D:");
+            BaseError error;
+            for (int run = 0; run < 2; run++)
+            {
+                data[run * 4096]++;
+                File.WriteAllBytes(disk, data);
+                System.Threading.Thread.Sleep(1100 * run);
+                using (var engine = new Image(plan))
+                {
+                    Assert.Equal(ExecutionStatus.Success, engine.RunBehindGate(out error));
+                }
+            }
+            var stored = new UsageSnapshot(account).GetFiles().Where(f => f.Path.EndsWith("/data.bin")).OrderBy(f => f.Path).Select(f => f.LastVersion).ToList();
+            Assert.Equal(new[] { false, true }, stored.Select(v => TorbeRo.Backup.Engine.Cloud.StoredObjectFormat.IsDifferential(v.Key)));
+            Assert.InRange(stored[1].CompressedSize, 4096, 2 * 4096);
+            var restore = Saved(new RestorePlan { RestorePlanType = RestorePlanType.SystemStateOnly, Destination = Path.Combine(folder, "restored") });
+            using (RestoreTask task = new RestoreTask(restore))
+            {
+                Assert.True(task.Run2());
+            }
+            Assert.Equal(data, File.ReadAllBytes(Directory.GetFiles(Path.Combine(folder, "restored"), "data.bin", SearchOption.AllDirectories).Single()));
+        }
+
+        [Fact]
         public void VmwareRestorePutsABackedUpMachineOnAHost()
         {
             var backupPlan = Saved(new BackupVirtualMachinesESXiPlan { ConnectionHost = "esx1", Login = "root", Password = "pw", VMBackupType = VMBackupTypes.AllVms });

@@ -5,6 +5,7 @@ using System.Linq;
 using TorbeRo.Backup.Engine.Cloud;
 using TorbeRo.Backup.Engine.Plan;
 using TorbeRo.Backup.Engine.PlanHistory;
+using TorbeRo.Backup.Engine.WindowsServer;
 
 namespace TorbeRo.Backup.Engine
 {
@@ -73,7 +74,7 @@ namespace TorbeRo.Backup.Engine
                 {
                     fetched = Path.GetTempFileName();
                     DifferentialVersion.Fetch(full, settings.EncryptionPassword, fetched);
-                    string written = DifferentialVersion.Write(fetched, full.ModifyDateUTC, source, differential.PageSize, pages);
+                    string written = DifferentialVersion.Write(fetched, full, source, differential.PageSize, pages);
                     long fullSize = new FileInfo(fetched).Length;
                     System.IO.File.Delete(fetched);
                     source = fetched = written;
@@ -113,13 +114,16 @@ namespace TorbeRo.Backup.Engine
         }
 
         /// <summary>
-        /// The last full version of the file to store the differential version against; null where a full version
-        /// is to be stored.
+        /// The last full version of the file to store the differential version against (for a system image file, of
+        /// the same file in the machine's images, each of which has its own folder); null where a full version is to
+        /// be stored.
         /// </summary>
         private FileVersion GetFullVersion(IFullSchedule plan)
         {
-            TorbeRo.Backup.Engine.PlanHistory.File history = target.FindFile(HistoryPath);
-            FileVersion full = history == null ? null : history.Versions.LastOrDefault(v => !StoredObjectFormat.IsDifferential(v.Key));
+            string inImage = SystemImagePathHelper.GetPathInImage(HistoryPath);
+            IEnumerable<TorbeRo.Backup.Engine.PlanHistory.File> files = inImage == null ? new[] { target.FindFile(HistoryPath) }.AsEnumerable()
+                : target.GetFiles().Where(f => SystemImagePathHelper.GetPathInImage(f.Path) == inImage).OrderBy(f => f.Path, StringComparer.Ordinal);
+            FileVersion full = files.Where(f => f != null).SelectMany(f => f.Versions).LastOrDefault(v => !StoredObjectFormat.IsDifferential(v.Key));
             if (full == null || plan.RuntimeForceFullBackup)
             {
                 return null;

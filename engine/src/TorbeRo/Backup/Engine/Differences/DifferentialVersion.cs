@@ -8,16 +8,16 @@ namespace TorbeRo.Backup.Engine
 {
     /// <summary>
     /// A differential version of a file: the pages that differ from its full version. Before it is packed it holds
-    /// the full version's modification time (UTC ticks), the file's length, the page size, the number of pages and
+    /// the full version's history path and modification time (UTC ticks), the file's length, the page size, the number of pages and
     /// then each page: its index, its length and its bytes.
     /// </summary>
     public static class DifferentialVersion
     {
         /// <summary>
-        /// Writes the pages of the file that differ from fullCopy (the content of the full version modified at
-        /// fullModifiedUtc) into a new temporary file and returns its name; pages gets their indexes.
+        /// Writes the pages of the file that differ from fullCopy (the content of the full version) into a new
+        /// temporary file and returns its name; pages gets their indexes.
         /// </summary>
-        public static string Write(string fullCopy, DateTime fullModifiedUtc, string file, int pageSize, List<uint> pages)
+        public static string Write(string fullCopy, FileVersion full, string file, int pageSize, List<uint> pages)
         {
             using (DifferenceScanner scanner = new DifferenceScanner(fullCopy, file, pageSize))
             {
@@ -31,7 +31,8 @@ namespace TorbeRo.Backup.Engine
             using (FileStream source = System.IO.File.OpenRead(file))
             using (BinaryWriter writer = new BinaryWriter(System.IO.File.Create(written)))
             {
-                writer.Write(fullModifiedUtc.Ticks);
+                writer.Write(full.HistoryPath);
+                writer.Write(full.ModifyDateUTC.Ticks);
                 writer.Write(source.Length);
                 writer.Write(pageSize);
                 writer.Write(pages.Count);
@@ -72,8 +73,9 @@ namespace TorbeRo.Backup.Engine
                 System.IO.File.Copy(target, fetched, true);
                 using (BinaryReader reader = new BinaryReader(System.IO.File.OpenRead(fetched)))
                 {
+                    string fullPath = reader.ReadString();
                     long fullTicks = reader.ReadInt64();
-                    FileVersion full = account.FindFile(version.HistoryPath).Versions.Find(v => v.ModifyDateUTC.Ticks == fullTicks && !StoredObjectFormat.IsDifferential(v.Key));
+                    FileVersion full = account.FindFile(fullPath)?.Versions.Find(v => v.ModifyDateUTC.Ticks == fullTicks && !StoredObjectFormat.IsDifferential(v.Key));
                     if (full == null)
                     {
                         throw new FileNotFoundException("The full version of a differential version is not in the storage.", version.HistoryPath);

@@ -14,6 +14,16 @@ namespace TorbeRo.Backup.Engine.WindowsServer
         }
 
         /// <summary>
+        /// The machine and the path of a stored image file below its backup folder ("&lt;machine&gt;/&lt;volume&gt;/…"),
+        /// the same in each image of the machine; null for a path outside the images.
+        /// </summary>
+        public static string GetPathInImage(string historyPath)
+        {
+            string[] parts = historyPath.Split('/');
+            return parts.Length > 4 && parts[0] == HistoryPathHelper.SystemImageFolderName && parts[1] == GetRootFolder() ? parts[2] + "/" + string.Join("/", parts, 4, parts.Length - 4) : null;
+        }
+
+        /// <summary>
         /// The folder a stored image file is restored to, relative to the restore's destination: under the
         /// operating system volume's folder (driverRootFolder, whose name is given as fileName, the folder to restore
         /// into) or else under the image's root.
