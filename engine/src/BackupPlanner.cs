@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using TorbeRo.Backup.Engine.PlanHistory;
 
 /// <summary>
@@ -68,8 +67,7 @@ public class BackupPlanner
             IEnumerable<string> found = Directory.Exists(root) ? Directory.GetFiles(root, "*", SearchOption.AllDirectories) : (System.IO.File.Exists(root) ? new[] { root } : new string[0]);
             foreach (string file in found)
             {
-                string[] folders = file.Substring(root.Length).Split(new[] { Path.DirectorySeparatorChar }, StringSplitOptions.RemoveEmptyEntries);
-                if (folders.Take(folders.Length - 1).Any(plan.IsSkippedFolder))
+                if (plan.IsInSkippedFolder(file.Substring(root.Length), Path.DirectorySeparatorChar))
                 {
                     continue;
                 }

@@ -38,8 +38,9 @@ namespace TorbeRo.Backup.Engine
             foreach (TorbeRo.Backup.Engine.PlanHistory.File file in files)
             {
                 FileVersion last = file.LastVersion;
+                string root = roots.FirstOrDefault(r => IsUnder(file.Path, r)) ?? (IsUnder(file.Path, top) ? top : string.Empty);
                 if (IsStopped || last == null || file.DeletedUtc != null || (roots.Length > 0 && !roots.Any(r => IsUnder(file.Path, r))) || excluded.Any(r => IsUnder(file.Path, r))
-                    || IsInSkippedFolder(file.Path, roots.FirstOrDefault(r => IsUnder(file.Path, r)) ?? (IsUnder(file.Path, top) ? top : string.Empty)))
+                    || ((BaseGarneVioPlan)Settings).IsInSkippedFolder(file.Path.Substring(root.Length), '/'))
                 {
                     continue;
                 }
@@ -56,15 +57,6 @@ namespace TorbeRo.Backup.Engine
                 Queue(entry);
             }
             Count(s => s.SearchFinished = true);
-        }
-
-        /// <summary>
-        /// Whether a folder of the path below the root is one the plan skips.
-        /// </summary>
-        private bool IsInSkippedFolder(string path, string root)
-        {
-            string[] folders = path.Substring(root.Length).Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
-            return folders.Take(folders.Length - 1).Any(((BaseGarneVioPlan)Settings).IsSkippedFolder);
         }
 
         private static string CommonFolder(string a, string b)

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using TorbeRo.Base.Encryption;
 
 namespace TorbeRo.Backup.Engine.Plan
@@ -58,6 +59,16 @@ namespace TorbeRo.Backup.Engine.Plan
         public bool IsSkippedFolder(string name)
         {
             return ExcludeFodlerList != null && ExcludeFodlerList.Exists(f => string.Equals(f.Trim(), name, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
+        /// Whether a folder of the file's path below a root (its parts split by separator, the file's name last) is one
+        /// the plan skips.
+        /// </summary>
+        public bool IsInSkippedFolder(string pathBelowRoot, char separator)
+        {
+            string[] folders = pathBelowRoot.Split(new[] { separator }, StringSplitOptions.RemoveEmptyEntries);
+            return folders.Take(folders.Length - 1).Any(IsSkippedFolder);
         }
         public bool BackupEmptyFolders { get; set; }
         /// <summary>
