@@ -122,7 +122,7 @@ namespace TorbeRo.Backup.Engine
         {
             string inImage = SystemImagePathHelper.GetPathInImage(HistoryPath);
             IEnumerable<TorbeRo.Backup.Engine.PlanHistory.File> files = inImage == null ? new[] { target.FindFile(HistoryPath) }.AsEnumerable()
-                : target.GetFiles().Where(f => SystemImagePathHelper.GetPathInImage(f.Path) == inImage).OrderBy(f => f.Path, StringComparer.Ordinal);
+                : target.GetFilesUnder(HistoryPathHelper.SystemImageFolderName).Where(f => SystemImagePathHelper.GetPathInImage(f.Path) == inImage);
             FileVersion full = files.Where(f => f != null).SelectMany(f => f.Versions).LastOrDefault(v => !StoredObjectFormat.IsDifferential(v.Key));
             if (full == null || plan.RuntimeForceFullBackup)
             {

@@ -48,6 +48,14 @@ namespace TorbeRo.Backup.Engine
             return GetFiles(string.Empty, null);
         }
 
+        /// <summary>
+        /// The files below the folder, with their versions, in the order of their paths.
+        /// </summary>
+        public List<TorbeRo.Backup.Engine.PlanHistory.File> GetFilesUnder(string folder)
+        {
+            return GetFiles("AND substr(f.path, 1, length(@p1)) = @p1", folder + "/");
+        }
+
         private List<TorbeRo.Backup.Engine.PlanHistory.File> GetFiles(string condition, string path)
         {
             Dictionary<long, TorbeRo.Backup.Engine.PlanHistory.File> files = new Dictionary<long, TorbeRo.Backup.Engine.PlanHistory.File>();

@@ -19,10 +19,9 @@ namespace TorbeRo.Backup.Engine.WindowsServer
             SystemImageManager manager = new SystemImageManager();
             foreach (TorbeRo.Backup.Engine.PlanHistory.File file in history.GetFiles())
             {
-                string[] parts = file.Path.Split('/');
-                if (parts.Length > 4 && parts[0] == HistoryPathHelper.SystemImageFolderName && parts[1] == SystemImagePathHelper.GetRootFolder())
+                if (SystemImagePathHelper.GetPathInImage(file.Path) != null)
                 {
-                    string image = string.Join("/", parts, 0, 4);
+                    string image = string.Join("/", file.Path.Split('/'), 0, 4);
                     if (!manager.images.ContainsKey(image))
                     {
                         manager.images[image] = new List<TorbeRo.Backup.Engine.PlanHistory.File>();
