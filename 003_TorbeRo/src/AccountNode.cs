@@ -31,7 +31,6 @@ public class AccountNode : FolderNode
             {
                 MainForm.WebNode = null;
                 MainForm.Refresh();
-                MainForm.ShowNode(null);
             }
         }
     }

@@ -160,7 +160,7 @@ namespace TorbeRo.Tests.Console
             Assert.NotEmpty(Directory.GetFiles(account.Path, "*", SearchOption.AllDirectories));
         }
 
-        private static void Finish(WizardForm form)
+        internal static void Finish(WizardForm form)
         {
             To<Finish>(form);
             form.MoveNext();

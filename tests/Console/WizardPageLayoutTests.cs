@@ -61,13 +61,6 @@ namespace TorbeRo.Tests.Console
             return PlanWizardJobsTests.To<T>(form);
         }
 
-        private static void Finish(WizardForm form)
-        {
-            To<Finish>(form);
-            form.MoveNext();
-            Assert.Equal(DialogResult.OK, form.DialogResult);
-        }
-
         [UiFact]
         public void TheFilePlanWizardSavesAdvancedModeWithTheFullScheduleCompressionAndRetentionByAgeAsClicked()
         {
@@ -95,7 +88,7 @@ namespace TorbeRo.Tests.Console
                 closeSchedule.Stop();
                 var summary = (TextBox)To<Summary>(form).Controls.Find("txtSummary", true).Single();
                 Assert.True(summary.Multiline && summary.ScrollBars == ScrollBars.Vertical && summary.Height > 10 * summary.Font.Height);
-                Finish(form);
+                PlanWizardJobsTests.Finish(form);
             }
             var plan = (Plan)PlanManager.GetPlans().Single();
             Assert.False(plan.IsSimple);
@@ -128,7 +121,7 @@ namespace TorbeRo.Tests.Console
             Control percent = full.Controls.Find("upDownPercents", true).Single();
             Assert.True(percent.Top < check.Bottom && check.Top < percent.Bottom && percent.Left > check.Left, "the percent box stands beside its check box");
             Mouse.Click(full, "checkDiffSizeCondition");
-            Finish(form);
+            PlanWizardJobsTests.Finish(form);
             var plan = (BackupSystemImagePlan)PlanManager.GetPlans().Single();
             Assert.True(plan.UseDifferentialUpload);
             Assert.True(plan.UseCompression);
