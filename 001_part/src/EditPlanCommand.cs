@@ -160,14 +160,15 @@ public class EditPlanCommand : BackupPlanCommand
 
         EngineSettings.Instance.Proxer.SetCommonProxy();
         // Only objects of type Plan are considered. When an ID is given, names are never compared,
-        // and a malformed ID makes the Guid constructor throw outside any catch.
+        // and a malformed ID matches no plan.
         foreach (BasePlan p in PlanStore.GetAll())
         {
             if (p is Plan)
             {
                 if (PlanIdOption.IsValid())
                 {
-                    if (!p.ID.Equals(new Guid(PlanIdOption.Value)))
+                    Guid planId;
+                    if (!Guid.TryParse(PlanIdOption.Value, out planId) || !p.ID.Equals(planId))
                     {
                         continue;
                     }
