@@ -518,7 +518,7 @@ internal abstract class PlanRunner : IDisposable
 
 	protected ActionCommandInfo GetPreCommand()
 	{
-		if (Plan.Actions.Pre != null && Plan.Actions.Pre.Enabled)
+		if (Plan.Actions != null && Plan.Actions.Pre != null && Plan.Actions.Pre.Enabled)
 		{
 			return BuildCommandInfo(Plan.Actions.Pre);
 		}
@@ -527,7 +527,7 @@ internal abstract class PlanRunner : IDisposable
 
 	protected ActionCommandInfo GetPostCommand()
 	{
-		if (Plan.Actions.Post != null && Plan.Actions.Post.Enabled)
+		if (Plan.Actions != null && Plan.Actions.Post != null && Plan.Actions.Post.Enabled)
 		{
 			return BuildCommandInfo(Plan.Actions.Post);
 		}
@@ -1220,7 +1220,7 @@ internal abstract class PlanRunner : IDisposable
 
 		// Reached only when the pre-action failed but was set to continue; a pre-action that ends
 		// the run is already caught above as FatalError.
-		if (Plan.Actions.Pre != null && Plan.Actions.Pre.Executed && Plan.Actions.Pre.Failed && !Plan.Actions.Pre.TerminateOnFailure)
+		if (Plan.Actions != null && Plan.Actions.Pre != null && Plan.Actions.Pre.Executed && Plan.Actions.Pre.Failed && !Plan.Actions.Pre.TerminateOnFailure)
 		{
 			error = new ExpectedError(Plan.Actions.Pre.ErrorMessage);
 			return ExecutionStatus.Incomplete;
@@ -1343,11 +1343,12 @@ internal abstract class PlanRunner : IDisposable
 	/// </summary>
 	protected void WaitForTransfer()
 	{
-		while (retentionJob.A())
+		FileRetentionJob job = retentionJob;
+		while (job.A())
 		{
 			if (InterruptReason != EngineInterruptedReason.None)
 			{
-				retentionJob.d();
+				job.d();
 			}
 
 			Thread.Sleep(500);
