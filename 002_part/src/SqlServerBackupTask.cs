@@ -398,7 +398,6 @@ internal class SqlServerBackupTask : BackupTaskBase
                 else if (ex is InvalidRecoveryModelException)
                 {
                     Log2.WriteWarning(ex.Message);
-                    continue;
                 }
                 else
                 {
