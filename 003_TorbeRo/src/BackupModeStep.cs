@@ -28,9 +28,9 @@ public class BackupModeStep : BackupMode
 		set
 		{
 			base.SelectedConnection = value;
-			// Runs after the base setter, so it also runs for a null value, where the button
-			// becomes visible.
-			this.btnBrowse.Visible = !(value is FileSystemConnection);
+			// Every connection can be browsed: file systems through the local and network folder
+			// browser below, the others through the base page's bucket browser.
+			this.btnBrowse.Visible = true;
 		}
 	}
 
