@@ -20,6 +20,9 @@ public class FileVersionItem : VirtualListItem, IItemComparer {
 
     public int Compare(VirtualListItem other, int columnIndex) {
         var otherVersion = (FileVersionItem)other;
+        if (GetFolderNode().GetVersionInfo() == null || otherVersion.GetFolderNode().GetVersionInfo() == null) {
+            return ListSorter.CompareText(GetSubItems()[columnIndex], other.GetSubItems()[columnIndex]);
+        }
         switch (columnIndex) {
             case 1:
                 return GetFolderNode().GetVersionInfo().GetDate().CompareTo(otherVersion.GetFolderNode().GetVersionInfo().GetDate());
@@ -141,6 +144,11 @@ public class FileVersionItem : VirtualListItem, IItemComparer {
         // null.
         this.m_bRetrievingDetails = false;
 
+        if (e.Error != null) {
+            return;
+        }
+        m_versions = (List<VersionListItem>)e.Result;
+
         if (((FilesBackupControl)folderNode.GetRightPanel()).virtualListView.LV.SelectedIndices.Count == 1) {
             int iCurIdx = ((FilesBackupControl)folderNode.GetRightPanel()).virtualListView.LV.SelectedIndices[0];
 
@@ -152,20 +160,21 @@ public class FileVersionItem : VirtualListItem, IItemComparer {
     }
 
     /// <summary>
-    /// Runs on a worker thread. m_versions is assigned before it is filled, so a GetValue during
-    /// the load may see a partial list.
+    /// Runs on a worker thread. The list is built locally and handed back as the result, so
+    /// m_versions is only assigned once it is complete.
     /// </summary>
     private void BWorker_DoWork(object sender, DoWorkEventArgs e) {
         // Must run before the version data is read on this thread.
         Initializer.EnsureInitialized();
-        m_versions = new List<VersionListItem>(this.GetFolderNode().GetVersions().Count);
+        var versions = new List<VersionListItem>(this.GetFolderNode().GetVersions().Count);
 
         foreach (var value in this.GetFolderNode().GetVersions()) {
             var newVersion = new VersionListItem();
             newVersion.SetVersion(value);
             newVersion.SetFileItem(this);
-            m_versions.Add(newVersion);
+            versions.Add(newVersion);
         }
+        e.Result = versions;
     }
     #endregion
 }
