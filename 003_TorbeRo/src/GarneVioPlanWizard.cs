@@ -111,6 +111,7 @@ class GarneVioPlanWizard : BackupPlanWizard
 
 	protected override void OnPurgeShown(object sender, System.EventArgs e)
 	{
-		this.purgeStep.IsSimpleMode = this.ModeStep.IsSimpleMode;
+		if (this.ModeStep != null)
+			this.purgeStep.IsSimpleMode = this.ModeStep.IsSimpleMode;
 	}
 }
