@@ -83,7 +83,7 @@ public class HostEnvironment
         {
             BinaryClientFormatterSinkProvider clientProvider = new BinaryClientFormatterSinkProvider();
             BinaryServerFormatterSinkProvider serverProvider = new BinaryServerFormatterSinkProvider();
-            serverProvider.TypeFilterLevel = TypeFilterLevel.Full;
+            serverProvider.TypeFilterLevel = TypeFilterLevel.Low;
 
             System.Collections.Hashtable properties = new System.Collections.Hashtable();
             properties[Localization.StringTable.ChannelNameKey()] = EngineSettings.ServiceName;
