@@ -90,9 +90,9 @@ public class RestorePlanViewModel : RestoreWizardForm
     public RestorePlanViewModel(BackupContext context, BaseRestorePlan oWizardSettings, BaseBackupPlan oBackupPlanSettings) : this(context, oWizardSettings)
     {
         // The name is set after the chained constructor has already copied the plan's name into
-        // PlanNameStep, so the wizard page keeps the saved plan's name while the plan object gets
-        // the dated default.
+        // PlanNameStep, so the wizard page is given the dated default as well.
         oWizardSettings.Name = String.Format(Resources.strPlanName, DateTime.Now);
+        PlanNameStep.PlanName = oWizardSettings.Name;
 
         // With no backup plan the restore plan keeps its own ConnectionID.
         if (oBackupPlanSettings != null)
