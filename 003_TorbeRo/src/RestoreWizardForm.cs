@@ -351,7 +351,7 @@ public class RestoreWizardForm : PlanWizardBase
             {
                 var am_database_backup_version_finder = PostgreSqlCatalog.Create(browserBuilder.GetConnection(),
                                                                                  browserBuilder.IsS3BackupVersion());
-                if (am_database_backup_version_finder != null)
+                if (am_database_backup_version_finder != null && am_database_backup_version_finder.GetVersionInfos() != null)
                 {
                     am_allow_postgresql_restore = am_database_backup_version_finder.GetVersionInfos().Count > 0;
                 }
