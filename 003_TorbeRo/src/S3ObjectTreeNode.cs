@@ -329,11 +329,13 @@ public class S3ObjectTreeNode : TreeNode {
 
         TreeView.BeginUpdate();
 
-        // Clearing removes the placeholder; after an error the node is left with no children.
+        // Clearing removes the placeholder; after an error a new placeholder is added so the node
+        // can load again.
         Nodes.Clear();
 
         if (e.Result is System.Exception) {
             System.Exception exception = e.Result as System.Exception;
+            this.AddLoadingPlaceholder();
             ErrorLogger.ShowError(Localization.StringTable.RetrievingFoldersTitle(), exception);
         } else {
             CloudBucket[] entries = (CloudBucket[])((object[])e.Result)[0];
