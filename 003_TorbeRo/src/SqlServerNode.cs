@@ -32,8 +32,8 @@ internal class SqlServerNode : BackupNodeBase {
     /// Executed after select backup instance tree
     /// </summary>
     public override void LoadListView(object sender, TreeViewEventArgs e) {
-        // While the catalog is unloaded, a placeholder row is shown and loading is started.
-        if (instancesInfo.IsLoaded) {
+        // While the catalog or the child nodes are unloaded, a placeholder row is shown and loading is started.
+        if (instancesInfo.IsLoaded && _backupLVItem != null) {
             serverBrowser.Elements = _backupLVItem;
         } else {
             List<VirtualListItem> backupsInfo = new List<VirtualListItem>(1);
