@@ -163,8 +163,8 @@ namespace TorbeRo.Backup.Console.Controls.WizardControls
         public void SetOptionsVisible(bool showAlgorithms)
         {
             _showAlgorithms = showAlgorithms;
-            keySizeLabel.Visible = false;
-            keySizeComboBox.Visible = false;
+            keySizeLabel.Visible = showAlgorithms;
+            keySizeComboBox.Visible = showAlgorithms;
         }
 
         public bool IsEncryptionEnabled()
