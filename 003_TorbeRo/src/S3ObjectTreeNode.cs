@@ -169,6 +169,8 @@ public class S3ObjectTreeNode : TreeNode {
             return lifecycleRules;
         }
         else {//children
+            // Rules that no child took (for entries the tree does not show) are kept as they were.
+            prefixes.AddRange(lifecycleRules);
             foreach (S3ObjectTreeNode node in this.Nodes) {
                 prefixes.AddRange(node.GetLifecycleRules());
             }

@@ -365,9 +365,19 @@ namespace TorbeRo.Backup.Console.Dialogs.ArchiveToGlacier
 
         private void backgroundSaveConfiguration_DoWork(object sender, DoWorkEventArgs e)
         {
-            // Replaces all rules with the ones built from the tree.
-            m_currentConfiguration.Rules = e.Argument as List<LifecycleRule>;
-            m_currentConnection.ApplyLifecycleConfiguration(m_currentConfiguration, null);
+            // Saves the rules not matched to tree nodes together with the ones built from the tree.
+            var remainingRules = m_currentConfiguration.Rules;
+            List<LifecycleRule> rules = new List<LifecycleRule>(remainingRules);
+            rules.AddRange(e.Argument as List<LifecycleRule>);
+            m_currentConfiguration.Rules = rules;
+            try
+            {
+                m_currentConnection.ApplyLifecycleConfiguration(m_currentConfiguration, null);
+            }
+            finally
+            {
+                m_currentConfiguration.Rules = remainingRules;
+            }
         }
 
         private void backgroundSaveConfiguration_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
