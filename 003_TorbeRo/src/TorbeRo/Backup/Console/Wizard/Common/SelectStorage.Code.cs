@@ -193,11 +193,12 @@ namespace TorbeRo.Backup.Console.Wizard.Common
             // In the restore wizard only the local account can be listed.
             if (!FeatureFlags.IsRestoreWizard())
             {
-                // Azure mode adds OpenStack instead of the S3/Azure set, and Amazon is never
+                // Azure mode adds OpenStack and Azure instead of the S3 set, and Amazon is never
                 // added.
                 if (FeatureFlags.IsWindowsAzureMode())
                 {
                     AddAccount(typeof(OpenStackConnection));
+                    AddAccount(typeof(AzureConnection));
                 }
                 else
                 {
@@ -408,11 +409,10 @@ namespace TorbeRo.Backup.Console.Wizard.Common
                 EngineSettings.Instance.GetFileSystemConnection() == null)
             {
                 ErrorReporter.CreateAccountFor(CloudType.FileSystem);
-                // If the user did not create the account, selection falls back to the S3 item,
-                // which throws when no S3 item is listed.
+                // If the user did not create the account, the local item is deselected.
                 if (EngineSettings.Instance.GetFileSystemConnection() == null)
                 {
-                    ((SelectStorageItem)panelAccounts.Controls[CloudType.S3.ToString()]).Select(true);
+                    ctrl.Select(false);
                 }
                 else
                 {
