@@ -709,8 +709,9 @@ namespace TorbeRo.Backup.Console.Wizard.CreateBackupPlan
 
                 awsImportSummary.DeviceId = awsImportBackupDevice.DevicePlanId;
                 awsImportSummary.JobID = importSettings.JobID;
-                // Subscribed again each time a job is created, so repeated passes add duplicate
-                // handlers. Each one deletes the job that importSettings refers to at that moment.
+                // Subscribed each time a job is created, after removing any earlier subscription,
+                // so one handler remains. It deletes the job that importSettings refers to at that moment.
+                wizardBase.StepFormBackward -= AwsImportPageStepBackward;
                 wizardBase.StepFormBackward += AwsImportPageStepBackward;
             }
             catch (Exception ex)
@@ -733,7 +734,7 @@ namespace TorbeRo.Backup.Console.Wizard.CreateBackupPlan
         private void updateVisibilityWithoutImportStep(object sender, EventArgs e)
         {
             wizardBase.ButtonBackEnabled = false;
-            awsImportSummary.DeviceId = awsImportJobId.AwsAccessKey;
+            awsImportSummary.DeviceId = awsImportBackupDevice.DevicePlanId;
             awsImportSummary.Connection = Connection;
         }
         
