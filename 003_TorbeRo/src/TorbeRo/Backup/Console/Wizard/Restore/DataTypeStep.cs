@@ -152,8 +152,15 @@ namespace TorbeRo.Backup.Console.Wizard.Restore
                             rdbFiles.Checked = true;
                         break;
 
+                    case RestorePlanType.HyperV:
+                        if (rdbHyperVMachine.Enabled)
+                            rdbHyperVMachine.Checked = true;
+                        else
+                            rdbFiles.Checked = true;
+                        break;
+
                     default:
-                        // Files and HyperV land here and are checked even when disabled. Any type
+                        // Files lands here and is checked even when disabled. Any type
                         // missing from the map throws KeyNotFoundException.
                         m_radioButtons[value].Checked = true;
                         break;
