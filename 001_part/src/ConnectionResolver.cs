@@ -52,9 +52,9 @@ public static class ConnectionResolver
         {
             if (idOption.Exist)
             {
-                // A malformed ID makes the Guid constructor throw, and that exception is not
-                // caught here.
-                if (!connection.ID.Equals(new Guid(idOption.Value)))
+                // A malformed ID matches no account.
+                Guid id;
+                if (!Guid.TryParse(idOption.Value, out id) || !connection.ID.Equals(id))
                 {
                     continue;
                 }

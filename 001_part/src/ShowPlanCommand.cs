@@ -52,12 +52,13 @@ public static class ShowPlanCommand
 
         Plan plan = null;
         // Every stored item is cast to Plan. When an ID is given it alone decides the match, and a
-        // value that is not a Guid throws here, before the try block.
+        // value that is not a Guid matches no plan.
         foreach (Plan p in PlanStore.GetAll())
         {
             if (planId.IsValid())
             {
-                if (!p.ID.Equals(new Guid(planId.Value)))
+                Guid id;
+                if (!Guid.TryParse(planId.Value, out id) || !p.ID.Equals(id))
                 {
                     continue;
                 }
