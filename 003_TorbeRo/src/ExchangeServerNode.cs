@@ -30,9 +30,8 @@ public class ExchangeServerNode : BackupNodeBase {
     }
 
     public override void LoadListView(object sender, TreeViewEventArgs e) {
-        // Readiness depends on the catalog's load state rather than on the cached list, unlike the
-        // database nodes.
-        if (catalog.IsLoaded) {
+        // While the catalog or the child nodes are unloaded, a placeholder row is shown and loading is started.
+        if (catalog.IsLoaded && _backupLVItem != null) {
             serverBrowser.Elements = _backupLVItem;
         } else {
             List<VirtualListItem> backupsInfo = new List<VirtualListItem>(1);
