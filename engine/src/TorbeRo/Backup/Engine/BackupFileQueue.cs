@@ -174,7 +174,12 @@ namespace TorbeRo.Backup.Engine
                         }
                         entry = pending.Dequeue();
                     }
-                    entry.Run();
+                    // An entry handed in already finished (an error to report, or one skipped by
+                    // the size limit) is passed on as it is.
+                    if (entry.Kind == EngineEventKind.Pending)
+                    {
+                        entry.Run();
+                    }
                     requests++;
                     transferred += entry.TransferredSize;
                     if (entry.Error is ContainerDoesNotExistException || entry.Error is InvalidBucketNameException)
