@@ -81,6 +81,19 @@ namespace TorbeRo.Tests.Runner
 		}
 
 		[Fact]
+		public void ALogBackupOfASimpleRecoveryDatabaseIsReportedAsARecoveryModelError()
+		{
+			SqlServerHost.CreateInstance("SQL1", new Version(15, 0), "SQL Server", false, true);
+			File.WriteAllText(Path.Combine(SqlServerHost.CreateDatabase("SQL1", "db1", false, "SIMPLE"), "db1.mdf"), "db1 v1");
+			BackupDatabasePlan plan = Save(new BackupDatabasePlan { ConnectionID = Store.ID, InstanceName = "SQL1", WindowsAuthentication = true,
+				DatabaseSelectionType = DatabaseSelectionType.Specific, Databases = { "db1" } });
+			Assert.Equal(ExecutionStatus.Success, new Sql(plan, BackupType.Full).Run().Mode);
+			CopyStatus status = new Sql(plan, BackupType.Tlog).Run();
+			Assert.Equal(ExecutionStatus.Completed, status.Mode);
+			Assert.Equal(string.Format(LogMessages.Messages.InvalidRecoveryModel(), 1), status.Error.Message);
+		}
+
+		[Fact]
 		public void SqlServerRestoreBringsADatabaseBackAndItsFilesIntoAFolder()
 		{
 			BackUpTwoDatabases();
