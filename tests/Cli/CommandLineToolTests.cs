@@ -115,6 +115,7 @@ namespace TorbeRo.Tests.Cli
             Assert.Contains("Include: *.doc; *.txt", output);
             Assert.Contains("Weekly on Monday, Friday", output);
             Assert.Contains("Plan not found: Other", Run("showplan", "-name", "Other"));
+            Assert.Contains("Plan not found: 12ab", Run("showplan", "-id", "12ab"));
         }
 
         [Fact]
@@ -128,6 +129,7 @@ namespace TorbeRo.Tests.Cli
             Assert.Equal(other, edited.Items.Single().Path);
             Assert.False(edited.Schedule.Enabled);
             Assert.Contains("The plan name (-name) or ID (-id) is not given.", Run("editplan", "-newname", "X"));
+            Assert.Contains("Plan not found: 12ab", Run("editplan", "-id", "12ab", "-newname", "X"));
         }
 
         [Fact]
