@@ -97,7 +97,6 @@ namespace TorbeRo.Backup.Console.Controls.Pages
             BaseRestorePlan plan = node == null ? null : node.CreateRestorePlan();
             if (plan != null)
             {
-                plan.Name = node.Text;
                 var wizard = new RestorePlanViewModel(new BackupContext(plan.GetActualConnection(), null, false), plan, null);
                 if (wizard.ShowWizard(FindForm()) == DialogResult.OK && ErrorReporter.Restore() != null)
                 {
