@@ -22,15 +22,15 @@ internal static class TextFitting
     return result;
   }
 
-  public static string TruncateText(string text, Control control, AccessFlags flags)
+  public static string TruncateText(string text, Control control, TruncateFlags flags)
   {
     if (string.IsNullOrEmpty(text))
     {
       return string.Empty;
     }
-    // Flag bits 1 and 2 choose which ends are kept; when both are clear, the text is returned as
-    // it is.
-    if ((3 & (int)flags) == 0)
+    // KeepStart and KeepEnd choose which ends are kept; when both are clear, the text is returned
+    // as it is.
+    if ((flags & TruncateFlags.KeepBoth) == 0)
     {
       return text;
     }
@@ -51,9 +51,9 @@ internal static class TextFitting
         string prefix = string.Empty;
         string body = text;
         string suffix = string.Empty;
-        // Bit 4 treats the text as a path: the prefix and the suffix are kept, and only the middle
+        // Path treats the text as a path: the prefix and the suffix are kept, and only the middle
         // is shortened.
-        bool isPath = (4 & (int)flags) != 0;
+        bool isPath = (flags & TruncateFlags.Path) != 0;
         if (isPath)
         {
           prefix = PathUtil2.e(text);
@@ -73,27 +73,27 @@ internal static class TextFitting
           int tailStart = body.Length;
           if (headLength <= tailStart)
           {
-            if ((3 & (int)flags) == 3)
+            if ((flags & TruncateFlags.KeepBoth) == TruncateFlags.KeepBoth)
             {
               // With both ends kept, the characters are split between them; a length of 5 keeps 3
               // at the head and 2 at the tail.
               tailStart -= headLength / 2;
               headLength -= headLength / 2;
             }
-            else if ((2 & (int)flags) != 0)
+            else if ((flags & TruncateFlags.KeepEnd) != 0)
             {
               tailStart -= headLength;
               headLength = 0;
             }
-            if ((8 & (int)flags) != 0)
+            if ((flags & TruncateFlags.TrimSeparators) != 0)
             {
-              if ((1 & (int)flags) != 0)
+              if ((flags & TruncateFlags.KeepStart) != 0)
               {
-                // Bit 8 trims backslashes next to the ellipsis, so the joins never double a
+                // TrimSeparators trims backslashes next to the ellipsis, so the joins never double a
                 // separator.
                 headLength -= LeadingSeparators.Match(body, 0, headLength).Length;
               }
-              if ((2 & (int)flags) != 0)
+              if ((flags & TruncateFlags.KeepEnd) != 0)
               {
                 tailStart += TrailingSeparators.Match(body, tailStart).Length;
               }

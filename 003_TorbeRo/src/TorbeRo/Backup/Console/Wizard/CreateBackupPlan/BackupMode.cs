@@ -127,7 +127,7 @@ namespace TorbeRo.Backup.Console.Wizard.CreateBackupPlan
 				if (pathWidth > textControlWidth)
 				{
 					this.lblCustomPrefix.Width = textControlWidth;
-					this.lblCustomPrefix.Text = TextFitting.TruncateText(path, this.lblCustomPrefix, AccessFlags.ReadWrite);
+					this.lblCustomPrefix.Text = TextFitting.TruncateText(path, this.lblCustomPrefix, TruncateFlags.KeepBoth);
 				}
 				else
 				{
