@@ -19,7 +19,7 @@ using Xunit;
 namespace TorbeRo.Tests.Console
 {
     /// <summary>
-    /// G10–G15: each plan wizard, created directly (behind the licence gate), saves the plan chosen on its pages; its
+    /// Each plan wizard, created directly (behind the licence gate), saves the plan chosen on its pages; its
     /// edit wizard opens with the plan and saves a change.
     /// </summary>
     [Collection("settings folder")]

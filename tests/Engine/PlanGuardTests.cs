@@ -12,7 +12,7 @@ using Xunit;
 namespace TorbeRo.Tests.Engine
 {
 	/// <summary>
-	/// R12: one run per plan, and flags from outside reach the run.
+	/// One run per plan, and flags from outside reach the run.
 	/// </summary>
 	public class PlanGuardTests : IDisposable
 	{

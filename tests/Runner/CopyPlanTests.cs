@@ -6,7 +6,7 @@ using Xunit;
 namespace TorbeRo.Tests.Runner
 {
 	/// <summary>
-	/// R2: the copy engine Main runs for a BaseGarneVioPlan, driven from behind Run2's licence check.
+	/// The copy engine Main runs for a BaseGarneVioPlan, driven from behind Run2's licence check.
 	/// </summary>
 	public class CopyPlanTests : RunnerFixture
 	{

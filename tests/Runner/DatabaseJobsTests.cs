@@ -18,8 +18,8 @@ using Xunit;
 namespace TorbeRo.Tests.Runner
 {
 	/// <summary>
-	/// R3, R4, R6 (their plans need a licence: the engines are driven from behind Run2's licence check) and R10 (a restore
-	/// runs without one: Run2 as Main calls it); then the naming, retention and restore-chain rules.
+	/// SQL Server, PostgreSQL and Exchange backups (their plans need a licence: the engines are driven from behind Run2's
+	/// licence check) and the SQL Server restore (a restore runs without one: Run2 as Main calls it); then the naming, retention and restore-chain rules.
 	/// </summary>
 	public class DatabaseJobsTests : RunnerFixture
 	{

@@ -14,7 +14,7 @@ using Xunit;
 namespace TorbeRo.Tests.Runner
 {
 	/// <summary>
-	/// R1: the file backup engine Main runs for a Plan, driven from behind Run2's licence check.
+	/// The file backup engine Main runs for a Plan, driven from behind Run2's licence check.
 	/// </summary>
 	public class FileBackupTests : RunnerFixture
 	{

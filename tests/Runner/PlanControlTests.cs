@@ -8,7 +8,7 @@ using Xunit;
 namespace TorbeRo.Tests.Runner
 {
 	/// <summary>
-	/// R12: pause, resume and stop reach a running file backup through plan flags, as the console
+	/// Pause, resume and stop reach a running file backup through plan flags, as the console
 	/// and the tool send them (BasePlan.Stop).
 	/// </summary>
 	public class PlanControlTests : RunnerFixture

@@ -6,7 +6,7 @@ using Xunit;
 namespace TorbeRo.Tests.Runner
 {
 	/// <summary>
-	/// R5: the restore engine Main runs for a RestorePlan (a plan that runs without a licence).
+	/// The restore engine Main runs for a RestorePlan (a plan that runs without a licence).
 	/// </summary>
 	public class RestoreTests : RunnerFixture
 	{

@@ -17,7 +17,7 @@ using Xunit;
 namespace TorbeRo.Tests.Runner
 {
     /// <summary>
-    /// R7, R8, R9, R11: VM and system image backups and the VMware restore, on stand-in hosts and volumes. A backup
+    /// VM and system image backups and the VMware restore, on stand-in hosts and volumes. A backup
     /// plan needs a licence, so its engine is driven from behind the gate: the steps of Run2 after CheckLicense.
     /// </summary>
     public class VmAndImageTests : IDisposable
