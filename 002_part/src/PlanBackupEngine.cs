@@ -1106,13 +1106,13 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                         // the retention job holds the maximum, enumeration stops until the job
                         // drains below the resume level. It checks once a second and still honours
                         // interruption.
-                        if (accessor.b() >= EngineSettings.Instance.UploadQueueMaximumItemsIn)
+                        if (accessor.GetQueueLength() >= EngineSettings.Instance.UploadQueueMaximumItemsIn)
                         {
-                            while (accessor.b() >= EngineSettings.Instance.UploadQueueItemsOnContinue)
+                            while (accessor.GetQueueLength() >= EngineSettings.Instance.UploadQueueItemsOnContinue)
                             {
                                 if (Log2.A())
                                 {
-                                    Log2.A(LogMessages.Messages.Bi(), (object)accessor.b());
+                                    Log2.A(LogMessages.Messages.Bi(), (object)accessor.GetQueueLength());
                                 }
 
                                 Thread.Sleep(1000);
@@ -1120,10 +1120,10 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                             }
                         }
 
-                        accessor.A(info);
+                        accessor.Enqueue(info);
                     }
 
-                    GetStatus().FilesToDeleteCount = accessor.B();
+                    GetStatus().FilesToDeleteCount = accessor.GetRequestedCount();
                     WaitForTransfer();
                 }
 

@@ -829,7 +829,7 @@ internal abstract class PlanRunner : IDisposable
 		{
 			try
 			{
-				retentionJob.d();
+				retentionJob.Stop();
 				Log2.B(LogMessages.Messages.L());
 			}
 			catch (Exception e)
@@ -1254,13 +1254,13 @@ internal abstract class PlanRunner : IDisposable
 	protected FileRetentionJob CreateTransfer(UsageSnapshot usage, bool trackDeletions)
 	{
 		retentionJob = new FileRetentionJob(usage);
-		retentionJob.A(new EventHandler<FileProcessedArgs>(OnFileProcessed));
-		retentionJob.B(new EventHandler(OnTransferFinished));
-		retentionJob.A(new EventHandler<ErrorArgs>(OnFatalError));
-		retentionJob.A(new EventHandler<FileDeletedArgs>(OnFileDeleted));
+		retentionJob.AddFileProcessed(new EventHandler<FileProcessedArgs>(OnFileProcessed));
+		retentionJob.AddFinished(new EventHandler(OnTransferFinished));
+		retentionJob.AddFailed(new EventHandler<ErrorArgs>(OnFatalError));
+		retentionJob.AddFileDeleted(new EventHandler<FileDeletedArgs>(OnFileDeleted));
 		if (trackDeletions)
 		{
-			retentionJob.A(new EventHandler<FileDeletedArgs>(OnDeleteProgress));
+			retentionJob.AddFileDeleted(new EventHandler<FileDeletedArgs>(OnDeleteProgress));
 		}
 
 		return retentionJob;
@@ -1344,11 +1344,11 @@ internal abstract class PlanRunner : IDisposable
 	protected void WaitForTransfer()
 	{
 		FileRetentionJob job = retentionJob;
-		while (job.A())
+		while (job.IsRunning())
 		{
 			if (InterruptReason != EngineInterruptedReason.None)
 			{
-				job.d();
+				job.Stop();
 			}
 
 			Thread.Sleep(500);

@@ -23,31 +23,29 @@ namespace TorbeRo.Backup.Engine
             this.usage = usage;
         }
 
-        public void A(EventHandler<FileProcessedArgs> handler) { processed += handler; }
+        public void AddFileProcessed(EventHandler<FileProcessedArgs> handler) { processed += handler; }
 
-        public void B(EventHandler handler) { finished += handler; }
+        public void AddFinished(EventHandler handler) { finished += handler; }
 
-        public void A(EventHandler<ErrorArgs> handler) { failed += handler; }
+        public void AddFailed(EventHandler<ErrorArgs> handler) { failed += handler; }
 
-        public void A(EventHandler<FileDeletedArgs> handler) { deleted += handler; }
+        public void AddFileDeleted(EventHandler<FileDeletedArgs> handler) { deleted += handler; }
 
         /// <summary>
         /// Whether deletions are still under way (each one is done when given).
         /// </summary>
-        public bool A() { return false; }
+        public bool IsRunning() { return false; }
 
-        public int b() { return 0; }
-
-        public int GetQueueLength() { return b(); }
+        public int GetQueueLength() { return 0; }
 
         /// <summary>
         /// Deletions asked for.
         /// </summary>
-        public int B() { return requested; }
+        public int GetRequestedCount() { return requested; }
 
-        public void d() { stopped = true; }
+        public void Stop() { stopped = true; }
 
-        public void A(FileToDelete file)
+        public void Enqueue(FileToDelete file)
         {
             if (stopped)
             {
@@ -76,11 +74,9 @@ namespace TorbeRo.Backup.Engine
             }
         }
 
-        public void Enqueue(FileToDelete file) { A(file); }
-
         public void AddDeleteRequests(List<FileToDelete> files)
         {
-            files.ForEach(A);
+            files.ForEach(Enqueue);
         }
 
         public void RetriveFilesForDelete(List<FileToDelete> files) { AddDeleteRequests(files); }
