@@ -59,7 +59,7 @@ internal class CloudRestoreEngine : PlanBackupEngine
 		}
 		catch (Exception ex)
 		{
-			Log2.b((object)LogMessages.Messages.bg(), ex);
+			Log2.Error((object)LogMessages.Messages.bg(), ex);
 			// After any failure the timer is disposed and set to null, so polling stops for the
 			// rest of the run.
 			if (_statusCheckTimer != null)
@@ -112,7 +112,7 @@ internal class CloudRestoreEngine : PlanBackupEngine
 		{
 			if (showAlert)
 			{
-				Log2.B(LogMessages.Messages.bH(), decryptionerrors.ErrorCountsByType);
+				Log2.Warning(LogMessages.Messages.bH(), decryptionerrors.ErrorCountsByType);
 			}
 			error = new GeneralError(Resources.strWarningSomeFilesAreEncryptedOnStorage);
 			return ExecutionStatus.Warning;
@@ -122,7 +122,7 @@ internal class CloudRestoreEngine : PlanBackupEngine
 		{
 			if (showAlert)
 			{
-				Log2.B(LogMessages.Messages.bh(), decryptionerrors.ErrorCount);
+				Log2.Warning(LogMessages.Messages.bh(), decryptionerrors.ErrorCount);
 			}
 			error = new GeneralError(Resources.strWarningSomeFilesAreInGlacier);
 			return ExecutionStatus.Warning;

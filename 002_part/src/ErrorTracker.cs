@@ -102,7 +102,7 @@ internal class ErrorTracker
                 }
             case EngineEventKind.Warning:
                 {
-                    Log2.B(LogMessages.Messages.bI(), file.a(), file.d() == null ? string.Empty : file.d().Message);
+                    Log2.Warning(LogMessages.Messages.bI(), file.a(), file.d() == null ? string.Empty : file.d().Message);
                     ErrorCount++;
                     break;
                 }
@@ -112,7 +112,7 @@ internal class ErrorTracker
                     // not interrupted; after an interrupt they are expected.
                     if (reason == TorbeRo.Backup.Engine.EngineInterruptedReason.None)
                     {
-                        Log2.b((object)string.Format(LogMessages.Messages.bi(), file.a()));
+                        Log2.Error((object)string.Format(LogMessages.Messages.bi(), file.a()));
                         ErrorCount++;
                     }
                     break;
@@ -121,7 +121,7 @@ internal class ErrorTracker
                 {
                     if (reason == TorbeRo.Backup.Engine.EngineInterruptedReason.None)
                     {
-                        Log2.b((object)string.Format(LogMessages.Messages.bJ(), file.a()));
+                        Log2.Error((object)string.Format(LogMessages.Messages.bJ(), file.a()));
                         ErrorCount++;
                     }
                     break;

@@ -62,7 +62,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
     {
         base.LogConnectionDetails();
 
-        Log2.a(LogMessages.Messages.aE(), (object)m_plan.UseCompression);
+        Log2.Info(LogMessages.Messages.aE(), (object)m_plan.UseCompression);
     }
 
     protected override void LogVersionInfo()
@@ -73,7 +73,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
 
             string completedMessage = LogMessages.Messages.ae();
 
-            Log2.a(completedMessage,
+            Log2.Info(completedMessage,
                 GetStatus().TotalScannedFileCount,
                 SizeFormatter.A(GetStatus().TotalScannedFileSize),
                 GetStatus().TotalUploadedFileCount,
@@ -85,7 +85,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
             {
                 string consumptionMessage = LogMessages.Messages.aF();
 
-                Log2.a(consumptionMessage,
+                Log2.Info(consumptionMessage,
                     Session.f(),
                     Session.G(),
                     SizeFormatter.A(Session.G()));
@@ -93,7 +93,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
         }
         catch (Exception ex)
         {
-            Log2.b((object)LogMessages.Messages.G(), ex);
+            Log2.Error((object)LogMessages.Messages.G(), ex);
         }
     }
 
@@ -177,7 +177,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
         }
 
         FatalException = null;
-        Log2.a((object)LogMessages.Messages.af());
+        Log2.Info((object)LogMessages.Messages.af());
 
         try
         {
@@ -240,7 +240,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
             {
                 try
                 {
-                    Log2.a((object)LogMessages.Messages.aG());
+                    Log2.Info((object)LogMessages.Messages.aG());
 
                     // The SMTP path gets the raw counters and import fields. Otherwise the
                     // notification object is handed to NotificationService.
@@ -297,7 +297,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                 }
                 catch (Exception e)
                 {
-                    Log2.b((object)LogMessages.Messages.ag(), e);
+                    Log2.Error((object)LogMessages.Messages.ag(), e);
                 }
             }
 
@@ -306,7 +306,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                 if (Plan.WindowsEventLogNotification != null
                     && Plan.WindowsEventLogNotification.SendNotification)
                 {
-                    Log2.a((object)LogMessages.Messages.aH());
+                    Log2.Info((object)LogMessages.Messages.aH());
 
                     // An entry is written when OnlyOnFailure is off, or when it is on and the run
                     // failed.
@@ -455,7 +455,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                             }
                         }
 
-                        Log2.a((object)LogMessages.Messages.at());
+                        Log2.Info((object)LogMessages.Messages.at());
                         try
                         {
                             System.Diagnostics.EventLog.WriteEntry(EngineSettings.ProductName, message.ToString(), GetEventLogType(GetBackupStatus()));
@@ -469,25 +469,25 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                                 e is InvalidOperationException ||
                                 e is System.ComponentModel.Win32Exception)
                             {
-                                Log2.a((object)LogMessages.Messages.aU(), e);
+                                Log2.Info((object)LogMessages.Messages.aU(), e);
                             }
                             else
                             {
                                 throw;
                             }
                         }
-                        Log2.a((object)LogMessages.Messages.au());
+                        Log2.Info((object)LogMessages.Messages.au());
                     }
                 }
             }
             catch (Exception e)
             {
-                Log2.b((object)LogMessages.Messages.aV(), e);
+                Log2.Error((object)LogMessages.Messages.aV(), e);
             }
         }
         catch (Exception ex)
         {
-            Log2.b((object)LogMessages.Messages.av(), ex);
+            Log2.Error((object)LogMessages.Messages.av(), ex);
         }
         finally
         {
@@ -581,7 +581,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                 }
                 catch (Exception e)
                 {
-                    Log2.b((object)LogMessages.Messages.U(), e);
+                    Log2.Error((object)LogMessages.Messages.U(), e);
                 }
             }
 
@@ -675,7 +675,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
 
             json = gV.A(job);
 
-            Log2.a(LogMessages.Messages.ay(), (object)json);
+            Log2.Info(LogMessages.Messages.ay(), (object)json);
         }
 
         return json;
@@ -706,7 +706,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
         }
         catch (Exception e)
         {
-            Log2.b((object)LogMessages.Messages.BA(), e);
+            Log2.Error((object)LogMessages.Messages.BA(), e);
         }
     }
 
@@ -732,11 +732,11 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                 try
                 {
                     Transfer.G();
-                    Log2.B((object)LogMessages.Messages.Ba());
+                    Log2.Warning((object)LogMessages.Messages.Ba());
                 }
                 catch (Exception ex)
                 {
-                    Log2.b((object)LogMessages.Messages.BB(), ex);
+                    Log2.Error((object)LogMessages.Messages.BB(), ex);
                 }
             }
         }
@@ -762,7 +762,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
             {
                 if (checkIfCanceled)
                 {
-                    Log2.B((object)LogMessages.Messages.Bb());
+                    Log2.Warning((object)LogMessages.Messages.Bb());
                 }
                 error = new ImportError(ErrorText.C());
                 return ExecutionStatus.FinishedWithError;
@@ -770,7 +770,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
 
             if (checkIfCanceled)
             {
-                Log2.b((object)LogMessages.Messages.BC());
+                Log2.Error((object)LogMessages.Messages.BC());
             }
             error = new GeneralError(ErrorText.b());
             return ExecutionStatus.Failed;
@@ -785,7 +785,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
         {
             if (checkIfCanceled)
             {
-                Log2.B((object)LogMessages.Messages.ab());
+                Log2.Warning((object)LogMessages.Messages.ab());
             }
             error = new GeneralError(ErrorText.c());
             return ExecutionStatus.FinishedWithError;
@@ -794,7 +794,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
         {
             if (checkIfCanceled)
             {
-                Log2.B((object)LogMessages.Messages.aC());
+                Log2.Warning((object)LogMessages.Messages.aC());
             }
             error = new GeneralError(ErrorText.e());
             return ExecutionStatus.FinishedWithError;
@@ -825,22 +825,22 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                 m_importInfo.ImportDeviceLocationStatus = SizeFormatter.A(importJobStatus.LocationCode);
                 m_importInfo.ImportJobProgressStatus = SizeFormatter.A(importJobStatus.ProgressCode);
 
-                Log2.a(LogMessages.Messages.Bc(), (object)importJobStatus.LocationMessage);
-                Log2.a(LogMessages.Messages.BD(), (object)importJobStatus.ProgressMessage);
+                Log2.Info(LogMessages.Messages.Bc(), (object)importJobStatus.LocationMessage);
+                Log2.Info(LogMessages.Messages.BD(), (object)importJobStatus.ProgressMessage);
                 if (!string.IsNullOrEmpty(importJobStatus.WarningMessage))
                 {
-                    Log2.B(LogMessages.Messages.Bd(), (object)importJobStatus.WarningMessage);
+                    Log2.Warning(LogMessages.Messages.Bd(), (object)importJobStatus.WarningMessage);
                 }
 
                 // A job that has finished, even with processing errors, has its stored data
                 // removed and is marked AbortImport. It is then no longer tracked on later runs.
                 if (importJobStatus.ProgressCode == JobProgressStatus.Completed || importJobStatus.ProgressCode == JobProgressStatus.ProcessErrors)
                 {
-                    Log2.B(LogMessages.Messages.BE(), new object[0]);
+                    Log2.Warning(LogMessages.Messages.BE(), new object[0]);
 
                     if (importJobStatus.ProgressCode == JobProgressStatus.ProcessErrors)
                     {
-                        Log2.C(LogMessages.Messages.Be(), new object[0]);
+                        Log2.Fatal(LogMessages.Messages.Be(), new object[0]);
                     }
 
                     BaseDatabaseUtil.C(m_plan.ImportSettings.JobID);
@@ -914,16 +914,16 @@ internal abstract class PlanBackupEngine : BackupTaskBase
 
             if (InterruptReason == EngineInterruptedReason.NotInterrupted)
             {
-                Log2.a((object)LogMessages.Messages.BF());
+                Log2.Info((object)LogMessages.Messages.BF());
                 Session.K();
                 // The one-second pause comes after the queue call K().
                 Thread.Sleep(1000);
             }
             else
             {
-                Log2.b((object)LogMessages.Messages.Bf());
+                Log2.Error((object)LogMessages.Messages.Bf());
             }
-            Log2.a((object)LogMessages.Messages.BG());
+            Log2.Info((object)LogMessages.Messages.BG());
         }
 
         if (InterruptReason == EngineInterruptedReason.NotInterrupted)
@@ -966,7 +966,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                 // even if the run was interrupted.
                 if (GetStatus().UploadedFileCount > 0)
                 {
-                    Log2.B(LogMessages.Messages.Bg(), new object[0]);
+                    Log2.Warning(LogMessages.Messages.Bg(), new object[0]);
 
                     GetStatusResult result = ((S3Connection)Connection).GetImportJobStatus(m_plan.ImportSettings.JobID);
                     string signatureFilePath = PathHelper.a(m_plan.ImportSettings.DevicePath, LogMessages.Messages.BH());
@@ -977,7 +977,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
 
             if (m_updateImportStatus)
             {
-                Log2.a((object)LogMessages.Messages.Bh());
+                Log2.Info((object)LogMessages.Messages.Bh());
                 GetStatus().Description = m_plan.GetImportStatusDescription();
             }
         }
@@ -1018,7 +1018,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
             // settings are reset to 1000/500 and this call makes no decision.
             if (EngineSettings.Instance.UploadQueueMaximumItemsIn <= EngineSettings.Instance.UploadQueueItemsOnContinue)
             {
-                Log2.b((object)LogMessages.Messages.BI());
+                Log2.Error((object)LogMessages.Messages.BI());
                 EngineSettings.Instance.UploadQueueMaximumItemsIn = 1000;
                 EngineSettings.Instance.UploadQueueItemsOnContinue = 500;
                 return;
@@ -1110,9 +1110,9 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                         {
                             while (accessor.GetQueueLength() >= EngineSettings.Instance.UploadQueueItemsOnContinue)
                             {
-                                if (Log2.A())
+                                if (Log2.IsDebugEnabled())
                                 {
-                                    Log2.A(LogMessages.Messages.Bi(), (object)accessor.GetQueueLength());
+                                    Log2.Debug(LogMessages.Messages.Bi(), (object)accessor.GetQueueLength());
                                 }
 
                                 Thread.Sleep(1000);
@@ -1127,7 +1127,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                     WaitForTransfer();
                 }
 
-                Log2.a(LogMessages.Messages.BJ(), (object)GetStatus().FilesToDeleteCount);
+                Log2.Info(LogMessages.Messages.BJ(), (object)GetStatus().FilesToDeleteCount);
             }
 
             GetStatus().Progress = 100;
@@ -1218,7 +1218,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
         }
         catch (Exception ex)
         {
-            Log2.b((object)LogMessages.Messages.Bm(), ex);
+            Log2.Error((object)LogMessages.Messages.Bm(), ex);
         }
 
         if (dump.Length > 0 && Plan != null)
@@ -1327,7 +1327,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
             }
             catch (Exception ex)
             {
-                Log2.b((object)LogMessages.Messages.BN(), ex);
+                Log2.Error((object)LogMessages.Messages.BN(), ex);
             }
             finally
             {
@@ -1345,7 +1345,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
     /// </summary>
     private void CreateDetailedReport(string reportPath)
     {
-        Log2.a(LogMessages.Messages.Bn(), (object)reportPath);
+        Log2.Info(LogMessages.Messages.Bn(), (object)reportPath);
         IList<ErrorEvent> records = ErrorReporter.A(Plan.ID, OperationTypes.All, false, true, false, base.GetLastNotificationTime(), null);
 
         XmlWriterSettings settings = new XmlWriterSettings();
@@ -1357,7 +1357,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
         {
             w.WriteStartElement(LogMessages.Messages.Bo());
 
-            Log2.a((object)LogMessages.Messages.BP());
+            Log2.Info((object)LogMessages.Messages.BP());
 
             if (BackupCapabilities.U() || BackupCapabilities.W() ||
                 BackupCapabilities.w())
@@ -1408,7 +1408,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
             w.WriteAttributeString(LogMessages.Messages.bA(),
                                    GetStatus().TotalUploadedFileSize.ToString());
 
-            Log2.a((object)LogMessages.Messages.ba());
+            Log2.Info((object)LogMessages.Messages.ba());
 
             foreach (ErrorEvent item in records)
             {
@@ -1444,7 +1444,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                     }
                     catch (Exception e)
                     {
-                        Log2.b((object)(LogMessages.Messages.bD() + item.b()), e);
+                        Log2.Error((object)(LogMessages.Messages.bD() + item.b()), e);
                     }
                 }
             }
@@ -1467,7 +1467,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
             w.Flush();
         }
 
-        Log2.a((object)LogMessages.Messages.bE());
+        Log2.Info((object)LogMessages.Messages.bE());
         TextReader inputReader = new StringReader(writer.ToString());
         XslCompiledTransform transform = new XslCompiledTransform();
 

@@ -111,7 +111,7 @@ internal abstract class PlanRunner : IDisposable
 
 	private void OnConfigChanged(object sender, ConfigChangedArgs args)
 	{
-		Log2.b(LogMessages.Messages.A());
+		Log2.Error(LogMessages.Messages.A());
 		Interrupt(EngineInterruptedReason.FatalError);
 	}
 
@@ -134,7 +134,7 @@ internal abstract class PlanRunner : IDisposable
 		}
 		catch (Exception e)
 		{
-			Log2.b(LogMessages.Messages.B(), e);
+			Log2.Error(LogMessages.Messages.B(), e);
 		}
 	}
 
@@ -190,7 +190,7 @@ internal abstract class PlanRunner : IDisposable
 
 		if (!LicenseCheck.A(out message, out expired) && !Plan.IsPlanCanBeRunnedWithoutLicense)
 		{
-			Log2.C(message);
+			Log2.Fatal(message);
 			var licenseError = new LicenseError(message);
 			licenseError.Expired = expired;
 			GetStatus().Error = licenseError;
@@ -201,7 +201,7 @@ internal abstract class PlanRunner : IDisposable
 		// from it.
 		if (!BackupCapabilities.q() && !BackupCapabilities.u() && ResourceChecker.B() && !ResourceChecker.c())
 		{
-			Log2.b(LogMessages.Messages.b());
+			Log2.Error(LogMessages.Messages.b());
 			var generalError = new GeneralError(ErrorText.a());
 			GetStatus().Error = generalError;
 			GetStatus().Save(ExecutionStatus.FatalError);
@@ -222,11 +222,11 @@ internal abstract class PlanRunner : IDisposable
 		}
 		catch (Exception e)
 		{
-			Log2.b(LogMessages.Messages.C(), e);
+			Log2.Error(LogMessages.Messages.C(), e);
 		}
 
 		ErrorReporter.a();
-		Log2.a(LogMessages.Messages.c());
+		Log2.Info(LogMessages.Messages.c());
 		ErrorReporter.C();
 		if (EngineSettings.Instance.PreventSleepMode)
 		{
@@ -236,7 +236,7 @@ internal abstract class PlanRunner : IDisposable
 			}
 			catch (Exception e2)
 			{
-				Log2.b(LogMessages.Messages.D(), e2);
+				Log2.Error(LogMessages.Messages.D(), e2);
 			}
 		}
 
@@ -263,27 +263,27 @@ internal abstract class PlanRunner : IDisposable
 	{
 		if (Connection is SGConnection)
 		{
-			Log2.a(LogMessages.Messages.d(), (Connection as SGConnection).SGFolderPath, Connection.Bucket, Connection.BackupPath);
-			Log2.a(LogMessages.Messages.E(), EngineSettings.Instance.MBSUser);
+			Log2.Info(LogMessages.Messages.d(), (Connection as SGConnection).SGFolderPath, Connection.Bucket, Connection.BackupPath);
+			Log2.Info(LogMessages.Messages.E(), EngineSettings.Instance.MBSUser);
 		}
 		else
 		{
-			Log2.a(LogMessages.Messages.e(), Connection.Bucket, Connection.BackupPath);
+			Log2.Info(LogMessages.Messages.e(), Connection.Bucket, Connection.BackupPath);
 		}
 
-		Log2.a(LogMessages.Messages.F(), Plan.UseEncryption);
+		Log2.Info(LogMessages.Messages.F(), Plan.UseEncryption);
 	}
 
 	protected virtual void LogVersionInfo()
 	{
 		try
 		{
-			Log2.a(LogMessages.Messages.f(), GetStatus().Mode.ToString(), GetStatus().ElapsedTime.ToString(),
+			Log2.Info(LogMessages.Messages.f(), GetStatus().Mode.ToString(), GetStatus().ElapsedTime.ToString(),
 				FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location).FileVersion);
 		}
 		catch (Exception e)
 		{
-			Log2.b(LogMessages.Messages.G(), e);
+			Log2.Error(LogMessages.Messages.G(), e);
 		}
 	}
 
@@ -510,7 +510,7 @@ internal abstract class PlanRunner : IDisposable
 		else
 		{
 			result = CloudStorageProvider.Unknown;
-			Log2.b(LogMessages.Messages.g(), connection.GetType().ToString());
+			Log2.Error(LogMessages.Messages.g(), connection.GetType().ToString());
 		}
 
 		return result;
@@ -571,7 +571,7 @@ internal abstract class PlanRunner : IDisposable
 		}
 		catch (Exception e)
 		{
-			Log2.b(LogMessages.Messages.H(), e);
+			Log2.Error(LogMessages.Messages.H(), e);
 		}
 
 		return result;
@@ -705,11 +705,11 @@ internal abstract class PlanRunner : IDisposable
 
 	protected void PrepareSync(bool fullScan)
 	{
-		Log2.a(LogMessages.Messages.j());
+		Log2.Info(LogMessages.Messages.j());
 		SyncTask.A(new EventHandler<ProgressArgs>(OnSyncProgress));
 		if (InterruptReason == EngineInterruptedReason.None && Plan.SyncBeforeRun)
 		{
-			Log2.a(LogMessages.Messages.K());
+			Log2.Info(LogMessages.Messages.K());
 			var syncTask = new SyncTask(Plan.GetActualConnection(), (string)null);
 			syncTask.c();
 		}
@@ -815,7 +815,7 @@ internal abstract class PlanRunner : IDisposable
 
 	internal virtual void Interrupt(EngineInterruptedReason reason)
 	{
-		Log2.B(LogMessages.Messages.k(), reason);
+		Log2.Warning(LogMessages.Messages.k(), reason);
 		InterruptReason = reason;
 		Canceller.Cancel();
 		if (Plan.Actions != null)
@@ -830,11 +830,11 @@ internal abstract class PlanRunner : IDisposable
 			try
 			{
 				retentionJob.Stop();
-				Log2.B(LogMessages.Messages.L());
+				Log2.Warning(LogMessages.Messages.L());
 			}
 			catch (Exception e)
 			{
-				Log2.b(LogMessages.Messages.l(), e);
+				Log2.Error(LogMessages.Messages.l(), e);
 			}
 		}
 
@@ -876,7 +876,7 @@ internal abstract class PlanRunner : IDisposable
 		PlanFlag planFlag = args.A();
 		if (planFlag == null)
 		{
-			Log2.C(LogMessages.Messages.M(), new object[0]);
+			Log2.Fatal(LogMessages.Messages.M(), new object[0]);
 		}
 		else
 		{
@@ -893,7 +893,7 @@ internal abstract class PlanRunner : IDisposable
 					// lock first, so it is not left held.
 					if (planFlag.Paused && !IsPaused())
 					{
-						Log2.a(LogMessages.Messages.m());
+						Log2.Info(LogMessages.Messages.m());
 						GetStatus().Save(ExecutionStatus.RunningPaused);
 						AcquireLock();
 						SetPaused(true);
@@ -902,26 +902,26 @@ internal abstract class PlanRunner : IDisposable
 							pausedHandlers(this, EventArgs.Empty);
 						}
 
-						Log2.A(LogMessages.Messages.N());
+						Log2.Debug(LogMessages.Messages.N());
 					}
 					else if (!planFlag.Paused && IsPaused())
 					{
-						Log2.a(LogMessages.Messages.n());
+						Log2.Info(LogMessages.Messages.n());
 						SetPaused(false);
 						if (resumedHandlers != null)
 						{
 							resumedHandlers(this, EventArgs.Empty);
 						}
 
-						Log2.A(LogMessages.Messages.O());
+						Log2.Debug(LogMessages.Messages.O());
 						ReleaseLock();
 					}
 					else if (planFlag.InterruptBySchedule)
 					{
-						Log2.B(LogMessages.Messages.o());
+						Log2.Warning(LogMessages.Messages.o());
 						if (IsPaused())
 						{
-							Log2.A(LogMessages.Messages.O());
+							Log2.Debug(LogMessages.Messages.O());
 							SetPaused(false);
 							ReleaseLock();
 						}
@@ -930,10 +930,10 @@ internal abstract class PlanRunner : IDisposable
 					}
 					else if (planFlag.ForceInterrupt)
 					{
-						Log2.B(LogMessages.Messages.P());
+						Log2.Warning(LogMessages.Messages.P());
 						if (IsPaused())
 						{
-							Log2.A(LogMessages.Messages.O());
+							Log2.Debug(LogMessages.Messages.O());
 							SetPaused(false);
 							ReleaseLock();
 						}
@@ -943,7 +943,7 @@ internal abstract class PlanRunner : IDisposable
 				}
 				catch (Exception e)
 				{
-					Log2.b(LogMessages.Messages.p(), e);
+					Log2.Error(LogMessages.Messages.p(), e);
 				}
 			}
 		}
@@ -989,7 +989,7 @@ internal abstract class PlanRunner : IDisposable
 		}
 		catch (Exception e)
 		{
-			Log2.C(LogMessages.Messages.Q(), e);
+			Log2.Fatal(LogMessages.Messages.Q(), e);
 			try
 			{
 				if (GetStatus() != null)
@@ -1011,7 +1011,7 @@ internal abstract class PlanRunner : IDisposable
 			}
 			catch (Exception e2)
 			{
-				Log2.b(LogMessages.Messages.q(), e2);
+				Log2.Error(LogMessages.Messages.q(), e2);
 			}
 
 			ReportResources();
@@ -1041,7 +1041,7 @@ internal abstract class PlanRunner : IDisposable
 			}
 			catch
 			{
-				Log2.b(LogMessages.Messages.R());
+				Log2.Error(LogMessages.Messages.R());
 			}
 		}
 
@@ -1051,7 +1051,7 @@ internal abstract class PlanRunner : IDisposable
 			Dictionary<string, RequestCounter> dictionary = RequestCounters.A().b();
 			foreach (KeyValuePair<string, RequestCounter> keyValuePair in dictionary)
 			{
-				Log2.a(LogMessages.Messages.S(), keyValuePair.Key, keyValuePair.Value.aZx, keyValuePair.Value.aZY);
+				Log2.Info(LogMessages.Messages.S(), keyValuePair.Key, keyValuePair.Value.aZx, keyValuePair.Value.aZY);
 			}
 		}
 
@@ -1083,7 +1083,7 @@ internal abstract class PlanRunner : IDisposable
 			}
 			catch (Exception e)
 			{
-				Log2.b(LogMessages.Messages.s(), e);
+				Log2.Error(LogMessages.Messages.s(), e);
 			}
 
 			if (Plan != null)
@@ -1093,12 +1093,12 @@ internal abstract class PlanRunner : IDisposable
 
 			// Elapsed time is measured from StartTime, which is in UTC, against the current UTC
 			// time.
-			Log2.a(LogMessages.Messages.T(), new object[] { SizeFormatter.a(DateTime.UtcNow.Subtract(StartTime)), SizeFormatter.A(peakMemory), SizeFormatter.a(processorTime) } );
+			Log2.Info(LogMessages.Messages.T(), new object[] { SizeFormatter.a(DateTime.UtcNow.Subtract(StartTime)), SizeFormatter.A(peakMemory), SizeFormatter.a(processorTime) } );
 			MemoryManager.A().D();
 		}
 		catch (Exception e2)
 		{
-			Log2.b(LogMessages.Messages.t(), e2);
+			Log2.Error(LogMessages.Messages.t(), e2);
 		}
 	}
 
@@ -1142,7 +1142,7 @@ internal abstract class PlanRunner : IDisposable
 			}
 			catch (Exception e)
 			{
-				Log2.b(LogMessages.Messages.U(), e);
+				Log2.Error(LogMessages.Messages.U(), e);
 			}
 		}
 
@@ -1158,7 +1158,7 @@ internal abstract class PlanRunner : IDisposable
 		{
 			if (log)
 			{
-				Log2.B(LogMessages.Messages.u());
+				Log2.Warning(LogMessages.Messages.u());
 			}
 
 			error = new ExpectedError
@@ -1174,7 +1174,7 @@ internal abstract class PlanRunner : IDisposable
 		{
 			if (log)
 			{
-				Log2.B(LogMessages.Messages.V());
+				Log2.Warning(LogMessages.Messages.V());
 			}
 
 			return ExecutionStatus.Interrupted;
@@ -1184,13 +1184,13 @@ internal abstract class PlanRunner : IDisposable
 		{
 			if (log)
 			{
-				Log2.b(LogMessages.Messages.v(), ErrorHolder.A().C().Message);
+				Log2.Error(LogMessages.Messages.v(), ErrorHolder.A().C().Message);
 			}
 
 			error = ErrorHolder.A().C();
 			if (log && ErrorHolder.A().b())
 			{
-				Log2.b(LogMessages.Messages.W());
+				Log2.Error(LogMessages.Messages.W());
 			}
 
 			return ExecutionStatus.FatalError;
@@ -1200,7 +1200,7 @@ internal abstract class PlanRunner : IDisposable
 		{
 			if (log)
 			{
-				Log2.b(LogMessages.Messages.w());
+				Log2.Error(LogMessages.Messages.w());
 			}
 
 			error = new ExpectedError(Plan.Actions.Pre.ErrorMessage);
@@ -1211,7 +1211,7 @@ internal abstract class PlanRunner : IDisposable
 		{
 			if (log)
 			{
-				Log2.b(LogMessages.Messages.X(), FatalException);
+				Log2.Error(LogMessages.Messages.X(), FatalException);
 			}
 
 			error = new GeneralError(string.Format(ErrorText.B(), FatalException.Message));
@@ -1244,7 +1244,7 @@ internal abstract class PlanRunner : IDisposable
 	{
 		if (DateTime.Now.Subtract(GetLastNotificationTime()) > EngineSettings.Instance.InstantBackupNotificationInterval)
 		{
-			Log2.B(LogMessages.Messages.x(), new object[0]);
+			Log2.Warning(LogMessages.Messages.x(), new object[0]);
 			return true;
 		}
 
@@ -1288,7 +1288,7 @@ internal abstract class PlanRunner : IDisposable
 		}
 		catch (Exception e)
 		{
-			Log2.b(LogMessages.Messages.Y(), e);
+			Log2.Error(LogMessages.Messages.Y(), e);
 		}
 	}
 	
@@ -1333,7 +1333,7 @@ internal abstract class PlanRunner : IDisposable
 		}
 		else
 		{
-			Log2.B(LogMessages.Messages.y());
+			Log2.Warning(LogMessages.Messages.y());
 		}
 	}
 
@@ -1398,7 +1398,7 @@ internal abstract class PlanRunner : IDisposable
 		}
 		catch (Exception ex)
 		{
-			Log2.B(ex.Message, ex);
+			Log2.Warning(ex.Message, ex);
 		}
 	}
 	
@@ -1406,7 +1406,7 @@ internal abstract class PlanRunner : IDisposable
 	{
 		if (GetStatus().Mode != ExecutionStatus.Preparing)
 		{
-			Log2.a(LogMessages.Messages.Z());
+			Log2.Info(LogMessages.Messages.Z());
 			GetStatus().Save(ExecutionStatus.Preparing);
 		}
 

@@ -80,7 +80,7 @@ internal abstract class RestoreEngineBase : PlanRunner
 		if (restorePlan.DeletePlan == DeletePlan.DeletedAfterRun
 			&& base.GetStatus().Mode == ExecutionStatus.Completed)
 		{
-			Log2.B((object)LogMessages.Messages.bF());
+			Log2.Warning((object)LogMessages.Messages.bF());
 			LicenseLimits.b(restorePlan);
 		}
 	}
@@ -90,7 +90,7 @@ internal abstract class RestoreEngineBase : PlanRunner
 		try
 		{
 			base.LogVersionInfo();
-			Log2.a(LogMessages.Messages.bf(),
+			Log2.Info(LogMessages.Messages.bf(),
 				new object[]
 				{
 					base.GetStatus().TotalScannedFileCount, SizeFormatter.A(base.GetStatus().TotalScannedFileSize),
@@ -100,7 +100,7 @@ internal abstract class RestoreEngineBase : PlanRunner
 		}
 		catch (Exception err)
 		{
-			Log2.b((object)LogMessages.Messages.G(), err);
+			Log2.Error((object)LogMessages.Messages.G(), err);
 		}
 	}
 
@@ -157,7 +157,7 @@ internal abstract class RestoreEngineBase : PlanRunner
 
 				if (showAlert)
 				{
-					Log2.b(LogMessages.Messages.bG(), errors.Length);
+					Log2.Error(LogMessages.Messages.bG(), errors.Length);
 				}
 
 				return ExecutionStatus.Error;
