@@ -20,7 +20,7 @@ class BackupSystemImage : BackupTaskBase
         BackupSystemImagePlan plan = (BackupSystemImagePlan)Plan;
         PrepareSync(true);
         Session = new BackupFileQueue(Plan.ID, Usage, GetStatus());
-        Session.A(Canceller);
+        Session.SetCanceller(Canceller);
         BackupOptions options = CreateBackupOptions();
         options.UseDifferentialUpload = plan.UseDifferentialUpload;
         Executor = CreateExecutor(options, GetStatus());
@@ -34,7 +34,7 @@ class BackupSystemImage : BackupTaskBase
                 System.IO.File.SetLastWriteTimeUtc(file, time);
                 Executor.AddFile(target, file, HistoryPathHelper.SystemImageFolderName + "/" + file.Substring(target.Length).TrimStart('/', '\\').Replace('\\', '/'), true);
             }
-            Session.K();
+            Session.Wait();
         }
         finally
         {

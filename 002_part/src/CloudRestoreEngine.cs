@@ -50,7 +50,7 @@ internal class CloudRestoreEngine : PlanBackupEngine
 			// is zero.
 			if (_statusCheckDate < DateTime.MaxValue || ((PlanRunner)this).GetStatus().Speed == 0)
 			{
-				if (Session.A(out _statusCheckDate))
+				if (Session.IsRetrievalPending(out _statusCheckDate))
 				{
 					((PlanRunner)this).GetStatus().Description = string.Format(Resources.strNextRestoreStatusCheck);
 					((PlanRunner)this).GetStatus().Save();

@@ -62,7 +62,7 @@ internal class ErrorTracker
                         {
                             return;
                         }
-                        if (file.d() == hE.A().a())
+                        if (file.d() == SkippedOperation.Instance().GetError())
                         {
                             return;
                         }

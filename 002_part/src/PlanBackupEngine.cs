@@ -86,9 +86,9 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                 string consumptionMessage = LogMessages.Messages.aF();
 
                 Log2.Info(consumptionMessage,
-                    Session.f(),
-                    Session.G(),
-                    SizeFormatter.A(Session.G()));
+                    Session.GetRequestCount(),
+                    Session.GetTransferredSize(),
+                    SizeFormatter.A(Session.GetTransferredSize()));
             }
         }
         catch (Exception ex)
@@ -158,7 +158,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
     }
 
     /// <summary>
-    /// The order matters here. The detailed report may add a failed upload entry to Session.B().
+    /// The order matters here. The detailed report may add a failed upload entry to Session.GetEntries().
     /// GetErrorMessage reads that list. Only after both steps is the list cleared.
     /// </summary>
     protected override void OnFinished()
@@ -173,7 +173,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
 
         if (Session != null)
         {
-            Session.B().Clear();
+            Session.GetEntries().Clear();
         }
 
         FatalException = null;
@@ -889,9 +889,9 @@ internal abstract class PlanBackupEngine : BackupTaskBase
             // The handlers are attached before the transfer is created, so queue and item events
             // raised during the scan are not lost.
             Session = new fs(m_plan.ID, Usage, GetStatus());
-            Session.A(new EventHandler(OnRelockRequested));
-            Session.A(new Ho(OnQueueStateChanged));
-            Session.A(new EventHandler<HE>(OnQueueChanged));
+            Session.AddRelockRequested(new EventHandler(OnRelockRequested));
+            Session.AddStateChanged(new QueueStateHandler(OnQueueStateChanged));
+            Session.AddChanged(new EventHandler<QueueChangedArgs>(OnQueueChanged));
             AddPausedHandler(new EventHandler(OnPaused));
             AddResumedHandler(new EventHandler(OnResumed));
 
@@ -910,12 +910,12 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                 AddFilesToReport(Transfer);
             }
 
-            Session.bN();
+            Session.StartCopiers();
 
             if (InterruptReason == EngineInterruptedReason.NotInterrupted)
             {
                 Log2.Info((object)LogMessages.Messages.BF());
-                Session.K();
+                Session.Wait();
                 // The one-second pause comes after the queue call K().
                 Thread.Sleep(1000);
             }
@@ -1024,7 +1024,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                 return;
             }
 
-            int cur = Session.F();
+            int cur = Session.GetPendingCount();
             // The g() check stops H() from being called again while the transfer is already
             // paused.
             if (cur >= EngineSettings.Instance.UploadQueueMaximumItemsIn && !Transfer.g())
@@ -1042,7 +1042,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
         }
     }
 
-    private void OnQueueChanged(object sender, HE e)
+    private void OnQueueChanged(object sender, QueueChangedArgs e)
     {
         ManageUploadQueue();
     }
@@ -1051,9 +1051,9 @@ internal abstract class PlanBackupEngine : BackupTaskBase
     /// A fatal queue state saves Failed, stops the transfer and sets FatalError. No queue
     /// throttling is done after that.
     /// </summary>
-    private void OnQueueStateChanged(object sender, HO e)
+    private void OnQueueStateChanged(object sender, QueueStateArgs e)
     {
-        if (e.a())
+        if (e.IsFatal())
         {
             GetStatus().Save(ExecutionStatus.Failed);
             Transfer.G();
@@ -1077,7 +1077,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
             GetStatus().Progress = 85;
 
             // Retention runs only when Session.a() is null.
-            if (Session.a() == null)
+            if (Session.GetException() == null)
             {
                 if (!Lw.A(GetStatus().Mode, new object[]
                     {
@@ -1138,7 +1138,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
     {
         try
         {
-            Session.bm(e.A());
+            Session.Add(e.A());
             ManageUploadQueue();
         }
         catch (Exception)
@@ -1165,9 +1165,9 @@ internal abstract class PlanBackupEngine : BackupTaskBase
             {
                 Dictionary<string, int> items = new Dictionary<string, int>();
 
-                lock (Session.B())
+                lock (Session.GetEntries())
                 {
-                    foreach (BackupEntry file in Session.B())
+                    foreach (BackupEntry file in Session.GetEntries())
                     {
                         if (file.D() != EngineEventKind.Completed)
                         {
@@ -1251,12 +1251,12 @@ internal abstract class PlanBackupEngine : BackupTaskBase
     private void OnResumed(object sender, EventArgs e)
     {
         GetStatus().Save(ExecutionStatus.CreateFileList);
-        Session.i();
+        Session.Resume();
     }
 
     private void OnPaused(object sender, EventArgs e)
     {
-        Session.I();
+        Session.Pause();
     }
 
     /// <summary>
@@ -1302,10 +1302,10 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                         // report, away from the plan's main queue.
                         using (BackupFileQueue queue = new fs(Guid.Empty, Usage, new PlanStatus()))
                         {
-                            queue.A(Canceller);
-                            queue.bm(entry);
-                            queue.bN();
-                            queue.K();
+                            queue.SetCanceller(Canceller);
+                            queue.Add(entry);
+                            queue.StartCopiers();
+                            queue.Wait();
                         }
 
                         if (entry.D() == EngineEventKind.Completed)
@@ -1315,7 +1315,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                         }
                         else
                         {
-                            Session.B().Add(entry);
+                            Session.GetEntries().Add(entry);
                         }
                     }
 

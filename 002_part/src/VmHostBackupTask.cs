@@ -28,7 +28,7 @@ abstract class VmHostBackupTask : VmBackupExecution
         VmInventory inventory = new VmInventory(GetFinalized(), vmPlan.Login, vmPlan.Password);
         VmWareVersion = inventory.Version;
         Session = new BackupFileQueue(Plan.ID, Usage, GetStatus());
-        Session.A(Canceller);
+        Session.SetCanceller(Canceller);
         VmHost = CreateBackupOptions();
         VmHost.UseDifferentialUpload = Connection.IsSupportAdvancedDifferential;
         Executor = VmContext = CreateExecutor(VmHost, GetStatus());
@@ -59,7 +59,7 @@ abstract class VmHostBackupTask : VmBackupExecution
             {
                 NotFoundCount = vmPlan.VirtualMachines.Count(name => !handled.Contains(name));
             }
-            Session.K();
+            Session.Wait();
         }
         finally
         {

@@ -22,8 +22,8 @@ namespace TorbeRo.Backup.Engine
         private readonly object runLock = new object();
         private CancelSource canceller;
         private EventHandler relockHandlers;
-        private Ho stateHandlers;
-        private EventHandler<HE> changedHandlers;
+        private QueueStateHandler stateHandlers;
+        private EventHandler<QueueChangedArgs> changedHandlers;
         private Exception fatal;
         private bool paused;
         private bool cancelled;
@@ -38,42 +38,38 @@ namespace TorbeRo.Backup.Engine
             this.status = status;
         }
 
-        public void A(CancelSource cancelSource) { canceller = cancelSource; }
+        public void SetCanceller(CancelSource cancelSource) { canceller = cancelSource; }
 
         /// <summary>
         /// Asked when the queue needs the plan lock taken again.
         /// </summary>
-        public void A(EventHandler handler) { relockHandlers += handler; }
+        public void AddRelockRequested(EventHandler handler) { relockHandlers += handler; }
 
-        public void A(Ho handler) { stateHandlers += handler; }
+        public void AddStateChanged(QueueStateHandler handler) { stateHandlers += handler; }
 
-        public void A(EventHandler<HE> handler) { changedHandlers += handler; }
+        public void AddChanged(EventHandler<QueueChangedArgs> handler) { changedHandlers += handler; }
 
         /// <summary>
         /// Whether a retrieval from the archive is awaited, and when to look again; nothing is awaited here.
         /// </summary>
-        public bool A(out DateTime nextCheck)
+        public bool IsRetrievalPending(out DateTime nextCheck)
         {
             nextCheck = DateTime.MaxValue;
             return false;
         }
 
-        public List<BackupEntry> B() { return entries; }
-
-        public List<BackupEntry> GetEntries() { return B(); }
+        public List<BackupEntry> GetEntries() { return entries; }
 
         public IEnumerable<BackupEntry> GetCopyRequests() { return entries.Where(e => e.Kind == EngineEventKind.Completed).ToList(); }
 
         public IEnumerable<BackupEntry> GetExistedFiles() { return entries.ToList(); }
 
-        public Exception a() { return fatal; }
-
-        public Exception GetException() { return a(); }
+        public Exception GetException() { return fatal; }
 
         /// <summary>
         /// Adds an operation; it runs at once unless the queue is paused.
         /// </summary>
-        public void bm(BackupEntry entry)
+        public void Add(BackupEntry entry)
         {
             lock (entries)
             {
@@ -88,23 +84,21 @@ namespace TorbeRo.Backup.Engine
             Process();
         }
 
-        public void InvokeProcessCompleted(BackupEntry entry) { bm(entry); }
+        public void InvokeProcessCompleted(BackupEntry entry) { Add(entry); }
 
         /// <summary>
         /// Starts the copiers on what is queued.
         /// </summary>
-        public void bN() { Process(); }
+        public void StartCopiers() { Process(); }
 
-        public void StartCopiers() { bN(); }
+        public void Complete() { StartCopiers(); }
 
-        public void Complete() { bN(); }
-
-        public void ActualizeFilesLastVersion() { bN(); }
+        public void ActualizeFilesLastVersion() { StartCopiers(); }
 
         /// <summary>
         /// Waits until every queued operation has run, or the queue is stopped.
         /// </summary>
-        public void K()
+        public void Wait()
         {
             while (paused && !IsCancelled)
             {
@@ -115,30 +109,28 @@ namespace TorbeRo.Backup.Engine
             Waited();
         }
 
-        public void Wait() { K(); }
+        public void Commit() { Wait(); }
 
-        public void Commit() { K(); }
-
-        public void UploadPurgedData() { K(); }
+        public void UploadPurgedData() { Wait(); }
 
         /// <summary>
         /// Operations waiting in the queue.
         /// </summary>
-        public int F() { lock (entries) { return pending.Count; } }
+        public int GetPendingCount() { lock (entries) { return pending.Count; } }
 
         /// <summary>
         /// Requests made of the storage.
         /// </summary>
-        public int f() { return requests; }
+        public int GetRequestCount() { return requests; }
 
         /// <summary>
         /// Bytes moved.
         /// </summary>
-        public long G() { return transferred; }
+        public long GetTransferredSize() { return transferred; }
 
-        public void I() { paused = true; }
+        public void Pause() { paused = true; }
 
-        public void i()
+        public void Resume()
         {
             paused = false;
             Process();
@@ -152,7 +144,7 @@ namespace TorbeRo.Backup.Engine
 
         public void CompleteScan() { Process(); }
 
-        public void EndRound() { K(); }
+        public void EndRound() { Wait(); }
 
         private bool IsCancelled
         {
@@ -187,7 +179,7 @@ namespace TorbeRo.Backup.Engine
                         fatal = entry.Error;
                         if (stateHandlers != null)
                         {
-                            stateHandlers(this, new HO(true));
+                            stateHandlers(this, new QueueStateArgs(true));
                         }
                     }
                     if (status != null && planId != Guid.Empty)
@@ -227,7 +219,7 @@ namespace TorbeRo.Backup.Engine
         {
             if (changedHandlers != null)
             {
-                changedHandlers(this, new HE());
+                changedHandlers(this, new QueueChangedArgs());
             }
         }
 
@@ -255,7 +247,7 @@ namespace TorbeRo.Backup.Engine
         public void Restart() { BeginRound(); }
 
         /// <summary>
-        /// Called when a wait for the queued operations (K) has ended.
+        /// Called when a wait for the queued operations (Wait) has ended.
         /// </summary>
         protected virtual void Waited() { }
     }

@@ -5,7 +5,7 @@ namespace TorbeRo.Backup.Engine
     /// <summary>
     /// The upload queue changed (an operation was added or has run).
     /// </summary>
-    public class HE : EventArgs
+    public class QueueChangedArgs : EventArgs
     {
     }
 }
