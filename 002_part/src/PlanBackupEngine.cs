@@ -731,7 +731,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
             {
                 try
                 {
-                    Transfer.G();
+                    Transfer.Stop();
                     Log2.Warning((object)LogMessages.Messages.Ba());
                 }
                 catch (Exception ex)
@@ -775,13 +775,13 @@ internal abstract class PlanBackupEngine : BackupTaskBase
             error = new GeneralError(ErrorText.b());
             return ExecutionStatus.Failed;
         }
-        if (Transfer != null && Transfer.d())
+        if (Transfer != null && Transfer.IsSizeLimitReached())
         {
             error = base.BuildExpectedError(checkIfCanceled);
 
             return ExecutionStatus.Failed;
         }
-        if (Transfer != null && Transfer.E() > 0)
+        if (Transfer != null && Transfer.GetScanErrorCount() > 0)
         {
             if (checkIfCanceled)
             {
@@ -790,7 +790,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
             error = new GeneralError(ErrorText.c());
             return ExecutionStatus.FinishedWithError;
         }
-        if (Transfer != null && Transfer.e() > 0)
+        if (Transfer != null && Transfer.GetSkippedForSizeCount() > 0)
         {
             if (checkIfCanceled)
             {
@@ -897,9 +897,9 @@ internal abstract class PlanBackupEngine : BackupTaskBase
 
             Connection.SetBackupOptions(!m_plan.IsSimple, m_plan);
             Transfer = CreateFileExecutor();
-            Transfer.a(RemainingBytes);
-            Transfer.A(new EventHandler<ItemEventArgs<BackupEntry>>(OnItemProcessed));
-            Transfer.A(m_plan.Items, m_plan.ExcludedItems, m_plan.ID);
+            Transfer.SetRemainingBytes(RemainingBytes);
+            Transfer.AddItemHandler(new EventHandler<ItemEventArgs<BackupEntry>>(OnItemProcessed));
+            Transfer.Scan(m_plan.Items, m_plan.ExcludedItems, m_plan.ID);
 
             // This is set only after the scan. The constructor stores false so that an unfinished
             // search is visible in the status.
@@ -1027,17 +1027,17 @@ internal abstract class PlanBackupEngine : BackupTaskBase
             int cur = Session.GetPendingCount();
             // The g() check stops H() from being called again while the transfer is already
             // paused.
-            if (cur >= EngineSettings.Instance.UploadQueueMaximumItemsIn && !Transfer.g())
+            if (cur >= EngineSettings.Instance.UploadQueueMaximumItemsIn && !Transfer.IsPaused())
             {
-                Transfer.H();
+                Transfer.Pause();
                 return;
             }
 
             // It resumes only if currently paused. A queue count between the two thresholds leaves
             // the state unchanged.
-            if (cur <= EngineSettings.Instance.UploadQueueItemsOnContinue && Transfer.g())
+            if (cur <= EngineSettings.Instance.UploadQueueItemsOnContinue && Transfer.IsPaused())
             {
-                Transfer.h();
+                Transfer.Resume();
             }
         }
     }
@@ -1056,7 +1056,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
         if (e.IsFatal())
         {
             GetStatus().Save(ExecutionStatus.Failed);
-            Transfer.G();
+            Transfer.Stop();
 
             InterruptReason = EngineInterruptedReason.FatalError;
             return;
@@ -1238,8 +1238,8 @@ internal abstract class PlanBackupEngine : BackupTaskBase
         int total_failed = GetStatus().TotalFailedFileCount;
         if (Transfer != null)
         {
-            total_failed += Transfer.e();
-            total_failed += Transfer.E();
+            total_failed += Transfer.GetSkippedForSizeCount();
+            total_failed += Transfer.GetScanErrorCount();
         }
         return total_failed;
     }
@@ -1287,8 +1287,8 @@ internal abstract class PlanBackupEngine : BackupTaskBase
 
                     using (ExecutorBase uploader = new BackupExecutor(reportOptions, Scanner, Canceller, null, null))
                     {
-                        uploader.A(new EventHandler<ItemEventArgs<BackupEntry>>((sender, args) => { part = (ExchangeOperation)args.A(); }));
-                        uploader.A(newReportPath, Plan.ID);
+                        uploader.AddItemHandler(new EventHandler<ItemEventArgs<BackupEntry>>((sender, args) => { part = (ExchangeOperation)args.A(); }));
+                        uploader.UploadReport(newReportPath, Plan.ID);
                     }
 
                     // A report upload that completes gives the link and adds to the uploaded size.

@@ -1377,16 +1377,16 @@ internal abstract class PlanRunner : IDisposable
 	protected void AddFilesToReport(ExecutorBase executor)
 	{
 		string jobContent = SettingsFiles.A(Plan, true);
-		executor.A(jobContent, LicenseLimits.A(Plan));
+		executor.UploadConfiguration(jobContent, LicenseLimits.A(Plan));
 		string folderContent = SettingsFiles.A(new List<Guid>());
 		if (folderContent != null)
 		{
-			executor.A(folderContent, EngineSettings.FileName);
+			executor.UploadConfiguration(folderContent, EngineSettings.FileName);
 		}
 
 		if (FileHelper.C(EngineSettings.UISettings))
 		{
-			executor.A(EngineSettings.UISettings, EngineSettings.UISettings);
+			executor.UploadConfiguration(EngineSettings.UISettings, EngineSettings.UISettings);
 		}
 	}
 

@@ -21,11 +21,9 @@ public class BackupExecutor : ExecutorBase
     {
     }
 
-    public void AddProcessCompletedHandler(EventHandler<ItemEventArgs<BackupEntry>> handler) { A(handler); }
+    public void AddProcessCompletedHandler(EventHandler<ItemEventArgs<BackupEntry>> handler) { AddItemHandler(handler); }
 
-    public void AddItemHandler(EventHandler<ItemEventArgs<BackupEntry>> handler) { A(handler); }
-
-    public override void A(PlanItems items, PlanItems excludedItems, Guid planId)
+    public override void Scan(PlanItems items, PlanItems excludedItems, Guid planId)
     {
         TorbeRo.Backup.Engine.Plan.Plan plan = Settings as TorbeRo.Backup.Engine.Plan.Plan;
         HashSet<string> excluded = new HashSet<string>((excludedItems ?? new PlanItems()).Select(i => Path.GetFullPath(i.Path)));
@@ -130,9 +128,9 @@ public class BackupExecutor : ExecutorBase
         return plan.BackupFilter.FilterType == FilterTypes.Include ? matches : !matches;
     }
 
-    public int GetTransferErrorsCount() { return E(); }
+    public int GetTransferErrorsCount() { return GetScanErrorCount(); }
 
-    public int GetFailedOperationsCount() { return e(); }
+    public int GetFailedOperationsCount() { return GetSkippedForSizeCount(); }
 
     // The uploads of single files (the SQL Server, PostgreSQL and Exchange runs).
 
@@ -141,7 +139,7 @@ public class BackupExecutor : ExecutorBase
 
     public event EventHandler<ItemEventArgs<BackupEntry>> ItemAdded
     {
-        add { A(value); }
+        add { AddItemHandler(value); }
         remove { }
     }
 
@@ -185,7 +183,7 @@ public class BackupExecutor : ExecutorBase
 
     public int GetFailedUploadFilesCount() { return failedUploads; }
 
-    public int GetFailedUploadCatalogsCount() { return E(); }
+    public int GetFailedUploadCatalogsCount() { return GetScanErrorCount(); }
 
     private void Uploaded(string source, FileVersion version)
     {

@@ -38,7 +38,7 @@ public abstract class ExecutorBase : IDisposable
         Status = status;
     }
 
-    public void A(EventHandler<ItemEventArgs<BackupEntry>> handler)
+    public void AddItemHandler(EventHandler<ItemEventArgs<BackupEntry>> handler)
     {
         itemHandlers += handler;
     }
@@ -46,12 +46,12 @@ public abstract class ExecutorBase : IDisposable
     /// <summary>
     /// Scans the items (less the excluded ones) and queues what is to be stored.
     /// </summary>
-    public abstract void A(PlanItems items, PlanItems excludedItems, Guid planId);
+    public abstract void Scan(PlanItems items, PlanItems excludedItems, Guid planId);
 
     /// <summary>
     /// Uploads one file into the reports folder of the history.
     /// </summary>
-    public void A(string localFile, Guid planId)
+    public void UploadReport(string localFile, Guid planId)
     {
         Queue(localFile, HistoryPathHelper.ReportFolderName + "/" + planId + "/" + Path.GetFileName(localFile), DateTime.UtcNow);
     }
@@ -59,38 +59,38 @@ public abstract class ExecutorBase : IDisposable
     /// <summary>
     /// Uploads one file (a saved setting) into the configuration folder of the history, under the name's file name.
     /// </summary>
-    public void A(string localFile, string name)
+    public void UploadConfiguration(string localFile, string name)
     {
         Queue(localFile, HistoryPathHelper.ConfigurationFolderName + "/" + Path.GetFileName(name), System.IO.File.GetLastWriteTimeUtc(localFile));
     }
 
-    public void a(long remaining)
+    public void SetRemainingBytes(long remaining)
     {
         remainingBytes = remaining;
     }
 
-    public void G() { stopped = true; }
+    public void Stop() { stopped = true; }
 
-    public void H() { paused = true; }
+    public void Pause() { paused = true; }
 
-    public void h() { paused = false; }
+    public void Resume() { paused = false; }
 
-    public bool g() { return paused; }
+    public bool IsPaused() { return paused; }
 
     /// <summary>
     /// Whether the size limit stopped the queueing.
     /// </summary>
-    public bool d() { return sizeLimitHit; }
+    public bool IsSizeLimitReached() { return sizeLimitHit; }
 
     /// <summary>
     /// Files and folders the scan could not read.
     /// </summary>
-    public int E() { return scanErrors; }
+    public int GetScanErrorCount() { return scanErrors; }
 
     /// <summary>
     /// Files left out for the size limit.
     /// </summary>
-    public int e() { return skippedForSize; }
+    public int GetSkippedForSizeCount() { return skippedForSize; }
 
     /// <summary>
     /// Queues the file when it changed since its last stored version (force: whatever its history); root is the plan item it was found under.

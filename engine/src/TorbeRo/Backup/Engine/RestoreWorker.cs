@@ -25,7 +25,7 @@ namespace TorbeRo.Backup.Engine
             this.source = source;
         }
 
-        public override void A(PlanItems items, PlanItems excludedItems, Guid planId)
+        public override void Scan(PlanItems items, PlanItems excludedItems, Guid planId)
         {
             FileScanner sourceScanner = new FileScanner(source, false, true);
             string[] roots = items.Select(i => HistoryPathHelper.GetHistoryPathFromLocal(i.Path, null, null)).ToArray();
