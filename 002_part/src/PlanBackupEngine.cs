@@ -116,11 +116,11 @@ internal abstract class PlanBackupEngine : BackupTaskBase
     /// </summary>
     private IEnumerable<FileToDelete> EnumerateFilesToDelete()
     {
-        fu lister = new fu(m_plan, Scanner, GetMutex());
+        FileCleanupPlanner lister = new FileCleanupPlanner(m_plan, Scanner, GetMutex());
         DeleteTaskBase deleteTask = lister;
-        deleteTask.A(Canceller);
+        deleteTask.SetCanceller(Canceller);
 
-        foreach (FileToDelete currentFile in deleteTask.bi())
+        foreach (FileToDelete currentFile in deleteTask.GetFilesToDelete())
         {
             if (IsInterrupted())
             {
@@ -140,21 +140,21 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                     HistoryPathHelper.ConfigurationFolderName,
                     PathHelper.c(configFolderName));
 
-                TorbeRo.Backup.Engine.PlanHistory.File historyFile = ((ConnectionSession)Scanner).B().B(historyPath);
+                TorbeRo.Backup.Engine.PlanHistory.File historyFile = ((ConnectionSession)Scanner).GetHistory().FindFile(historyPath);
                 if (historyFile == null)
                 {
                     continue;
                 }
 
-                foreach (FileToDelete savedFile in lister.A(historyFile, true))
+                foreach (FileToDelete savedFile in lister.GetVersionsToDelete(historyFile, true))
                 {
                     yield return savedFile;
                 }
             }
         }
 
-        m_daysLeftToDelete = deleteTask.c();
-        m_delayedPurgeItems = deleteTask.C();
+        m_daysLeftToDelete = deleteTask.GetDaysLeft();
+        m_delayedPurgeItems = deleteTask.GetDelayedItems();
     }
 
     /// <summary>
@@ -1456,9 +1456,9 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                 foreach (DelayedPurgeItem versionInfo in m_delayedPurgeItems)
                 {
                     w.WriteStartElement(LogMessages.Messages.bd());
-                    w.WriteAttributeString(LogMessages.Messages.bB(), versionInfo.a().ToString());
-                    w.WriteAttributeString(LogMessages.Messages.bd(), versionInfo.A(m_plan.ActualRetentionDelay).ToString());
-                    w.WriteCData(versionInfo.A());
+                    w.WriteAttributeString(LogMessages.Messages.bB(), versionInfo.GetDeletedTime().ToString());
+                    w.WriteAttributeString(LogMessages.Messages.bd(), versionInfo.GetDaysLeft(m_plan.ActualRetentionDelay).ToString());
+                    w.WriteCData(versionInfo.GetPath());
                     w.WriteEndElement();
                 }
             }
@@ -1494,7 +1494,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
 
     private int GetDaysLeftToPurge(DelayedPurgeItem info)
     {
-        return info.A(m_plan.ActualRetentionDelay);
+        return info.GetDaysLeft(m_plan.ActualRetentionDelay);
     }
 
     /// <summary>

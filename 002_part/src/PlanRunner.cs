@@ -563,7 +563,7 @@ internal abstract class PlanRunner : IDisposable
 			if (Connection.CostShowEstimation)
 			{
 				result = new CostEstimatesInfo();
-				result.CurrentDataSize = ((Scanner == null) ? 0L : Scanner.G());
+				result.CurrentDataSize = ((Scanner == null) ? 0L : Scanner.GetStoredSize());
 				result.PriceGB = Connection.CostPriceGB;
 				result.ThresholdCost = Connection.CostThreshold;
 				result.UseThreshold = Connection.CostThresholdEnabled;
@@ -717,17 +717,17 @@ internal abstract class PlanRunner : IDisposable
 		if (InterruptReason == EngineInterruptedReason.None)
 		{
 			Scanner = new FileScanner(Plan.GetActualConnection(), true, fullScan);
-			Scanner.B(true);
-			Scanner.c(true);
-			Scanner.C(true);
-			Scanner.D(true);
-			Scanner.d(true);
-			Scanner.b(true);
-			Scanner.E(true);
-			Usage = Scanner.B();
+			Scanner.NeedScanFiles = true;
+			Scanner.ShowDirectoriesToBrowser = true;
+			Scanner.ExcludeMySQLLogFiles = true;
+			Scanner.ExcludeMSSQLLogFiles = true;
+			Scanner.DontUseStandBy = true;
+			Scanner.CheckConnectionBeforeScan = true;
+			Scanner.ExcludeOracleLogFiles = true;
+			Usage = Scanner.GetHistory();
 			if (Connection.CostThresholdEnabled && Connection.CostShowEstimation)
 			{
-				long before = Usage.a();
+				long before = Usage.GetStoredSize();
 				try
 				{
 					// Bytes still allowed before the cost threshold is reached: threshold over
@@ -765,13 +765,13 @@ internal abstract class PlanRunner : IDisposable
 					{
 						limit = BackupCapabilities.ad();
 						List<BaseConnection> accounts = EngineSettings.Instance.Accounts;
-						available = checked(limit - Usage.A(accounts.Where(IsGlacierAccount)));
+						available = checked(limit - Usage.GetStoredSize(accounts.Where(IsGlacierAccount)));
 					}
 					else
 					{
 						limit = BackupCapabilities.aD();
 						List<BaseConnection> accounts = EngineSettings.Instance.Accounts;
-						available = checked(limit - Usage.A(accounts.Where(IsRegularAccount)));
+						available = checked(limit - Usage.GetStoredSize(accounts.Where(IsRegularAccount)));
 					}
 				}
 

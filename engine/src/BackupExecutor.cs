@@ -163,7 +163,7 @@ public class BackupExecutor : ExecutorBase
     public void UploadFile(string source, string local, string target, bool force)
     {
         FileInfo info = new FileInfo(local);
-        TorbeRo.Backup.Engine.PlanHistory.File history = Scanner.B().FindFile(target);
+        TorbeRo.Backup.Engine.PlanHistory.File history = Scanner.GetHistory().FindFile(target);
         FileVersion last = history == null ? null : history.LastVersion;
         if (!force && last != null && last.ModifyDateUTC == info.LastWriteTimeUtc && last.OriginalSize == info.Length)
         {
@@ -203,7 +203,7 @@ public class BackupExecutor : ExecutorBase
         private readonly string source;
 
         public UploadOperation(BackupExecutor executor, string source, string historyPath, DateTime modifiedUtc)
-            : base(executor.Scanner.B(), executor.Settings, historyPath, modifiedUtc)
+            : base(executor.Scanner.GetHistory(), executor.Settings, historyPath, modifiedUtc)
         {
             this.executor = executor;
             this.source = source;
@@ -212,7 +212,7 @@ public class BackupExecutor : ExecutorBase
         public override void Run()
         {
             base.Run();
-            executor.Uploaded(source, Kind == EngineEventKind.Completed ? executor.Scanner.B().FindFile(HistoryPath).GetVersionByDate(GetModifiedDateUtc()) : null);
+            executor.Uploaded(source, Kind == EngineEventKind.Completed ? executor.Scanner.GetHistory().FindFile(HistoryPath).GetVersionByDate(GetModifiedDateUtc()) : null);
         }
     }
 }

@@ -17,7 +17,7 @@ public class ConnectionSession
         BackupHistory.Current = usage;
     }
 
-    public UsageSnapshot B()
+    public UsageSnapshot GetHistory()
     {
         return usage;
     }

@@ -99,7 +99,7 @@ public abstract class ExecutorBase : IDisposable
     {
         FileInfo info = new FileInfo(path);
         Count(s => { s.ScannedFileCount++; s.ScannedFileSize += info.Length; });
-        TorbeRo.Backup.Engine.PlanHistory.File history = Scanner.B().FindFile(key);
+        TorbeRo.Backup.Engine.PlanHistory.File history = Scanner.GetHistory().FindFile(key);
         FileVersion last = history == null ? null : history.LastVersion;
         if (!force && last != null && last.ModifyDateUTC == info.LastWriteTimeUtc && last.OriginalSize == info.Length)
         {
@@ -157,7 +157,7 @@ public abstract class ExecutorBase : IDisposable
 
     protected void Queue(string localFile, string historyPath, DateTime modifiedUtc)
     {
-        ExchangeOperation entry = new ExchangeOperation(Scanner.B(), Settings, historyPath, modifiedUtc);
+        ExchangeOperation entry = new ExchangeOperation(Scanner.GetHistory(), Settings, historyPath, modifiedUtc);
         entry.SourcePath = localFile;
         entry.Length = new FileInfo(localFile).Length;
         Queue(entry);

@@ -22,14 +22,6 @@ namespace TorbeRo.Backup.Engine
         public bool CheckConnectionBeforeScan { get; set; }
         public bool ExcludeOracleLogFiles { get; set; }
 
-        public void B(bool value) { NeedScanFiles = value; }
-        public void c(bool value) { ShowDirectoriesToBrowser = value; }
-        public void C(bool value) { ExcludeMySQLLogFiles = value; }
-        public void D(bool value) { ExcludeMSSQLLogFiles = value; }
-        public void d(bool value) { DontUseStandBy = value; }
-        public void b(bool value) { CheckConnectionBeforeScan = value; }
-        public void E(bool value) { ExcludeOracleLogFiles = value; }
-
         /// <summary>
         /// The account whose storage this is.
         /// </summary>
@@ -40,20 +32,20 @@ namespace TorbeRo.Backup.Engine
 
         public UsageSnapshot PlanHistory
         {
-            get { return B(); }
+            get { return GetHistory(); }
         }
 
         /// <summary>
         /// Bytes the account stores.
         /// </summary>
-        public long G()
+        public long GetStoredSize()
         {
-            return B().a();
+            return GetHistory().GetStoredSize();
         }
 
         public HistoryObject GetPlanHistory(string historyPath)
         {
-            return B().FindFile(historyPath);
+            return GetHistory().FindFile(historyPath);
         }
     }
 }

@@ -31,7 +31,7 @@ namespace TorbeRo.Backup.Engine
             string[] roots = items.Select(i => HistoryPathHelper.GetHistoryPathFromLocal(i.Path, null, null)).ToArray();
             string[] excluded = (excludedItems ?? new PlanItems()).Select(i => HistoryPathHelper.GetHistoryPathFromLocal(i.Path, null, null)).ToArray();
             string password = ApplicationConfig.A().a().AdvancedOptions.DecryptionPassword;
-            List<TorbeRo.Backup.Engine.PlanHistory.File> files = sourceScanner.B().GetFiles();
+            List<TorbeRo.Backup.Engine.PlanHistory.File> files = sourceScanner.GetHistory().GetFiles();
             // With no items, the copied data (beside the product's own folders) begins at the deepest folder that holds all of it.
             string top = files.Where(f => f.LastVersion != null && f.DeletedUtc == null && !HistoryPathHelper.IsCustomPath(f.Path) && !excluded.Any(r => IsUnder(f.Path, r)))
                 .Select(f => f.Path.Substring(0, Math.Max(f.Path.LastIndexOf('/'), 0))).Aggregate((string)null, (a, b) => a == null ? b : CommonFolder(a, b)) ?? string.Empty;
@@ -45,12 +45,12 @@ namespace TorbeRo.Backup.Engine
                     continue;
                 }
                 Count(s => s.ScannedFileCount++);
-                TorbeRo.Backup.Engine.PlanHistory.File copy = Scanner.B().FindFile(file.Path);
+                TorbeRo.Backup.Engine.PlanHistory.File copy = Scanner.GetHistory().FindFile(file.Path);
                 if (copy != null && copy.LastVersion != null && copy.LastVersion.ModifyDateUTC >= last.ModifyDateUTC)
                 {
                     continue;
                 }
-                ExchangeOperation entry = new ExchangeOperation(Scanner.B(), Settings, file.Path, last.ModifyDateUTC);
+                ExchangeOperation entry = new ExchangeOperation(Scanner.GetHistory(), Settings, file.Path, last.ModifyDateUTC);
                 entry.SourceVersion = last;
                 entry.SourcePassword = password;
                 entry.Length = last.OriginalSize ?? last.CompressedSize;

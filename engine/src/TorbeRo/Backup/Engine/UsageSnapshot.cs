@@ -30,11 +30,6 @@ namespace TorbeRo.Backup.Engine
             get { return Connection.ID.ToString(); }
         }
 
-        public TorbeRo.Backup.Engine.PlanHistory.File B(string historyPath)
-        {
-            return FindFile(historyPath);
-        }
-
         /// <summary>
         /// The file with its versions; null when the account holds no such path.
         /// </summary>
@@ -130,15 +125,15 @@ namespace TorbeRo.Backup.Engine
         /// <summary>
         /// Bytes this account stores.
         /// </summary>
-        public long a()
+        public long GetStoredSize()
         {
-            return A(new[] { Connection });
+            return GetStoredSize(new[] { Connection });
         }
 
         /// <summary>
         /// Bytes the given accounts store.
         /// </summary>
-        public long A(IEnumerable<BaseConnection> accounts)
+        public long GetStoredSize(IEnumerable<BaseConnection> accounts)
         {
             long total = 0;
             foreach (BaseConnection account in accounts)

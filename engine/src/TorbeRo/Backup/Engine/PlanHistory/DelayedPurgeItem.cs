@@ -19,7 +19,7 @@ namespace TorbeRo.Backup.Engine.PlanHistory
         /// <summary>
         /// When the source was found deleted.
         /// </summary>
-        public DateTime a()
+        public DateTime GetDeletedTime()
         {
             return deletedUtc.ToLocalTime();
         }
@@ -27,12 +27,12 @@ namespace TorbeRo.Backup.Engine.PlanHistory
         /// <summary>
         /// Whole days left before the versions go, with the given delay in days.
         /// </summary>
-        public int A(int retentionDelay)
+        public int GetDaysLeft(int retentionDelay)
         {
             return (int)Math.Ceiling((deletedUtc.AddDays(retentionDelay) - DateTime.UtcNow).TotalDays);
         }
 
-        public string A()
+        public string GetPath()
         {
             return path;
         }

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 namespace TorbeRo.Backup.Engine.PlanHistory
 {
     /// <summary>
-    /// Lists the versions retention deletes; after the list ran to its end, c() tells the days until
-    /// the next deletion and C() the files kept for the delay.
+    /// Lists the versions retention deletes; after the list ran to its end, GetDaysLeft() tells the days
+    /// until the next deletion and GetDelayedItems() the files kept for the delay.
     /// </summary>
     public abstract class DeleteTaskBase
     {
@@ -12,12 +12,12 @@ namespace TorbeRo.Backup.Engine.PlanHistory
         protected int DaysLeft = int.MaxValue;
         protected readonly List<DelayedPurgeItem> Delayed = new List<DelayedPurgeItem>();
 
-        public void A(CancelSource canceller) { Canceller = canceller; }
+        public void SetCanceller(CancelSource canceller) { Canceller = canceller; }
 
-        public abstract IEnumerable<FileToDelete> bi();
+        public abstract IEnumerable<FileToDelete> GetFilesToDelete();
 
-        public int c() { return DaysLeft; }
+        public int GetDaysLeft() { return DaysLeft; }
 
-        public List<DelayedPurgeItem> C() { return Delayed; }
+        public List<DelayedPurgeItem> GetDelayedItems() { return Delayed; }
     }
 }

@@ -101,7 +101,7 @@ namespace TorbeRo.Backup.Engine.Status
             {
                 string root = HistoryPathHelper.GetHistoryPathFromLocal(local, null, null);
                 bool found = false;
-                foreach (TorbeRo.Backup.Engine.PlanHistory.File file in filter.Scanner.B().GetFiles())
+                foreach (TorbeRo.Backup.Engine.PlanHistory.File file in filter.Scanner.GetHistory().GetFiles())
                 {
                     if (file.Path != root && !file.Path.StartsWith(root + "/", StringComparison.Ordinal))
                     {

@@ -14,23 +14,23 @@ namespace TorbeRo.Backup.Engine.PlanHistory
     /// files go by BackupRetention: the number of versions and their age that the plan keeps, or the
     /// engine's defaults when the plan uses them; a full version that a kept differential version is built on stays.
     /// </summary>
-    public class fu : DeleteTaskBase
+    public class FileCleanupPlanner : DeleteTaskBase
     {
         private readonly TorbeRo.Backup.Engine.Plan.Plan plan;
         private readonly FileScanner scanner;
         private readonly Mutex planLock;
 
-        public fu(TorbeRo.Backup.Engine.Plan.Plan plan, FileScanner scanner, Mutex planLock)
+        public FileCleanupPlanner(TorbeRo.Backup.Engine.Plan.Plan plan, FileScanner scanner, Mutex planLock)
         {
             this.plan = plan;
             this.scanner = scanner;
             this.planLock = planLock;
         }
 
-        public override IEnumerable<FileToDelete> bi()
+        public override IEnumerable<FileToDelete> GetFilesToDelete()
         {
             string[] roots = plan.Items.Select(i => HistoryPathHelper.GetHistoryPathFromLocal(Path.GetFullPath(i.Path), null, null)).ToArray();
-            foreach (File file in scanner.B().GetFiles())
+            foreach (File file in scanner.GetHistory().GetFiles())
             {
                 if (Canceller != null && Canceller.IsCanceled)
                 {
@@ -43,18 +43,18 @@ namespace TorbeRo.Backup.Engine.PlanHistory
                 string local = HistoryPathHelper.GetLocalPathFromHistory(file.Path);
                 if (!System.IO.File.Exists(local))
                 {
-                    scanner.B().MarkDeleted(file, true);
+                    scanner.GetHistory().MarkDeleted(file, true);
                     if (plan.DeleteCloudVersionIfDeletedLocally)
                     {
                         DelayedPurgeItem item = new DelayedPurgeItem(file.Path, file.DeletedUtc.Value);
-                        int days = item.A(plan.ActualRetentionDelay);
+                        int days = item.GetDaysLeft(plan.ActualRetentionDelay);
                         if (days > 0)
                         {
                             Delayed.Add(item);
                             DaysLeft = Math.Min(DaysLeft, days);
                             continue;
                         }
-                        foreach (FileToDelete version in A(file, false))
+                        foreach (FileToDelete version in GetVersionsToDelete(file, false))
                         {
                             yield return version;
                         }
@@ -79,7 +79,7 @@ namespace TorbeRo.Backup.Engine.PlanHistory
         /// <summary>
         /// The versions of the file to delete: all of them, or all but the last when keepLast.
         /// </summary>
-        public IEnumerable<FileToDelete> A(File file, bool keepLast)
+        public IEnumerable<FileToDelete> GetVersionsToDelete(File file, bool keepLast)
         {
             int count = keepLast ? file.Versions.Count - 1 : file.Versions.Count;
             return file.Versions.Take(Math.Max(count, 0)).Select(v => new FileToDelete(v)).ToList();
