@@ -1346,7 +1346,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
     private void CreateDetailedReport(string reportPath)
     {
         Log2.Info(LogMessages.Messages.Bn(), (object)reportPath);
-        IList<ErrorEvent> records = ErrorReporter.A(Plan.ID, OperationTypes.All, false, true, false, base.GetLastNotificationTime(), null);
+        IList<ErrorEvent> records = ErrorReporter.GetEntries(Plan.ID, OperationTypes.All, false, true, false, base.GetLastNotificationTime(), null);
 
         XmlWriterSettings settings = new XmlWriterSettings();
         settings.Indent = true;

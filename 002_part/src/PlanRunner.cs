@@ -100,7 +100,7 @@ internal abstract class PlanRunner : IDisposable
 		Connection = plan.GetActualConnection();
 		if (Connection != null)
 		{
-			ErrorReporter.A(Connection);
+			ErrorReporter.SetAccount(Connection);
 		}
 		EngineSettings.Instance.SslCertificateSubscribe();
 		// Any change to the configuration during a run ends the run as a fatal error instead of
@@ -225,9 +225,9 @@ internal abstract class PlanRunner : IDisposable
 			Log2.Error(LogMessages.Messages.C(), e);
 		}
 
-		ErrorReporter.a();
+		ErrorReporter.Open();
 		Log2.Info(LogMessages.Messages.c());
-		ErrorReporter.C();
+		ErrorReporter.BeginRun();
 		if (EngineSettings.Instance.PreventSleepMode)
 		{
 			try
@@ -304,7 +304,7 @@ internal abstract class PlanRunner : IDisposable
 				var backupTask = new ErrorEvent(Plan.GetActualConnection(), message,
 					OperationTypes.BackupBeforeActionCommand, Plan.Actions.Pre.FullCommandLine, 0L, Plan.ID,
 					DateTime.Now, 0);
-				ErrorReporter.A(backupTask);
+				ErrorReporter.Add(backupTask);
 				if (Plan.Actions.Pre.Failed && Plan.Actions.Pre.TerminateOnFailure)
 				{
 					InterruptReason = EngineInterruptedReason.PreActionFailed;
@@ -809,7 +809,7 @@ internal abstract class PlanRunner : IDisposable
 			string message = Plan.Actions.Post.Failed ? Plan.Actions.Post.ErrorMessage : null;
 			var backupTask = new ErrorEvent(Plan.GetActualConnection(), message,
 				OperationTypes.BackupAfterActionCommand, Plan.Actions.Post.FullCommandLine, 0L, Plan.ID, DateTime.Now, 0);
-			ErrorReporter.A(backupTask);
+			ErrorReporter.Add(backupTask);
 		}
 	}
 
@@ -867,8 +867,8 @@ internal abstract class PlanRunner : IDisposable
 		StartPlan();
 		PlanFlagStore.A(new EventHandler<PlanFlagArgs>(OnPlanFlagChanged));
 		EngineSettings.Instance.EnableBandwidthWatcher();
-		ErrorReporter.A(Connection);
-		ErrorReporter.A(Plan.ID, GetStatus(), new TimeSpan(0L), 0L);
+		ErrorReporter.SetAccount(Connection);
+		ErrorReporter.SaveRun(Plan.ID, GetStatus(), new TimeSpan(0L), 0L);
 	}
 
 	private void OnPlanFlagChanged(object sender, PlanFlagArgs args)
@@ -1032,7 +1032,7 @@ internal abstract class PlanRunner : IDisposable
 		}
 
 		AccountManager.H();
-		ErrorReporter.b();
+		ErrorReporter.EndRun();
 		if (SleepHold != null)
 		{
 			try
@@ -1088,7 +1088,7 @@ internal abstract class PlanRunner : IDisposable
 
 			if (Plan != null)
 			{
-				ErrorReporter.A(Plan.ID, GetStatus(), processorTime, peakMemory);
+				ErrorReporter.SaveRun(Plan.ID, GetStatus(), processorTime, peakMemory);
 			}
 
 			// Elapsed time is measured from StartTime, which is in UTC, against the current UTC
@@ -1277,7 +1277,7 @@ internal abstract class PlanRunner : IDisposable
 		try
 		{
 			var deletedFile = new ErrorEvent(args.A());
-			ErrorReporter.A(deletedFile);
+			ErrorReporter.Add(deletedFile);
 			if (GetStatus() != null)
 			{
 				var planStatus = GetStatus();
@@ -1354,7 +1354,7 @@ internal abstract class PlanRunner : IDisposable
 			Thread.Sleep(500);
 		}
 
-		ErrorReporter.B();
+		ErrorReporter.Flush();
 	}
 
 	protected EventLogEntryType GetEventLogType(BackupStatuses backupStatus)

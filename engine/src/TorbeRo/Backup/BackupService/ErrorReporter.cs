@@ -20,7 +20,7 @@ namespace TorbeRo.Backup.BackupService
         /// <summary>
         /// The account the next records are made for.
         /// </summary>
-        public static void A(BaseConnection connection)
+        public static void SetAccount(BaseConnection connection)
         {
             account = connection == null ? Guid.Empty : connection.ID;
         }
@@ -28,7 +28,7 @@ namespace TorbeRo.Backup.BackupService
         /// <summary>
         /// The run record of the plan: made on the first call of a run, brought up to date after.
         /// </summary>
-        public static void A(Guid planId, PlanStatus status, TimeSpan processorTime, long peakMemory)
+        public static void SaveRun(Guid planId, PlanStatus status, TimeSpan processorTime, long peakMemory)
         {
             string error = status.Error == null ? null : status.Error.Message;
             if (currentRun == 0 || currentPlan != planId)
@@ -42,7 +42,7 @@ namespace TorbeRo.Backup.BackupService
                 currentRun, status.Mode.ToString(), error, processorTime.Ticks, peakMemory);
         }
 
-        public static void A(ErrorEvent record)
+        public static void Add(ErrorEvent record)
         {
             Guid plan = record.PlanID == Guid.Empty ? currentPlan : record.PlanID;
             Guid recordAccount = record.AccountID == Guid.Empty ? account : record.AccountID;
@@ -50,18 +50,16 @@ namespace TorbeRo.Backup.BackupService
                 currentRun, plan.ToString(), recordAccount.ToString(), (int)record.Operation, record.Message, record.File, record.Size, record.VersionTime.Ticks, DateTime.UtcNow.Ticks);
         }
 
-        public static void Add(ErrorEvent record) { A(record); }
+        public static void Publish(ErrorEvent record) { Add(record); }
 
-        public static void Publish(ErrorEvent record) { A(record); }
-
-        public static void Report(ErrorEvent record) { A(record); }
+        public static void Report(ErrorEvent record) { Add(record); }
 
         /// <summary>
         /// The plan's records of the operation (every one for All) made since the time: only the failed
         /// ones when onlyFailed, the good ones too when withSucceeded, and only those of the plan's last
         /// run before this one when lastRunOnly.
         /// </summary>
-        public static IList<ErrorEvent> A(Guid planId, OperationTypes operation, bool onlyFailed, bool withSucceeded, bool lastRunOnly, DateTime since, object ordering)
+        public static IList<ErrorEvent> GetEntries(Guid planId, OperationTypes operation, bool onlyFailed, bool withSucceeded, bool lastRunOnly, DateTime since, object ordering)
         {
             string sql = "SELECT operation, message, file, size, time, account FROM events WHERE plan = @p0 AND (@p1 = 0 OR operation = @p1) AND recorded >= @p2";
             if (onlyFailed || !withSucceeded)
@@ -84,15 +82,10 @@ namespace TorbeRo.Backup.BackupService
             return records;
         }
 
-        public static IList<ErrorEvent> GetEntries(Guid planId, OperationTypes operation, bool onlyFailed, bool withSucceeded, bool lastRunOnly, DateTime since, object ordering)
-        {
-            return A(planId, operation, onlyFailed, withSucceeded, lastRunOnly, since, ordering);
-        }
-
         /// <summary>
         /// Opens the records of a run (the history database is made if missing).
         /// </summary>
-        public static void a()
+        public static void Open()
         {
             BaseDatabaseUtil.Open().Dispose();
         }
@@ -100,7 +93,7 @@ namespace TorbeRo.Backup.BackupService
         /// <summary>
         /// A new run starts with no run record.
         /// </summary>
-        public static void C()
+        public static void BeginRun()
         {
             if (currentPlan == Guid.Empty)
             {
@@ -111,14 +104,14 @@ namespace TorbeRo.Backup.BackupService
         /// <summary>
         /// The records so far are written (each is written when made).
         /// </summary>
-        public static void B()
+        public static void Flush()
         {
         }
 
         /// <summary>
         /// Ends the records of the run.
         /// </summary>
-        public static void b()
+        public static void EndRun()
         {
             currentRun = 0;
             currentPlan = Guid.Empty;

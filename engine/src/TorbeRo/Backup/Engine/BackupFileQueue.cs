@@ -211,7 +211,7 @@ namespace TorbeRo.Backup.Engine
         {
             if (planId != Guid.Empty)
             {
-                TorbeRo.Backup.BackupService.ErrorReporter.A(new TorbeRo.Backup.BackupService.ErrorEvent(entry, entry.Error == null ? null : entry.Error.Message));
+                TorbeRo.Backup.BackupService.ErrorReporter.Add(new TorbeRo.Backup.BackupService.ErrorEvent(entry, entry.Error == null ? null : entry.Error.Message));
             }
         }
 

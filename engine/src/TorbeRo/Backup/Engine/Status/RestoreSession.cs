@@ -199,7 +199,7 @@ namespace TorbeRo.Backup.Engine.Status
 
         private void Record(FileVersion version, string error)
         {
-            ErrorReporter.A(new ErrorEvent(EngineSettings.Instance.GetAccountByID(version.AccountID), error, OperationTypes.Download, version.HistoryPath,
+            ErrorReporter.Add(new ErrorEvent(EngineSettings.Instance.GetAccountByID(version.AccountID), error, OperationTypes.Download, version.HistoryPath,
                 version.CompressedSize, planId, version.ModifyDateUTC, 0));
         }
 
