@@ -1000,7 +1000,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
     public override void Dispose()
     {
         base.Dispose();
-        ErrorHolder.A().c();
+        ErrorHolder.GetInstance().Release();
     }
 
     /// <summary>
@@ -1415,36 +1415,36 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                 // Copy records with no detail text become file entries and delete records become
                 // deletion entries. Any other record with detail text becomes a nested message. A
                 // failure while writing one record is logged and the loop goes on.
-                if (item.C() == OperationTypes.Copy && string.IsNullOrEmpty(item.b()))
+                if (item.Operation == OperationTypes.Copy && string.IsNullOrEmpty(item.Message))
                 {
                     w.WriteStartElement(LogMessages.Messages.bB());
                     w.WriteAttributeString(LogMessages.Messages.bB(),
-                                           item.D().ToString());
-                    w.WriteCData(item.c());
+                                           item.VersionTime.ToString());
+                    w.WriteCData(item.File);
                     w.WriteEndElement();
                 }
-                else if (item.C() == OperationTypes.Delete)
+                else if (item.Operation == OperationTypes.Delete)
                 {
                     w.WriteStartElement(LogMessages.Messages.bb());
                     w.WriteAttributeString(LogMessages.Messages.bB(),
-                                           item.D().ToString());
-                    w.WriteCData(item.c());
+                                           item.VersionTime.ToString());
+                    w.WriteCData(item.File);
                     w.WriteEndElement();
                 }
-                else if (!string.IsNullOrEmpty(item.b()))
+                else if (!string.IsNullOrEmpty(item.Message))
                 {
                     try
                     {
                         w.WriteStartElement(LogMessages.Messages.bC());
-                        w.WriteCData(item.c());
+                        w.WriteCData(item.File);
                         w.WriteStartElement(LogMessages.Messages.bc());
-                        w.WriteCData(item.b());
+                        w.WriteCData(item.Message);
                         w.WriteEndElement();
                         w.WriteEndElement();
                     }
                     catch (Exception e)
                     {
-                        Log2.Error((object)(LogMessages.Messages.bD() + item.b()), e);
+                        Log2.Error((object)(LogMessages.Messages.bD() + item.Message), e);
                     }
                 }
             }

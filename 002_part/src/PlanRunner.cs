@@ -1180,15 +1180,15 @@ internal abstract class PlanRunner : IDisposable
 			return ExecutionStatus.Interrupted;
 		}
 
-		if (ErrorHolder.A().C() != null)
+		if (ErrorHolder.GetInstance().LastError != null)
 		{
 			if (log)
 			{
-				Log2.Error(LogMessages.Messages.v(), ErrorHolder.A().C().Message);
+				Log2.Error(LogMessages.Messages.v(), ErrorHolder.GetInstance().LastError.Message);
 			}
 
-			error = ErrorHolder.A().C();
-			if (log && ErrorHolder.A().b())
+			error = ErrorHolder.GetInstance().LastError;
+			if (log && ErrorHolder.GetInstance().SnapshotHeld)
 			{
 				Log2.Error(LogMessages.Messages.W());
 			}

@@ -51,13 +51,5 @@ namespace TorbeRo.Backup.BackupService
         /// The time of the version concerned (of the operation, for a command).
         /// </summary>
         public DateTime VersionTime { get; set; }
-
-        public OperationTypes C() { return Operation; }
-
-        public DateTime D() { return VersionTime; }
-
-        public string b() { return Message; }
-
-        public string c() { return File; }
     }
 }

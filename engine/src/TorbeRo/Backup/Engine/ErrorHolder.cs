@@ -8,8 +8,8 @@ using TorbeRo.Stubs;
 namespace TorbeRo.Backup.Engine
 {
     /// <summary>
-    /// The error a run's snapshot service holds: C() the error (null for none), b() whether it came
-    /// with a snapshot still held, c() lets the snapshot go.
+    /// The error a run's snapshot service holds: LastError the error (null for none), SnapshotHeld
+    /// whether it came with a snapshot still held, Release() lets the snapshot go.
     /// The snapshot service itself (over TorbeRo.Stubs.VssHost): a snapshot set of volumes or paths with
     /// writer components, a file's path in it, the components' backup results.
     /// </summary>
@@ -23,15 +23,9 @@ namespace TorbeRo.Backup.Engine
 
         public bool SnapshotHeld { get; set; }
 
-        public static ErrorHolder A() { return instance; }
+        public static ErrorHolder GetInstance() { return instance; }
 
-        public static ErrorHolder GetInstance() { return A(); }
-
-        public BaseError C() { return LastError; }
-
-        public bool b() { return SnapshotHeld; }
-
-        public void c()
+        public void Release()
         {
             if (snapshotSet != null)
             {
@@ -40,8 +34,6 @@ namespace TorbeRo.Backup.Engine
             }
             SnapshotHeld = false;
         }
-
-        public void Release() { c(); }
 
         // The snapshot service.
 
