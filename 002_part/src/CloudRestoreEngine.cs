@@ -159,16 +159,16 @@ internal class CloudRestoreEngine : PlanBackupEngine
 		public override void HandleError(BackupEntry file, TorbeRo.Backup.Engine.EngineInterruptedReason reason)
 		{
 			//search restore errors for special errors which requires additional handling
-			if (file.D() == EngineEventKind.Error && file.d() != null)
+			if (file.Kind == EngineEventKind.Error && file.Error != null)
 			{
 				//There were some problems with decryption 
-				if (file.d() is InvalidKeyException)
+				if (file.Error is InvalidKeyException)
 				{
 					ErrorCountsByType = ErrorCountsByType + 1;
 					return;
 				}
 				// is it a Glacier object? or are we requesting too many retrieval operations?
-				if (file.d() is InvalidObjectStateException || file.d() is RetrievalRateLimitExceededException)
+				if (file.Error is InvalidObjectStateException || file.Error is RetrievalRateLimitExceededException)
 				{
 					ErrorCount = ErrorCount + 1;
 					return;

@@ -42,7 +42,7 @@ internal class ErrorTracker
     // Methods
     public virtual void HandleError(BackupEntry file, TorbeRo.Backup.Engine.EngineInterruptedReason reason)
     {
-        switch (file.D())
+        switch (file.Kind)
         {
             case EngineEventKind.Completed:
                 {
@@ -51,29 +51,29 @@ internal class ErrorTracker
                 }
             case EngineEventKind.Error:
                 {
-                    if (file.d() != null)
+                    if (file.Error != null)
                     {
                         // Cancellations and aborted requests are not counted as failures.
-                        if (file.d() is OperationCanceledException)
+                        if (file.Error is OperationCanceledException)
                         {
                             return;
                         }
-                        if (file.d() is RequestAbortedException)
+                        if (file.Error is RequestAbortedException)
                         {
                             return;
                         }
-                        if (file.d() == SkippedOperation.Instance().GetError())
+                        if (file.Error == SkippedOperation.Instance().GetError())
                         {
                             return;
                         }
                         // Missing and access-denied files only set a flag and do not add to
                         // ErrorCount.
-                        if (file.d() is System.IO.FileNotFoundException)
+                        if (file.Error is System.IO.FileNotFoundException)
                         {
                             FileMissing = true;
                             return;
                         }
-                        if (file.d() is UnauthorizedAccessException)
+                        if (file.Error is UnauthorizedAccessException)
                         {
                             AccessDenied = true;
                             return;
@@ -84,17 +84,17 @@ internal class ErrorTracker
                     // the per-type table.
                     ErrorCount++;
 
-                    if (file.d() != null)
+                    if (file.Error != null)
                     {
                         // failed reasons
-                        if (!_failedReasons.ContainsKey(file.d().GetType()))
+                        if (!_failedReasons.ContainsKey(file.Error.GetType()))
                         {
-                            _failedReasons[file.d().GetType()] = 1;
+                            _failedReasons[file.Error.GetType()] = 1;
                         }
                         else
                         {
-                            _failedReasons[file.d().GetType()] =
-                                _failedReasons[file.d().GetType()] + 1;
+                            _failedReasons[file.Error.GetType()] =
+                                _failedReasons[file.Error.GetType()] + 1;
                         }
                     }
 
@@ -102,7 +102,7 @@ internal class ErrorTracker
                 }
             case EngineEventKind.Warning:
                 {
-                    Log2.Warning(LogMessages.Messages.bI(), file.a(), file.d() == null ? string.Empty : file.d().Message);
+                    Log2.Warning(LogMessages.Messages.bI(), file.GetPath(), file.Error == null ? string.Empty : file.Error.Message);
                     ErrorCount++;
                     break;
                 }
@@ -112,7 +112,7 @@ internal class ErrorTracker
                     // not interrupted; after an interrupt they are expected.
                     if (reason == TorbeRo.Backup.Engine.EngineInterruptedReason.None)
                     {
-                        Log2.Error((object)string.Format(LogMessages.Messages.bi(), file.a()));
+                        Log2.Error((object)string.Format(LogMessages.Messages.bi(), file.GetPath()));
                         ErrorCount++;
                     }
                     break;
@@ -121,7 +121,7 @@ internal class ErrorTracker
                 {
                     if (reason == TorbeRo.Backup.Engine.EngineInterruptedReason.None)
                     {
-                        Log2.Error((object)string.Format(LogMessages.Messages.bJ(), file.a()));
+                        Log2.Error((object)string.Format(LogMessages.Messages.bJ(), file.GetPath()));
                         ErrorCount++;
                     }
                     break;

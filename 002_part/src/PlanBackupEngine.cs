@@ -1169,27 +1169,27 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                 {
                     foreach (BackupEntry file in Session.GetEntries())
                     {
-                        if (file.D() != EngineEventKind.Completed)
+                        if (file.Kind != EngineEventKind.Completed)
                         {
                             string failedMessage = string.Empty;
                             // Files that vanished or were unreadable are not listed. Still
                             // uploading or queued items count only when the run was not
                             // interrupted.
-                            if (file.D() == EngineEventKind.Failed && file.d() != null
-                                && !(file.d() is FileNotFoundException)
-                                && !(file.d() is UnauthorizedAccessException))
+                            if (file.Kind == EngineEventKind.Failed && file.Error != null
+                                && !(file.Error is FileNotFoundException)
+                                && !(file.Error is UnauthorizedAccessException))
                             {
-                                failedMessage = file.d() == null ? LogMessages.Messages.BK() : file.d().Message;
+                                failedMessage = file.Error == null ? LogMessages.Messages.BK() : file.Error.Message;
                             }
-                            else if (file.D() == EngineEventKind.DeleteFailed)
+                            else if (file.Kind == EngineEventKind.DeleteFailed)
                             {
-                                failedMessage = file.d() == null ? LogMessages.Messages.Bk() : file.d().Message;
+                                failedMessage = file.Error == null ? LogMessages.Messages.Bk() : file.Error.Message;
                             }
-                            else if (file.D() == EngineEventKind.Uploading && InterruptReason == EngineInterruptedReason.NotInterrupted)
+                            else if (file.Kind == EngineEventKind.Uploading && InterruptReason == EngineInterruptedReason.NotInterrupted)
                             {
                                 failedMessage = LogMessages.Messages.BL();
                             }
-                            else if (file.D() == EngineEventKind.Queued && InterruptReason == EngineInterruptedReason.NotInterrupted)
+                            else if (file.Kind == EngineEventKind.Queued && InterruptReason == EngineInterruptedReason.NotInterrupted)
                             {
                                 failedMessage = LogMessages.Messages.Bl();
                             }
@@ -1308,10 +1308,10 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                             queue.Wait();
                         }
 
-                        if (entry.D() == EngineEventKind.Completed)
+                        if (entry.Kind == EngineEventKind.Completed)
                         {
                             m_reportUrl = part.O();
-                            GetStatus().UploadedFileSize += entry.b();
+                            GetStatus().UploadedFileSize += entry.TransferredSize;
                         }
                         else
                         {

@@ -140,7 +140,7 @@ internal abstract class RestoreEngineBase : PlanRunner
 			if (errors.Length > 0 || session.d() > 0)
 			{
 				var isInvalidPassword =
-					errors.Any(e => e != null && e.d() is InvalidKeyException);
+					errors.Any(e => e != null && e.Error is InvalidKeyException);
 
 				var message = string.Format(Resources.strRestoreError, errors.Length + session.d());
 

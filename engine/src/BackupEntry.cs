@@ -29,15 +29,9 @@ public class BackupEntry
     /// </summary>
     public long TransferredSize { get; set; }
 
-    public EngineEventKind D() { return Kind; }
-
     public EngineEventKind GetState() { return Kind; }
 
-    public Exception d() { return Error; }
-
-    public string a() { return HistoryPath ?? SourcePath; }
-
-    public long b() { return TransferredSize; }
+    public string GetPath() { return HistoryPath ?? SourcePath; }
 
     public long GetSourceSize() { return Length; }
 

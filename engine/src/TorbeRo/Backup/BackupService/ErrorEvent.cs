@@ -27,7 +27,7 @@ namespace TorbeRo.Backup.BackupService
         /// The record of an upload (or a download, when the entry brings a version back).
         /// </summary>
         public ErrorEvent(BackupEntry entry, string message)
-            : this(null, message, entry is ExchangeOperation ? OperationTypes.Copy : OperationTypes.Download, entry.a(), entry.b(), Guid.Empty,
+            : this(null, message, entry is ExchangeOperation ? OperationTypes.Copy : OperationTypes.Download, entry.GetPath(), entry.TransferredSize, Guid.Empty,
                 entry is ExchangeOperation ? ((ExchangeOperation)entry).GetModifiedDateUtc() : DateTime.UtcNow, 0)
         {
         }

@@ -195,7 +195,7 @@ namespace TorbeRo.Backup.Engine
                             {
                                 status.FailedFileCount++;
                             }
-                            status.LastFile = entry.a();
+                            status.LastFile = entry.GetPath();
                         }
                     }
                     ErrorReporterHook(entry);
