@@ -75,9 +75,9 @@ internal abstract class PlanBackupEngine : BackupTaskBase
 
             Log2.Info(completedMessage,
                 GetStatus().TotalScannedFileCount,
-                SizeFormatter.A(GetStatus().TotalScannedFileSize),
+                SizeFormatter.Format(GetStatus().TotalScannedFileSize),
                 GetStatus().TotalUploadedFileCount,
-                SizeFormatter.A(GetStatus().TotalUploadedFileSize),
+                SizeFormatter.Format(GetStatus().TotalUploadedFileSize),
                 GetStatus().TotalDeletedFileCount,
                 GetStatus().TotalFailedFileCount);
 
@@ -88,7 +88,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                 Log2.Info(consumptionMessage,
                     Session.GetRequestCount(),
                     Session.GetTransferredSize(),
-                    SizeFormatter.A(Session.GetTransferredSize()));
+                    SizeFormatter.Format(Session.GetTransferredSize()));
             }
         }
         catch (Exception ex)
@@ -626,7 +626,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
 
                     record.Message = string.Format(LogMessages.Messages.ax(),
                                                    GetStatus().TotalUploadedFileCount,
-                                                   SizeFormatter.A(GetStatus().TotalUploadedFileSize),
+                                                   SizeFormatter.Format(GetStatus().TotalUploadedFileSize),
                                                    GetStatus().TotalFileCount
                                                    );
 
@@ -814,16 +814,16 @@ internal abstract class PlanBackupEngine : BackupTaskBase
             m_importInfo = new ImportBackupPlanInfo();
             m_importInfo.IsAWSUsed = true;
 
-            ImportStatus jobStatus = BaseDatabaseUtil.B(m_plan.ImportSettings.JobID);
-            m_importInfo.ImportBackupPlanStatus = SizeFormatter.A(jobStatus);
+            ImportStatus jobStatus = BaseDatabaseUtil.GetImportStatus(m_plan.ImportSettings.JobID);
+            m_importInfo.ImportBackupPlanStatus = SizeFormatter.Format(jobStatus);
             m_importInfo.JobID = m_plan.ImportSettings.JobID;
 
             if (jobStatus == ImportStatus.WaitForCompletion)
             {
                 GetStatusResult importJobStatus = ((S3Connection)Plan.GetActualConnection()).GetImportJobStatus(m_plan.ImportSettings.JobID);
                 m_importInfo.JobCreationDate = importJobStatus.CreationDate;
-                m_importInfo.ImportDeviceLocationStatus = SizeFormatter.A(importJobStatus.LocationCode);
-                m_importInfo.ImportJobProgressStatus = SizeFormatter.A(importJobStatus.ProgressCode);
+                m_importInfo.ImportDeviceLocationStatus = SizeFormatter.Format(importJobStatus.LocationCode);
+                m_importInfo.ImportJobProgressStatus = SizeFormatter.Format(importJobStatus.ProgressCode);
 
                 Log2.Info(LogMessages.Messages.Bc(), (object)importJobStatus.LocationMessage);
                 Log2.Info(LogMessages.Messages.BD(), (object)importJobStatus.ProgressMessage);
@@ -843,8 +843,8 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                         Log2.Fatal(LogMessages.Messages.Be(), new object[0]);
                     }
 
-                    BaseDatabaseUtil.C(m_plan.ImportSettings.JobID);
-                    BaseDatabaseUtil.A(m_plan.ImportSettings.JobID, ImportStatus.AbortImport);
+                    BaseDatabaseUtil.DeleteImportStatus(m_plan.ImportSettings.JobID);
+                    BaseDatabaseUtil.SaveImportStatus(m_plan.ImportSettings.JobID, ImportStatus.AbortImport);
                 }
                 else
                 {
@@ -949,12 +949,12 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                     // mark ImportError.
                     if (GetStatus().UploadedFileCount > 0 && GetStatus().FailedFileCount > 0)
                     {
-                        BaseDatabaseUtil.A(m_plan.ImportSettings.JobID, ImportStatus.WaitForImportMorePackets);
+                        BaseDatabaseUtil.SaveImportStatus(m_plan.ImportSettings.JobID, ImportStatus.WaitForImportMorePackets);
                         InterruptReason = EngineInterruptedReason.ImportError;
                     }
                     else if (GetStatus().UploadedFileCount > 0)
                     {
-                        BaseDatabaseUtil.A(m_plan.ImportSettings.JobID, ImportStatus.WaitForCompletion);
+                        BaseDatabaseUtil.SaveImportStatus(m_plan.ImportSettings.JobID, ImportStatus.WaitForCompletion);
                     }
                     else
                     {
@@ -971,7 +971,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                     GetStatusResult result = ((S3Connection)Connection).GetImportJobStatus(m_plan.ImportSettings.JobID);
                     string signatureFilePath = PathHelper.a(m_plan.ImportSettings.DevicePath, LogMessages.Messages.BH());
 
-                    FileHelper.b(signatureFilePath, result.SignatureFileContents);
+                    FileHelper.WriteAllText(signatureFilePath, result.SignatureFileContents);
                 }
             }
 
@@ -1319,9 +1319,9 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                         }
                     }
 
-                    if (FileHelper.C(newReportPath))
+                    if (FileHelper.FileExists(newReportPath))
                     {
-                        FileHelper.b(newReportPath);
+                        FileHelper.DeleteFile(newReportPath);
                     }
                 }
             }
@@ -1387,8 +1387,8 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                 : LogMessages.Messages.Br());
             w.WriteAttributeString(LogMessages.Messages.Bu(),
                                    m_plan.GetActualConnection().DisplayName);
-            w.WriteAttributeString(LogMessages.Messages.BV(), SizeFormatter.b(base.GetLastNotificationTime()));
-            w.WriteAttributeString(LogMessages.Messages.Bv(), SizeFormatter.a(DateTime.Now.Subtract(base.GetLastNotificationTime())));
+            w.WriteAttributeString(LogMessages.Messages.BV(), SizeFormatter.FormatTime(base.GetLastNotificationTime()));
+            w.WriteAttributeString(LogMessages.Messages.Bv(), SizeFormatter.FormatDuration(DateTime.Now.Subtract(base.GetLastNotificationTime())));
             w.WriteAttributeString(LogMessages.Messages.BW(),
                                    GetStatus().Error == null ? string.Empty : GetStatus().Error.ToString());
             w.WriteAttributeString(LogMessages.Messages.Bw(),
@@ -1477,7 +1477,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
             {
                 transform.Load(reader);
 
-                using (StreamWriter outputWriter = FileHelper.B(reportPath))
+                using (StreamWriter outputWriter = FileHelper.CreateText(reportPath))
                 {
                     XPathDocument navigator = new XPathDocument(inputReader);
                     XPathNavigator document = navigator.CreateNavigator();

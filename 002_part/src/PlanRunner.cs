@@ -117,11 +117,11 @@ internal abstract class PlanRunner : IDisposable
 
 	private string GetLockName() { return LogMessages.Messages.a() + Plan.ID; }
 
-	public void AcquireLock() { LockManager.B(GetLockName()); }
+	public void AcquireLock() { LockManager.TakePlanLock(GetLockName()); }
 
-	public void ReleaseLock() { LockManager.b(GetLockName()); }
+	public void ReleaseLock() { LockManager.ReleasePlanLock(GetLockName()); }
 
-	public Mutex GetMutex() { return LockManager.a(GetLockName()); }
+	public Mutex GetMutex() { return LockManager.GetPlanLock(GetLockName()); }
 
 	public void StartPlan() { SetPlanFlag(Plan); }
 
@@ -243,7 +243,7 @@ internal abstract class PlanRunner : IDisposable
 		long maxMemoryUsage = EngineSettings.Instance.MemoryManagerMaxMemoryUsage;
 		long maxDiskUsage = EngineSettings.Instance.MemoryManagerMaxDiskUsage;
 		string temporaryFolder = EngineSettings.Instance.MemoryManagerTemporaryFolder;
-		MemoryManager.A().A(maxMemoryUsage, maxDiskUsage, temporaryFolder);
+		MemoryManager.GetInstance().Configure(maxMemoryUsage, maxDiskUsage, temporaryFolder);
 		NetworkShareMapper.A(EngineSettings.Instance.GetSortedNetworkShares());
 		if (Connection != null)
 		{
@@ -1055,7 +1055,7 @@ internal abstract class PlanRunner : IDisposable
 			}
 		}
 
-		SettingsFiles.c();
+		SettingsFiles.DeleteCopies();
 	}
 
 	protected void OnFatalError(object sender, ErrorArgs args)
@@ -1093,8 +1093,8 @@ internal abstract class PlanRunner : IDisposable
 
 			// Elapsed time is measured from StartTime, which is in UTC, against the current UTC
 			// time.
-			Log2.Info(LogMessages.Messages.T(), new object[] { SizeFormatter.a(DateTime.UtcNow.Subtract(StartTime)), SizeFormatter.A(peakMemory), SizeFormatter.a(processorTime) } );
-			MemoryManager.A().D();
+			Log2.Info(LogMessages.Messages.T(), new object[] { SizeFormatter.FormatDuration(DateTime.UtcNow.Subtract(StartTime)), SizeFormatter.Format(peakMemory), SizeFormatter.FormatDuration(processorTime) } );
+			MemoryManager.GetInstance().Release();
 		}
 		catch (Exception e2)
 		{
@@ -1376,15 +1376,15 @@ internal abstract class PlanRunner : IDisposable
 
 	protected void AddFilesToReport(ExecutorBase executor)
 	{
-		string jobContent = SettingsFiles.A(Plan, true);
+		string jobContent = SettingsFiles.CopyPlan(Plan, true);
 		executor.UploadConfiguration(jobContent, LicenseLimits.A(Plan));
-		string folderContent = SettingsFiles.A(new List<Guid>());
+		string folderContent = SettingsFiles.CopyEngineSettings(new List<Guid>());
 		if (folderContent != null)
 		{
 			executor.UploadConfiguration(folderContent, EngineSettings.FileName);
 		}
 
-		if (FileHelper.C(EngineSettings.UISettings))
+		if (FileHelper.FileExists(EngineSettings.UISettings))
 		{
 			executor.UploadConfiguration(EngineSettings.UISettings, EngineSettings.UISettings);
 		}
@@ -1410,13 +1410,13 @@ internal abstract class PlanRunner : IDisposable
 			GetStatus().Save(ExecutionStatus.Preparing);
 		}
 
-		GetStatus().Description = args.C();
-		GetStatus().Progress = args.B();
+		GetStatus().Description = args.GetText();
+		GetStatus().Progress = args.GetPercent();
 		GetStatus().Save();
 		// Setting the flag on the event args asks the sync to stop once an interrupt is pending.
 		if (InterruptReason != EngineInterruptedReason.None)
 		{
-			args.A(true);
+			args.SetCancel(true);
 		}
 	}
 

@@ -62,7 +62,7 @@ internal abstract class RestoreEngineBase : PlanRunner
 
 			if (session != null)
 			{
-				session.i();
+				session.Cancel();
 			}
 		}
 	}
@@ -93,8 +93,8 @@ internal abstract class RestoreEngineBase : PlanRunner
 			Log2.Info(LogMessages.Messages.bf(),
 				new object[]
 				{
-					base.GetStatus().TotalScannedFileCount, SizeFormatter.A(base.GetStatus().TotalScannedFileSize),
-					base.GetStatus().TotalUploadedFileCount, SizeFormatter.A(base.GetStatus().TotalUploadedFileSize),
+					base.GetStatus().TotalScannedFileCount, SizeFormatter.Format(base.GetStatus().TotalScannedFileSize),
+					base.GetStatus().TotalUploadedFileCount, SizeFormatter.Format(base.GetStatus().TotalUploadedFileSize),
 					base.GetStatus().TotalFailedFileCount
 				});
 		}
@@ -117,8 +117,8 @@ internal abstract class RestoreEngineBase : PlanRunner
 		if (session == null)
 		{
 			session = new RestoreSession(Plan.ID);
-			session.A(base.GetStatus());
-			session.a(restorePlan.EncryptionPassword);
+			session.SetStatus(base.GetStatus());
+			session.SetPassword(restorePlan.EncryptionPassword);
 			ApplicationConfig.A().a().AdvancedOptions.DecryptionPassword = restorePlan.EncryptionPassword;
 		}
 
@@ -133,16 +133,16 @@ internal abstract class RestoreEngineBase : PlanRunner
 	{
 		if (session != null)
 		{
-			var errors = session.E();
+			var errors = session.GetFailedEntries();
 
 			// Any session error or nonzero d() count makes the run an Error; e.g. 2 errors and d()
 			// of 3 gives a message count of 5.
-			if (errors.Length > 0 || session.d() > 0)
+			if (errors.Length > 0 || session.GetWriteFailureCount() > 0)
 			{
 				var isInvalidPassword =
 					errors.Any(e => e != null && e.Error is InvalidKeyException);
 
-				var message = string.Format(Resources.strRestoreError, errors.Length + session.d());
+				var message = string.Format(Resources.strRestoreError, errors.Length + session.GetWriteFailureCount());
 
 				// A single InvalidKeyException anywhere in the errors turns the whole error into
 				// the invalid-password kind.
@@ -166,7 +166,7 @@ internal abstract class RestoreEngineBase : PlanRunner
 
 		// Files missing on storage give only a Warning, and are checked after the Error case so a
 		// real error always wins.
-		if (session != null && session.H())
+		if (session != null && session.IsAnythingMissing())
 		{
 			error = new GeneralError(Resources.strErrorFileDoesNotExistOnStorage);
 			return ExecutionStatus.Warning;

@@ -43,7 +43,7 @@ class RestoreVirtualMachinesESXi : RestoreEngineBase
                 }
             }
             GetSession().Prepare();
-            if (session.E().Length == 0 && session.d() == 0 && !IsInterrupted())
+            if (session.GetFailedEntries().Length == 0 && session.GetWriteFailureCount() == 0 && !IsInterrupted())
             {
                 foreach (RestoredVirtualMachine machine in plan.VirtualMachines)
                 {

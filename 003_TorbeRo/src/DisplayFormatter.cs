@@ -330,6 +330,6 @@ public class DisplayFormatter
 
     public static string FormatSize(long size)
     {
-        return TorbeRo.Backup.Engine.Status.SizeFormatter.A(size);
+        return TorbeRo.Backup.Engine.Status.SizeFormatter.Format(size);
     }
 }

@@ -202,7 +202,7 @@ public static class ErrorReporter
     // The file plan wizard's import job calls.
     public static ImportStatus GetImportStatus(Plan plan)
     {
-        ImportStatus recorded = BaseDatabaseUtil.B(plan.ImportSettings.JobID);
+        ImportStatus recorded = BaseDatabaseUtil.GetImportStatus(plan.ImportSettings.JobID);
         if (recorded == ImportStatus.Cancelled || recorded == ImportStatus.AbortImport)
             return ImportStatus.Cancelled;
         S3Connection connection = plan.GetActualConnection() as S3Connection;
@@ -218,7 +218,7 @@ public static class ErrorReporter
 
     public static void SetImportStatus(Plan plan, ImportStatus status)
     {
-        BaseDatabaseUtil.A(plan.ImportSettings.JobID, status);
+        BaseDatabaseUtil.SaveImportStatus(plan.ImportSettings.JobID, status);
     }
 
     /// <summary>

@@ -56,9 +56,9 @@ internal static class TextFitting
         bool isPath = (flags & TruncateFlags.Path) != 0;
         if (isPath)
         {
-          prefix = PathUtil2.e(text);
-          body = PathUtil2.b(text).Substring(prefix.Length);
-          suffix = PathUtil2.c(text);
+          prefix = PathUtil2.GetRoot(text);
+          body = PathUtil2.GetFolder(text).Substring(prefix.Length);
+          suffix = PathUtil2.GetFileName(text);
         }
         int fittedLength = 0;
         int step = body.Length;
@@ -101,7 +101,7 @@ internal static class TextFitting
             string candidate = body.Substring(0, headLength) + Ellipsis + body.Substring(tailStart);
             if (isPath)
             {
-              candidate = PathUtil2.a(PathUtil2.a(prefix, candidate), suffix);
+              candidate = PathUtil2.Combine(PathUtil2.Combine(prefix, candidate), suffix);
             }
             size = TextRenderer.MeasureText(graphics, candidate, control.Font);
             if (size.Width <= control.Width)
@@ -123,13 +123,13 @@ internal static class TextFitting
           {
             return suffix;
           }
-          fitted = PathUtil2.a(PathUtil2.a(prefix, Ellipsis), suffix);
+          fitted = PathUtil2.Combine(PathUtil2.Combine(prefix, Ellipsis), suffix);
           size = TextRenderer.MeasureText(graphics, fitted, control.Font);
           // If even the prefix does not fit, it is dropped and only the ellipsis and the suffix
           // are kept.
           if (size.Width > control.Width)
           {
-            fitted = PathUtil2.a(Ellipsis, suffix);
+            fitted = PathUtil2.Combine(Ellipsis, suffix);
           }
         }
         result = fitted;

@@ -46,7 +46,7 @@ public class TruncatingLabel : Label
                 Text = Text.TrimStart(new char[] { '\\' });
                 Text = Text.TrimEnd();
             }
-            string handledString = PathUtil2.c(Text);
+            string handledString = PathUtil2.GetFileName(Text);
             size = gr.MeasureString(handledString, Font);
             if (size.Width > Width)
             {

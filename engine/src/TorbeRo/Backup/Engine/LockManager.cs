@@ -55,7 +55,7 @@ namespace TorbeRo.Backup.Engine
 		/// <summary>
 		/// The plan lock of this name (created on first use).
 		/// </summary>
-		public static Mutex a(string name)
+		public static Mutex GetPlanLock(string name)
 		{
 			lock (planLocks)
 			{
@@ -72,17 +72,17 @@ namespace TorbeRo.Backup.Engine
 		/// <summary>
 		/// Takes the plan lock, waiting while another thread holds it.
 		/// </summary>
-		public static void B(string name)
+		public static void TakePlanLock(string name)
 		{
-			a(name).WaitOne();
+			GetPlanLock(name).WaitOne();
 		}
 
 		/// <summary>
 		/// Releases the plan lock this thread holds.
 		/// </summary>
-		public static void b(string name)
+		public static void ReleasePlanLock(string name)
 		{
-			a(name).ReleaseMutex();
+			GetPlanLock(name).ReleaseMutex();
 		}
 	}
 }

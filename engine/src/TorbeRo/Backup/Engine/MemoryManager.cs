@@ -11,11 +11,9 @@ namespace TorbeRo.Backup.Engine
         public long MaxDisk { get; private set; }
         public string TemporaryFolder { get; private set; }
 
-        public static MemoryManager A() { return instance; }
+        public static MemoryManager GetInstance() { return instance; }
 
-        public static MemoryManager GetInstance() { return A(); }
-
-        public void A(long maxMemory, long maxDisk, string temporaryFolder)
+        public void Configure(long maxMemory, long maxDisk, string temporaryFolder)
         {
             MaxMemory = maxMemory;
             MaxDisk = maxDisk;
@@ -25,7 +23,7 @@ namespace TorbeRo.Backup.Engine
         /// <summary>
         /// Frees what the run's buffers hold.
         /// </summary>
-        public void D()
+        public void Release()
         {
             System.GC.Collect();
         }

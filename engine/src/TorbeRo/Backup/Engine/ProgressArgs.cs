@@ -18,10 +18,10 @@ namespace TorbeRo.Backup.Engine
 
         public bool Cancel { get; private set; }
 
-        public string C() { return text; }
+        public string GetText() { return text; }
 
-        public int B() { return percent; }
+        public int GetPercent() { return percent; }
 
-        public void A(bool cancel) { Cancel = cancel; }
+        public void SetCancel(bool cancel) { Cancel = cancel; }
     }
 }

@@ -15,7 +15,7 @@ namespace TorbeRo.Backup.Engine
         /// <summary>
         /// A copy of the plan's file.
         /// </summary>
-        public static string A(BasePlan plan, bool forUpload)
+        public static string CopyPlan(BasePlan plan, bool forUpload)
         {
             return CopyOf(PlanStore.GetPlanFileName(plan.ID));
         }
@@ -23,7 +23,7 @@ namespace TorbeRo.Backup.Engine
         /// <summary>
         /// A copy of the engine settings file (without the listed accounts); null when there is none.
         /// </summary>
-        public static string A(List<Guid> excludedAccounts)
+        public static string CopyEngineSettings(List<Guid> excludedAccounts)
         {
             return File.Exists(EngineSettings.FileName) ? CopyOf(EngineSettings.FileName) : null;
         }
@@ -31,7 +31,7 @@ namespace TorbeRo.Backup.Engine
         /// <summary>
         /// Removes the copies.
         /// </summary>
-        public static void c()
+        public static void DeleteCopies()
         {
             if (Directory.Exists(Folder))
             {

@@ -47,7 +47,7 @@ namespace TorbeRo.Backup.Engine.Plan
         public string GetImportStatusDescription()
         {
             return ImportSettings == null ? string.Empty : string.Format("Import job {0}: {1}", ImportSettings.JobID,
-                TorbeRo.Backup.Engine.PlanHistory.SqliteDatabaseAccessor.BaseDatabaseUtil.B(ImportSettings.JobID));
+                TorbeRo.Backup.Engine.PlanHistory.SqliteDatabaseAccessor.BaseDatabaseUtil.GetImportStatus(ImportSettings.JobID));
         }
 
         // The plan wizards' members.

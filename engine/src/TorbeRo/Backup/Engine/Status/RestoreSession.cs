@@ -43,26 +43,26 @@ namespace TorbeRo.Backup.Engine.Status
         public DateTime PointInTime { get; set; }
         public bool SkipExisting { get; set; }
 
-        public void A(PlanStatus planStatus) { status = planStatus; }
+        public void SetStatus(PlanStatus planStatus) { status = planStatus; }
 
-        public void a(string decryptionPassword) { password = decryptionPassword; }
+        public void SetPassword(string decryptionPassword) { password = decryptionPassword; }
 
-        public void i() { cancelled = true; }
+        public void Cancel() { cancelled = true; }
 
         /// <summary>
         /// The files whose download failed.
         /// </summary>
-        public BackupEntry[] E() { return errors.ToArray(); }
+        public BackupEntry[] GetFailedEntries() { return errors.ToArray(); }
 
         /// <summary>
         /// Files that could not be written at the destination.
         /// </summary>
-        public int d() { return writeFailures; }
+        public int GetWriteFailureCount() { return writeFailures; }
 
         /// <summary>
         /// Whether something asked for was not in the storage.
         /// </summary>
-        public bool H() { return missing; }
+        public bool IsAnythingMissing() { return missing; }
 
         public void DescriptionOnLastItem(bool notFound) { missing |= notFound; }
 

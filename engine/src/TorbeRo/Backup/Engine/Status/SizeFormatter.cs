@@ -10,7 +10,7 @@ namespace TorbeRo.Backup.Engine.Status
         /// <summary>
         /// "1.5 MB"-style text of a byte count.
         /// </summary>
-        public static string A(long size)
+        public static string Format(long size)
         {
             double value = size;
             int unit = 0;
@@ -22,17 +22,15 @@ namespace TorbeRo.Backup.Engine.Status
             return unit == 0 ? size + " bytes" : value.ToString("0.##", CultureInfo.CurrentCulture) + " " + Units[unit];
         }
 
-        public static string Format(long size) { return A(size); }
+        public static string FormatDuration(TimeSpan span) { return span.ToString(@"d\.hh\:mm\:ss"); }
 
-        public static string a(TimeSpan span) { return span.ToString(@"d\.hh\:mm\:ss"); }
+        public static string FormatTime(DateTime time) { return time.ToString(CultureInfo.CurrentCulture); }
 
-        public static string b(DateTime time) { return time.ToString(CultureInfo.CurrentCulture); }
+        public static string Format(TorbeRo.Backup.Engine.PlanHistory.SqliteDatabaseAccessor.ImportStatus status) { return status.ToString(); }
 
-        public static string A(TorbeRo.Backup.Engine.PlanHistory.SqliteDatabaseAccessor.ImportStatus status) { return status.ToString(); }
+        public static string Format(TorbeRo.S3Client.ImportExport.Data.JobLocationStatus status) { return status.ToString(); }
 
-        public static string A(TorbeRo.S3Client.ImportExport.Data.JobLocationStatus status) { return status.ToString(); }
-
-        public static string A(TorbeRo.S3Client.ImportExport.Data.JobProgressStatus status) { return status.ToString(); }
+        public static string Format(TorbeRo.S3Client.ImportExport.Data.JobProgressStatus status) { return status.ToString(); }
 
         /// <summary>
         /// The time of a database backup: the time to the whole second (its backup file is named by it).

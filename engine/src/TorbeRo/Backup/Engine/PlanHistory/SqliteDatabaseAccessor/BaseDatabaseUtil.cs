@@ -126,7 +126,7 @@ namespace TorbeRo.Backup.Engine.PlanHistory.SqliteDatabaseAccessor
         /// <summary>
         /// Records the state of an import job.
         /// </summary>
-        public static void A(string jobId, ImportStatus status)
+        public static void SaveImportStatus(string jobId, ImportStatus status)
         {
             Execute("INSERT OR REPLACE INTO import_jobs (job, status) VALUES (@p0, @p1)", jobId, (int)status);
         }
@@ -134,7 +134,7 @@ namespace TorbeRo.Backup.Engine.PlanHistory.SqliteDatabaseAccessor
         /// <summary>
         /// The recorded state of an import job; ImportedDataToDevice for a job not recorded yet.
         /// </summary>
-        public static ImportStatus B(string jobId)
+        public static ImportStatus GetImportStatus(string jobId)
         {
             List<object[]> rows = Query("SELECT status FROM import_jobs WHERE job = @p0", jobId);
             return rows.Count == 0 ? ImportStatus.ImportedDataToDevice : (ImportStatus)Convert.ToInt32(rows[0][0]);
@@ -143,7 +143,7 @@ namespace TorbeRo.Backup.Engine.PlanHistory.SqliteDatabaseAccessor
         /// <summary>
         /// Forgets an import job.
         /// </summary>
-        public static void C(string jobId)
+        public static void DeleteImportStatus(string jobId)
         {
             Execute("DELETE FROM import_jobs WHERE job = @p0", jobId);
         }
@@ -153,7 +153,7 @@ namespace TorbeRo.Backup.Engine.PlanHistory.SqliteDatabaseAccessor
         /// </summary>
         public static void SaveImportSettings(TorbeRo.Backup.Engine.Plan.ImportSettings settings)
         {
-            A(settings.JobID, ImportStatus.ImportedDataToDevice);
+            SaveImportStatus(settings.JobID, ImportStatus.ImportedDataToDevice);
         }
     
         /// <summary>
