@@ -547,7 +547,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
             if (!LicenseGate<LicenseEdition>.B())
             {
                 VeeamLogRecord record = new VeeamLogRecord();
-                record.SetStatus(gv.Error);
+                record.SetStatus(VeeamRecordStatus.Error);
                 record.Message = LogMessages.Messages.aw();
 
                 job.Command.Records.Add(record);
@@ -566,13 +566,13 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                         VeeamLogRecord record = new VeeamLogRecord();
                         if (DateTime.Now < expireTime)
                         {
-                            record.SetStatus(gv.Warning);
+                            record.SetStatus(VeeamRecordStatus.Warning);
                             record.Message = string.Format(LogMessages.Messages.aX(),
                                              (int)expireTime.Subtract(DateTime.Now).TotalDays);
                         }
                         else
                         {
-                            record.SetStatus(gv.Error);
+                            record.SetStatus(VeeamRecordStatus.Error);
                             record.Message = LogMessages.Messages.aw();
                         }
 
@@ -592,11 +592,11 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                 VeeamLogRecord record = new VeeamLogRecord();
                 if (currentStatus == ExecutionStatus.Failed)
                 {
-                    record.SetStatus(gv.Error);
+                    record.SetStatus(VeeamRecordStatus.Error);
                 }
                 else
                 {
-                    record.SetStatus(gv.Warning);
+                    record.SetStatus(VeeamRecordStatus.Warning);
                 }
 
                 record.Message = error.Message;
@@ -613,15 +613,15 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                     VeeamLogRecord record = new VeeamLogRecord();
                     if (backupFailedFileCount == 0 && GetStatus().TotalUploadedFileCount >= 0)
                     {
-                        record.SetStatus(gv.Success);
+                        record.SetStatus(VeeamRecordStatus.Success);
                     }
                     else if (backupFailedFileCount > 0 && GetStatus().TotalUploadedFileCount > 0)
                     {
-                        record.SetStatus(gv.Warning);
+                        record.SetStatus(VeeamRecordStatus.Warning);
                     }
                     else if (backupFailedFileCount > 0 && GetStatus().TotalUploadedFileCount == 0)
                     {
-                        record.SetStatus(gv.Error);
+                        record.SetStatus(VeeamRecordStatus.Error);
                     }
 
                     record.Message = string.Format(LogMessages.Messages.ax(),
@@ -641,11 +641,11 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                 VeeamLogRecord record = new VeeamLogRecord();
                 if (GetStatus().TotalFilesToDeleteCount == GetStatus().TotalDeletedFileCount)
                 {
-                    record.SetStatus(gv.Success);
+                    record.SetStatus(VeeamRecordStatus.Success);
                 }
                 else
                 {
-                    record.SetStatus(gv.Error);
+                    record.SetStatus(VeeamRecordStatus.Error);
                 }
 
                 record.Message = string.Format(LogMessages.Messages.aY(),
@@ -657,23 +657,23 @@ internal abstract class PlanBackupEngine : BackupTaskBase
 
             // Any Error record makes the job result Error. Otherwise any Warning makes it Warning.
             // Otherwise the result is Success.
-            gv totalResult = gv.Success;
+            VeeamRecordStatus totalResult = VeeamRecordStatus.Success;
 
             foreach (VeeamLogRecord record in job.Command.Records)
             {
-                if (record.StatusEnum == gv.Error)
+                if (record.StatusEnum == VeeamRecordStatus.Error)
                 {
-                    totalResult = gv.Error;
+                    totalResult = VeeamRecordStatus.Error;
                 }
-                else if (record.StatusEnum == gv.Warning && totalResult != gv.Error)
+                else if (record.StatusEnum == VeeamRecordStatus.Warning && totalResult != VeeamRecordStatus.Error)
                 {
-                    totalResult = gv.Warning;
+                    totalResult = VeeamRecordStatus.Warning;
                 }
             }
 
             job.Command.SetResult(totalResult);
 
-            json = gV.A(job);
+            json = VeeamReportWriter.ToJson(job);
 
             Log2.Info(LogMessages.Messages.ay(), (object)json);
         }
@@ -873,7 +873,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
         {
             // A run resuming from one of these stored stages keeps that stage. Any other stage
             // restarts from file search.
-            if (!Lw.A(GetStatus().Mode, new object[]
+            if (!ValueList.Contains(GetStatus().Mode, new object[]
                 {
                     ExecutionStatus.CreateFileList,
                     ExecutionStatus.Failed,
@@ -888,7 +888,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
 
             // The handlers are attached before the transfer is created, so queue and item events
             // raised during the scan are not lost.
-            Session = new fs(m_plan.ID, Usage, GetStatus());
+            Session = new FileBackupQueue(m_plan.ID, Usage, GetStatus());
             Session.AddRelockRequested(new EventHandler(OnRelockRequested));
             Session.AddStateChanged(new QueueStateHandler(OnQueueStateChanged));
             Session.AddChanged(new EventHandler<QueueChangedArgs>(OnQueueChanged));
@@ -1079,7 +1079,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
             // Retention runs only when Session.a() is null.
             if (Session.GetException() == null)
             {
-                if (!Lw.A(GetStatus().Mode, new object[]
+                if (!ValueList.Contains(GetStatus().Mode, new object[]
                     {
                         ExecutionStatus.UploadCompleted,
                         ExecutionStatus.UploadCanceled,
@@ -1300,7 +1300,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
 
                         // A separate queue with an empty ID and a fresh PlanStatus sends only the
                         // report, away from the plan's main queue.
-                        using (BackupFileQueue queue = new fs(Guid.Empty, Usage, new PlanStatus()))
+                        using (BackupFileQueue queue = new FileBackupQueue(Guid.Empty, Usage, new PlanStatus()))
                         {
                             queue.SetCanceller(Canceller);
                             queue.Add(entry);

@@ -11,8 +11,8 @@ namespace TorbeRo.Backup.Engine.Veeam.VeeamReport
         public DateTime StartTime { get; set; }
         public DateTime EndTime { get; set; }
         public List<VeeamLogRecord> Records { get; } = new List<VeeamLogRecord>();
-        public gv Result { get; private set; }
+        public VeeamRecordStatus Result { get; private set; }
 
-        public void SetResult(gv result) { Result = result; }
+        public void SetResult(VeeamRecordStatus result) { Result = result; }
     }
 }

@@ -2,10 +2,10 @@ namespace TorbeRo.Backup.Engine.Veeam.VeeamReport
 {
     public class VeeamLogRecord
     {
-        public gv StatusEnum { get; private set; }
+        public VeeamRecordStatus StatusEnum { get; private set; }
         public string Message { get; set; }
 
-        public void SetStatus(gv status) { StatusEnum = status; }
+        public void SetStatus(VeeamRecordStatus status) { StatusEnum = status; }
     }
 }
 
@@ -14,7 +14,7 @@ namespace TorbeRo.Backup.Engine.Veeam.VeeamReport
     /// <summary>
     /// The outcome of a job report record.
     /// </summary>
-    public enum gv
+    public enum VeeamRecordStatus
     {
         Success,
         Warning,

@@ -6,9 +6,9 @@ namespace TorbeRo.Backup.Engine
     /// <summary>
     /// The upload queue of a file backup plan.
     /// </summary>
-    public class fs : BackupFileQueue
+    public class FileBackupQueue : BackupFileQueue
     {
-        public fs(Guid planId, UsageSnapshot usage, PlanStatus status) : base(planId, usage, status)
+        public FileBackupQueue(Guid planId, UsageSnapshot usage, PlanStatus status) : base(planId, usage, status)
         {
         }
     }

@@ -7,9 +7,9 @@ namespace TorbeRo.Backup.Engine.Veeam.VeeamReport
     /// <summary>
     /// Writes a job report as JSON.
     /// </summary>
-    public static class gV
+    public static class VeeamReportWriter
     {
-        public static string A(VeeamJob job)
+        public static string ToJson(VeeamJob job)
         {
             List<Dictionary<string, object>> records = new List<Dictionary<string, object>>();
             foreach (VeeamLogRecord record in job.Command.Records)
