@@ -186,7 +186,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                 return;
             }
 
-            // This stays -1. The per-item purge days are sent separately through statsResult.a.
+            // This stays -1. The per-item purge days are sent separately through statsResult.SetDaysLeftToPurge.
             int daysLeftToPurge = -1;
 
             if (Connection == null)
@@ -268,9 +268,9 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                         }
 
                         NotificationSender statsResult = BuildNotification(errorMessage, true);
-                        statsResult.A(notification.DelayPurgeFiles);
-                        statsResult.a(notification.DaysLeftToPurge);
-                        statsResult.A(
+                        statsResult.SetDelayPurgeFiles(notification.DelayPurgeFiles);
+                        statsResult.SetDaysLeftToPurge(notification.DaysLeftToPurge);
+                        statsResult.FillBackupStatistics(
                             GetStatus().TotalUploadedFileCount,
                             total_failed,
                             GetStatus().TotalScannedFileCount,
@@ -338,7 +338,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                         message.Append(Environment.NewLine);
 
                         message.Append(LogMessages.Messages.aK());
-                        message.Append(DurationFormatter.A(GetStatus().ElapsedTime));
+                        message.Append(DurationFormatter.Format(GetStatus().ElapsedTime));
                         message.Append(Environment.NewLine);
 
                         if (!string.IsNullOrEmpty(EngineSettings.Instance.NotificationSettings.UserName))

@@ -630,26 +630,26 @@ internal abstract class PlanRunner : IDisposable
 		}
 
 		var sender = new NotificationSender();
-		sender.B(errorDetails);
-		sender.b(Plan.Name);
-		sender.C(text);
-		sender.c(Plan.GetActualConnection().Bucket);
-		sender.D(DurationFormatter.A(GetStatus().ElapsedTime));
-		sender.d(Assembly.GetExecutingAssembly().GetName().Version.ToString());
-		sender.E(EngineSettings.ProductAlias);
-		sender.e((GetPreCommand() == null) ? string.Empty : GetPreCommand().Command);
-		sender.F((GetPreCommand() == null) ? string.Empty : GetPreCommand().Result.ToString());
-		sender.f((GetPreCommand() == null) ? string.Empty : GetPreCommand().ErrorMessage);
-		sender.G((GetPostCommand() == null) ? string.Empty : GetPostCommand().Command);
-		sender.g((GetPostCommand() == null) ? string.Empty : GetPostCommand().Result.ToString());
-		sender.H((GetPostCommand() == null) ? string.Empty : GetPostCommand().ErrorMessage);
-		sender.h(GetThresholdText());
-		sender.I(GetCostWarning());
-		sender.i(EngineSettings.ProductID);
-		sender.J(GetStatus().LastRunTime.ToString(CultureInfo.CurrentCulture));
-		sender.A(GetBackupStatus() == BackupStatuses.Success);
-		sender.j(Plan.Notification.Subject);
-		sender.a(hasHtmlReport);
+		sender.SetErrors(errorDetails);
+		sender.SetPlanName(Plan.Name);
+		sender.SetComputerName(text);
+		sender.SetBucket(Plan.GetActualConnection().Bucket);
+		sender.SetDuration(DurationFormatter.Format(GetStatus().ElapsedTime));
+		sender.SetVersion(Assembly.GetExecutingAssembly().GetName().Version.ToString());
+		sender.SetProductAlias(EngineSettings.ProductAlias);
+		sender.SetPreCommand((GetPreCommand() == null) ? string.Empty : GetPreCommand().Command);
+		sender.SetPreCommandResult((GetPreCommand() == null) ? string.Empty : GetPreCommand().Result.ToString());
+		sender.SetPreCommandError((GetPreCommand() == null) ? string.Empty : GetPreCommand().ErrorMessage);
+		sender.SetPostCommand((GetPostCommand() == null) ? string.Empty : GetPostCommand().Command);
+		sender.SetPostCommandResult((GetPostCommand() == null) ? string.Empty : GetPostCommand().Result.ToString());
+		sender.SetPostCommandError((GetPostCommand() == null) ? string.Empty : GetPostCommand().ErrorMessage);
+		sender.SetCostThreshold(GetThresholdText());
+		sender.SetCostWarning(GetCostWarning());
+		sender.SetProductId(EngineSettings.ProductID);
+		sender.SetRunOn(GetStatus().LastRunTime.ToString(CultureInfo.CurrentCulture));
+		sender.SetSucceeded(GetBackupStatus() == BackupStatuses.Success);
+		sender.SetSubject(Plan.Notification.Subject);
+		sender.SetHtmlReport(hasHtmlReport);
 		return sender;
 	}
 
@@ -664,7 +664,7 @@ internal abstract class PlanRunner : IDisposable
 		notification.ComputerName = text;
 		notification.PlanName = Plan.Name;
 		notification.RunOn = GetStatus().LastRunTime.ToString(CultureInfo.CurrentCulture);
-		notification.Duration = DurationFormatter.A(GetStatus().ElapsedTime);
+		notification.Duration = DurationFormatter.Format(GetStatus().ElapsedTime);
 		notification.BuildNumber = Assembly.GetExecutingAssembly().GetName().Version.ToString();
 		notification.UserEmail = EngineSettings.Instance.NotificationSettings.Email;
 		notification.Serial = LicenseGate<LicenseEdition>.E();

@@ -7,7 +7,7 @@ namespace TorbeRo.Backup.Engine
         /// <summary>
         /// "1 day 2 hours 3 minutes"; "0 minutes" for less than a minute.
         /// </summary>
-        public static string A(TimeSpan span)
+        public static string Format(TimeSpan span)
         {
             string text = string.Empty;
             if (span.Days > 0) { text += span.Days + (span.Days == 1 ? " day " : " days "); }
@@ -16,8 +16,6 @@ namespace TorbeRo.Backup.Engine
             return text;
         }
 
-        public static string Format(TimeSpan span) { return A(span); }
-
-        public static string GetTimeSpanInDaysHoursMinutes(TimeSpan span) { return A(span); }
+        public static string GetTimeSpanInDaysHoursMinutes(TimeSpan span) { return Format(span); }
     }
 }

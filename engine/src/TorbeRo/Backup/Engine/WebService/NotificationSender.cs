@@ -27,35 +27,33 @@ namespace TorbeRo.Backup.Engine.WebService
             }
         }
 
-        public void B(string errors) { Line("Errors", errors); }
-        public void b(string name) { planName = name; Line("Plan", name); }
-        public void C(string computer) { Line("Computer", computer); }
-        public void c(string bucket) { Line("Bucket", bucket); }
-        public void D(string duration) { Line("Duration", duration); }
-        public void d(string version) { Line("Version", version); }
-        public void E(string alias) { Line("Product", alias); }
-        public void e(string command) { Line("Pre-action", command); }
-        public void F(string result) { Line("Pre-action result", result); }
-        public void f(string error) { Line("Pre-action error", error); }
-        public void G(string command) { Line("Post-action", command); }
-        public void g(string result) { Line("Post-action result", result); }
-        public void H(string error) { Line("Post-action error", error); }
-        public void h(string threshold) { Line("Cost threshold", threshold); }
-        public void I(string warning) { Line("Cost warning", warning); }
-        public void i(string productId) { Line("Product ID", productId); }
-        public void J(string runOn) { Line("Run on", runOn); }
-        public void A(bool succeeded) { success = succeeded; }
-        public void j(string mailSubject) { subject = mailSubject; }
-        public void a(bool withHtmlReport) { hasHtmlReport = withHtmlReport; }
-        public void A(int files) { delayPurgeFiles = files; }
-        public void SetDelayPurgeFiles(int files) { A(files); }
-        public void a(int days) { daysLeftToPurge = days; }
-        public void SetDaysLeftToPurge(int days) { a(days); }
+        public void SetErrors(string errors) { Line("Errors", errors); }
+        public void SetPlanName(string name) { planName = name; Line("Plan", name); }
+        public void SetComputerName(string computer) { Line("Computer", computer); }
+        public void SetBucket(string bucket) { Line("Bucket", bucket); }
+        public void SetDuration(string duration) { Line("Duration", duration); }
+        public void SetVersion(string version) { Line("Version", version); }
+        public void SetProductAlias(string alias) { Line("Product", alias); }
+        public void SetPreCommand(string command) { Line("Pre-action", command); }
+        public void SetPreCommandResult(string result) { Line("Pre-action result", result); }
+        public void SetPreCommandError(string error) { Line("Pre-action error", error); }
+        public void SetPostCommand(string command) { Line("Post-action", command); }
+        public void SetPostCommandResult(string result) { Line("Post-action result", result); }
+        public void SetPostCommandError(string error) { Line("Post-action error", error); }
+        public void SetCostThreshold(string threshold) { Line("Cost threshold", threshold); }
+        public void SetCostWarning(string warning) { Line("Cost warning", warning); }
+        public void SetProductId(string productId) { Line("Product ID", productId); }
+        public void SetRunOn(string runOn) { Line("Run on", runOn); }
+        public void SetSucceeded(bool succeeded) { success = succeeded; }
+        public void SetSubject(string mailSubject) { subject = mailSubject; }
+        public void SetHtmlReport(bool withHtmlReport) { hasHtmlReport = withHtmlReport; }
+        public void SetDelayPurgeFiles(int files) { delayPurgeFiles = files; }
+        public void SetDaysLeftToPurge(int days) { daysLeftToPurge = days; }
 
         /// <summary>
         /// Adds the statistics of the run and sends the mail.
         /// </summary>
-        public void A(int copied, int failed, int scanned, int toBackup, long copiedSize, long toBackupSize, long scannedSize, int daysToPurge, int daysToDelete,
+        public void FillBackupStatistics(int copied, int failed, int scanned, int toBackup, long copiedSize, long toBackupSize, long scannedSize, int daysToPurge, int daysToDelete,
             long diffSize, bool awsImport, bool importToDisk, string importStatus, string jobId, string jobCreated, string locationStatus, string progressStatus, string reportUrl)
         {
             body.AppendLine(string.Format("Files copied: {0} ({1} bytes), failed: {2}, scanned: {3} ({4} bytes), to back up: {5} ({6} bytes)",
@@ -76,16 +74,10 @@ namespace TorbeRo.Backup.Engine.WebService
             Send();
         }
 
-        public void FillBackupStatistics(int copied, int failed, int scanned, int toBackup, long copiedSize, long toBackupSize, long scannedSize, int daysToPurge, int daysToDelete,
-            long diffSize, bool awsImport, bool importToDisk, string importStatus, string jobId, string jobCreated, string locationStatus, string progressStatus, string reportUrl)
-        {
-            A(copied, failed, scanned, toBackup, copiedSize, toBackupSize, scannedSize, daysToPurge, daysToDelete, diffSize, awsImport, importToDisk, importStatus, jobId, jobCreated, locationStatus, progressStatus, reportUrl);
-        }
-
         public void AddArguments(int copied, int failed, int scanned, int toBackup, long copiedSize, long toBackupSize, long scannedSize, int daysToPurge, int daysToDelete,
             long diffSize, bool awsImport, bool importToDisk, string importStatus, string jobId, string jobCreated, string locationStatus, string progressStatus, string reportUrl)
         {
-            A(copied, failed, scanned, toBackup, copiedSize, toBackupSize, scannedSize, daysToPurge, daysToDelete, diffSize, awsImport, importToDisk, importStatus, jobId, jobCreated, locationStatus, progressStatus, reportUrl);
+            FillBackupStatistics(copied, failed, scanned, toBackup, copiedSize, toBackupSize, scannedSize, daysToPurge, daysToDelete, diffSize, awsImport, importToDisk, importStatus, jobId, jobCreated, locationStatus, progressStatus, reportUrl);
         }
 
         private void Send()
