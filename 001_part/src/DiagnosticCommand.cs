@@ -43,7 +43,7 @@ public static class DiagnosticCommand
 		}
 		try
 		{
-			EngineSettings.Instance.Proxer.A();
+			EngineSettings.Instance.Proxer.SetCommonProxy();
 			string archivePath = PathUtil.Combine(PathUtil.GetTempFolder(), EngineSettings.ZipLogFilename);
 			// In-memory events are flushed first so they end up in the collected archive.
 			TordaFenLogger.SaveInMemoryEvents(default(LoggingLevel));

@@ -35,7 +35,7 @@ public static class LaunchCommand
 			Console.Write(parser.GetHelpText());
 			return;
 		}
-		EngineSettings.Instance.Proxer.A();
+		EngineSettings.Instance.Proxer.SetCommonProxy();
 		// An empty path ends the command quietly; any message is left to the finder.
 		string installerPath = InstallerFinder.FindInstaller(!localOption.IsSet());
 		if (string.IsNullOrEmpty(installerPath))

@@ -227,7 +227,7 @@ public class LicenseCommand : ConsoleOutput
 			}
 			ConsoleOutput.Write(Properties.Resources.strRequestingTrial);
 			// Called before every network operation in these commands.
-			EngineSettings.Instance.Proxer.A();
+			EngineSettings.Instance.Proxer.SetCommonProxy();
 			string trialError;
 			bool requested = Licensing<LicenseKind>.RequestTrial(emailOption.Value, string.Empty, out trialError);
 			if (!requested)
@@ -281,7 +281,7 @@ public class LicenseCommand : ConsoleOutput
 			ShowLicenseStatus(string.Empty);
 		}
 		ConsoleOutput.Write(Properties.Resources.strResettingLicense);
-		EngineSettings.Instance.Proxer.A();
+		EngineSettings.Instance.Proxer.SetCommonProxy();
 		ResetState state = Licensing<LicenseKind>.Reset();
 		// AlreadyReset counts as success, so repeating the command is harmless. The failure path
 		// prints to the console only and does not add to ConsoleOutput2.ErrorCount.

@@ -43,7 +43,7 @@ public static class ListCommand
 			Console.Write(parser.GetHelpText());
 			return;
 		}
-		EngineSettings.Instance.Proxer.A();
+		EngineSettings.Instance.Proxer.SetCommonProxy();
 		// A null connection ends the command silently here; any message is left to the resolver.
 		BaseConnection baseConnection = ConnectionResolver.FindConnectionByName(account);
 		if (baseConnection == null)

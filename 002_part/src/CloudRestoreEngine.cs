@@ -78,7 +78,7 @@ internal class CloudRestoreEngine : PlanBackupEngine
 		// config.
 		if (!String.IsNullOrEmpty(_plan.DecryptionPassword))
 		{
-			ApplicationConfig.A().a().AdvancedOptions.DecryptionPassword = _plan.DecryptionPassword;
+			ApplicationConfig.GetInstance().GetEngineSettings().AdvancedOptions.DecryptionPassword = _plan.DecryptionPassword;
 		}
 		// A missing source connection fails the run before the base execution starts.
 		if (_connectionToUse == null)

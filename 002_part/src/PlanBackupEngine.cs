@@ -54,7 +54,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
 
         if (m_plan.UseFileNameEncryption)
         {
-            PasswordSynchronizer.A(m_plan.EncryptionPassword);
+            PasswordSynchronizer.SetPassword(m_plan.EncryptionPassword);
         }
     }
 
@@ -138,7 +138,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
             {
                 string historyPath = string.Format(LogMessages.Messages.be(),
                     HistoryPathHelper.ConfigurationFolderName,
-                    PathHelper.c(configFolderName));
+                    PathHelper.GetFileName(configFolderName));
 
                 TorbeRo.Backup.Engine.PlanHistory.File historyFile = ((ConnectionSession)Scanner).GetHistory().FindFile(historyPath);
                 if (historyFile == null)
@@ -856,7 +856,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                 m_importBackupToDisk = true;
                 m_updateImportStatus = true;
 
-                ((AccountManager)Usage).c(m_plan.ImportSettings.JobID);
+                ((AccountManager)Usage).SetImportJobID(m_plan.ImportSettings.JobID);
             }
 
             m_importInfo.ImportBackupToDisk = m_importBackupToDisk;
@@ -969,7 +969,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
                     Log2.Warning(LogMessages.Messages.Bg(), new object[0]);
 
                     GetStatusResult result = ((S3Connection)Connection).GetImportJobStatus(m_plan.ImportSettings.JobID);
-                    string signatureFilePath = PathHelper.a(m_plan.ImportSettings.DevicePath, LogMessages.Messages.BH());
+                    string signatureFilePath = PathHelper.Combine(m_plan.ImportSettings.DevicePath, LogMessages.Messages.BH());
 
                     FileHelper.WriteAllText(signatureFilePath, result.SignatureFileContents);
                 }
@@ -1138,7 +1138,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
     {
         try
         {
-            Session.Add(e.A());
+            Session.Add(e.Item);
             ManageUploadQueue();
         }
         catch (Exception)
@@ -1287,7 +1287,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
 
                     using (ExecutorBase uploader = new BackupExecutor(reportOptions, Scanner, Canceller, null, null))
                     {
-                        uploader.AddItemHandler(new EventHandler<ItemEventArgs<BackupEntry>>((sender, args) => { part = (ExchangeOperation)args.A(); }));
+                        uploader.AddItemHandler(new EventHandler<ItemEventArgs<BackupEntry>>((sender, args) => { part = (ExchangeOperation)args.Item; }));
                         uploader.UploadReport(newReportPath, Plan.ID);
                     }
 

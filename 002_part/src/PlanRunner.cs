@@ -105,8 +105,8 @@ internal abstract class PlanRunner : IDisposable
 		EngineSettings.Instance.SslCertificateSubscribe();
 		// Any change to the configuration during a run ends the run as a fatal error instead of
 		// carrying on with outdated settings.
-		EngineEvents.A().A(new EventHandler<ConfigChangedArgs>(OnConfigChanged));
-		EngineSettings.Instance.Proxer.A();
+		EngineEvents.GetInstance().AddConfigChangedHandler(new EventHandler<ConfigChangedArgs>(OnConfigChanged));
+		EngineSettings.Instance.Proxer.SetCommonProxy();
 	}
 
 	private void OnConfigChanged(object sender, ConfigChangedArgs args)
@@ -130,7 +130,7 @@ internal abstract class PlanRunner : IDisposable
 		try
 		{
 			var planFlag = new PlanFlag(plan.ID);
-			PlanFlagStore.A(planFlag);
+			PlanFlagStore.Save(planFlag);
 		}
 		catch (Exception e)
 		{
@@ -232,7 +232,7 @@ internal abstract class PlanRunner : IDisposable
 		{
 			try
 			{
-				SleepHold = SleepBlocker.A();
+				SleepHold = SleepBlocker.Hold();
 			}
 			catch (Exception e2)
 			{
@@ -244,7 +244,7 @@ internal abstract class PlanRunner : IDisposable
 		long maxDiskUsage = EngineSettings.Instance.MemoryManagerMaxDiskUsage;
 		string temporaryFolder = EngineSettings.Instance.MemoryManagerTemporaryFolder;
 		MemoryManager.GetInstance().Configure(maxMemoryUsage, maxDiskUsage, temporaryFolder);
-		NetworkShareMapper.A(EngineSettings.Instance.GetSortedNetworkShares());
+		NetworkShareMapper.Map(EngineSettings.Instance.GetSortedNetworkShares());
 		if (Connection != null)
 		{
 			Connection.SetChunkSize();
@@ -706,12 +706,12 @@ internal abstract class PlanRunner : IDisposable
 	protected void PrepareSync(bool fullScan)
 	{
 		Log2.Info(LogMessages.Messages.j());
-		SyncTask.A(new EventHandler<ProgressArgs>(OnSyncProgress));
+		SyncTask.AddProgressHandler(new EventHandler<ProgressArgs>(OnSyncProgress));
 		if (InterruptReason == EngineInterruptedReason.None && Plan.SyncBeforeRun)
 		{
 			Log2.Info(LogMessages.Messages.K());
 			var syncTask = new SyncTask(Plan.GetActualConnection(), (string)null);
-			syncTask.c();
+			syncTask.Run();
 		}
 
 		if (InterruptReason == EngineInterruptedReason.None)
@@ -865,7 +865,7 @@ internal abstract class PlanRunner : IDisposable
 		}
 		Connection.SetCloudOptions();
 		StartPlan();
-		PlanFlagStore.A(new EventHandler<PlanFlagArgs>(OnPlanFlagChanged));
+		PlanFlagStore.AddChangedHandler(new EventHandler<PlanFlagArgs>(OnPlanFlagChanged));
 		EngineSettings.Instance.EnableBandwidthWatcher();
 		ErrorReporter.SetAccount(Connection);
 		ErrorReporter.SaveRun(Plan.ID, GetStatus(), new TimeSpan(0L), 0L);
@@ -873,7 +873,7 @@ internal abstract class PlanRunner : IDisposable
 
 	private void OnPlanFlagChanged(object sender, PlanFlagArgs args)
 	{
-		PlanFlag planFlag = args.A();
+		PlanFlag planFlag = args.GetFlag();
 		if (planFlag == null)
 		{
 			Log2.Fatal(LogMessages.Messages.M(), new object[0]);
@@ -1031,7 +1031,7 @@ internal abstract class PlanRunner : IDisposable
 			networkShare.Disconnect();
 		}
 
-		AccountManager.H();
+		AccountManager.ReleaseAll();
 		ErrorReporter.EndRun();
 		if (SleepHold != null)
 		{
@@ -1048,7 +1048,7 @@ internal abstract class PlanRunner : IDisposable
 		// Request counters are logged on exit only when the setting matches the expected value.
 		if (EngineSettings.Instance.LogRequestCountersOnExit == LogMessages.Messages.r())
 		{
-			Dictionary<string, RequestCounter> dictionary = RequestCounters.A().b();
+			Dictionary<string, RequestCounter> dictionary = RequestCounters.GetInstance().GetCounters();
 			foreach (KeyValuePair<string, RequestCounter> keyValuePair in dictionary)
 			{
 				Log2.Info(LogMessages.Messages.S(), keyValuePair.Key, keyValuePair.Value.aZx, keyValuePair.Value.aZY);
@@ -1061,9 +1061,9 @@ internal abstract class PlanRunner : IDisposable
 	protected void OnFatalError(object sender, ErrorArgs args)
 	{
 		// Only errors the filter accepts stop the run. Any others let the transfer carry on.
-		if (FatalErrorFilter.A(args.a()))
+		if (FatalErrorFilter.IsFatal(args.GetError()))
 		{
-			FatalException = args.a();
+			FatalException = args.GetError();
 			Interrupt(EngineInterruptedReason.FatalError);
 		}
 	}
@@ -1268,7 +1268,7 @@ internal abstract class PlanRunner : IDisposable
 
 	private void OnFileProcessed(object sender, FileProcessedArgs args)
 	{
-		GetStatus().LastFile = args.B();
+		GetStatus().LastFile = args.GetPath();
 		GetStatus().Save();
 	}
 
@@ -1276,7 +1276,7 @@ internal abstract class PlanRunner : IDisposable
 	{
 		try
 		{
-			var deletedFile = new ErrorEvent(args.A());
+			var deletedFile = new ErrorEvent(args.GetFile());
 			ErrorReporter.Add(deletedFile);
 			if (GetStatus() != null)
 			{

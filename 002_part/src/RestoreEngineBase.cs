@@ -43,7 +43,7 @@ internal abstract class RestoreEngineBase : PlanRunner
 		// running.
 		if (restorePlan.UseEncryption && restorePlan.SyncBeforeRun)
 		{
-			PasswordSynchronizer.A(restorePlan.EncryptionPassword);
+			PasswordSynchronizer.SetPassword(restorePlan.EncryptionPassword);
 		}
 	}
 
@@ -119,7 +119,7 @@ internal abstract class RestoreEngineBase : PlanRunner
 			session = new RestoreSession(Plan.ID);
 			session.SetStatus(base.GetStatus());
 			session.SetPassword(restorePlan.EncryptionPassword);
-			ApplicationConfig.A().a().AdvancedOptions.DecryptionPassword = restorePlan.EncryptionPassword;
+			ApplicationConfig.GetInstance().GetEngineSettings().AdvancedOptions.DecryptionPassword = restorePlan.EncryptionPassword;
 		}
 
 		return session;

@@ -58,17 +58,17 @@ namespace TorbeRo.Tests.Engine
 			Guid planId = Guid.NewGuid();
 			PlanFlag seen = null;
 			ManualResetEvent arrived = new ManualResetEvent(false);
-			PlanFlagStore.A(new EventHandler<PlanFlagArgs>((sender, args) =>
+			PlanFlagStore.AddChangedHandler(new EventHandler<PlanFlagArgs>((sender, args) =>
 			{
-				if (args.A() != null && args.A().PlanID == planId && args.A().ForceInterrupt)
+				if (args.GetFlag() != null && args.GetFlag().PlanID == planId && args.GetFlag().ForceInterrupt)
 				{
-					seen = args.A();
+					seen = args.GetFlag();
 					arrived.Set();
 				}
 			}));
 
-			PlanFlagStore.A(new PlanFlag(planId));
-			PlanFlagStore.A(new PlanFlag(planId) { ForceInterrupt = true });
+			PlanFlagStore.Save(new PlanFlag(planId));
+			PlanFlagStore.Save(new PlanFlag(planId) { ForceInterrupt = true });
 
 			Assert.True(arrived.WaitOne(60000));
 			Assert.Equal(folder, seen.PlanFolder);

@@ -25,7 +25,7 @@ namespace TorbeRo.Tests.Runner
 				Thread.Sleep(50);
 			}
 			Assert.True(File.Exists(log), "the pre-action did not start within a minute");
-			PlanFlagStore.A(new PlanFlag(plan.ID) { Paused = true });
+			PlanFlagStore.Save(new PlanFlag(plan.ID) { Paused = true });
 			for (int i = 0; i < 1200 && !engine.IsPaused(); i++)
 			{
 				Thread.Sleep(50);
@@ -49,7 +49,7 @@ namespace TorbeRo.Tests.Runner
 
 			Thread run = Start(plan, log);
 			Assert.False(Directory.Exists(Store.Bucket));
-			PlanFlagStore.A(new PlanFlag(plan.ID) { Paused = false });
+			PlanFlagStore.Save(new PlanFlag(plan.ID) { Paused = false });
 			run.Join();
 			Assert.Equal(ExecutionStatus.Success, result);
 			Assert.True(Directory.Exists(Store.Bucket));

@@ -13,11 +13,11 @@ namespace TorbeRo.Backup.Engine
         /// <summary>
         /// Lets go of the accounts at the end of a run; the storage layer keeps no open sessions.
         /// </summary>
-        public static void H()
+        public static void ReleaseAll()
         {
         }
 
-        public void c(string jobId)
+        public void SetImportJobID(string jobId)
         {
             ImportJobID = jobId;
         }

@@ -10,9 +10,9 @@ namespace TorbeRo.Backup.Engine
         private static readonly EngineEvents instance = new EngineEvents();
         private EventHandler<ConfigChangedArgs> changed;
 
-        public static EngineEvents A() { return instance; }
+        public static EngineEvents GetInstance() { return instance; }
 
-        public void A(EventHandler<ConfigChangedArgs> handler) { changed += handler; }
+        public void AddConfigChangedHandler(EventHandler<ConfigChangedArgs> handler) { changed += handler; }
 
         public void RaiseChanged()
         {

@@ -276,7 +276,7 @@ namespace TorbeRo.Backup.Engine
         /// </summary>
         public void FindShareAndConnect(string folder)
         {
-            NetworkShareMapper.A(NetworkShares.FindAll(s => !string.IsNullOrEmpty(s.Path) && folder.StartsWith(s.Path, StringComparison.OrdinalIgnoreCase)));
+            NetworkShareMapper.Map(NetworkShares.FindAll(s => !string.IsNullOrEmpty(s.Path) && folder.StartsWith(s.Path, StringComparison.OrdinalIgnoreCase)));
         }
 
         // The bandwidth options, the Glacier folder prefixes and the block-level chunk size.

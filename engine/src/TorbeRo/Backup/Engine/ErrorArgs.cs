@@ -8,6 +8,6 @@ namespace TorbeRo.Backup.Engine
 
         public ErrorArgs(Exception error) { this.error = error; }
 
-        public Exception a() { return error; }
+        public Exception GetError() { return error; }
     }
 }

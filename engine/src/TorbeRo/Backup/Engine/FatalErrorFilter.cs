@@ -8,7 +8,7 @@ namespace TorbeRo.Backup.Engine
     /// </summary>
     public static class FatalErrorFilter
     {
-        public static bool A(Exception error)
+        public static bool IsFatal(Exception error)
         {
             return error is ContainerDoesNotExistException || error is InvalidBucketNameException || error is System.IO.DirectoryNotFoundException;
         }

@@ -9,6 +9,6 @@ namespace TorbeRo.Backup.Engine
 
         public FileDeletedArgs(FileToDelete file) { this.file = file; }
 
-        public FileToDelete A() { return file; }
+        public FileToDelete GetFile() { return file; }
     }
 }

@@ -8,6 +8,6 @@ namespace TorbeRo.Backup.Engine
 
         public FileProcessedArgs(string path) { this.path = path; }
 
-        public string B() { return path; }
+        public string GetPath() { return path; }
     }
 }

@@ -11,7 +11,6 @@ namespace TorbeRo.Backup.Engine
 
         public T Item { get; private set; }
 
-        public T A() { return Item; }
 
         public T GetItem() { return Item; }
     }

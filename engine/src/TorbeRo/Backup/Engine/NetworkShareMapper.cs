@@ -7,7 +7,7 @@ namespace TorbeRo.Backup.Engine
     /// </summary>
     public static class NetworkShareMapper
     {
-        public static void A(IEnumerable<NetworkCredentialsSettings> shares)
+        public static void Map(IEnumerable<NetworkCredentialsSettings> shares)
         {
         }
     }

@@ -14,7 +14,7 @@ namespace TorbeRo.Backup.Engine
 			this.flag = flag;
 		}
 
-		public PlanFlag A()
+		public PlanFlag GetFlag()
 		{
 			return flag;
 		}

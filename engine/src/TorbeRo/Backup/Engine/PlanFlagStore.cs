@@ -48,7 +48,7 @@ namespace TorbeRo.Backup.Engine
 		/// <summary>
 		/// Writes the flag for its plan, replacing the one before.
 		/// </summary>
-		public static void A(PlanFlag flag)
+		public static void Save(PlanFlag flag)
 		{
 			string folder = GetFolder(flag.PlanFolder);
 			Directory.CreateDirectory(folder);
@@ -69,7 +69,7 @@ namespace TorbeRo.Backup.Engine
 		/// <summary>
 		/// Tells the handler of every flag change from now on, beginning with the flags already there.
 		/// </summary>
-		public static void A(EventHandler<PlanFlagArgs> handler)
+		public static void AddChangedHandler(EventHandler<PlanFlagArgs> handler)
 		{
 			lock (sync)
 			{

@@ -21,8 +21,6 @@ namespace TorbeRo.Backup.Engine
         }
 
         // The plan runner's names.
-        public static RequestCounters A() { return GetInstance(); }
 
-        public Dictionary<string, RequestCounter> b() { return GetCounters(); }
     }
 }

@@ -30,7 +30,7 @@ namespace TorbeRo.Backup.Engine
             FileScanner sourceScanner = new FileScanner(source, false, true);
             string[] roots = items.Select(i => HistoryPathHelper.GetHistoryPathFromLocal(i.Path, null, null)).ToArray();
             string[] excluded = (excludedItems ?? new PlanItems()).Select(i => HistoryPathHelper.GetHistoryPathFromLocal(i.Path, null, null)).ToArray();
-            string password = ApplicationConfig.A().a().AdvancedOptions.DecryptionPassword;
+            string password = ApplicationConfig.GetInstance().GetEngineSettings().AdvancedOptions.DecryptionPassword;
             List<TorbeRo.Backup.Engine.PlanHistory.File> files = sourceScanner.GetHistory().GetFiles();
             // With no items, the copied data (beside the product's own folders) begins at the deepest folder that holds all of it.
             string top = files.Where(f => f.LastVersion != null && f.DeletedUtc == null && !HistoryPathHelper.IsCustomPath(f.Path) && !excluded.Any(r => IsUnder(f.Path, r)))

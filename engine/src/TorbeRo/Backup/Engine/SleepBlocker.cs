@@ -2,7 +2,7 @@ namespace TorbeRo.Backup.Engine
 {
     public static class SleepBlocker
     {
-        public static SleepGuard A()
+        public static SleepGuard Hold()
         {
             return new SleepGuard();
         }

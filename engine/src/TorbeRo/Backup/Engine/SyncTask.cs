@@ -16,12 +16,12 @@ namespace TorbeRo.Backup.Engine
             this.connection = connection;
         }
 
-        public static void A(EventHandler<ProgressArgs> handler)
+        public static void AddProgressHandler(EventHandler<ProgressArgs> handler)
         {
             progress += handler;
         }
 
-        public void c()
+        public void Run()
         {
             ProgressArgs start = new ProgressArgs("Synchronizing with " + connection.DisplayName, 0);
             if (progress != null)

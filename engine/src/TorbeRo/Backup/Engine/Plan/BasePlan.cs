@@ -67,7 +67,7 @@ namespace TorbeRo.Backup.Engine.Plan
         {
             PlanFlag flag = PlanFlagStore.Get(ID) ?? new PlanFlag(ID);
             flag.ForceInterrupt = true;
-            PlanFlagStore.A(flag);
+            PlanFlagStore.Save(flag);
         }
 
         /// <summary>

@@ -11,12 +11,8 @@ namespace TorbeRo.Backup.Engine.Status
 
         public AdvancedOptions AdvancedOptions { get; } = new AdvancedOptions();
 
-        public static ApplicationConfig A() { return instance; }
+        public static ApplicationConfig GetInstance() { return instance; }
 
-        public static ApplicationConfig GetInstance() { return A(); }
-
-        public ApplicationConfig a() { return this; }
-
-        public ApplicationConfig GetEngineSettings() { return a(); }
+        public ApplicationConfig GetEngineSettings() { return this; }
     }
 }

@@ -7,7 +7,7 @@ namespace TorbeRo.Backup.Engine.Status
     {
         public static string Password { get; private set; }
 
-        public static void A(string password)
+        public static void SetPassword(string password)
         {
             Password = password;
         }

@@ -32,9 +32,5 @@ namespace TorbeRo.Backup.Engine.Utils.Options
             SetCommonProxy();
         }
 
-        public void A()
-        {
-            SetCommonProxy();
-        }
     }
 }
