@@ -1076,7 +1076,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
         {
             GetStatus().Progress = 85;
 
-            // Retention runs only when Session.a() is null.
+            // Retention runs only when Session.GetException() is null.
             if (Session.GetException() == null)
             {
                 if (!ValueList.Contains(GetStatus().Mode, new object[]
@@ -1310,7 +1310,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
 
                         if (entry.Kind == EngineEventKind.Completed)
                         {
-                            m_reportUrl = part.O();
+                            m_reportUrl = part.GetUrl();
                             GetStatus().UploadedFileSize += entry.TransferredSize;
                         }
                         else

@@ -48,7 +48,7 @@ public class BackgroundLauncher
 			}
 			catch
 			{
-				ErrorLogger.b(Localization.StringTable.PP(), target);
+				ErrorLogger.Warning(Localization.StringTable.PP(), target);
 			}
 		}
 	}

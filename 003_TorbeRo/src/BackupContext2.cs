@@ -18,7 +18,6 @@ public class BackupContext2
     public string DisplayName { get { return Name; } }
     public string FolderName { get { return Name; } }
 
-    public string a() { return Name; }
     public string GetName() { return Name; }
 
     /// <summary>

@@ -24,7 +24,6 @@ public class BackupItem : BackupContext2
         }
     }
 
-    public new BackupType a() { return BackupType; }
     public DateTime Date { get { return version.ModifiedUtc; } }
     public long Size { get { return version.CompressedSize; } }
     public bool IsCompressed { get { return version.IsCompressed; } }

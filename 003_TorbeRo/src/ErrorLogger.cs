@@ -53,11 +53,6 @@ public static class ErrorLogger
         Error(message, ex);
     }
 
-    public static void b(string format, string arg)
-    {
-        Logger.WarnFormat(format, arg);
-    }
-
     // What the console's start writes.
     public static void WriteLine(string format, params object[] args)
     {

@@ -36,11 +36,6 @@ public static class ErrorReporter
         return ConsoleForm();
     }
 
-    public static MainControl b()
-    {
-        return ConsoleForm();
-    }
-
     public static Control MainForm
     {
         get { return s_form; }

@@ -101,9 +101,9 @@ public static class ShellImageCache
     var lookup = new ShellImageCache.ImageIndexLookup {path = path, imageIndex = 0};
     // ImageList updates are marshalled to the UI thread; the result is read back after the invoke
     // returns.
-    if (ErrorReporter.b().InvokeRequired)
+    if (ErrorReporter.GetMainControl().InvokeRequired)
     {
-      MainControl mainControl = ErrorReporter.b();
+      MainControl mainControl = ErrorReporter.GetMainControl();
       mainControl.InvokeDelegate(new MethodInvoker(lookup.Lookup));
       return lookup.imageIndex;
     }
@@ -118,7 +118,7 @@ public static class ShellImageCache
     if (item is BackupVersion2)
     {
       // Backup versions take the shell icon of the file type for their name.
-      return GetImageIndexOnUiThread(item.a());
+      return GetImageIndexOnUiThread(item.GetName());
     }
     if (item is FolderItem)
     {
@@ -132,7 +132,7 @@ public static class ShellImageCache
     }
     if (type == typeof(BackupItem))
     {
-      switch (((BackupItem)item).a())
+      switch (((BackupItem)item).BackupType)
       {
         case BackupType.FULL:
           return 13; // full database backup

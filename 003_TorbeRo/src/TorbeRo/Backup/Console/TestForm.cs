@@ -18,7 +18,7 @@ namespace TorbeRo.Backup.Console
         {
             InitializeComponent();
             // Subscribes to the tree's change notification, which keeps label3 updated.
-            browserTree1.A(new EventHandler(browserTree1_CheckedChanged));
+            browserTree1.AddCheckedHandler(new EventHandler(browserTree1_CheckedChanged));
         }
 
 		private void browserTree1_CheckedChanged(object o, EventArgs eventargs)

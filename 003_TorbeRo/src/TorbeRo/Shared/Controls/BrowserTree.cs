@@ -34,7 +34,7 @@ namespace TorbeRo.Shared.Controls
         /// <summary>
         /// Calls the handler after each change of a node's check.
         /// </summary>
-        public void A(EventHandler handler)
+        public void AddCheckedHandler(EventHandler handler)
         {
             AfterCheck += handler.Invoke;
         }

@@ -46,7 +46,7 @@ namespace TorbeRo.Backup.Engine
         /// <summary>
         /// The link to the stored object.
         /// </summary>
-        public string O()
+        public string GetUrl()
         {
             return key == null ? null : target.Storage.GetUrl(key);
         }

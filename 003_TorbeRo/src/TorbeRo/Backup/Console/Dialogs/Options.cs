@@ -95,10 +95,6 @@ namespace TorbeRo.Backup.Console.Dialogs
             tabs.SelectedTab = tabs.TabPages[page.ToString()];
         }
 
-        public void A(OptionsPage page)
-        {
-            View(page);
-        }
 
         public void ShowTab(OptionsPage page)
         {

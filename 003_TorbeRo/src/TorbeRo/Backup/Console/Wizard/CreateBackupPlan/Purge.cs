@@ -273,7 +273,7 @@ namespace TorbeRo.Backup.Console.Wizard.CreateBackupPlan
         {
             TorbeRo.Backup.Console.Dialogs.Options opts = new TorbeRo.Backup.Console.Dialogs.Options();
 
-            opts.A(TorbeRo.Backup.Console.Dialogs.Options.OptionsPage.GeneralOptions);
+            opts.View(TorbeRo.Backup.Console.Dialogs.Options.OptionsPage.GeneralOptions);
 
             opts.ShowDialog(this);
         }
