@@ -916,7 +916,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
             {
                 Log2.Info((object)LogMessages.Messages.BF());
                 Session.Wait();
-                // The one-second pause comes after the queue call K().
+                // The one-second pause comes after the queue call Wait().
                 Thread.Sleep(1000);
             }
             else
@@ -1025,7 +1025,7 @@ internal abstract class PlanBackupEngine : BackupTaskBase
             }
 
             int cur = Session.GetPendingCount();
-            // The g() check stops H() from being called again while the transfer is already
+            // The IsPaused() check stops Pause() from being called again while the transfer is already
             // paused.
             if (cur >= EngineSettings.Instance.UploadQueueMaximumItemsIn && !Transfer.IsPaused())
             {

@@ -135,7 +135,7 @@ internal abstract class RestoreEngineBase : PlanRunner
 		{
 			var errors = session.GetFailedEntries();
 
-			// Any session error or nonzero d() count makes the run an Error; e.g. 2 errors and d()
+			// Any session error or nonzero GetWriteFailureCount() makes the run an Error; e.g. 2 errors and a count
 			// of 3 gives a message count of 5.
 			if (errors.Length > 0 || session.GetWriteFailureCount() > 0)
 			{
