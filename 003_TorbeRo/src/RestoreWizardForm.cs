@@ -458,36 +458,36 @@ public class RestoreWizardForm : PlanWizardBase
     private void restoreTypeStep_TypeChanged(object sender, EventArgs e)
     {
         bool mssql = false;
+        bool databases = false;
         bool vmware = false;
-        bool bm = false;
         bool file = true;
-        bool postgresql = false;
+        bool databaseFiles = false;
 
         if (DataTypeChoiceStep.TypeOfData == RestorePlanType.Database)
         {
             mssql = true;
-            vmware = true;
+            databases = true;
             file = false;
         }
         else if (DataTypeChoiceStep.TypeOfData == RestorePlanType.DatabaseFiles)
         {
-            postgresql = true;
+            databaseFiles = true;
             file = false;
         }
         else if (DataTypeChoiceStep.TypeOfData == RestorePlanType.VMware)
         {
-            bm = true;
+            vmware = true;
             file = false;
         }
 
         DatabaseInstanceStep.ShowStep = mssql;
-        DatabasesStep.ShowStep = vmware;
-        DatabaseOptionsStep.ShowStep = vmware;
-        DatabaseFilesOptionsStep.ShowStep = postgresql;
+        DatabasesStep.ShowStep = databases;
+        DatabaseOptionsStep.ShowStep = databases;
+        DatabaseFilesOptionsStep.ShowStep = databaseFiles;
         DestinationStep.ShowStep = file;
 		
         // The chained assignment gives all three VMware steps the same visibility.
-        VMwareHostStep.ShowStep = VirtualMachinesStep.ShowStep = VMwareOptionsStep.ShowStep = bm;
+        VMwareHostStep.ShowStep = VirtualMachinesStep.ShowStep = VMwareOptionsStep.ShowStep = vmware;
 
         // A system-state restore of the latest or point-in-time version needs no source selection.
         // Other restore types for it still show the source step.
