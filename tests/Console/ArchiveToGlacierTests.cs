@@ -8,6 +8,7 @@ using TorbeRo.Backup.Console.Dialogs.ArchiveToGlacier;
 using TorbeRo.Backup.Console.Controls.Account;
 using TorbeRo.Backup.Engine;
 using TorbeRo.Backup.Engine.Cloud.Connection;
+using TorbeRo.S3Client.Data;
 using TorbeRo.Stubs;
 using Xunit;
 using static TorbeRo.Tests.Ui;
@@ -73,15 +74,18 @@ namespace TorbeRo.Tests.Console
             EngineSettings.DefaultSettingsFolder = Path.Combine(Path.GetTempPath(), "glacier-" + Guid.NewGuid().ToString("N"));
             StandInSettings.UseSettingsFolder(EngineSettings.DefaultSettingsFolder);
             UseBucket("archive");
+            // A rule of the bucket's own for a folder the tree does not show.
+            var logs = new LifecycleRule { Enabled = true, Prefix = "logs/", Transition = new LifecycleTransition(7, null) };
+            CloudStore.SetLifecycleConfiguration("archive", new LifecycleConfiguration { Rules = { logs } });
             using (var dialog = new ArchiveToGlacierSettings())
             {
                 dialog.Show();
                 SetDaysAndSave(dialog, Folders(dialog).Single(n => n.Text == "docs"), 45);
             }
 
-            var rule = CloudStore.GetLifecycleConfiguration("archive").Rules.Single();
-            Assert.Equal(EngineSettings.S3FolderPrefix + "docs/", rule.Prefix);
-            Assert.Equal(45, rule.Transition.Days);
+            var rules = CloudStore.GetLifecycleConfiguration("archive").Rules;
+            Assert.Equal(new[] { EngineSettings.S3FolderPrefix + "docs/", "logs/" }, rules.Select(r => r.Prefix).OrderBy(p => p, StringComparer.Ordinal));
+            Assert.Equal(45, rules.Single(r => r.Prefix != "logs/").Transition.Days);
             Assert.Equal(45, AppOptionsStore.GetSettings().DefaultTransitionDays);
 
             using (var dialog = new ArchiveToGlacierSettings())
