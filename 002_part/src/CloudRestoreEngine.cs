@@ -43,17 +43,17 @@ internal class CloudRestoreEngine : PlanBackupEngine
 			// date reset.
 			if (DateTime.UtcNow > _statusCheckDate)
 			{
-				((PlanRunner)this).GetStatus().Description = string.Empty;
+				GetStatus().Description = string.Empty;
 				_statusCheckDate = DateTime.MaxValue;
 			}
 			// Polls only while a check date is pending or nothing is being transferred, i.e. speed
 			// is zero.
-			if (_statusCheckDate < DateTime.MaxValue || ((PlanRunner)this).GetStatus().Speed == 0)
+			if (_statusCheckDate < DateTime.MaxValue || GetStatus().Speed == 0)
 			{
 				if (Session.IsRetrievalPending(out _statusCheckDate))
 				{
-					((PlanRunner)this).GetStatus().Description = string.Format(Resources.strNextRestoreStatusCheck);
-					((PlanRunner)this).GetStatus().Save();
+					GetStatus().Description = string.Format(Resources.strNextRestoreStatusCheck);
+					GetStatus().Save();
 				}
 			}
 		}
@@ -67,7 +67,7 @@ internal class CloudRestoreEngine : PlanBackupEngine
 				_statusCheckTimer.Dispose();
 				_statusCheckTimer = null;
 			}
-			((PlanRunner)this).GetStatus().Description = string.Empty;
+			GetStatus().Description = string.Empty;
 		}
 	}
 
@@ -100,7 +100,7 @@ internal class CloudRestoreEngine : PlanBackupEngine
 	protected override ExecutorBase CreateFileExecutor()
 	{
 		return new RestoreWorker(EngineSettings.Instance.GetAccountByID(_plan.SourceConnectionID), _plan,
-								   Scanner, Canceller, ((PlanRunner)this).GetMutex(), ((PlanRunner)this).GetStatus());
+								   Scanner, Canceller, GetMutex(), GetStatus());
 	}
 
 	protected override ExecutionStatus ComputeExecutionStatus(bool showAlert, out BaseError error)

@@ -11,7 +11,7 @@ internal class InstantBackupTask : PlanBackupEngine {
         planner.Initialize();
     }
     protected override ExecutorBase CreateFileExecutor() {
-        executor = new BackupExecutor((TorbeRo.Backup.Engine.Plan.IBackupFileSettings)plan, Scanner, (TorbeRo.Base.StreamImpl.ICancelable)Canceller, ((PlanRunner)this).GetMutex(), ((PlanRunner)this).GetStatus());
+        executor = new BackupExecutor((TorbeRo.Backup.Engine.Plan.IBackupFileSettings)plan, Scanner, (TorbeRo.Base.StreamImpl.ICancelable)Canceller, GetMutex(), GetStatus());
         return executor;
     }
     protected override void AfterContinuousBackup() {
@@ -33,7 +33,7 @@ internal class InstantBackupTask : PlanBackupEngine {
             }
         }
         while (true) {
-            ((PlanRunner)this).GetStatus().ClearCurrentCounters();
+            GetStatus().ClearCurrentCounters();
             int secondsLeft;
             // Polls once a second instead of sleeping the whole interval, so an interrupt is
             // noticed within about a second.
@@ -45,8 +45,8 @@ internal class InstantBackupTask : PlanBackupEngine {
                 // shows as 12; checked throws if the span exceeds int range.
                 secondsLeft = checked((int)System.Math.Floor((this.Session.GetLastRunTime() + TorbeRo.Backup.Engine.EngineSettings.Instance.InstantBackupInterval - System.DateTime.Now).TotalSeconds));
                 if (secondsLeft > 0) {
-                    ((TorbeRo.Backup.Engine.Status.CopyStatus)((PlanRunner)this).GetStatus()).Description = string.Format(TorbeRo.Backup.Engine.Properties.Resources.strInstantBackupStartsIn, secondsLeft);
-                    ((TorbeRo.Backup.Engine.Status.CopyStatus)((PlanRunner)this).GetStatus()).Save(TorbeRo.Backup.Engine.Status.ExecutionStatus.Waiting);
+                    GetStatus().Description = string.Format(TorbeRo.Backup.Engine.Properties.Resources.strInstantBackupStartsIn, secondsLeft);
+                    GetStatus().Save(TorbeRo.Backup.Engine.Status.ExecutionStatus.Waiting);
                 }
                 System.Threading.Thread.Sleep(1000);
             }
@@ -54,7 +54,7 @@ internal class InstantBackupTask : PlanBackupEngine {
             if (InterruptReason != 0) {
                 return;
             }
-            ((TorbeRo.Backup.Engine.Status.CopyStatus)((PlanRunner)this).GetStatus()).Description = string.Empty;
+            GetStatus().Description = string.Empty;
             ((ConnectionSession)Scanner).Reset();
             this.Transfer.Clear();
             this.Session.BeginRound();
@@ -89,13 +89,13 @@ internal class InstantBackupTask : PlanBackupEngine {
             if (planner.HasPendingUploads()) {
                 UploadFiles();
             }
-            ((PlanRunner)this).GetStatus().UpdateTotalCounters();
+            GetStatus().UpdateTotalCounters();
             // Totals keep accumulating across rounds until a notification is sent, then they and
             // StartTime reset.
             if (this.ShouldSendInstantNotification()) {
                 ReportResources();
                 OnFinished();
-                ((PlanRunner)this).GetStatus().ClearTotalCounters();
+                GetStatus().ClearTotalCounters();
                 StartTime = System.DateTime.UtcNow;
             }
         }

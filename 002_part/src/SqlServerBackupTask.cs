@@ -55,7 +55,7 @@ internal class SqlServerBackupTask : BackupTaskBase
     {
         // The plan is kept with its derived type, so SQL Server options can be used without casts.
         _databasePlan = plan;
-        ((CopyStatus)((PlanRunner)this).GetStatus()).Save(ExecutionStatus.Connecting);
+        GetStatus().Save(ExecutionStatus.Connecting);
     }
 
     protected override void LogConnectionDetails()
@@ -92,7 +92,7 @@ internal class SqlServerBackupTask : BackupTaskBase
             {
                 Log2.Write(Messages.SaveSectionMSSQLExceptedDatabase(), _exceptedDatabaseCount);
             }
-            Log2.Write(Messages.SaveSectionMSSQLDatabases(), ((PlanRunner)this).GetStatus().TotalUploadedFileCount, SizeFormatter.Format(((PlanRunner)this).GetStatus().TotalUploadedFileSize), ((PlanRunner)this).GetStatus().TotalDeletedFileCount, ((PlanRunner)this).GetStatus().TotalFailedFileCount);
+            Log2.Write(Messages.SaveSectionMSSQLDatabases(), GetStatus().TotalUploadedFileCount, SizeFormatter.Format(GetStatus().TotalUploadedFileSize), GetStatus().TotalDeletedFileCount, GetStatus().TotalFailedFileCount);
         }
         catch (Exception e)
         {
@@ -157,13 +157,13 @@ internal class SqlServerBackupTask : BackupTaskBase
         // database being backed up.
         var progressChanged = new EventHandler<ProgressInfo>((obj, args) =>
         {
-            ((CopyStatus)((PlanRunner)this).GetStatus()).Description = String.Format(Resources.strBackupDatabase, currentDatabase, args.Progress);
-            ((CopyStatus)((PlanRunner)this).GetStatus()).Save(ExecutionStatus.Processing);
+            GetStatus().Description = String.Format(Resources.strBackupDatabase, currentDatabase, args.Progress);
+            GetStatus().Save(ExecutionStatus.Processing);
         });
 
         _cancelToken.ProgressChanged += progressChanged;
 
-        Session = new ProgressReporter(_databasePlan.ID, Usage, ((PlanRunner)this).GetStatus());
+        Session = new ProgressReporter(_databasePlan.ID, Usage, GetStatus());
         var copyOptions = CreateBackupOptions();
 
         copyOptions.UseCompression = !instance.SupportsCompression && _databasePlan.UseCompression;
@@ -432,8 +432,8 @@ internal class SqlServerBackupTask : BackupTaskBase
             }
         }
 
-        ((CopyStatus)((PlanRunner)this).GetStatus()).Description = String.Empty;
-        ((CopyStatus)((PlanRunner)this).GetStatus()).Save();
+        GetStatus().Description = String.Empty;
+        GetStatus().Save();
 
         // Copiers start even after an interrupt, but the run waits for them only when it was not
         // interrupted.
@@ -448,8 +448,8 @@ internal class SqlServerBackupTask : BackupTaskBase
         // backups while the new ones may be missing from storage.
         if (InterruptReason == EngineInterruptedReason.None)
         {
-            ((CopyStatus)((PlanRunner)this).GetStatus()).Save(ExecutionStatus.ReadingCleanupMask);
-            ((CopyStatus)((PlanRunner)this).GetStatus()).Progress = 85;
+            GetStatus().Save(ExecutionStatus.ReadingCleanupMask);
+            GetStatus().Progress = 85;
 
             ((ConnectionSession)Scanner).Refresh();
 
@@ -470,8 +470,8 @@ internal class SqlServerBackupTask : BackupTaskBase
                     }
                 }
 
-                ((PlanRunner)this).GetStatus().FilesToDeleteCount = filesToDelete.Count;
-                ((CopyStatus)((PlanRunner)this).GetStatus()).Progress = 85;
+                GetStatus().FilesToDeleteCount = filesToDelete.Count;
+                GetStatus().Progress = 85;
 
                 Log2.Write(Messages.SaveSectionMSSQLFilesCount(), filesToDelete.Count);
                 using (var deleteJob = CreateTransfer(Usage, true))
@@ -564,7 +564,7 @@ internal class SqlServerBackupTask : BackupTaskBase
         try
         {
             // A null status error gives an empty error text in the notices.
-            var errorStr = ((CopyStatus)((PlanRunner)this).GetStatus()).Error == null ? String.Empty : ((CopyStatus)((PlanRunner)this).GetStatus()).Error.Message;
+            var errorStr = GetStatus().Error == null ? String.Empty : GetStatus().Error.Message;
             var items2Report = new List<DatabaseBackupInfo>();
             if (Session != null)
             {
@@ -594,8 +594,8 @@ internal class SqlServerBackupTask : BackupTaskBase
             var notification = new BackupNotificationSQLServer();
             FillNotification(notification, errorStr, true);
             notification.Databases = databases.ToArray();
-            notification.DatabasesCopied = ((PlanRunner)this).GetStatus().UploadedDatabaseCount;
-            notification.DatabasesFailed = ((PlanRunner)this).GetStatus().TotalFailedFileCount;
+            notification.DatabasesCopied = GetStatus().UploadedDatabaseCount;
+            notification.DatabasesFailed = GetStatus().TotalFailedFileCount;
             notification.DatabasesScanned = _databaseCount;
             notification.InstanceName = _databasePlan.InstanceName;
             notification.SqlVersion = _instanceVersion;
@@ -607,7 +607,7 @@ internal class SqlServerBackupTask : BackupTaskBase
                 if (BackupCapabilities.IsProBackup() && EngineSettings.Instance.NotificationSettings.UseSMTPServer)
                 {
                     var report = BuildNotification(errorStr, true);
-                    report.FillSQLTable(_databasePlan.InstanceName, _instanceVersion, _databaseCount, ((PlanRunner)this).GetStatus().UploadedDatabaseCount, ((PlanRunner)this).GetStatus().TotalFailedFileCount, items2Report);
+                    report.FillSQLTable(_databasePlan.InstanceName, _instanceVersion, _databaseCount, GetStatus().UploadedDatabaseCount, GetStatus().TotalFailedFileCount, items2Report);
                 }
                 else
                 {
@@ -646,7 +646,7 @@ internal class SqlServerBackupTask : BackupTaskBase
                         sb.Append(Environment.NewLine);
                         sb.Append(Environment.NewLine);
                         sb.Append(Messages.EventLogElapsedTime());
-                        sb.Append(DurationFormatter.Format(((CopyStatus)((PlanRunner)this).GetStatus()).ElapsedTime));
+                        sb.Append(DurationFormatter.Format(GetStatus().ElapsedTime));
                         sb.Append(Environment.NewLine);
                         if (!string.IsNullOrEmpty(EngineSettings.Instance.NotificationSettings.UserName))
                         {
@@ -665,17 +665,17 @@ internal class SqlServerBackupTask : BackupTaskBase
                         sb.Append(_uploadedDataCount);
                         sb.Append(Environment.NewLine);
                         sb.Append(Messages.EventLogUploadSize());
-                        sb.Append(((PlanRunner)this).GetStatus().TotalUploadedFileCount);
+                        sb.Append(GetStatus().TotalUploadedFileCount);
                         sb.Append(Environment.NewLine);
                         sb.Append(Messages.EventLogErrors());
-                        sb.Append(((PlanRunner)this).GetStatus().TotalFailedFileCount);
+                        sb.Append(GetStatus().TotalFailedFileCount);
                         sb.Append(Environment.NewLine);
                         sb.Append(Messages.EventLogDeletedFiles());
-                        sb.Append(((PlanRunner)this).GetStatus().TotalDeletedFileCount);
+                        sb.Append(GetStatus().TotalDeletedFileCount);
                         sb.Append(Environment.NewLine);
                         sb.Append(Environment.NewLine);
                         sb.Append(Messages.EventLogTotalSize());
-                        sb.Append(((PlanRunner)this).GetStatus().TotalUploadedFileSize);
+                        sb.Append(GetStatus().TotalUploadedFileSize);
                         sb.Append(Environment.NewLine);
                         sb.Append(Messages.EventLogStatus());
                         sb.Append(GetBackupStatus());
@@ -748,7 +748,7 @@ internal class SqlServerBackupTask : BackupTaskBase
     {
         // A transaction-log run sends notices only when it failed. Successful log backups
         // produce no notice.
-        if (CurrentBackupType == BackupType.TransactionLog && ((CopyStatus)((PlanRunner)this).GetStatus()).Mode != ExecutionStatus.Failed)
+        if (CurrentBackupType == BackupType.TransactionLog && GetStatus().Mode != ExecutionStatus.Failed)
         {
             return false;
         }
