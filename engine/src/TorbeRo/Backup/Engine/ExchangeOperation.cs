@@ -41,8 +41,6 @@ namespace TorbeRo.Backup.Engine
 
         public DateTime GetModifiedDateUtc() { return modifiedUtc; }
 
-        public string GetPath() { return HistoryPath; }
-
         /// <summary>
         /// The link to the stored object.
         /// </summary>
