@@ -374,8 +374,12 @@ class ExchangeBackupEngine : BackupTaskBase {
 
 	public override void Dispose() {
 		base.Dispose();
-		// Releases the snapshot state held by ErrorHolder after the base cleanup.
+		// Releases the snapshot state held by ErrorHolder after the base cleanup, and this run's
+		// handlers on it, so a later run's snapshot does not save this run's status.
 		ErrorHolder.GetInstance().Release();
+		ErrorHolder.GetInstance().RemoveOperationStartedHandler( OnVssOperationStarted );
+		ErrorHolder.GetInstance().RemoveOperationFinishedHandler( OnVssOperationFinished );
+		ErrorHolder.GetInstance().ProgressChanged -= OnVssProgressChanged;
 	}
 
 	/// <summary>

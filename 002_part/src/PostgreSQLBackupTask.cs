@@ -628,4 +628,16 @@ internal class PostgreSQLBackupTask : BackupTaskBase
 		((PlanRunner)this).GetStatus().Description = e.GetDescription();
 		((PlanRunner)this).GetStatus().Save(ExecutionStatus.Preparing);
 	}
+
+	/// <summary>
+	/// Takes this run's handlers off the shared snapshot service, so a later run's snapshot does
+	/// not save this run's status.
+	/// </summary>
+	public override void Dispose()
+	{
+		base.Dispose();
+		ErrorHolder.GetInstance().RemoveOperationStartedHandler(this.uploader_Tracer);
+		ErrorHolder.GetInstance().RemoveOperationFinishedHandler(this.uploader_Sending);
+		ErrorHolder.GetInstance().ProgressChanged -= this.uploader_ProgressChanged;
+	}
 }

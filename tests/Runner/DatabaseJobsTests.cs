@@ -11,6 +11,7 @@ using TorbeRo.Backup.Engine.Plan.Exchange;
 using TorbeRo.Backup.Engine.PlanHistory;
 using TorbeRo.Backup.Engine.PostgreSQL;
 using TorbeRo.Backup.Engine.Status;
+using TorbeRo.Backup.Engine.Utils;
 using TorbeRo.Backup.MSSQL;
 using TorbeRo.Stubs;
 using Xunit;
@@ -121,6 +122,11 @@ namespace TorbeRo.Tests.Runner
 			Assert.Equal(ExecutionStatus.Success, new Postgre(plan).Run().Mode);
 			PostgreSQLBackupData index = PostgreSQLBackupManager.Create(Store, new UsageSnapshot(Store)).GetPostgreSQLBackupFiles(DateTime.MinValue);
 			Assert.Equal(new[] { "PostgreSQL/PG_VERSION", "PostgreSQL/pg_wal/000001" }, index.Files.Select(f => f.HistoryPath).OrderBy(p => p, StringComparer.Ordinal));
+
+			// A later run's snapshot in the same process leaves this plan's saved status as the run ended it.
+			ErrorHolder.GetInstance().AddUploadRequest(new HashSet<string> { ErrorHolder.GetVolumeName(Folder) }, new List<IVssComponent>(), CopyMode.None, null);
+			ErrorHolder.GetInstance().Release();
+			Assert.Equal(ExecutionStatus.Success, PlanStatus.Load(plan.ID).Mode);
 		}
 
 		[Fact]
@@ -144,6 +150,9 @@ namespace TorbeRo.Tests.Runner
 				Assert.NotNull(usage.FindFile(BackupPathBuilder.GetLogFolderPath(true, HostInfo.GetHostName(), name, false) + "/E00.chk"));
 			}
 			Assert.Equal(new[] { "db1", "db2" }, VssHost.GetCompletedComponents("Microsoft Exchange Writer").Select(c => c.Name).ToArray());
+			ErrorHolder.GetInstance().AddUploadRequest(new HashSet<string> { ErrorHolder.GetVolumeName(Folder) }, new List<IVssComponent>(), CopyMode.None, null);
+			ErrorHolder.GetInstance().Release();
+			Assert.Equal(ExecutionStatus.Success, PlanStatus.Load(plan.ID).Mode);
 		}
 
 		[Fact]

@@ -46,6 +46,10 @@ namespace TorbeRo.Backup.Engine
 
         public void AddOperationFinishedHandler(EventHandler<StatusEventArgs> handler) { finished += handler; }
 
+        public void RemoveOperationStartedHandler(EventHandler<StatusEventArgs> handler) { started -= handler; }
+
+        public void RemoveOperationFinishedHandler(EventHandler<StatusEventArgs> handler) { finished -= handler; }
+
         public void AddTracerHandler(EventHandler<StatusEventArgs> handler) { AddOperationStartedHandler(handler); }
 
         public void AddSendingHandler(EventHandler<StatusEventArgs> handler) { AddOperationFinishedHandler(handler); }
