@@ -28,6 +28,7 @@ public class TruncatingLabel : Label
 
     protected override void OnTextChanged(EventArgs e)
     {
+        base.OnTextChanged(e);
         using (System.Drawing.Graphics gr = CreateGraphics())
         {
             SizeF size = gr.MeasureString(Text, Font);
@@ -107,9 +108,9 @@ public class TruncatingLabel : Label
                     handledString = handledString.Remove(0, arr[first].Length);
                 } else if (first < arr.Length - 1){
                     handledString = handledString.Remove(second + 1, arr[first].Length);
-                } else {
-                    handledString = handledString.Remove(0, arr[0].Length);
                 }
+                // The last segment, the file name that fitted above, is kept; the first segment
+                // is dropped at its own step.
                 string dd = InsertEllipsis(handledString);
                 size = gr.MeasureString(dd, Font);
                 if (size.Width < Width)
@@ -120,6 +121,9 @@ public class TruncatingLabel : Label
                 }
                 index++;
             }
+            // Nothing fitted: the shortest form tried is shown.
+            displayText = InsertEllipsis(handledString);
+            Invalidate();
         }
     }
 
