@@ -47,20 +47,24 @@ public class FileVersionItem : VirtualListItem, IItemComparer {
         string date = string.Empty;
         string sizeCompressed = string.Empty;
         string size = string.Empty;
+        string encrypted = string.Empty;
 
-        // Without version info, the date and size cells stay empty.
+        // Without version info, the date, size and encryption cells stay empty.
         if (GetFolderNode().GetVersionInfo() != null) {
             date = GetFolderNode().GetVersionInfo().GetDate().ToShortDateString() + Localization.StringTable.DateTimeSeparator() +
                    GetFolderNode().GetVersionInfo().GetDate().ToShortTimeString();
             size = DisplayFormatter.FormatNullableSize(GetFolderNode().GetVersionInfo().OriginalSize);
             sizeCompressed = DisplayFormatter.FormatSize(GetFolderNode().GetVersionInfo().CompressedSize);
+            encrypted = DisplayFormatter.FormatNullableSize(GetFolderNode().GetVersionInfo().IsEncrypted);
         }
 
+        // A cell for each of the file list's five columns.
         return new[] {
                          GetFolderNode().GetName(),
                          date,
                          size,
-                         sizeCompressed
+                         sizeCompressed,
+                         encrypted
                      };
     }
 

@@ -86,6 +86,9 @@ namespace TorbeRo.Tests.Console
                 page.mnuRefresh.PerformClick();
                 Pump(() => files.Count == 2);
                 Assert.Equal(new[] { "a.txt", "b.txt" }, Enumerable.Range(0, 2).Select(i => files.GetItem(i).GetSubItems()[0]).OrderBy(n => n));
+                // A click on the list's last column (Encrypted) sorts the files by it.
+                typeof(ListView).GetMethod("OnColumnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(files.LV, new object[] { new ColumnClickEventArgs(4) });
+                Assert.Equal(files.LV.Columns.Count, files.GetItem(0).GetSubItems().Length);
 
                 files.LV.SelectedIndices.Clear();
                 RestorePlan plan;

@@ -102,11 +102,11 @@ namespace TorbeRo.Backup.Console.Wizard.Common
                     return;
                 }
 
-                ctrl.Select(true);
-                // Always selects the local item, but only moves it to the top of the list when
-                // value is true.
+                // Only true selects the local item and moves it to the top of the list; false
+                // leaves the selection as it is.
                 if (value)
                 {
+                    ctrl.Select(true);
                     ctrl.SendToBack();
                 }
             }
