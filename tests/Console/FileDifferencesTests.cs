@@ -73,6 +73,39 @@ namespace TorbeRo.Tests.Console
         }
 
         [UiFact]
+        public void ClosingTheDialogDuringTheScanStopsTheScanWithoutAnError()
+        {
+            // Both copies grow to 512 MB (sparse), so the scan is still reading when the dialog closes.
+            BackupPlan plan = TwoVersions(false);
+            foreach (string path in new[] { plan.OldFilePath, plan.FilePath })
+            {
+                using (FileStream file = File.OpenWrite(path)) file.SetLength(1L << 29);
+            }
+            var dialog = new FileDifferences(plan);
+            var worker = (System.ComponentModel.BackgroundWorker)typeof(FileDifferences).GetField("bgWorker", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dialog);
+            bool errorShown = false;
+            using (var drive = new Timer { Interval = 100 })
+            {
+                drive.Tick += (s, e) =>
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().DeclaringType == typeof(MessageBox));
+                    if (box != null)
+                    {
+                        errorShown = true;
+                        box.Close();
+                    }
+                };
+                drive.Start();
+                dialog.Show();
+                Ui.Pump(() => Find<ProgressBar>(dialog, "kbCalculateProgress").Value > 0 || !worker.IsBusy);
+                dialog.Close();
+                Ui.Pump(() => !worker.IsBusy);
+            }
+            TempFolder.Delete(EngineSettings.DefaultSettingsFolder);
+            Assert.False(errorShown);
+        }
+
+        [UiFact]
         public void FileDifferencesOfAFileABlockLevelPlanBacksUpShowsThePagesChangedSinceItsFullVersion()
         {
             EngineSettings.DefaultSettingsFolder = Path.Combine(Path.GetTempPath(), "diff-" + Guid.NewGuid().ToString("N"));

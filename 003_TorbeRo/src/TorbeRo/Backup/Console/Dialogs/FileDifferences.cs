@@ -114,14 +114,14 @@ namespace TorbeRo.Backup.Console.Dialogs
 
         /// <summary>
         /// Cancels both the page scan and the part planning so the worker can stop once the dialog
-        /// closes. The base closing logic is not called here.
+        /// closes. The scanner is disposed when the worker has ended. The base closing logic is not
+        /// called here.
         /// </summary>
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
             if (differentialCalc != null)
             {
                 differentialCalc.Cancel();
-                differentialCalc.Dispose();
             }
             differentialCalculationCancelable.Cancel();
         }
@@ -149,11 +149,17 @@ namespace TorbeRo.Backup.Console.Dialogs
         }
 
         /// <summary>
-        /// Runs on the UI thread after the scan. When the worker stored an exception in Result,
-        /// only the error is shown and the charts and labels stay hidden.
+        /// Runs on the UI thread after the scan, and first lets the scanner's files go. When the
+        /// worker stored an exception in Result, only the error is shown and the charts and labels
+        /// stay hidden.
         /// </summary>
         private void bgWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (differentialCalc != null)
+            {
+                differentialCalc.Dispose();
+            }
+
             //show error if it occured
             if (e.Result is Exception)
             {
