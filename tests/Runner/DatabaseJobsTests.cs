@@ -42,6 +42,15 @@ namespace TorbeRo.Tests.Runner
 			public CopyStatus Run() { Initialize(); Execute(); GetStatus().UpdateTotalCounters(); SaveFinalStatus(); statusTimer.Dispose(); Dispose(); return GetStatus(); }
 		}
 
+		/// <summary>
+		/// A later run's snapshot in the same process; a finished run's saved status must stay as the run ended it.
+		/// </summary>
+		private void AnotherRunsSnapshot()
+		{
+			ErrorHolder.GetInstance().AddUploadRequest(new HashSet<string> { ErrorHolder.GetVolumeName(Folder) }, new List<IVssComponent>(), CopyMode.None, null);
+			ErrorHolder.GetInstance().Release();
+		}
+
 		private BackupDatabasePlan BackUpTwoDatabases()
 		{
 			SqlServerHost.CreateInstance("SQL1", new Version(15, 0), "SQL Server", false, true);
@@ -123,9 +132,7 @@ namespace TorbeRo.Tests.Runner
 			PostgreSQLBackupData index = PostgreSQLBackupManager.Create(Store, new UsageSnapshot(Store)).GetPostgreSQLBackupFiles(DateTime.MinValue);
 			Assert.Equal(new[] { "PostgreSQL/PG_VERSION", "PostgreSQL/pg_wal/000001" }, index.Files.Select(f => f.HistoryPath).OrderBy(p => p, StringComparer.Ordinal));
 
-			// A later run's snapshot in the same process leaves this plan's saved status as the run ended it.
-			ErrorHolder.GetInstance().AddUploadRequest(new HashSet<string> { ErrorHolder.GetVolumeName(Folder) }, new List<IVssComponent>(), CopyMode.None, null);
-			ErrorHolder.GetInstance().Release();
+			AnotherRunsSnapshot();
 			Assert.Equal(ExecutionStatus.Success, PlanStatus.Load(plan.ID).Mode);
 		}
 
@@ -150,8 +157,7 @@ namespace TorbeRo.Tests.Runner
 				Assert.NotNull(usage.FindFile(BackupPathBuilder.GetLogFolderPath(true, HostInfo.GetHostName(), name, false) + "/E00.chk"));
 			}
 			Assert.Equal(new[] { "db1", "db2" }, VssHost.GetCompletedComponents("Microsoft Exchange Writer").Select(c => c.Name).ToArray());
-			ErrorHolder.GetInstance().AddUploadRequest(new HashSet<string> { ErrorHolder.GetVolumeName(Folder) }, new List<IVssComponent>(), CopyMode.None, null);
-			ErrorHolder.GetInstance().Release();
+			AnotherRunsSnapshot();
 			Assert.Equal(ExecutionStatus.Success, PlanStatus.Load(plan.ID).Mode);
 		}
 
